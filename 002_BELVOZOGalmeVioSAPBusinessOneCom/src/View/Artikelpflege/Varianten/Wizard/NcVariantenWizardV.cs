@@ -1,0 +1,110 @@
+using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Model.Artikelpflege.Varianten.Wizard;
+using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Varianten.Wizard;
+using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
+using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View;
+using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
+using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding.Grid;
+using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege.Varianten.Wizard
+{
+    /// <summary>
+    /// First step of the wizard: the user enters the base item and sees its properties, can move
+    /// them up or down, and opens a value selection for each one.
+    /// </summary>
+    [SAPbouiCOM.Framework.FormAttribute("BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.NcVariantenWizard", "View/Artikelpflege/Varianten/Wizard/NcVariantenWizardV.b1f")]
+    class NcVariantenWizardV : NcUserFormBase
+    {
+
+        private NcVariantenWizardVM mArtikelVM;
+
+        public NcVariantenWizardV(NcVariantenWizardVM pArtikelVM)
+        {
+            mArtikelVM = pArtikelVM;
+        }
+
+        private void btnAbbrechen_ClickBefore(object sboObject, SAPbouiCOM.SBOItemEventArg pVal, out bool BubbleEvent)
+        {
+            // Cancelling the click keeps the default button handling from running on a form that
+            // has just been closed.
+            BubbleEvent = false;
+            this.UIAPIRawForm.Close();
+        }
+
+        public override async Task BindControlsAsync()
+        {
+            // Freezing the form stops it from redrawing while each control is bound. It has to be
+            // thawed at the end; if any await throws, the form stays frozen.
+            this.UIAPIRawForm.Freeze(true);
+            NcVariantenEigenschaftVM LVVm = new NcVariantenEigenschaftVM(null, null);
+            await this.BindEditTextValueAsync(etxtArtikelNr, this.mArtikelVM, nameof(this.mArtikelVM.Artikelnummer));
+            await this.BindEditTextValueAsync(etxtArtikelname, this.mArtikelVM, nameof(this.mArtikelVM.Artikelname));
+            // After the initial binding, the view model's Updating flag drives the freeze state.
+            await this.BindFormFreezeValueAsync(this.mArtikelVM, nameof(this.mArtikelVM.Updating));
+
+            List<NcGridBaseColumn> lColumns = new List<NcGridBaseColumn>();
+            NcGridEditTextColumn lEigenschaftSpalte = new NcGridEditTextColumn("Name", "Eigenschaft", SAPbouiCOM.BoFieldsType.ft_AlphaNumeric, 254, editable: false);
+            // This column is editable so it accepts the cell click that opens the value selection.
+            // The text itself comes from WerteText.
+            NcGridEditTextColumn lWertSpalte = new NcGridEditTextColumn("WerteText", "Werte", SAPbouiCOM.BoFieldsType.ft_AlphaNumeric, 254, editable: true);
+            // A click in a value cell opens the value selection form for that row's property.
+            lWertSpalte.CellClickedEvent += EigenschaftWertColumn_CellClickedEvent;
+
+            lColumns.Add(lEigenschaftSpalte);
+            lColumns.Add(lWertSpalte);
+
+            await this.BindGridValuesAsync(grdArtikelEigenschaften, this.mArtikelVM, nameof(this.mArtikelVM.VariantenEigenschaften), lColumns);
+            // The selected grid row is kept in SelectedVariantenEigenschaft. The up and down
+            // commands presumably act on this row.
+            this.BindGridSelectedRow(this.grdArtikelEigenschaften, this.mArtikelVM, nameof(mArtikelVM.SelectedVariantenEigenschaft));
+            this.BindButtonCommand(this.btnGenerateVariantsCmd, this.mArtikelVM, nameof(this.mArtikelVM.GenerateVariantsCommand));
+            this.BindButtonCommand(this.btnEigenschaftNachOben, this.mArtikelVM, nameof(this.mArtikelVM.EigenschaftNachObenCommand));
+            this.BindButtonCommand(this.btnEigenschaftNachUnten, this.mArtikelVM, nameof(this.mArtikelVM.EigenschaftNachUntenCommand));
+
+            this.UIAPIRawForm.Freeze(false);
+        }
+
+        /// <summary>
+        /// async void, so exceptions from opening the view are not returned to the grid event.
+        /// </summary>
+        private async void EigenschaftWertColumn_CellClickedEvent(NcBaseVM pVM)
+        {
+            // If the row's view model is of any other type, the as cast yields null and that null
+            // is passed to the view service.
+            NcVariantenEigenschaftVM lEigenschaftVM = pVM as NcVariantenEigenschaftVM;
+
+            await NcEnvironment.ViewService.ViewErstellenUndAnzeigenAsync(lEigenschaftVM);
+        }
+
+        private void tmpAuswahlListe_CloseAfter(SAPbouiCOM.SBOItemEventArg pVal)
+        {
+            (this.mArtikelVM.GenerateVariantsCommand as NcCommand).OnCanExecuteChanged();
+        }
+
+        public override void OnInitializeFormEvents()
+        {
+        }
+
+        private void OnCustomInitialize()
+        {
+            // Same image location rule as the preview step, using this step's own header image.
+            pbxHeader.Picture = System.IO.Path.Combine(Application.StartupPath, "Resources", "VarWizNew1.jpg");
+        }
+
+        private SAPbouiCOM.StaticText StaticText2;
+        private SAPbouiCOM.EditText etxtArtikelNr;
+        private SAPbouiCOM.StaticText StaticText3;
+        private SAPbouiCOM.EditText etxtArtikelname;
+        private SAPbouiCOM.Grid grdArtikelEigenschaften;
+        private SAPbouiCOM.Button btnGenerateVariantsCmd;
+        private SAPbouiCOM.Button btnAbbrechen;
+        private SAPbouiCOM.Button btnEigenschaftNachOben;
+        private SAPbouiCOM.Button btnEigenschaftNachUnten;
+        private SAPbouiCOM.PictureBox pbxHeader;
+		private SAPbouiCOM.Button Button1;
+	}
+}

@@ -1,0 +1,463 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
+using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
+using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Enum;
+using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Msg;
+using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Datenuebernahme;
+using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
+using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Diagnose;
+using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
+using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
+using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Mvvm.Nachrichten;
+using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Resources.Text;
+namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
+{
+    public partial class NcMigrationExecute
+    {
+        #region prices
+        private void MigrateNcItemPrice(NcMigrationLoggerVM pMigrationLogger, NcDoOITM pItem, List<NcDoNCITEMPLATFORM> pItemPlattforms, ref NcStatischeDatenVM pStatischeDaten, NiSQLAnbieter pSQLAnbieter)
+        {
+            NcDbNCITEMPRICE tmpDbEntityItemPrice = new NcDbNCITEMPRICE(pSQLAnbieter);
+
+            //Kundengruppenabhaengige Preise    
+            foreach (NcDoNCITEMPLATFORM tmpItemPlattform in pItemPlattforms)
+            {
+                foreach (NcKundengruppeVM tmpGroup in mMigrationsdaten.PriceMapping)
+                {
+                    Int32 tmpGroupCode = tmpGroup.ID;
+                    Int32 tmpPriceList = tmpGroup.Preisliste.ID;
+                    Double tmpPrice = GetItemPrice(pItem, tmpPriceList);
+
+                    // Only a price starting at quantity 1 or less counts as the group's base
+                    // price. Quantity-tier rows for the same group are left alone here.
+                    NcDoNCITEMPRICE tmpDoNCITEMPRICE =
+                        AllItemPricesDict?.Values.FirstOrDefault(p => p.UItemPlatformCode == tmpItemPlattform.Code && p.UCustomerGroupCode == tmpGroupCode && p.UQuantityFrom <= 1);
+                    if (tmpDoNCITEMPRICE == null)
+                    {
+                        tmpDoNCITEMPRICE = new NcDoNCITEMPRICE();
+                        tmpDoNCITEMPRICE.InitializeDo(tmpItemPlattform.Code);
+
+                        tmpDoNCITEMPRICE.UCustomerGroupCode = tmpGroupCode;
+                        // Only new objects that have a code are added to the cache. Without that,
+                        // a later lookup could miss a row that has already been saved and create a
+                        // second one.
+                        if (tmpDoNCITEMPRICE.Code != null && !AllItemPricesDict.ContainsKey(tmpDoNCITEMPRICE.Code))
+                        {
+                            AllItemPricesDict.Add(tmpDoNCITEMPRICE.Code, tmpDoNCITEMPRICE);
+                        }
+                    }
+                    // The price and quantity are set on each run, even for cached rows, so a
+                    // changed price-list value overwrites the stored base price.
+                    tmpDoNCITEMPRICE.UPrice = tmpPrice;
+                    tmpDoNCITEMPRICE.UQuantityFrom = 1;
+                    tmpDbEntityItemPrice.Save(tmpDoNCITEMPRICE);
+                }
+
+                //Mengenabhaengige Preise
+                List<NcDoNCITEMPRICE> tmpNcDoNCITEMPRICE = new List<NcDoNCITEMPRICE>();
+
+                // Seven numbered price slots are read from the field mapping. Unset or invalid
+                // slots come back as null and are filtered out below.
+                tmpNcDoNCITEMPRICE.Add(GetPrice(1, pItem, tmpItemPlattform.Code, pStatischeDaten));
+                tmpNcDoNCITEMPRICE.Add(GetPrice(2, pItem, tmpItemPlattform.Code, pStatischeDaten));
+                tmpNcDoNCITEMPRICE.Add(GetPrice(3, pItem, tmpItemPlattform.Code, pStatischeDaten));
+                tmpNcDoNCITEMPRICE.Add(GetPrice(4, pItem, tmpItemPlattform.Code, pStatischeDaten));
+                tmpNcDoNCITEMPRICE.Add(GetPrice(5, pItem, tmpItemPlattform.Code, pStatischeDaten));
+                tmpNcDoNCITEMPRICE.Add(GetPrice(6, pItem, tmpItemPlattform.Code, pStatischeDaten));
+                tmpNcDoNCITEMPRICE.Add(GetPrice(7, pItem, tmpItemPlattform.Code, pStatischeDaten));
+
+                tmpNcDoNCITEMPRICE = tmpNcDoNCITEMPRICE.Where(p => p != null).ToList();
+                if (tmpNcDoNCITEMPRICE.Count > 0)
+                {
+                    // Both lists are sorted by the same keys, group then quantity then price, so
+                    // the index-by-index comparison below matches rows in the same position.
+                    // Without this ordering, identical sets in a different order would count as
+                    // changed.
+                    tmpNcDoNCITEMPRICE = tmpNcDoNCITEMPRICE
+                        .OrderBy(p => p.UCustomerGroupCode)
+                        .ThenBy(p => p.UQuantityFrom)
+                        .ThenBy(p => p.UPrice).ToList();
+
+                    IList<NcDoNCITEMPRICE> tmpDoNCITEMPRICE = AllItemPricesDict
+                        ?.Where(p => p.Value.UItemPlatformCode == tmpItemPlattform.Code)
+                        .Select(p => p.Value).ToList();
+
+                    // This holds every stored price for the platform, including the quantity-1
+                    // group prices saved above. If the same group and quantity-1 price also comes
+                    // from a mapped price, the counts still line up; otherwise the counts differ
+                    // and the stored set is replaced.
+                    tmpDoNCITEMPRICE = tmpDoNCITEMPRICE
+                        .OrderBy(p => p.UCustomerGroupCode)
+                        .ThenBy(p => p.UQuantityFrom)
+                        .ThenBy(p => p.UPrice).ToList();
+
+
+                    // Despite its name, true means the stored set differs from the mapped set and
+                    // must be rewritten.
+                    bool tmpEqual = false;
+
+                    // Different counts mean a difference, so the element-wise check is skipped.
+                    if (tmpNcDoNCITEMPRICE.Count != tmpDoNCITEMPRICE.Count)
+                    {
+                        tmpEqual = true;
+                    }
+                    else
+                    {
+                        for (int i = 0; i < tmpNcDoNCITEMPRICE.Count; i++)
+                        {
+                            NcDoNCITEMPRICE Item1 = tmpDoNCITEMPRICE[i];
+                            NcDoNCITEMPRICE Item2 = tmpNcDoNCITEMPRICE[i];
+                            // Prices are compared with exact double equality. Values that are
+                            // parsed the same way on every run match, but any rounding difference
+                            // counts as a change.
+                            if (Item1.UCustomerGroupCode == Item2.UCustomerGroupCode && Item1.UQuantityFrom == Item2.UQuantityFrom && Item1.UPrice == Item2.UPrice)
+                            {
+                                continue;
+                            }
+                            else
+                            {
+                                tmpEqual = true;
+                                break;
+                            }
+                        }
+                    }
+                    //Wenn nicht gleich alle löschen und neu anlegen
+                    if (tmpEqual)
+                    {
+                        //delete all with item platform code of tmpItemPlattform.Code
+                        tmpDbEntityItemPrice.RemoveAllFromPlatformItem(tmpItemPlattform.Code);
+
+                        // The in-memory cache is cleared for this platform as well, so it stays in
+                        // step with the table after the database delete.
+                        AllItemPricesDict.Values.Where(p => p.UItemPlatformCode == tmpItemPlattform.Code).ToList().ForEach(p =>
+                        AllItemPricesDict.Remove(p.Code));
+                        foreach (NcDoNCITEMPRICE item in tmpNcDoNCITEMPRICE)
+                        {
+                            tmpDbEntityItemPrice.Save(item);
+                            if (item.Code != null && !AllItemPricesDict.ContainsKey(item.Code))
+                            {
+                                AllItemPricesDict.Add(item.Code, item);
+                            }
+                        }
+
+                    }
+
+                }
+            }
+        }
+
+        private NcDoNCITEMPRICE GetPrice(int pPriceNumber, NcDoOITM pItem, string pItemPlatformCode, NcStatischeDatenVM pStatischeDatenVM)
+        {
+            String tmpCustomerGroupValue = GetMappedSAPFieldValueByMappingName(typeof(NcDoOITM), pItem, pPriceNumber + ". Artikelpreis: Kundengruppe");
+            String tmpQuantityValue = GetMappedSAPFieldValueByMappingName(typeof(NcDoOITM), pItem, pPriceNumber + ". Artikelpreis: Ab Menge");
+            String tmpPriceValue = GetMappedSAPFieldValueByMappingName(typeof(NcDoOITM), pItem, pPriceNumber + ". Artikelpreis: Preis");
+            Double tmpQuantityDoubleValue = 0;
+            Double tmpPriceDoubleValue = 0;
+
+            if (tmpPriceValue == null)
+            {
+                tmpPriceValue = string.Empty;
+            }
+
+            // A missing "Ab Menge" value defaults to 1, so a slot with only a group and a price
+            // becomes a base-quantity price.
+            if (String.IsNullOrEmpty(tmpQuantityValue))
+            {
+                tmpQuantityValue = "1";
+            }
+            // A comma in either value selects German number format, where the comma is the decimal
+            // separator. Otherwise English format is used. For example, "12,50" parses as 12.5
+            // under de-DE, while "12.50" parses as 12.5 under en-GB.
+            IFormatProvider tmpCulture = CultureInfo.CreateSpecificCulture("en-GB");
+            if (tmpQuantityValue.Contains(',') || tmpPriceValue.Contains(','))
+            {
+                tmpCulture = CultureInfo.CreateSpecificCulture("de-DE");
+            }
+
+            // A slot is skipped when the group or price is missing, when either value does not
+            // parse, or when either value is zero or negative.
+            if (String.IsNullOrEmpty(tmpCustomerGroupValue) ||
+                String.IsNullOrEmpty(tmpPriceValue) ||
+                !Double.TryParse(tmpQuantityValue, System.Globalization.NumberStyles.Float, tmpCulture, out tmpQuantityDoubleValue) ||
+                !Double.TryParse(tmpPriceValue, System.Globalization.NumberStyles.Float, tmpCulture, out tmpPriceDoubleValue) ||
+                tmpQuantityDoubleValue <= 0 ||
+                tmpPriceDoubleValue <= 0)
+            {
+                return null;
+            }
+
+            // The group name is matched case-insensitively. The first group with that name wins,
+            // and an unknown name drops the slot.
+            NcDoOCRG tmpGroup = pStatischeDatenVM.Kundengruppen.FirstOrDefault(k => k.GroupName.ToLower() == tmpCustomerGroupValue.ToLower());
+
+            if (tmpGroup == null)
+            {
+                return null;
+            }
+            NcDoNCITEMPRICE tmpDbPriceGroupCustomer = new NcDoNCITEMPRICE();
+            tmpDbPriceGroupCustomer.InitializeDo(pItemPlatformCode);
+            tmpDbPriceGroupCustomer.UCustomerGroupCode = tmpGroup.GroupCode;
+            tmpDbPriceGroupCustomer.UPrice = tmpPriceDoubleValue;
+            tmpDbPriceGroupCustomer.UQuantityFrom = tmpQuantityDoubleValue;
+            return tmpDbPriceGroupCustomer;
+        }
+        /// <summary>
+        /// Returns 0 when the item is not found, when the price list is not on the item, or when
+        /// the DI API call throws. A 0 price is still saved as the base price by the caller.
+        /// </summary>
+        private Double GetItemPrice(NcDoOITM pItem, Int32 tmpPriceList)
+        {
+            //Artikelpreise
+            Double tmpPriceValue = 0;
+            SAPbobsCOM.Items tmpOItmObject = null;
+            try
+            {
+                tmpOItmObject = (SAPbobsCOM.Items)NcEnvironment.CompanyErstellen().GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                if (tmpOItmObject.GetByKey(pItem.ItemCode))
+                {
+                    //Artikelpreis ermitteln
+                    for (int i = 0; i < tmpOItmObject.PriceList.Count; i++)
+                    {
+                        tmpOItmObject.PriceList.SetCurrentLine(i);
+                        if (tmpOItmObject.PriceList.PriceList == tmpPriceList)
+                        {
+                            tmpPriceValue = tmpOItmObject.PriceList.Price;
+                            break;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                NcLogger.Instance.Error("Fehler beim GetItemPrice. Exception Message: " + ex.Message);
+            }
+            finally
+            {
+                // The COM object is released in finally, so it is freed even after an error.
+                NcDIAPIHelper.ComObjektFreigeben(ref tmpOItmObject);
+                NcEnvironment.CompanyErstellen();
+            }
+            return tmpPriceValue;
+        }
+        #endregion
+        #region Image
+        private void MigrateNcItemImages(NcMigrationLoggerVM pMigrationLogger, NcDoOITM pItem, List<NcDoNCITEMPLATFORM> pItemPlattforms, String pBitmapPath, NiSQLAnbieter pSQLAnbieter, ref NcStatischeDatenVM pStatischeDaten)
+        {
+            NcDbNCITEMIMAGE tmpDbNCITEMIMAGE = new NcDbNCITEMIMAGE(pSQLAnbieter);
+
+            foreach (NcDoNCITEMPLATFORM tmpItemPlattform in pItemPlattforms)
+            {
+                List<NcDoNCITEMIMAGE> tmpNewImageList = new List<NcDoNCITEMIMAGE>();
+                Boolean tmpImagesChanged = false;
+
+                // Cleanup of stored entries runs only when the missing-picture option is set.
+                if (mMigrationsdaten.FehlendeBilder)
+                {
+                    IList<NcDoNCITEMIMAGE> tmpImagesAll = tmpDbNCITEMIMAGE.BilderAbrufen(tmpItemPlattform.Code, pStatischeDaten.Sprache.SysLangCode);
+                    String tmpBildpfad = "";
+                    foreach (NcDoNCITEMIMAGE tmpDBImage in tmpImagesAll)
+                    {
+                        // Entries whose file is found neither as given, nor under the bitmap path,
+                        // nor under the item-code subfolder are deleted.
+                        if (ExistImage(pBitmapPath, tmpDBImage.UFileName, pItem.ItemCode, out tmpBildpfad) == false)
+                        {
+                            tmpDbNCITEMIMAGE.DeleteSingle(tmpDBImage);
+
+                            if (AllItemImages.Contains(tmpDBImage))
+                            {
+                                AllItemImages.Remove(tmpDBImage);
+                            }
+                        }
+                    }
+
+                    // This pass works on the same list as the first one, so an entry already
+                    // deleted there may be passed to DeleteSingle again.
+                    foreach (NcDoNCITEMIMAGE tmpDBImage in tmpImagesAll)
+                    {
+                        // An entry whose name lacks the item code is deleted only when an
+                        // identical file also exists in the item-code subfolder. In that case the
+                        // subfolder copy replaces the top-level one.
+                        if (!(tmpDBImage.UFileName.Contains(pItem.ItemCode)) && ExistDoubleImage(pBitmapPath, Path.GetFileName(tmpDBImage.UFileName), pItem.ItemCode) == true)
+                        {
+
+                            tmpDbNCITEMIMAGE.DeleteSingle(tmpDBImage);
+
+                            if (AllItemImages.Contains(tmpDBImage))
+                            {
+                                AllItemImages.Remove(tmpDBImage);
+                            }
+                        }
+                    }
+                }
+                //Bildmigration
+                foreach (NcUserFieldSelectionVM tmpFieldName in mMigrationsdaten.ImageMapping)
+                {
+                    string tmpFileName = string.Empty;
+                    //Bild-Pfad ermitteln and ggf. kopieren
+                    string tmpBildpfad = string.Empty;
+
+                    string pCopyFrom = string.Empty;
+                    string pCopyTo = String.Empty;
+
+                    GetMappedSAPFieldValueBySAPFieldName(
+                     typeof(NcDoOITM), tmpFieldName.FieldName, pItem, out tmpBildpfad, out pCopyTo);
+
+                    if (!String.IsNullOrEmpty(tmpBildpfad))
+                    {
+                        Boolean tmpBildKopiert = false;
+
+                        pCopyFrom = tmpBildpfad;
+
+                        // Field values other than "PicturName" fields are treated as relative to
+                        // the bitmap path, unless they already contain it.
+                        if (!tmpFieldName.FieldName.Contains("PicturName"))
+                        {
+                            if (!tmpBildpfad.Contains(pBitmapPath))
+                            {
+                                pCopyFrom = Path.Combine(pBitmapPath, tmpBildpfad);
+                            }
+
+                        }
+                        // The target is always the item-code subfolder, so the stored file name is
+                        // relative to the bitmap path, for example "A100\pic.jpg".
+                        pCopyTo = Path.Combine(pBitmapPath, pItem.ItemCode);
+                        //Bild in das Bilderverzeichnis des Mandanten kopieren
+                        if (CheckExistAndCopyFile(pCopyFrom, pCopyTo, pMigrationLogger, out tmpFileName, out tmpBildKopiert))
+                        {
+                            tmpFileName = Path.Combine(pItem.ItemCode, tmpFileName);
+                            if (tmpBildKopiert)
+                            {
+                                tmpImagesChanged = true;
+                            }
+                            //Wennes das Bild nicht gibt gibt es auch nichts zu speichern
+                            NcDoNCITEMIMAGE tmpItemImage = AllItemImages.FirstOrDefault(i => i.UItemPlatformCode == tmpItemPlattform.Code && i.UFileName == tmpFileName);
+                            if (tmpItemImage != null)
+                            {
+                                tmpNewImageList.Add(tmpItemImage);
+                            }
+                            else
+                            {
+                                tmpImagesChanged = true;
+                                // The order is 1-based and equals the image's position in the new
+                                // list. For example, the third image gets order 3.
+                                int tmpOrder = tmpNewImageList.Count;
+                                tmpOrder++;
+                                tmpItemImage = new NcDoNCITEMIMAGE();
+                                tmpItemImage.InitializeDo(tmpItemPlattform.Code);
+                                tmpItemImage.UFileName = tmpFileName;
+                                tmpItemImage.UItemPlatformCode = tmpItemPlattform.Code;
+                                tmpItemImage.UOrder = tmpOrder;
+                                tmpNewImageList.Add(tmpItemImage);
+                            }
+
+                        }
+                    }
+                }
+                //Wenn Bildanzahl geaendert - Update
+                if (AllItemImages.Where(i => i.UItemPlatformCode == tmpItemPlattform.Code).Count() != tmpNewImageList.Count)
+                {
+                    tmpImagesChanged = true;
+                }
+
+                if (tmpImagesChanged)
+                {
+                    // Only images that are still mapped are saved. Cached entries that are no
+                    // longer mapped are neither deleted nor removed from the cache here.
+                    foreach (NcDoNCITEMIMAGE tmpItemImage in tmpNewImageList)
+                    {
+                        tmpDbNCITEMIMAGE.Save(tmpItemImage);
+                        if (!AllItemImages.Contains(tmpItemImage))
+                        {
+                            AllItemImages.Add(tmpItemImage);
+                        }
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// The lookup order is: the name as given, then under the bitmap path, then under the
+        /// item-code subfolder. That last step is taken only when the name does not already contain
+        /// the item code. pBildPfad returns the last path that was tried, even when nothing was
+        /// found.
+        /// </summary>
+        private bool ExistImage(string pBitmapPath, String pName, String PItemCode, out string pBildPfad)
+        {
+            bool tmpreturn = false;
+            pBildPfad = pName;
+            if (File.Exists(pBildPfad))
+            {
+                return true;
+            }
+            else
+            {
+                if (!pBildPfad.Contains(PItemCode))
+                {
+                    pBildPfad = Path.Combine(pBitmapPath, pName);
+                    if (File.Exists(pBildPfad))
+                    {
+                        tmpreturn = true;
+                    }
+                    else
+                    {
+                        // Prüfen, ob Bild im Itemcode-Ordner liegt
+                        pBildPfad = Path.Combine(pBitmapPath, Path.Combine(PItemCode, pName));
+                        tmpreturn = File.Exists(pBildPfad);
+                    }
+                    return tmpreturn;
+                }
+                else
+                {
+                    pBildPfad = Path.Combine(pBitmapPath, pName);
+                    return File.Exists(pBildPfad);
+                }
+            }
+        }
+        /// <summary>
+        /// Returns true only when the file exists both directly under the bitmap path and in the
+        /// item-code subfolder, and FilesAreEqual reports the two as equal.
+        /// </summary>
+        public static bool ExistDoubleImage(string pBitmapPath, string pBildName, string PItemCode)
+        {
+            string imagepath1 = "";
+            string imagepath2 = "";
+            if (File.Exists(Path.Combine(pBitmapPath, pBildName)))
+            {
+                imagepath1 = Path.Combine(pBitmapPath, pBildName);
+            }
+            else
+            {
+                return false;
+            }
+            if (File.Exists(Path.Combine(pBitmapPath, Path.Combine(PItemCode, pBildName))))
+            {
+                imagepath2 = Path.Combine(pBitmapPath, Path.Combine(PItemCode, pBildName));
+            }
+            else
+            {
+                return false;
+            }
+            if (String.IsNullOrEmpty(imagepath2)|| String.IsNullOrEmpty(imagepath1))
+            {
+                return false;
+            }
+            FileInfo info2 = new FileInfo(imagepath2);
+            FileInfo info1 = new FileInfo(imagepath1);
+            if (FilesAreEqual(info2, info1))
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+
+        #endregion
+
+    }
+}
