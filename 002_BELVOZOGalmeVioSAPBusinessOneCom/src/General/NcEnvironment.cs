@@ -5,7 +5,6 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Programmsteuerung.Lizenz;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Programmsteuerung;
 using SAPbouiCOM;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.View;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Einstellungen;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View;

@@ -6,7 +6,6 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelliste;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.PIM;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Programmsteuerung.Lizenz;

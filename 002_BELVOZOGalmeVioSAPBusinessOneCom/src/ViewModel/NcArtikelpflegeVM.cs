@@ -1,9 +1,7 @@
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Kalkulation;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Kopieren;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Loeschen;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Artikelsperre;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Basisdaten;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bilder;
@@ -11,13 +9,9 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.CrossSel
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Dokumente;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eigenschaften;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Kategorien;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Kombi;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.MDDateien;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Preise;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Statistik;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Varianten;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Versandassistent;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Kopieren;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Loeschen;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations;

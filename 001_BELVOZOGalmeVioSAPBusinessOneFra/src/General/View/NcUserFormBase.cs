@@ -97,6 +97,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View
             // height, so the window sits above centre. Example: desktop 1200 high, form 300 high
             // gives Top 300.
             UIAPIRawForm.Top = Convert.ToInt32((SAPbouiCOM.Framework.Application.SBO_Application.Desktop.Height - UIAPIRawForm.Height) / 3);
+            VisibleAfter += NcUserFormBase_VisibleAfter;
         }
 
         /// <summary>

@@ -6,7 +6,6 @@ using System.Globalization;
 
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Attributes;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db

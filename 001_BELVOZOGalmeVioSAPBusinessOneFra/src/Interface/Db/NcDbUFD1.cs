@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.SOAP;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 

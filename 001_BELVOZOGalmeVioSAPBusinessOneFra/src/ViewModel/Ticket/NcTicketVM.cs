@@ -6,6 +6,7 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
 using GalmeVio.SAP.BusinessOne.Framework.NcWebSvc;
 using GalmeVio.SAP.BusinessOne.Framework.General.Helper;
+using TicketType = GalmeVio.SAP.BusinessOne.Framework.NcWebSvc.TicketType;
 using SAPbouiCOM;
 using System;
 using System.Collections.Generic;

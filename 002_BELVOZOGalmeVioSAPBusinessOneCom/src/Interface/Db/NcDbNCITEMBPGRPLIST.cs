@@ -5,23 +5,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 	
 	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
-	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Models;
 	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface;
-	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.User;
 	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db;
 	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do;
-	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Repo;
-	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Ui;
-	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Ui.Toolbox;
-	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Ui.Form;
-	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Ui.Dialog;
-	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Ui.Dialog.Confirmation;
-	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Ui.Dialog.Editing;
-	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Ui.Dialog.Viewing;
-	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Ui.Dialog.Handler;
-	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Ui.Dialog.Handler.Confirmation;
-	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Ui.Dialog.Handler.Editing;
-	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Ui.Dialog.Handler.Viewing;
 	using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface;
 	
 	/// <summary>

@@ -4,9 +4,7 @@ using System.Data;
 
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Exception;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.NColumn;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db;
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db

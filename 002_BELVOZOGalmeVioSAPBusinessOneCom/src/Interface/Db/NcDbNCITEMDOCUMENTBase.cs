@@ -4,7 +4,6 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using System.Data;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Logging;
 using SAPbobsCOM;
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db

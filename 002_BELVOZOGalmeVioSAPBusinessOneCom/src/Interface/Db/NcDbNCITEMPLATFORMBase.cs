@@ -2,32 +2,18 @@
 
 #region ImportingNamespaces
 
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Enums;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface.Ex;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Icons;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Menus.Form;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Gui;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Gui.Control;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Gui.Criteria;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Gui.Grid;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Gui.Search;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Gui.Template;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Database.SQLProvider;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Database.SQLProvider.B1I.SmallDB;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Translator;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Translator.SqlTables;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Events;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using SAPbouiCOM;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using DataTable = System.Data.DataTable;
 #endregion
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Base;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db;
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db

@@ -2,7 +2,6 @@ using System.Data.SqlClient;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Base;
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 {

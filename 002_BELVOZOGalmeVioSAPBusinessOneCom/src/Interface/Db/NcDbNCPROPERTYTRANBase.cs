@@ -6,12 +6,10 @@ using System.Globalization;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Utility;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Exceptions;
 
 using SAPbobsCOM;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BELVOZO.GalmeVio.Interface.SAP.BusinessOne.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Exceptions;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 using SAPbobsCOM;

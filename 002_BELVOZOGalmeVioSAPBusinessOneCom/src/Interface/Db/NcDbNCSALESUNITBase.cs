@@ -8,8 +8,6 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
     using System.Collections.Generic;
     using System.Data;
     using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
-    using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface.UI;
-    using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Exceptions;
     using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db;
     using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 	#endregion

@@ -1,6 +1,5 @@
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Settings;
 using System;
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db

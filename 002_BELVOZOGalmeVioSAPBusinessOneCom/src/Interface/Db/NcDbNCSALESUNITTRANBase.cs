@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Data;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;

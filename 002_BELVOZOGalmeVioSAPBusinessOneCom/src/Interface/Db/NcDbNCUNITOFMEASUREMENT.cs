@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Exceptions;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do;

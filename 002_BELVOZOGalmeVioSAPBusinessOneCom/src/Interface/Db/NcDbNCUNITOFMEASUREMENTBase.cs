@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Exceptions;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do;

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Exceptions;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Logging;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 using System.Globalization;
 

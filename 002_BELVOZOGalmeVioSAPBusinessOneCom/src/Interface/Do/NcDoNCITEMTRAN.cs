@@ -1,12 +1,8 @@
 #region Using Directives
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do.DAC;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Dac;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Exceptions;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.UI.Db;
 #endregion Using Directives
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do
 {

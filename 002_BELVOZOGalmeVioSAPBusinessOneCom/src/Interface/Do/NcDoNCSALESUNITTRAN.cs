@@ -1,9 +1,6 @@
 #region Using Directives
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do.DAC;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Dac;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.UI.Db;
 #endregion Using Directives
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do

@@ -1,12 +1,7 @@
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do.DAC;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.DiApi.Service;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Dac;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Exceptions;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.UI.Db.Service;
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do
 {
 	/// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Utils;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Return;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework;
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do

@@ -2,7 +2,6 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding.Grid;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Util.Images;
 using SAPbouiCOM.Framework;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Localisation;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding.Grid;
 using SAPbouiCOM.Framework;

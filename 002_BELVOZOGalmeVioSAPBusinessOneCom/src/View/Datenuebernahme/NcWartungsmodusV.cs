@@ -1,7 +1,5 @@
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Localisation;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Util;
 using SAPbouiCOM;
 using SAPbouiCOM.Framework;
 using System;

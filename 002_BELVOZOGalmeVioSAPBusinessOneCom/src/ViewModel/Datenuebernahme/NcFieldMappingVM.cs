@@ -1,4 +1,3 @@
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Common;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
 using System;
 

@@ -7,7 +7,6 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Collections;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Business;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 

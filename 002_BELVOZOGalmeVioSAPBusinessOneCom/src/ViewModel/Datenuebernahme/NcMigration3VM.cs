@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Model;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Datenuebernahme;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
@@ -11,7 +10,6 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Collections;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.BusinessLayer.General;
 using SAPbobsCOM;
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme

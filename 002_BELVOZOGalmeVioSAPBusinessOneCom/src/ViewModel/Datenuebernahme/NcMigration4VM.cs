@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Model;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Datenuebernahme;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Collections;

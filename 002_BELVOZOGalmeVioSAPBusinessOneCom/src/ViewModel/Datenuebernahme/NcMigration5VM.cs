@@ -1,5 +1,3 @@
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Collections;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Common;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;

@@ -4,7 +4,6 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Collections;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Business;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations;

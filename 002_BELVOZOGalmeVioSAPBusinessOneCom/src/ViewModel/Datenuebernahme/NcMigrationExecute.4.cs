@@ -6,15 +6,11 @@ using System.IO;
 using System.Linq;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Enum;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Msg;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Datenuebernahme;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Diagnose;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Mvvm.Nachrichten;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Resources.Text;
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
 {
     public partial class NcMigrationExecute

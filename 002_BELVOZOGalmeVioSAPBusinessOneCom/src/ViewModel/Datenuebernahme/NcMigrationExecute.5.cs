@@ -1,17 +1,7 @@
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Constant;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Contract.OBJECTS;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.InventoryWorkbench.SAPExtensions;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Diagnose;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Application.Tools.MigrationDatenuebernahme.BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Caption;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enum;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Messaging;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Common.Asset;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Common.Exceptions;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Constant;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 using SAPbobsCOM;

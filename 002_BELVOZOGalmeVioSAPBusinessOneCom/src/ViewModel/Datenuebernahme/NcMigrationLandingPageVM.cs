@@ -1,6 +1,4 @@
 using SAPbouiCOM;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Enumeration;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.View.Form;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Datenuebernahme;

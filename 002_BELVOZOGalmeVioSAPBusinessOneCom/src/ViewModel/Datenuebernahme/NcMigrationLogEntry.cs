@@ -1,7 +1,6 @@
 using System;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.SapCom;
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
 {

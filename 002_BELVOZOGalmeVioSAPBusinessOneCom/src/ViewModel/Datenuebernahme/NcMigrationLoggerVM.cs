@@ -6,19 +6,14 @@ using System.Collections.Generic;
 using SAPbobsCOM;
 using SAPbouiCOM;
 
-using BELVOZO.GalmeVio.Framework.SAP.BusinessOne;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Logging;
-using BELVOZO.GalmeVio.Framework.SAP.BusinessOne.Forms;
-using BELVOZO.GalmeVio.Framework.SAP.BusinessOne.UserFields;
-using BELVOZO.GalmeVio.Framework.SAP.BusinessOne.UserFields.Attributes;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Collections;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Extensions;
+using NcEnvironment = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.NcEnvironment;
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
 {

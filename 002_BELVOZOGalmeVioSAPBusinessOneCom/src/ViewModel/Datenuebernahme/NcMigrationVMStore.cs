@@ -1,26 +1,16 @@
 using System;
 using SAPbobsCOM;
-using BELVOZO.GalmeVio.Framework.SAP.BusinessOne;
-using BELVOZO.GalmeVio.Framework.SAP.BusinessOne.UserFields;
-using BELVOZO.GalmeVio.Framework.SAP.BusinessOne.UserFields.Attributes;
-using BELVOZO.GalmeVio.Framework.SAP.BusinessOne.Forms;
-using BELVOZO.GalmeVio.Framework.SAP.BusinessOne.Xml;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ProxyAssemblies;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Logging;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.View;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Collections;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Exceptions;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Query;
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
 {

@@ -5,20 +5,13 @@ using System.Linq;
 using System.Data;
 using System.Windows.Input;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Businesslogic;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Businesslogic.General.Web;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Events;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Exceptions;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Connections;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Businesslogic.Dictionary;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Businesslogic;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Collections;
 
 

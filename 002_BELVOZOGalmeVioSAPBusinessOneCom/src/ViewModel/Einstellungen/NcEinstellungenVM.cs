@@ -1,20 +1,10 @@
 using System.ComponentModel;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.BusinessObject.General;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Event;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Options;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Options.Access;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Options.General.Enumeration.Method;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Options.General.Enumeration.Variable;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Options.General.Variable;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.ViewModel;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCImageMover;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Main.View.Imagemover;
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
 {

@@ -9,7 +9,6 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Collections;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Interface.Business;
 
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface;
@@ -17,7 +16,6 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Interface;
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Registrierung
 {

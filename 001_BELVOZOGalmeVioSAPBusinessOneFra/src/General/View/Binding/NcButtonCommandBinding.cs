@@ -11,6 +11,21 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
     {
         public ICommand Command { get; private set; }
 
+        public NcButtonCommandBinding(NcUserFormBase pForm, SAPbouiCOM.Button pControl, ViewModel.NcBaseVM pVM, string pVMPropertyName)
+            : base(pForm, pControl, pControl.Item, pVM, pVMPropertyName)
+        {
+            this.RegisterCommand();
+            this.SetCanExecute();
+            pControl.ClickAfter += this.Control_ClickAfter;
+        }
+
+        public override void ReleaseBinding()
+        {
+            base.ReleaseBinding();
+            this.UnRegisterCommand();
+            ((SAPbouiCOM.Button)this.Control).ClickAfter -= this.Control_ClickAfter;
+        }
+
         private void Command_CanExecuteChanged(object sender, System.EventArgs e)
         {
             this.SetCanExecute();

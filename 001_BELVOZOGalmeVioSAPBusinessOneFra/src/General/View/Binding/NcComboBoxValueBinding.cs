@@ -13,6 +13,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
     {
         public NcComboBoxValueBinding(NcUserFormBase pForm, SAPbouiCOM.ComboBox pControl, ViewModel.NcBaseVM pVM, string pVMPropertyName) : base(pForm, pControl, pControl.Item, pVM, pVMPropertyName)
         {
+            pControl.ComboSelectAfter += ControlValueChanged;
+        }
+
+        public override void ReleaseBinding()
+        {
+            base.ReleaseBinding();
+            (Control as SAPbouiCOM.ComboBox).ComboSelectAfter -= ControlValueChanged;
         }
 
         protected void ControlValueChanged(object sboObject, SAPbouiCOM.SBOItemEventArg pVal)
@@ -31,6 +38,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
         public override async Task BindControlAsync()
         {
             await base.BindControlAsync();
+            SetValue();
         }
 
         protected override void SetVMPropertyValue(object pValue)

@@ -13,6 +13,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
         public NcEditTextValueBinding(NcUserFormBase pForm, SAPbouiCOM.EditText pControl, NcBaseVM pVM, string pVMPropertyName) 
                                      : base(pForm, pControl, pControl.DataBind, pVM, pVMPropertyName)
         {
+            pControl.KeyDownAfter += NcEditTextValueBinding_KeyDownAfter;
+        }
+
+        public override void ReleaseBinding()
+        {
+            base.ReleaseBinding();
+            (Control as SAPbouiCOM.EditText).KeyDownAfter -= NcEditTextValueBinding_KeyDownAfter;
         }
 
         public async Task BindBaseControlAsync()

@@ -13,6 +13,29 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
         /// </summary>
         private int mCurrentRowIndex = -1;
 
+        public NcGridSelectedRowBinding(NcUserFormBase pForm, SAPbouiCOM.Grid pControl, ViewModel.NcBaseVM pVM, string pVMPropertyName)
+            : base(pForm, pControl, pControl.Item, pVM, pVMPropertyName)
+        {
+            pControl.ClickAfter += GridControlValueChanged;
+            NcGridValuesBinding tmpGridValuesBinding = GetGridValueBinding();
+            if (tmpGridValuesBinding != null)
+            {
+                tmpGridValuesBinding.RowsChangedEvent += GridValuesBinding_RowsChangedEvent;
+            }
+            SetGridSelectedRow();
+        }
+
+        public override void ReleaseBinding()
+        {
+            base.ReleaseBinding();
+            ((SAPbouiCOM.Grid)Control).ClickAfter -= GridControlValueChanged;
+            NcGridValuesBinding tmpGridValuesBinding = GetGridValueBinding();
+            if (tmpGridValuesBinding != null)
+            {
+                tmpGridValuesBinding.RowsChangedEvent -= GridValuesBinding_RowsChangedEvent;
+            }
+        }
+
         protected void ControlValueChanged(object sboObject, SAPbouiCOM.SBOItemEventArg pVal)
         {
             try

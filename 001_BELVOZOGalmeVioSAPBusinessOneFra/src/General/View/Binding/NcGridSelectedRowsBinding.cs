@@ -22,6 +22,28 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
         /// </summary>
         private SBOItemEventArg tmpVal;
 
+        public NcGridSelectedRowsBinding(NcUserFormBase pForm, SAPbouiCOM.Grid pControl, ViewModel.NcBaseVM pVM, string pVMPropertyName)
+            : base(pForm, pControl, pControl.Item, pVM, pVMPropertyName)
+        {
+            pControl.ClickAfter += ControlValueChanged;
+            NcGridValuesBinding tmpGridValuesBinding = GetGridValueBinding();
+            if (tmpGridValuesBinding != null)
+            {
+                tmpGridValuesBinding.RowsChangedEvent += GridValuesBinding_RowsChangedEvent;
+            }
+        }
+
+        public override void ReleaseBinding()
+        {
+            base.ReleaseBinding();
+            ((SAPbouiCOM.Grid)Control).ClickAfter -= ControlValueChanged;
+            NcGridValuesBinding tmpGridValuesBinding = GetGridValueBinding();
+            if (tmpGridValuesBinding != null)
+            {
+                tmpGridValuesBinding.RowsChangedEvent -= GridValuesBinding_RowsChangedEvent;
+            }
+        }
+
         /// <summary>
         ///   Passes the event params to VM, when the event is raised.
         /// </summary>

@@ -16,6 +16,21 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
         public ICommand Command { get; private set; }
         private System.Collections.Generic.List<NcGridBaseColumn> mGridColumns;
 
+        public NcGridSortCommandBinding(NcUserFormBase pForm, SAPbouiCOM.Grid pControl, ViewModel.NcBaseVM pVM, string pVMPropertyName, List<NcGridBaseColumn> pGridColumns)
+            : base(pForm, pControl, pControl.Item, pVM, pVMPropertyName)
+        {
+            this.mGridColumns = pGridColumns;
+            this.RegisterCommand();
+            pControl.ClickBefore += this.Control_ClickBefore;
+        }
+
+        public override void ReleaseBinding()
+        {
+            base.ReleaseBinding();
+            this.UnRegisterCommand();
+            ((SAPbouiCOM.Grid)this.Control).ClickBefore -= this.Control_ClickBefore;
+        }
+
         private void Command_CanExecuteChanged(object sender, System.EventArgs e)
         {
             this.SetCanExecute();

@@ -35,6 +35,20 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
         public List<NcGridBaseColumn> GridColumns { get; set; }
         public IEnumerable ObservableCollection { get; set; }
 
+        public NcGridValuesBinding(NcUserFormBase pForm, SAPbouiCOM.Grid pControl, NcBaseVM pVM, string pVMPropertyName, List<NcGridBaseColumn> pGridColumns)
+            : base(pForm, pControl, pControl.Item, pVM, pVMPropertyName)
+        {
+            GridColumns = pGridColumns;
+            pControl.ClickAfter += Grid_ClickAfter;
+        }
+
+        public override void ReleaseBinding()
+        {
+            base.ReleaseBinding();
+            UnRegisterObservableCollection();
+            ((SAPbouiCOM.Grid)Control).ClickAfter -= Grid_ClickAfter;
+        }
+
         /// <summary>
         /// Observable-Collection-Änderungen im VM-Property auswerten und in Datatable speichern
         /// </summary>

@@ -40,6 +40,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
         {
             await BindPropertyToControlAsync();
             SetUserDataSourceValue();
+            if (Control is SAPbouiCOM.EditText) ((SAPbouiCOM.EditText)Control).ValidateAfter += ControlValueChanged;
+            if (Control is SAPbouiCOM.CheckBox) ((SAPbouiCOM.CheckBox)Control).PressedAfter += ControlValueChanged;
+        }
+
+        public override void ReleaseBinding()
+        {
+            base.ReleaseBinding();
+            if (Control is SAPbouiCOM.EditText) ((SAPbouiCOM.EditText)Control).ValidateAfter -= ControlValueChanged;
+            if (Control is SAPbouiCOM.CheckBox) ((SAPbouiCOM.CheckBox)Control).PressedAfter -= ControlValueChanged;
         }
 
         /// <summary>

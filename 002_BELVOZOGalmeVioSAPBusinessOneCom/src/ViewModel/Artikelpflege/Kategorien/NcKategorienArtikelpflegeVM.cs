@@ -1,11 +1,9 @@
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Chache;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Collections;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Db.Sql;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface;

@@ -8,17 +8,10 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Collections;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Constants;
-using BELVOZO.GalmeVio.SBelvoZo.Util.Log;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Extensions;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Common;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.DbInterface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Collection;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Exceptions;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View;
 

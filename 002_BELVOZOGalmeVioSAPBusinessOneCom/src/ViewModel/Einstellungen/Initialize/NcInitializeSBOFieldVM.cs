@@ -6,15 +6,12 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Collections;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Common;
 using SAPbobsCOM;
 using System.Globalization;
 using System.Windows.Input;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Interface;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper.GuiHelper;
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Initialize
 {

@@ -5,7 +5,6 @@ using System.Windows.Input;
 
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.Zusammenfuehren;
 
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Application.Wizards.ComBo;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Collections;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
@@ -20,13 +19,9 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations;
 using SAPbouiCOM;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Enum;
 using SAPbouiCOM.Framework;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Kopieren;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zusammenfuehren;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Tools;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Tools;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Exceptions;
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Kopieren
 {

@@ -1,17 +1,12 @@
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.Interface;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Mediator;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Collections;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Settings;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel.Navigation;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel.Tree;
 using System;
 using System.Collections.Generic;
 using System.Linq;

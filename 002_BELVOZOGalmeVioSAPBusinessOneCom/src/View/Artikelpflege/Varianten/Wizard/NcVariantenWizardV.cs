@@ -1,4 +1,3 @@
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Model.Artikelpflege.Varianten.Wizard;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Varianten.Wizard;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View;

@@ -3,7 +3,6 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Collections;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Comparer;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations;

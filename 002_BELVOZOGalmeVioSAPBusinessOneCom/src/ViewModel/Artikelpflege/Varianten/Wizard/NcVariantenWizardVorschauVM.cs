@@ -1,6 +1,5 @@
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Collections;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.NcSBOFunctions.BOFunctions;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
 using SAPbouiCOM;
@@ -11,12 +10,9 @@ using System.Windows.Input;
 using SAPbobsCOM;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
-using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Multilingualisierung;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Tables;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Constants;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Initialize;
 
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Varianten.Wizard

@@ -6,7 +6,6 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View;
-using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.XML;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
 using SAPbouiCOM.Framework;

@@ -3,11 +3,19 @@ using System.Linq;
 using System.Windows.Forms;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 
-namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper
+namespace GalmeVio.SAP.BusinessOne.Framework.General.Helper
 {
     public static class NcFileHelper
     {
-        internal static List<string> GetFilesFromDialog(string pFilter)
+        /// <summary>
+        /// Dateiauswahl ohne Filter (alle Dateien).
+        /// </summary>
+        public static List<string> GetFilesFromDialog()
+        {
+            return GetFilesFromDialog("Alle Dateien|*.*");
+        }
+
+        public static List<string> GetFilesFromDialog(string pFilter)
         {
             OpenFileDialog tmpDialog = new OpenFileDialog();
             tmpDialog.Multiselect = true;

@@ -1,7 +1,7 @@
 using System;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
 
-namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper
+namespace GalmeVio.SAP.BusinessOne.Framework.General.Helper
 {
     public static class NcBrowserAccessHelper
     {
