@@ -526,7 +526,7 @@ CREATE TABLE IF NOT EXISTS "CUFD" (
   "NotNull" VARCHAR(1),
   "IndexID" VARCHAR(1),
   "RTable" VARCHAR(20),
-  "RField" VARCHAR(50),
+  "RField" INT,
   "Action" VARCHAR(1),
   "Sys" VARCHAR(1),
   "DfltDate" DATETIME,
@@ -542,4 +542,11 @@ CREATE TABLE IF NOT EXISTS "UFD1" (
   "Descr" VARCHAR(254),
   "FldDate" DATETIME,
   PRIMARY KEY ("TableID", "FieldID", "IndexID")
+);
+CREATE TABLE IF NOT EXISTS "ITM1" (
+  "ItemCode" VARCHAR(50) NOT NULL,
+  "PriceList" INT NOT NULL,
+  "Price" DECIMAL(21,6),
+  "Currency" VARCHAR(3),
+  PRIMARY KEY ("ItemCode", "PriceList")
 );

@@ -25,7 +25,12 @@ namespace SAPbobsCOM
     /// tables from ClientTables.sql; every session takes quoted names and literal strings as the
     /// client's database does.
     /// </summary>
-    public class Company
+    public interface ICompany
+    {
+        object GetBusinessObject(BoObjectTypes pType);
+    }
+
+    public class Company : ICompany
     {
         private readonly string mConnectionString;
         private MySqlConnection mConnection;
@@ -111,6 +116,12 @@ namespace SAPbobsCOM
         }
 
         public string GetNewObjectCode() { return NewObjectCode; }
+
+        public void GetNewObjectCode(out string pCode) { pCode = NewObjectCode; }
+
+        public CompanyService GetCompanyService() { return new CompanyService(this); }
+
+        public UserTables UserTables { get { return new UserTables(this); } }
 
         internal int SetError(int pCode, string pDescription)
         {

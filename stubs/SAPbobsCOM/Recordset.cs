@@ -19,7 +19,7 @@ namespace SAPbobsCOM
         internal Recordset(Company pCompany)
         {
             mCompany = pCompany;
-            Fields = new Fields(this);
+            Fields = new Fields(() => mNames.Count, i => new Field(mNames[i], () => Value(i), null));
         }
 
         public Fields Fields { get; private set; }
@@ -31,6 +31,8 @@ namespace SAPbobsCOM
         public void MoveFirst() { mPosition = 0; }
 
         internal List<string> Names { get { return mNames; } }
+
+        internal object[] Row { get { return EoF ? null : mRows[mPosition]; } }
         internal object Value(int pIndex) { return EoF ? null : mRows[mPosition][pIndex]; }
 
         /// <summary>
@@ -128,37 +130,4 @@ namespace SAPbobsCOM
         }
     }
 
-    public class Fields
-    {
-        private readonly Recordset mRecordset;
-
-        internal Fields(Recordset pRecordset) { mRecordset = pRecordset; }
-
-        public int Count { get { return mRecordset.Names.Count; } }
-
-        public Field Item(object pIndex)
-        {
-            int tmpIndex = pIndex is string ? mRecordset.Names.FindIndex(n => string.Equals(n, (string)pIndex, StringComparison.OrdinalIgnoreCase)) : Convert.ToInt32(pIndex);
-            if (tmpIndex < 0 || tmpIndex >= Count)
-            {
-                throw new ArgumentException("Feld nicht gefunden: " + pIndex);
-            }
-            return new Field(mRecordset, tmpIndex);
-        }
-    }
-
-    public class Field
-    {
-        private readonly Recordset mRecordset;
-        private readonly int mIndex;
-
-        internal Field(Recordset pRecordset, int pIndex)
-        {
-            mRecordset = pRecordset;
-            mIndex = pIndex;
-        }
-
-        public string Name { get { return mRecordset.Names[mIndex]; } }
-        public object Value { get { return mRecordset.Value(mIndex) ?? string.Empty; } }
-    }
 }

@@ -318,6 +318,7 @@ namespace SAPbouiCOM
 
         public ValidValues ValidValues { get; private set; }
         public BoExpandType ExpandType { get; set; }
+        public bool Active { get; set; }
 
         public string Value
         {

@@ -25,8 +25,6 @@ namespace SAPbouiCOM
 
     public enum BoSearchKey { psk_Index = 0, psk_ByValue = 1, psk_ByDescription = 2 }
 
-    public enum BoSuppLangs { ln_English = 3, ln_German = 9 }
-
     public enum BoTextStyle { ts_PLAIN = 0, ts_BOLD = 1, ts_ITALIC = 2, ts_UNDERLINE = 4, bost_Bold = ts_BOLD }
 
     public enum BoFormMode { fm_OK_MODE = 1, fm_UPDATE_MODE = 2, fm_ADD_MODE = 3, fm_FIND_MODE = 0 }

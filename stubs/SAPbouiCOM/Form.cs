@@ -132,6 +132,7 @@ namespace SAPbouiCOM
             UniqueID = pUID;
             Enabled = true;
             Visible = true;
+            Description = string.Empty;
             Width = 80;
             Height = 15;
             Specific = ItemSpecific.Create(pType, this);
@@ -151,6 +152,9 @@ namespace SAPbouiCOM
         public int ToPane { get; set; }
         public bool AffectsFormMode { get; set; }
         public int TextStyle { get; set; }
+        public int FontSize { get; set; }
+        public int ForeColor { get; set; }
+        public bool DisplayDesc { get; set; }
 
         /// <summary>Shown at the form's current pane (panes 0 are shown on every pane).</summary>
         internal bool OnPane

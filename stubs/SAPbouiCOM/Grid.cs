@@ -43,6 +43,9 @@ namespace SAPbouiCOM
 
         public void AutoResizeColumns() { }
 
+        /// <summary>The data-table row shown in a grid row (the grid neither sorts nor groups).</summary>
+        public int GetDataTableRowIndex(int pRow) { return pRow; }
+
         internal override void UserClick(int pRow, string pColUID, BoModifiersEnum pModifiers)
         {
             if (!Item.Enabled)

@@ -220,6 +220,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General
                 sLicenseStatus = sLicenseHelper.LicenseRequest(NcLicenseHelper.NeLicenseRequestType.ModuleCheck, sLicenseStatus);
                 if (sLicenseStatus.MessageCode != 0)
                 {
+                    // The refused status is kept, so the start goes on without the licensed menus.
+                    LicenseStatus = sLicenseStatus;
                     MessageBox("Fehler bei der Lizenzprüfung der ComSuite:\n" + sLicenseStatus.Message, Framework.Common.Enumerations.NeMessageBoxType.OkButton);
                     // Codes from 10 up end the whole client process after the user confirms the
                     // message; codes from 1 to 9 only show the message and keep running.

@@ -143,6 +143,21 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Programmsteuerung
 			return -1;
 		}
 
+		/// <summary>
+		/// Meldet die Menü-, Rechtsklick- und Anwendungsereignisse des Clients an; ein zweiter Aufruf
+		/// meldet sie nicht doppelt an.
+		/// </summary>
+		private void AnwendungsEventsRegistrieren()
+		{
+			SAPbouiCOM.Application tmpApplication = Framework.General.NcEnvironment.SboApp;
+			tmpApplication.MenuEvent -= SboApp_MenuEvent;
+			tmpApplication.MenuEvent += SboApp_MenuEvent;
+			tmpApplication.RightClickEvent -= SboApp_RightClickEvent;
+			tmpApplication.RightClickEvent += SboApp_RightClickEvent;
+			tmpApplication.AppEvent -= SBO_Application_AppEvent;
+			tmpApplication.AppEvent += SBO_Application_AppEvent;
+		}
+
 		private void StartUpShutDown_ShutdownEvent()
 		{
 			HauptmenueEintraegeEntfernen();

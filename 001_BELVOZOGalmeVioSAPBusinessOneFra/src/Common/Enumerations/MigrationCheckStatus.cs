@@ -8,6 +8,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations
         Unchecked = 0, // Migration noch nicht durchgeführt.
         InProgress = 1, // Migration läuft.
         Failed = 2, // Migration Fehlgeschlagen.
-        Passed = 3 // Migration erfolgreich durchgeführt.
+        Passed = 3, // Migration erfolgreich durchgeführt.
+
+        // Names used for the same states.
+        None = Unchecked,
+        Completed = Passed,
+        Succesfull = Passed,
+        OK = Passed
     }
 }

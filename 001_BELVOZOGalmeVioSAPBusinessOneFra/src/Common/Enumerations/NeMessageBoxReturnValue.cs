@@ -9,6 +9,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations
         Yes = 1,
         No = 2,
         Cancel = 3,
-        Ticket = 4
+        Ticket = 4,
+
+        // Names used for the same answers.
+        Ok = OK,
+        YES = Yes,
+        Primary_Yes = Yes,
+        Abort = Cancel
     }
 }

@@ -8,6 +8,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations
         NotStarted = 0,
         InProgress = 1,
         Successful = 2,
-        Failed = 3
+        Failed = 3,
+
+        // Names used for the same states.
+        Ende = Successful,
+        Fehler = Failed
     }
 }

@@ -206,6 +206,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View
         }
 
         /// <summary>
+        ///   Asynchrone Methode Bindung am Form für die Property "Updating" des ViewModels
+        /// </summary>
+        public async Task BindFormFreezeValueAsync(NcBaseVM pVM)
+        {
+            await BindFormFreezeValueAsync(pVM, nameof(NcBaseVM.Updating));
+        }
+
+        /// <summary>
         /// Despite the name this runs synchronously and does no binding work up front.
         /// </summary>
         public void BindFormCloseEventAsync(NcBaseVM pVM)

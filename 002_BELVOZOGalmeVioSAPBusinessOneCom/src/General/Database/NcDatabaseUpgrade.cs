@@ -7,6 +7,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Database
 	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations;
 	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
 	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
+	using NcEnvironment = BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.NcEnvironment;
 	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface;
 	using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface;

@@ -11,7 +11,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper
         /// </summary>
         /// <param name="pValue">Wert</param>
         /// <returns>DB-String der Datenquelle</returns>
-        public static string DataSourceToDBString(NeDataSource pValue)
+        public static string DataSourceToDBString(this NeDataSource pValue)
         {
             // Invisible and unknown values are stored as an empty string, which reads back as
             // Invisible.
@@ -36,7 +36,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper
         /// </summary>
         /// <param name="pValue">Wert</param>
         /// <returns>NeDataSource-Datenquelle</returns>
-        public static NeDataSource DBStringToDataSource(string pValue)
+        public static NeDataSource DBStringToDataSource(this string pValue)
         {
             if (string.IsNullOrEmpty(pValue))
             {
@@ -67,7 +67,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper
         /// <param name="pObjekt">Aktuelles Objekt mit der gesetzten Datenquelle</param>
         /// <param name="pDataSourcePropertyNameExpression">Datenquelle-Property-Expression</param>
         /// <returns>NeDataSource-Datenquelle oder null, falls pObjekt=null</returns>
-        public static NeDataSource? DBStringToDataSource<T>(T pObjekt,
+        public static NeDataSource? DBStringToDataSource<T>(this T pObjekt,
                                                             Expression<System.Func<T, string>> pDataSourcePropertyNameExpression)
         {
             if (pObjekt == null)
@@ -113,7 +113,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper
         /// <param name="pWertExpression">Expression für das Feld</param>
         /// <param name="pPropertyName">Name der Property</param>
         /// <returns>Ausgabewert oder Referenz</returns>
-        public static S GetPropertyValue<T, S>(T pAktuellesObjekt,
+        public static S GetPropertyValue<T, S>(this T pAktuellesObjekt,
                                                T pStandardPlattformObjekt,
                                                T pMasterObjekt,
                                                T pMasterStandardPlattformObjekt,

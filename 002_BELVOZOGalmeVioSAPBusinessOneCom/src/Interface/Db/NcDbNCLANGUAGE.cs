@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using DataTable = System.Data.DataTable;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
 using SAPbouiCOM;

@@ -420,7 +420,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             }
             // OriginalValues is dereferenced for every field comparison, so it must be non-null
             // here.
-            NcDoOPLN vOriginalValues = pDo.OriginalValues;
+            NcDoOPLN vOriginalValues = (NcDoOPLN)pDo.OriginalValues;
             string vSQLStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 
             // A field is written only when it is non-null and differs from the original. Setting a
@@ -600,7 +600,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             }
             else
             {
-                vOriginalValues = pDo.OriginalValues;
+                vOriginalValues = (NcDoOPLN)pDo.OriginalValues;
             }
 
             // Every key condition is appended with a trailing "AND ", and the last one is cut

@@ -1,11 +1,13 @@
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
 {
     using System;
+    using System.Collections.Generic;
     using System.IO;
     using System.Threading.Tasks;
     using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View;
     using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelliste;
     using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
+    using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding.Grid;
     using SAPbouiCOM.Framework;
     using Windows = System.Windows;
 
@@ -46,21 +48,32 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
         #endregion
         #region public
         /// <summary>
-        /// Property and command names are plain strings, so renaming a view model member breaks the
-        /// binding without a compile error.
+        /// Binds the search fields, the result grid with its selected row and header sort, and the
+        /// item commands.
         /// </summary>
         public override async Task BindControlsAsync()
         {
-            await BindCheckBoxValueAsync(this.cbVariantenAnzeigen, this.mArtikellisteVM, "IsVariantDisplayed");
+            await BindCheckBoxValueAsync(this.cbVariantenAnzeigen, this.mArtikellisteVM, nameof(NcArtikellisteVM.VariantenAnzeigen));
             // The result-count limit is bound through an edit text, so the view model receives
             // whatever the user typed.
-            await BindEditTextValueAsync(this.etxtAnzahlSuchergebnisse, this.mArtikellisteVM, "SearchResultCountLimit");
-            await BindEditTextValueAsync(this.etxtSuchtext, this.mArtikellisteVM, "SearchText");
-            await BindGridValuesAsync(this.grdArtikel, this.mArtikellisteVM, "Results");
-            this.BindButtonCommand(this.btnSuchen, this.mArtikellisteVM, "SearchCmd");
-            this.BindButtonCommand(this.btnArtikelOeffnen, this.mArtikellisteVM, "OpenItemCmd");
-            this.BindButtonCommand(this.btnArtikelKopieren, this.mArtikellisteVM, "CopyItemCmd");
-            this.BindButtonCommand(this.btnArtikelLoeschen, this.mArtikellisteVM, "DeleteItemCmd");
+            await BindEditTextValueAsync(this.etxtAnzahlSuchergebnisse, this.mArtikellisteVM, nameof(NcArtikellisteVM.AnzahlSuchergebnisse));
+            await BindEditTextValueAsync(this.etxtSuchtext, this.mArtikellisteVM, nameof(NcArtikellisteVM.Suchtext));
+            var tmpSpalten = new List<NcGridBaseColumn>
+            {
+                new NcGridEditTextColumn(nameof(NcArtikelVM.ItemCode), "Artikelnummer"),
+                new NcGridEditTextColumn(nameof(NcArtikelVM.SAPBezeichnung), "Bezeichnung SAP"),
+                new NcGridEditTextColumn(nameof(NcArtikelVM.ComSuiteBezeichnung), "Bezeichnung ComSuite"),
+                new NcGridEditTextColumn(nameof(NcArtikelVM.SAPEAN), "EAN SAP"),
+                new NcGridEditTextColumn(nameof(NcArtikelVM.ComSuiteEAN), "EAN ComSuite"),
+                new NcGridEditTextColumn(nameof(NcArtikelVM.MasterItemCode), "Master-Artikel")
+            };
+            await BindGridValuesAsync(this.grdArtikel, this.mArtikellisteVM, nameof(NcArtikellisteVM.ArtikelListe), tmpSpalten);
+            BindGridSelectedRow(this.grdArtikel, this.mArtikellisteVM, nameof(NcArtikellisteVM.SelectedArtikel));
+            BindGridSortCommand(this.grdArtikel, this.mArtikellisteVM, nameof(NcArtikellisteVM.GridSortCommand), tmpSpalten);
+            this.BindButtonCommand(this.btnSuchen, this.mArtikellisteVM, nameof(NcArtikellisteVM.SearchItemCommand));
+            this.BindButtonCommand(this.btnArtikelOeffnen, this.mArtikellisteVM, nameof(NcArtikellisteVM.OpenItemCommand));
+            this.BindButtonCommand(this.btnArtikelKopieren, this.mArtikellisteVM, nameof(NcArtikellisteVM.CopyItemCommand));
+            this.BindButtonCommand(this.btnArtikelLoeschen, this.mArtikellisteVM, nameof(NcArtikellisteVM.DeleteItemCommand));
         }
         #endregion
 
@@ -117,6 +130,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
         /// </summary>
         public override void OnInitializeFormEvents()
         {
+            this.grdArtikel.DoubleClickBefore += this.grdItems_DoubleClickBefore;
         }
 
         private void grdDokumente_DoubleClickBefore(object sboObject, SAPbouiCOM.SBOItemEventArg pVal, out bool BubbleEvent)

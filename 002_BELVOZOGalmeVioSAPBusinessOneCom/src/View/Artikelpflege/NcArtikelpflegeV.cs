@@ -663,7 +663,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
 
 
         List<NcGridBaseColumn> lGridColumnsArtikelKategorien = new List<NcGridBaseColumn>();
-        NcGridEditTextColumn lSpalteID = new NcGridEditTextColumn(nameof(lLevelVM.KategorieID), "ID", SAPbouiCOM.BoFieldsType.ft_AlphaNumeric, 254);
+        NcGridEditTextColumn lSpalteID = new NcGridEditTextColumn(nameof(lZugeordneteKategorieVM.KategorieID), "ID", SAPbouiCOM.BoFieldsType.ft_AlphaNumeric, 254);
         NcGridEditTextColumn lSpalteName = new NcGridEditTextColumn(nameof(lLevelVM.BreadCrumb), "Kategorie", SAPbouiCOM.BoFieldsType.ft_AlphaNumeric, 254);
         lGridColumnsArtikelKategorien.Add(lSpalteID);
         lGridColumnsArtikelKategorien.Add(lSpalteName);
@@ -688,13 +688,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
 
     /// <summary>
     /// Sets or clears the "taken over from platform" caption. The event that calls this can fire
-    /// after the form has closed, and Alive prevents the form from being touched then.
+    /// after the form has closed, and the visibility check prevents the form from being touched then.
     /// </summary>
     private void KategoreinUebernahmePruefen()
     {
       try
       {
-        if (!this.Alive)
+        if (!this.UIAPIRawForm.Visible)
         {
           return;
         }

@@ -48,7 +48,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Einstellungen
             this.BindButtonCommand(this.btnCancel, this.mVM, nameof(NcEigenschaftenTypUmwandelnVM.CancelCmd));
             // Valid values must be bound before the selected value, otherwise the combo box cannot
             // accept the initial selection.
-            this.BindComboBoxValidValues(this.cbxEigenschaftsTyp, this.mVM, nameof(NcEigenschaftenTypUmwandelnVM.EigenschaftsTypen), setInitialValue: true);
+            this.BindComboBoxValidValues(this.cbxEigenschaftsTyp, this.mVM, nameof(NcEigenschaftenTypUmwandelnVM.EigenschaftsTypen));
             await this.BindComboBoxValueAsync(this.cbxEigenschaftsTyp, this.mVM, nameof(NcEigenschaftenTypUmwandelnVM.SelektierterEigenschaftsTyp));
         }
 

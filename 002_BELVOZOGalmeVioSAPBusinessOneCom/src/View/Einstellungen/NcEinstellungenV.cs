@@ -589,7 +589,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Einstellungen
         {
             // The event can arrive after the form has been closed. UI API calls on a closed form
             // would throw, so nothing is done then.
-            if (!Alive) return;
+            if (!UIAPIRawForm.Visible) return;
 
             Show();
 

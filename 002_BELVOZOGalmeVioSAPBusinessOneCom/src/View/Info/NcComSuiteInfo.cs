@@ -147,7 +147,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Info
         {
             BubbleEvent = true;
             // Shows an information box with empty text.
-            NcEnvironment.MessageBox(string.Empty, NeMessageBoxType.Information);
+            NcEnvironment.MessageBox(string.Empty, NeMessageBoxType.OkTicket);
         }
     }
 }

@@ -308,7 +308,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelliste
                 return;
             }
 
-            Artikelpflege.NcArtikelpflegeVM tmpArtikelpflege = new Artikelpflege.NcArtikelpflegeVM(SelectedArtikel.ItemCode);
+            NcArtikelpflegeVM tmpArtikelpflege = new NcArtikelpflegeVM(SelectedArtikel.ItemCode);
 
             // Die Artikeldaten importieren.
             tmpArtikelpflege.ArtikeldatenLaden(false);

@@ -14,6 +14,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
 
         #region Konstruktoren
 
+        /// <summary>
+        /// Leere Auswahlzeile ohne Sprache.
+        /// </summary>
+        public NcLanguageSelectionVM() : this(-1, string.Empty)
+        {
+        }
+
         public NcLanguageSelectionVM(int pCode, string pName, bool pChecked = false) : base(null)
         {
             this.mSysLangCode = pCode;

@@ -269,7 +269,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
 
                 // The log view opens only after a run without Fehler status; the page then closes
                 // below.
-                var tmp = await NcEnvironment.ViewService.ViewErstellenUndAnzeigenAsync(this.mMigrationLogger, null, false);
+                await NcEnvironment.ViewService.ViewErstellenUndAnzeigenAsync(this.mMigrationLogger, null, false);
             }
             catch (Exception ex)
             {
@@ -682,6 +682,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 return;
             }
 
+            {
             var tmpMigrationConfig2 = new NcDoNCMIGRATIONCONFIG();
 
             tmpMigrationConfig2.UMigrationCode = mVMStore.Migration.Code;
@@ -695,6 +696,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
 
                 NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Ok);
                 return;
+            }
             }
 
 
@@ -710,7 +712,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         /// </summary>
         private async void Previous(object pParameter)
         {
-            var tmp = await NcEnvironment.ViewService.ViewErstellenUndAnzeigenAsync(mVMStore, "Schritt4", false);
+            await NcEnvironment.ViewService.ViewErstellenUndAnzeigenAsync(mVMStore, "Schritt4", false);
             this.CloseView();
         }
     }

@@ -92,7 +92,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
 
         public void CheckPlausi(out string pMessage)
         {
-            NcIBusinessOneInterfaceModel tmpModel = new NcBusinessOneInterfaceItemModel();
+            var tmpModel = new NcBusinessOneInterfaceItemModel();
 
             // Every check runs even after a failure, so the message lists all problems, one per
             // line.

@@ -1,3 +1,4 @@
+using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Datenuebernahme;
@@ -612,7 +613,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             // The short name is cut to at most 10 characters before it is saved. Because of this,
             // a later lookup that compares the full unshortened short name can miss a unit that
             // was created from a longer value.
-            tmpDoSalesUnitTran.UShortName = NcTextHelper.TextlaengeBegrenzen(pSalesUnitShortName, 10);
+            tmpDoSalesUnitTran.UShortName = NcTexthelper.Truncate(pSalesUnitShortName, 10);
             tmpDbSalesUnitTran.Save(tmpDoSalesUnitTran);
 
             // The static data is rebuilt so the new sales unit translation is found by title or

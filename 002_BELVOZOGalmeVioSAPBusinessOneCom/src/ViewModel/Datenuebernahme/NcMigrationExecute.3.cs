@@ -1,3 +1,4 @@
+using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme;
@@ -37,7 +38,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             tmpDoNcUnitOfMeasureTran.USysLangCode = (int)pStatischeDaten.StandardSprache.SysLangCode;
             tmpDoNcUnitOfMeasureTran.UTitle = pUnitOfMeasureTitle;
             // The short name is capped at 10 characters; the title is stored as given.
-            tmpDoNcUnitOfMeasureTran.UShortName = NcTextHelper.TextlaengeBegrenzen(pUnitOfMeasureShortName, 10);
+            tmpDoNcUnitOfMeasureTran.UShortName = NcTexthelper.Truncate(pUnitOfMeasureShortName, 10);
             tmpDbNcUnitOfMeasureTran.Save(tmpDoNcUnitOfMeasureTran);
             // The caller's reference is replaced with a fresh NcStatischeDatenVM after the new
             // unit is stored, so the caller continues with a new instance rather than the one it

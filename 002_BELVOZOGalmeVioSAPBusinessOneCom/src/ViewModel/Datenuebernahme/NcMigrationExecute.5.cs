@@ -1,4 +1,5 @@
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
+using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Diagnose;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
@@ -384,7 +385,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             if (!string.IsNullOrEmpty(pValue))
             {
                 // The short name is cut to 50 characters, while the full text stays in the title.
-                tmpDoNCPROPERTYVALUETRAN.UValueShortName = NcTextHelper.TextlaengeBegrenzen(pValue, 50);
+                tmpDoNCPROPERTYVALUETRAN.UValueShortName = NcTexthelper.Truncate(pValue, 50);
             }
             else
             {

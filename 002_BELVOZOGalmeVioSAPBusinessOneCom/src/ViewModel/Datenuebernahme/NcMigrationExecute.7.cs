@@ -137,14 +137,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 pDoNCITEMPROPERTY.UVarRelevant = "Y";
                 // updateAssignedProperties is false on every save of an item property in this
                 // file.
-                tmpDbNCITEMPROPERTY.Save(pDoNCITEMPROPERTY, updateAssignedProperties: false);
+                tmpDbNCITEMPROPERTY.Save(pDoNCITEMPROPERTY, pIsBatching: false);
                 if (pDoNCITEMPROPERTY.Code != null && !AllItemPropertiesDict.ContainsKey(pDoNCITEMPROPERTY.Code))
                     AllItemPropertiesDict.Add(pDoNCITEMPROPERTY.Code, pDoNCITEMPROPERTY);
             }
             else if (tmpDoNCITEMPROPERTY.UVarRelevant != "Y")
             {
                 tmpDoNCITEMPROPERTY.UVarRelevant = "Y";
-                tmpDbNCITEMPROPERTY.Save(tmpDoNCITEMPROPERTY, updateAssignedProperties: false);
+                tmpDbNCITEMPROPERTY.Save(tmpDoNCITEMPROPERTY, pIsBatching: false);
             }
             return true;
         }
@@ -160,7 +160,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             newMasterArtikelVariantRelevantItemProperty.UItemPlatformCode = pMasterItemPlattform.Code;
             newMasterArtikelVariantRelevantItemProperty.UPropertyCode = pPropertyCode;
             newMasterArtikelVariantRelevantItemProperty.UVarRelevant = "Y";
-            pDbNCITEMPROPERTY.Save(newMasterArtikelVariantRelevantItemProperty, updateAssignedProperties: false);
+            pDbNCITEMPROPERTY.Save(newMasterArtikelVariantRelevantItemProperty, pIsBatching: false);
             if (newMasterArtikelVariantRelevantItemProperty.Code != null && !AllItemPropertiesDict.ContainsKey(newMasterArtikelVariantRelevantItemProperty.Code))
                 AllItemPropertiesDict.Add(newMasterArtikelVariantRelevantItemProperty.Code, newMasterArtikelVariantRelevantItemProperty);
             pVariantRelevantItemProperties.Add(newMasterArtikelVariantRelevantItemProperty);

@@ -28,7 +28,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
         private NcEinstellungenVM mEinstellungenVM;
         private string mPlattformenName = String.Empty;
         private NcDoNCPLATFORM mSelektiertePlattform;
-        private NePlatformType mSelectedPlatformType = NePlatformType.Laptop;
+        private NePlatformType mSelectedPlatformType = NePlatformType.Standard;
         private NcObservableCollection<string> mPlatformTypes;
         #endregion Member
 

@@ -14,6 +14,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding;
 	using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.ViewModel;
 	using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper;
+	using global::GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 	using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
 	using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 
@@ -387,7 +388,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 			// resolved with the master platform passed as null.
 			if (mArtikelpflegeVM.ArtikelIstVariante && mArtikelpflegeVM.MasterItemPlatform != null && mArtikelpflegeVM.MasterItemPlatform.UImagesSource.DBStringToDataSource() == NeDataSource.DataSourceMasterCode)
 			{
-				ItemPlatformCode = mArtikelpflegeVM.ItemPlatform.GetPropertyValue(mArtikelpflegeVM.ItemStandardPlatform, null, mArtikelpflegeVM.MasterItemStandardPlatform, NeDataSource.DataSourceMasterCode, mArtikelpflegeVM.ItemStandardPlatform.DBStringToDataSource(_ => _.UImagesSource), _ => _.Code);
+				ItemPlatformCode = mArtikelpflegeVM.ItemPlatform.GetPropertyValue(mArtikelpflegeVM.ItemStandardPlatform, null, mArtikelpflegeVM.MasterItemStandardPlatform, NeDataSource.DataSourceMasterCode, mArtikelpflegeVM.ItemStandardPlatform.DBStringToDataSource(_ => _.UImagesSource), null, _ => _.Code);
 			}
 			else
 			{

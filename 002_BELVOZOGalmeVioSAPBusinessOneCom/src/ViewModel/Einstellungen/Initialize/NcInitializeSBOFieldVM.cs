@@ -5,6 +5,7 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Collections;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db;
+using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General;
 using SAPbobsCOM;
 using System.Globalization;
@@ -143,8 +144,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Init
         }
         public Boolean Copy
         {
-            get { return NcCastHelper.DBStringToBool(SBOItemInitConfigDo.UCopy); }
-            set { SetProperty(SBOItemInitConfigDo, x => x.UCopy, NcCastHelper.BoolToDBString(value)); }
+            get { return NcDBCastHelper.DBStringToBool(SBOItemInitConfigDo.UCopy); }
+            set { SetProperty(SBOItemInitConfigDo, x => x.UCopy, NcDBCastHelper.BoolToDBString(value)); }
         }
         public NcObservableCollection<NcInitializeSBOValidValue> ValidValues { get; set; }
         public NcInitializeSBOValidValue ValidValue

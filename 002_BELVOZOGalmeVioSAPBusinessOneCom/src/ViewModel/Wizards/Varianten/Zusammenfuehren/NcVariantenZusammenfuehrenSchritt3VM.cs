@@ -412,7 +412,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
                 doItemProp.UVarRelevant = "Y";
                 doItemProp.UPropertyValueCode = tmpPropVM.Value.Code;
 
-                dbItemProperties.Save(doItemProp, saveModifiers: false);
+                dbItemProperties.Save(doItemProp, pIsBatching: false);
             }
 
             return true;
@@ -675,7 +675,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
                 }
 
                 doItemProp.UVarRelevant = "Y";
-                dbItemProperties.Save(doItemProp, saveModifiers: false);
+                dbItemProperties.Save(doItemProp, pIsBatching: false);
             }
 
             //Eigenschaften/Werte des emptyStandards 
@@ -694,7 +694,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
                             NcDoNCITEMPROPERTY doItemPropNew = new NcDoNCITEMPROPERTY();
                             doItemPropNew.InitializeDo(doItemPlatform.Code, vProp.UPropertyCode);
                             doItemPropNew.UPropertyValueCode = vProp.UPropertyValueCode;
-                            dbItemProperties.Save(doItemPropNew, saveModifiers: false);
+                            dbItemProperties.Save(doItemPropNew, pIsBatching: false);
 
                             if (vProp.ItemPropertyValue != null && !String.IsNullOrWhiteSpace(vProp.ItemPropertyValue.Code))
                             {
@@ -704,7 +704,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
                                 doItemPropertyValueNew.UDoubleValue = vProp.ItemPropertyValue.UDoubleValue;
                                 doItemPropertyValueNew.UIntValue = vProp.ItemPropertyValue.UIntValue;
                                 doItemPropertyValueNew.UTextValue = vProp.ItemPropertyValue.UTextValue;
-                                dbItemPropertyValue.Save(doItemPropertyValueNew, saveModifiers: false);
+                                dbItemPropertyValue.Save(doItemPropertyValueNew, pIsBatching: false);
                             }
                         }
                     }
