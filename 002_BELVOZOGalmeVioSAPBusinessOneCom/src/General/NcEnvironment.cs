@@ -175,7 +175,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General
             // to the registration without a key above.
             ViewService.AddViewModelTypeToViewType(typeof(NcVariantenZusammenfuehrenStoreVM), typeof(NcVariantenZusammenfuehrenSchritt1), "Schritt1");
             ViewService.AddViewModelTypeToViewType(typeof(NcVariantenZusammenfuehrenStoreVM), typeof(NcVariantenZusammenfuehrenSchritt2), "Schritt2");
-            ViewService.AddViewModelTypeToViewType(typeof(NcVariantenZusammenfuehrenStoreVM), typeof(NcVariantenZusammenfuehrenSchritt3), "Schritt2");
+            ViewService.AddViewModelTypeToViewType(typeof(NcVariantenZusammenfuehrenStoreVM), typeof(NcVariantenZusammenfuehrenSchritt3), "Schritt3");
             ViewService.AddViewModelTypeToViewType(typeof(NcInitializeSBOFieldsVM), typeof(NcInitializeSBOFieldsV));
             ViewService.AddViewModelTypeToViewType(typeof(NcTicketVM), typeof(NcTicketView));
             ViewService.AddViewModelTypeToViewType(typeof(NcArtikellisteVM), typeof(NcArtikellisteV));

@@ -220,7 +220,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Basi
         {
             get
             {
-                if (mArtikelpflegeVM.ArtikelIstVariante && mArtikelpflegeVM.MasterItemPlatform != null)
+                if (mArtikelpflegeVM.Item != null && mArtikelpflegeVM.ArtikelIstVariante && mArtikelpflegeVM.MasterItemPlatform != null)
                 {
                     return NeDataSource.MasterItem;
                 }
@@ -229,7 +229,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Basi
         }
 
         /// <summary>
-        /// Manufacturer of the item (own data only; variants are no exception).
+        /// Manufacturer of the item; always its own, there is no source for it.
         /// </summary>
         public NcDoNCMANUFACTURER Hersteller
         {
@@ -353,7 +353,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Basi
 
                     mItemStandardTran = mArtikelpflegeVM.StandardPlattformAusgewaehlt ? mItemTran : TextLaden(tmpDb, mArtikelpflegeVM.ItemStandardPlatform, tmpSprache);
 
-                    if (mArtikelpflegeVM.ArtikelIstVariante)
+                    if (mArtikelpflegeVM.Item != null && mArtikelpflegeVM.ArtikelIstVariante)
                     {
                         mMasterItemTran = TextLaden(tmpDb, mArtikelpflegeVM.MasterItemPlatform, tmpSprache);
                         mMasterItemStandardTran = mArtikelpflegeVM.StandardPlattformAusgewaehlt ? mMasterItemTran : TextLaden(tmpDb, mArtikelpflegeVM.MasterItemStandardPlatform, tmpSprache);

@@ -166,7 +166,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Prei
 
             await tmpAuswahlliste.BindControlsAsync();
             // The dialog is modal, so the method finishes only after it closes.
-            await tmpAuswahlliste.ShowFormAsync(modal: true);
+            await tmpAuswahlliste.ShowFormAsync(pWarten: true);
 
         }
 

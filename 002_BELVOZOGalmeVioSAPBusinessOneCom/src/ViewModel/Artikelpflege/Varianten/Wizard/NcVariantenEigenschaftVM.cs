@@ -20,6 +20,26 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Vari
         private NcEigenschaftVM mEigenschaftVM;
         private NcVariantenWizardVM mVariantenWizardVM;
 
+        /// <summary>
+        /// Eigenschaft des Wizards mit den Werten der Eigenschaft aus den statischen Daten;
+        /// (null, null) gibt eine leere Eigenschaft (für die Spaltennamen der View).
+        /// </summary>
+        public NcVariantenEigenschaftVM(NcEigenschaftVM pEigenschaftVM, NcVariantenWizardVM pVariantenWizardVM)
+            : base(null)
+        {
+            mEigenschaftVM = pEigenschaftVM;
+            mVariantenWizardVM = pVariantenWizardVM;
+            mAlleWerte = new NcObservableCollection<NcVariantenEigenschaftsWertVM>();
+            if (pEigenschaftVM != null && pVariantenWizardVM != null)
+            {
+                mAlleWerte.AddRange(pVariantenWizardVM.ArtikelpflegeVM.StatischeDaten.EigenschaftsWerte
+                                        .Where(w => w.UPropertyCode == pEigenschaftVM.PropertyCode)
+                                        .Select(w => new NcVariantenEigenschaftsWertVM(w, this)));
+            }
+            mWerte = new NcObservableCollection<NcVariantenEigenschaftsWertVM>(mAlleWerte);
+            SearchWertCommand = new NcCommand(SearchWert, SearchWertCanExcute);
+        }
+
         public string Name
         {
             get

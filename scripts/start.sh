@@ -1,0 +1,17 @@
+#!/bin/bash
+# Starts the add-on on the stand-in client with a local demo company (database SBODEMO, or the
+# one named as first argument). The user's actions come on standard input, one a line.
+set -e
+cd "$(dirname "$0")/.."
+bash scripts/setup.sh
+dotnet build -v q -nologo 002_BELVOZOGalmeVioSAPBusinessOneCom/ComSuite.csproj >/dev/null
+DB="${1:-SBODEMO}"
+SQL="mariadb -h 127.0.0.1 -u sbo -psbo --init-command=SET\ SESSION\ sql_mode='ANSI_QUOTES,NO_BACKSLASH_ESCAPES'"
+mariadb -h 127.0.0.1 -u sbo -psbo -e "CREATE DATABASE IF NOT EXISTS \`$DB\`"
+eval "$SQL" "$DB" < stubs/SAPbobsCOM/ClientTables.sql
+eval "$SQL" "$DB" < stubs/SAPbobsCOM/DemoData.sql
+python3 stubs/LicenseServer/license_server.py 8471 >/dev/null 2>&1 &
+LICENSE_SERVER=$!
+trap 'kill $LICENSE_SERVER 2>/dev/null' EXIT
+cd 002_BELVOZOGalmeVioSAPBusinessOneCom/bin/Debug/net48
+MONO_IOMAP=all xvfb-run -a mono ComSuite.exe "Server=127.0.0.1;Database=$DB;User ID=sbo;Password=sbo"
