@@ -14,4 +14,5 @@ python3 stubs/LicenseServer/license_server.py 8471 >/dev/null 2>&1 &
 LICENSE_SERVER=$!
 trap 'kill $LICENSE_SERVER 2>/dev/null' EXIT
 cd 002_BELVOZOGalmeVioSAPBusinessOneCom/bin/Debug/net48
+mkdir -p log-files
 MONO_IOMAP=all xvfb-run -a mono ComSuite.exe "Server=127.0.0.1;Database=$DB;User ID=sbo;Password=sbo"

@@ -143,7 +143,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Programmsteuerung.Lizenz
 
         private static string[] ModulWerte(NcLicenseStatus pStatus)
         {
-            if (pStatus.MessageCode != 0 || pStatus.Modules == null)
+            if (pStatus.MessageCode != 0)
             {
                 return new string[0];
             }

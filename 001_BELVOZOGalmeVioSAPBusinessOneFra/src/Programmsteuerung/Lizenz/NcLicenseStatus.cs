@@ -43,11 +43,18 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Programmsteuerung.Lizenz
         /// </summary>
         public DateTime ValidToDate { get; private set; }
 
+        private NcModuleStatusReturn mModules;
+
         /// <summary>
-        /// Lizenzierte Module mit ihren Einstellungen (z. B. "PIM" → "AnzahlBenutzer").
+        /// Lizenzierte Module mit ihren Einstellungen (z. B. "PIM" → "AnzahlBenutzer"); ohne Angabe
+        /// keine Module.
         /// </summary>
         [DataMember]
-        public NcModuleStatusReturn Modules { get; set; }
+        public NcModuleStatusReturn Modules
+        {
+            get { return mModules ?? (mModules = new NcModuleStatusReturn()); }
+            set { mModules = value; }
+        }
 
         /// <summary>
         /// Kundendaten der Lizenz.
@@ -82,7 +89,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Programmsteuerung.Lizenz
             {
                 ValidToDate = pVorher.ValidToDate;
             }
-            if (Modules == null)
+            if (mModules == null)
             {
                 Modules = pVorher.Modules;
             }

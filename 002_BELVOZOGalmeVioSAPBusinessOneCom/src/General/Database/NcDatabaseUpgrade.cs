@@ -116,7 +116,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Database
 
 				// Step errors do not stop the upgrade. They are only reported to the user after
 				// all steps have run.
-				if (errMsg.Length > 0)				
+				if (errMsg.ToString().Trim().Length > 0)
 					NcEnvironment.MessageBox(errMsg.ToString(), NeMessageBoxType.SAPGUI);									
 
 				oProgressBar.Stop();
