@@ -49,6 +49,16 @@ namespace ComSuite.Tests
             get { return Client.SBO_Application.Forms.ActiveForm; }
         }
 
+        /// <summary>Whether the form is still open in the client.</summary>
+        public static bool IsOpen(SAPbouiCOM.Form pForm)
+        {
+            for (int i = 0; i < Client.SBO_Application.Forms.Count; i++)
+            {
+                if (Client.SBO_Application.Forms.Item(i) == pForm) return true;
+            }
+            return false;
+        }
+
         /// <summary>The value an item of the active form shows.</summary>
         public static string Shown(string pItemUID)
         {
@@ -89,9 +99,9 @@ namespace ComSuite.Tests
         {
             get
             {
-                string tmpDir = AppDomain.CurrentDomain.BaseDirectory;
-                while (tmpDir != null && !File.Exists(Path.Combine(tmpDir, "ComSuite.sln"))) tmpDir = Path.GetDirectoryName(tmpDir.TrimEnd(Path.DirectorySeparatorChar));
-                return tmpDir ?? Environment.GetEnvironmentVariable("COMSUITE_ROOT") ?? "/work/main";
+                var tmpDir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+                while (tmpDir != null && !File.Exists(Path.Combine(tmpDir.FullName, "ComSuite.sln"))) tmpDir = tmpDir.Parent;
+                return tmpDir != null ? tmpDir.FullName : Environment.GetEnvironmentVariable("COMSUITE_ROOT") ?? "/work/main";
             }
         }
 
