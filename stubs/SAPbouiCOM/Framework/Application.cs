@@ -114,7 +114,7 @@ namespace SAPbouiCOM.Framework
             string tmpRest = tmpWords.Length > 1 ? tmpWords[1].Trim() : string.Empty;
             SAPbouiCOM.Application tmpApp = SBO_Application;
             Form tmpForm = tmpApp.Forms.ActiveForm;
-            string[] tmpArgs = tmpRest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] tmpArgs = Tokens(tmpRest);
             switch (tmpWords[0])
             {
                 case "menu":
@@ -143,11 +143,8 @@ namespace SAPbouiCOM.Framework
                         break;
                     }
                 case "cell":
-                    {
-                        string[] tmpParts = tmpRest.Split(new[] { ' ' }, 4);
-                        Specific(tmpForm, tmpParts[0]).UserSet(tmpParts.Length > 3 ? tmpParts[3] : string.Empty, int.Parse(tmpParts[1]), tmpParts[2]);
-                        break;
-                    }
+                    Specific(tmpForm, tmpArgs[0]).UserSet(tmpArgs.Length > 3 ? string.Join(" ", tmpArgs.Skip(3)) : string.Empty, int.Parse(tmpArgs[1]), tmpArgs[2]);
+                    break;
                 case "enter":
                     ((EditText)Specific(tmpForm, tmpRest)).UserEnter();
                     break;
@@ -173,6 +170,17 @@ namespace SAPbouiCOM.Framework
                     Print("(unbekannter Befehl: " + tmpWords[0] + ")");
                     break;
             }
+        }
+
+        /// <summary>The words of a command; "a b" in double quotes is one word (grid columns with spaces).</summary>
+        private static string[] Tokens(string pText)
+        {
+            var tmpTokens = new List<string>();
+            foreach (System.Text.RegularExpressions.Match tmpMatch in System.Text.RegularExpressions.Regex.Matches(pText, "\"([^\"]*)\"|(\\S+)"))
+            {
+                tmpTokens.Add(tmpMatch.Groups[1].Success ? tmpMatch.Groups[1].Value : tmpMatch.Groups[2].Value);
+            }
+            return tmpTokens.ToArray();
         }
 
         private static ItemSpecific Specific(Form pForm, string pUID)
