@@ -6,13 +6,15 @@ cd "$(dirname "$0")/.."
 bash scripts/setup.sh
 dotnet build -v q -nologo 002_BELVOZOGalmeVioSAPBusinessOneCom/ComSuite.csproj >/dev/null
 DB="${1:-SBODEMO}"
-SQL="mariadb -h 127.0.0.1 -u sbo -psbo --init-command=SET\ SESSION\ sql_mode='ANSI_QUOTES,NO_BACKSLASH_ESCAPES'"
+MODE="SET SESSION sql_mode='ANSI_QUOTES,NO_BACKSLASH_ESCAPES'"
 mariadb -h 127.0.0.1 -u sbo -psbo -e "CREATE DATABASE IF NOT EXISTS \`$DB\`"
-eval "$SQL" "$DB" < stubs/SAPbobsCOM/ClientTables.sql
-eval "$SQL" "$DB" < stubs/SAPbobsCOM/DemoData.sql
-python3 stubs/LicenseServer/license_server.py 8471 >/dev/null 2>&1 &
-LICENSE_SERVER=$!
-trap 'kill $LICENSE_SERVER 2>/dev/null' EXIT
+mariadb -h 127.0.0.1 -u sbo -psbo --init-command="$MODE" "$DB" < stubs/SAPbobsCOM/ClientTables.sql
+mariadb -h 127.0.0.1 -u sbo -psbo --init-command="$MODE" "$DB" < stubs/SAPbobsCOM/DemoData.sql
 cd 002_BELVOZOGalmeVioSAPBusinessOneCom/bin/Debug/net48
-mkdir -p log-files
+mkdir -p log-files tickets
+python3 ../../../../stubs/LicenseServer/license_server.py 8471 >/dev/null 2>&1 &
+LICENSE_SERVER=$!
+python3 ../../../../stubs/TicketService/ticket_service.py 8472 tickets >/dev/null 2>&1 &
+TICKET_SERVICE=$!
+trap 'kill $LICENSE_SERVER $TICKET_SERVICE 2>/dev/null' EXIT
 MONO_IOMAP=all xvfb-run -a mono ComSuite.exe "Server=127.0.0.1;Database=$DB;User ID=sbo;Password=sbo"

@@ -73,7 +73,9 @@ namespace SAPbobsCOM
                 tmpServer.Open();
                 new MySqlCommand("CREATE DATABASE IF NOT EXISTS `" + CompanyDB + "`", tmpServer).ExecuteNonQuery();
             }
-            mConnection = new MySqlConnection(mConnectionString);
+            // A zero date (what '' becomes in a date column here) is read as DateTime.MinValue: the
+            // client's database never hands out a zero date.
+            mConnection = new MySqlConnection(new MySqlConnectionStringBuilder(mConnectionString) { ConvertZeroDateTime = true }.ConnectionString);
             mConnection.Open();
             Execute("SET SESSION sql_mode='ANSI_QUOTES,NO_BACKSLASH_ESCAPES'");
             using (var tmpStream = typeof(Company).Assembly.GetManifestResourceStream("SAPbobsCOM.ClientTables.sql"))

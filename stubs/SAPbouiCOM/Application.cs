@@ -17,6 +17,7 @@ namespace SAPbouiCOM
         private readonly Queue<int> mAnswers = new Queue<int>();
         private readonly Queue<string> mFiles = new Queue<string>();
         private int mFormCounter;
+        private Action mRightClickAfter;
 
         internal static Application Instance { get; private set; }
 
@@ -161,21 +162,36 @@ namespace SAPbouiCOM
             return tmpBubble;
         }
 
-        /// <summary>A right click on the active form: the before and after event.</summary>
+        /// <summary>
+        /// A right click on the active form: the before event, then the context menu is shown; the
+        /// after event comes when the user has left the menu (after the next action, see
+        /// ContextMenuVerlassen), as in the client.
+        /// </summary>
         internal void RightClick()
         {
             Form tmpForm = Forms.ActiveForm;
             if (tmpForm == null || RightClickEvent == null) return;
-            foreach (bool tmpBefore in new[] { true, false })
-            {
-                foreach (_IApplicationEvents_RightClickEventEventHandler tmpHandler in RightClickEvent.GetInvocationList())
-                {
-                    bool tmpResult = true;
-                    var tmpInfo = new ContextMenuInfo { BeforeAction = tmpBefore, EventType = BoEventTypes.et_RIGHT_CLICK, FormUID = tmpForm.UniqueID };
-                    Guard(() => tmpHandler(ref tmpInfo, out tmpResult));
-                }
-            }
+            RaiseRightClick(tmpForm, true);
             Print("Kontextmenü: " + string.Join(", ", Menus.Item("1280").SubMenus.Entries.Select(m => m.UID + " " + m.String)));
+            mRightClickAfter = () => RaiseRightClick(tmpForm, false);
+        }
+
+        /// <summary>The user's action after a right click is done: the right click's after event.</summary>
+        internal void ContextMenuVerlassen()
+        {
+            Action tmpAfter = mRightClickAfter;
+            mRightClickAfter = null;
+            if (tmpAfter != null) tmpAfter();
+        }
+
+        private void RaiseRightClick(Form pForm, bool pBefore)
+        {
+            foreach (_IApplicationEvents_RightClickEventEventHandler tmpHandler in RightClickEvent.GetInvocationList())
+            {
+                bool tmpResult = true;
+                var tmpInfo = new ContextMenuInfo { BeforeAction = pBefore, EventType = BoEventTypes.et_RIGHT_CLICK, FormUID = pForm.UniqueID };
+                Guard(() => tmpHandler(ref tmpInfo, out tmpResult));
+            }
         }
 
         internal void RaiseAppEvent(BoAppEventTypes pType)

@@ -220,7 +220,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel
 			}
 			set
 			{
-				SetProperty(mItemPlatform, x => x.UListType, value.Key);
+				SetProperty(mItemPlatform, x => x.UListType, value.Key, true);
 			}
 		}
 

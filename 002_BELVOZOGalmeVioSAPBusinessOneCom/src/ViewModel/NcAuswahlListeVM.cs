@@ -50,7 +50,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel
 
         private string mSuchFilter = string.Empty;
         private string mEigenschaftsName;
-        private NcObservableCollection<NcDoNCPROPERTYVALUE> mAlleWerte = new NcObservableCollection<NcDoNCPROPERTYVALUE>();
+        private List<object> mAlleWerte;
         private object mSelektiertesElement;
 
         public string SuchFilter
@@ -64,9 +64,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel
         public NcAuswahlListeVM(List<object> pElemente, Dictionary<string, string> pSpalten, NcBaseVM pVM, string pEigenschaftsName) : base(null)
         {
             mElemente = new NcObservableCollection<object>(pElemente);
-            // Keeps the unfiltered set for searching; entries that are not NcDoNCPROPERTYVALUE
-            // become null here rather than being dropped.
-            mAlleWerte = new NcObservableCollection<NcDoNCPROPERTYVALUE>(mElemente.Where(e => e != null).Select(e => e as NcDoNCPROPERTYVALUE));
+            // Keeps the unfiltered set for searching.
+            mAlleWerte = mElemente.Where(e => e != null).ToList();
             mSpalten = pSpalten;
             mVM = pVM;
             mEigenschaftsName = pEigenschaftsName;
@@ -126,9 +125,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel
                 }
                 else
                 {
-                    // Case-insensitive substring match on Title; for example filter "rot" matches
-                    // "Rot" and "Dunkelrot".
-                    List<NcDoNCPROPERTYVALUE> suchErgebnisse = mAlleWerte.Where(w => w.Title.ToLower().Contains(SuchFilter.ToLower())).ToList();
+                    // Case-insensitive substring match on the shown text; for example filter "rot"
+                    // matches "Rot" and "Dunkelrot".
+                    List<object> suchErgebnisse = mAlleWerte.Where(w => SuchText(w).ToLower().Contains(SuchFilter.ToLower())).ToList();
                     mElemente.ReplaceRange(suchErgebnisse);
                 }
             }
@@ -139,6 +138,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel
             {
                 Updating = false;
             }
+        }
+
+        /// <summary>
+        /// Text an element is found by: the title of a property value, else what the element shows
+        /// (e.g. the name of a customer group).
+        /// </summary>
+        private static string SuchText(object pElement)
+        {
+            return (pElement as NcDoNCPROPERTYVALUE)?.Title ?? pElement.ToString() ?? string.Empty;
         }
 
         public bool SearchWertCanExcute(object parameter)

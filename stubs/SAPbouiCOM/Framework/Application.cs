@@ -170,6 +170,10 @@ namespace SAPbouiCOM.Framework
                     Print("(unbekannter Befehl: " + tmpWords[0] + ")");
                     break;
             }
+            if (tmpWords[0] != "rightclick" && tmpWords[0] != "answer" && tmpWords[0] != "file")
+            {
+                tmpApp.ContextMenuVerlassen();
+            }
         }
 
         /// <summary>The words of a command; "a b" in double quotes is one word (grid columns with spaces).</summary>

@@ -154,8 +154,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Dokumentation.Ticket
                         zipOutputStream.PutNextEntry(entry);
 
                         // Each file is copied to the temp folder first and read from the copy; the
-                        // copy is deleted in finally even if reading fails.
-                        var tempFile = Path.Combine(NcEnvironment.TempVerzeichnis, new FileInfo(ticketAttachment.AttachmentPath).Name);
+                        // copy is deleted in finally even if reading fails. The copy gets a name of
+                        // its own, so a file from the temp folder is not copied onto itself.
+                        var tempFile = Path.Combine(NcEnvironment.TempVerzeichnis, Guid.NewGuid().ToString("N") + "_" + new FileInfo(ticketAttachment.AttachmentPath).Name);
                         try
                         {
                             File.Copy(ticketAttachment.AttachmentPath, tempFile, true);

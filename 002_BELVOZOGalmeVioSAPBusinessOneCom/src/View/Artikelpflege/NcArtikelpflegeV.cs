@@ -3,6 +3,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using System.Threading.Tasks;
     using SAPbouiCOM.Framework;
     using Framework.Common.Enumerations;
     using Framework.General;
@@ -154,6 +155,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
         private SAPbouiCOM.StaticText StaticText8;
         private SAPbouiCOM.StaticText StaticText9;
         private SAPbouiCOM.StaticText StaticText10;
+        private SAPbouiCOM.LinkedButton lbtnMasterItem;
 
         private bool mPreiseInitialisiert;
         private bool mKategorienInitialisiert;
@@ -187,6 +189,246 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
             // Form_CloseAfter only cleans up afterwards.
             this.CloseBefore += this.NcArtikelpflegeV_CloseBefore;
         }
+        /// <summary>
+        /// Looks up the items of the form definition and subscribes the item events; the bindings
+        /// follow in BindControlsAsync.
+        /// </summary>
+        public override void OnInitializeComponent()
+        {
+            this.StaticText0 = ((SAPbouiCOM.StaticText)(this.GetItem("lblCode").Specific));
+            this.etxtItmCode = ((SAPbouiCOM.EditText)(this.GetItem("ItemCode").Specific));
+            this.StaticText1 = ((SAPbouiCOM.StaticText)(this.GetItem("lblName").Specific));
+            this.etxtItemName = ((SAPbouiCOM.EditText)(this.GetItem("ItemName").Specific));
+            this.StaticText2 = ((SAPbouiCOM.StaticText)(this.GetItem("lblEAN").Specific));
+            this.etxtItemEAN = ((SAPbouiCOM.EditText)(this.GetItem("ItemEAN").Specific));
+            this.StaticText3 = ((SAPbouiCOM.StaticText)(this.GetItem("lblTyp").Specific));
+            this.etxtArtikelTyp = ((SAPbouiCOM.EditText)(this.GetItem("ArtTyp").Specific));
+            this.StaticText4 = ((SAPbouiCOM.StaticText)(this.GetItem("lblMaster").Specific));
+            this.etxtMasterItemCode = ((SAPbouiCOM.EditText)(this.GetItem("MasterCode").Specific));
+            this.lbtnMasterItem = ((SAPbouiCOM.LinkedButton)(this.GetItem("lbMaster").Specific));
+            this.lbtnMasterItem.ClickAfter += new SAPbouiCOM._IItemEvents_AfterEventHandler(this.lbtnMasterItem_ClickAfter);
+            this.StaticText5 = ((SAPbouiCOM.StaticText)(this.GetItem("lblPlatt").Specific));
+            this.cbxPlattform = ((SAPbouiCOM.ComboBox)(this.GetItem("Plattform").Specific));
+            this.StaticText6 = ((SAPbouiCOM.StaticText)(this.GetItem("lblSprache").Specific));
+            this.cbxSprache = ((SAPbouiCOM.ComboBox)(this.GetItem("Sprache").Specific));
+            this.pbxMainPicture = ((SAPbouiCOM.PictureBox)(this.GetItem("MainPic").Specific));
+
+            this.fldBase = ((SAPbouiCOM.Folder)(this.GetItem("fldBase").Specific));
+            this.fldPreise = ((SAPbouiCOM.Folder)(this.GetItem("fldPreise").Specific));
+            this.fldPreise.ClickAfter += new SAPbouiCOM._IItemEvents_AfterEventHandler(this.fldPreise_ClickAfter);
+            this.fldBilder = ((SAPbouiCOM.Folder)(this.GetItem("fldBilder").Specific));
+            this.fldBilder.ClickAfter += new SAPbouiCOM._IItemEvents_AfterEventHandler(this.fldBilder_ClickAfter);
+            this.fldDokumente = ((SAPbouiCOM.Folder)(this.GetItem("fldDok").Specific));
+            this.fldDokumente.ClickAfter += new SAPbouiCOM._IItemEvents_AfterEventHandler(this.fldDokumente_ClickAfter);
+            this.fldCrossSelling = ((SAPbouiCOM.Folder)(this.GetItem("fldCross").Specific));
+            this.fldCrossSelling.ClickAfter += new SAPbouiCOM._IItemEvents_AfterEventHandler(this.fldCrossSelling_ClickAfter);
+            this.fldEigenschaften = ((SAPbouiCOM.Folder)(this.GetItem("fldEig").Specific));
+            this.fldEigenschaften.ClickAfter += new SAPbouiCOM._IItemEvents_AfterEventHandler(this.fldEigenschaften_ClickAfter);
+            this.fldKategorien = ((SAPbouiCOM.Folder)(this.GetItem("fldKat").Specific));
+            this.fldKategorien.ClickAfter += new SAPbouiCOM._IItemEvents_AfterEventHandler(this.fldKategorien_ClickAfter);
+            this.fldVarianten = ((SAPbouiCOM.Folder)(this.GetItem("fldVar").Specific));
+            this.fldVarianten.ClickAfter += new SAPbouiCOM._IItemEvents_AfterEventHandler(this.fldVarianten_ClickAfter);
+            this.fldArtikelsperre = ((SAPbouiCOM.Folder)(this.GetItem("fldSperre").Specific));
+            this.fldArtikelsperre.ClickAfter += new SAPbouiCOM._IItemEvents_AfterEventHandler(this.fldArtikelSperre_ClickAfter);
+
+            // Basisdaten
+            this.StaticText7 = ((SAPbouiCOM.StaticText)(this.GetItem("lblAktiv").Specific));
+            this.cbPlatformAktiv = ((SAPbouiCOM.CheckBox)(this.GetItem("PlAktiv").Specific));
+            this.cbxPlatformActivAktiv = ((SAPbouiCOM.ComboBox)(this.GetItem("PlAktivQ").Specific));
+            this.StaticText8 = ((SAPbouiCOM.StaticText)(this.GetItem("lblWebBez").Specific));
+            this.etxtWebBezeichnung = ((SAPbouiCOM.EditText)(this.GetItem("WebBez").Specific));
+            this.cbxWebBezeichnungSource = ((SAPbouiCOM.ComboBox)(this.GetItem("WebBezQ").Specific));
+            this.StaticText9 = ((SAPbouiCOM.StaticText)(this.GetItem("lblWebEan").Specific));
+            this.etxtWebEan = ((SAPbouiCOM.EditText)(this.GetItem("WebEan").Specific));
+            this.cbxEANSource = ((SAPbouiCOM.ComboBox)(this.GetItem("WebEanQ").Specific));
+            this.StaticText16 = ((SAPbouiCOM.StaticText)(this.GetItem("lblBeschrK").Specific));
+            this.etxtBeschreibungKurz = ((SAPbouiCOM.EditText)(this.GetItem("BeschrK").Specific));
+            this.cbxBeschreibungKurzAktiv = ((SAPbouiCOM.ComboBox)(this.GetItem("BeschrKQ").Specific));
+            this.btnHtmlBeschreibungKurz = ((SAPbouiCOM.Button)(this.GetItem("HtmlKurz").Specific));
+            this.StaticText17 = ((SAPbouiCOM.StaticText)(this.GetItem("lblBeschrL").Specific));
+            this.etxtBeschreibungLang = ((SAPbouiCOM.EditText)(this.GetItem("BeschrL").Specific));
+            this.cbxBeschreibungLangSource = ((SAPbouiCOM.ComboBox)(this.GetItem("BeschrLQ").Specific));
+            this.btnHtmlBeschreibungLang = ((SAPbouiCOM.Button)(this.GetItem("HtmlLang").Specific));
+            this.StaticText18 = ((SAPbouiCOM.StaticText)(this.GetItem("lblMetaT").Specific));
+            this.etxtMetaTitle = ((SAPbouiCOM.EditText)(this.GetItem("MetaTitle").Specific));
+            this.cbxMetaTitleAktiv = ((SAPbouiCOM.ComboBox)(this.GetItem("MetaTitleQ").Specific));
+            this.StaticText22 = ((SAPbouiCOM.StaticText)(this.GetItem("lblMetaB").Specific));
+            this.etxtMetaBeschreibung = ((SAPbouiCOM.EditText)(this.GetItem("MetaBeschr").Specific));
+            this.cbxMetaBeschreibungAktiv = ((SAPbouiCOM.ComboBox)(this.GetItem("MetaBesQ").Specific));
+            this.StaticText23 = ((SAPbouiCOM.StaticText)(this.GetItem("lblKeyw").Specific));
+            this.etxtKeywords = ((SAPbouiCOM.EditText)(this.GetItem("Keywords").Specific));
+            this.cbxKeywordsAktiv = ((SAPbouiCOM.ComboBox)(this.GetItem("KeywordsQ").Specific));
+            this.StaticText24 = ((SAPbouiCOM.StaticText)(this.GetItem("lblHerst").Specific));
+            this.cbxHersteller = ((SAPbouiCOM.ComboBox)(this.GetItem("Hersteller").Specific));
+            this.StaticText25 = ((SAPbouiCOM.StaticText)(this.GetItem("lblEinhQ").Specific));
+            this.cbxEinheitenAktiv = ((SAPbouiCOM.ComboBox)(this.GetItem("EinheitQ").Specific));
+            this.StaticText26 = ((SAPbouiCOM.StaticText)(this.GetItem("lblVkEinh").Specific));
+            this.cbxSalesUnit = ((SAPbouiCOM.ComboBox)(this.GetItem("SalesUnit").Specific));
+            this.StaticText29 = ((SAPbouiCOM.StaticText)(this.GetItem("lblMass").Specific));
+            this.cbxUnitOfMeasurement = ((SAPbouiCOM.ComboBox)(this.GetItem("UoM").Specific));
+            this.StaticText30 = ((SAPbouiCOM.StaticText)(this.GetItem("lblFaktor").Specific));
+            this.etxtUnitOfMeasurementFactor = ((SAPbouiCOM.EditText)(this.GetItem("UoMFaktor").Specific));
+
+            // Preise
+            this.StaticText31 = ((SAPbouiCOM.StaticText)(this.GetItem("lblPreisQ").Specific));
+            this.cbxPreiseAktiv = ((SAPbouiCOM.ComboBox)(this.GetItem("PreiseQ").Specific));
+            this.grdArtikelPreise = ((SAPbouiCOM.Grid)(this.GetItem("grdPreise").Specific));
+            this.btnPreisHinzu = ((SAPbouiCOM.Button)(this.GetItem("PreisAdd").Specific));
+            this.btnPreisLoeschen = ((SAPbouiCOM.Button)(this.GetItem("PreisDel").Specific));
+
+            // Bilder
+            this.StaticText32 = ((SAPbouiCOM.StaticText)(this.GetItem("lblBildQ").Specific));
+            this.cbxBilderAktiv = ((SAPbouiCOM.ComboBox)(this.GetItem("BilderQ").Specific));
+            this.grdBilder = ((SAPbouiCOM.Grid)(this.GetItem("grdBilder").Specific));
+            this.btnBildHinzu = ((SAPbouiCOM.Button)(this.GetItem("BildAdd").Specific));
+            this.btnBildLoeschen = ((SAPbouiCOM.Button)(this.GetItem("BildDel").Specific));
+            this.btnBilderReihenfolgeErhoehen = ((SAPbouiCOM.Button)(this.GetItem("BildUp").Specific));
+            this.btnBilderReihenfolgeVeringern = ((SAPbouiCOM.Button)(this.GetItem("BildDown").Specific));
+            this.pbxPreviewImage = ((SAPbouiCOM.PictureBox)(this.GetItem("Vorschau").Specific));
+
+            // Dokumente
+            this.StaticText33 = ((SAPbouiCOM.StaticText)(this.GetItem("lblDokQ").Specific));
+            this.cbxDokumenteAktiv = ((SAPbouiCOM.ComboBox)(this.GetItem("DokQ").Specific));
+            this.grdDokumente = ((SAPbouiCOM.Grid)(this.GetItem("grdDok").Specific));
+            this.grdDokumente.DoubleClickBefore += new SAPbouiCOM._IItemEvents_BeforeEventHandler(this.grdDokumente_DoubleClickBefore);
+            this.btnDokumentHinzu = ((SAPbouiCOM.Button)(this.GetItem("DokAdd").Specific));
+            this.btnDokumentLoeschen = ((SAPbouiCOM.Button)(this.GetItem("DokDel").Specific));
+
+            // CrossSelling
+            this.StaticText34 = ((SAPbouiCOM.StaticText)(this.GetItem("lblCrossQ").Specific));
+            this.cbxCrossSellingAktiv = ((SAPbouiCOM.ComboBox)(this.GetItem("CrossQ").Specific));
+            this.StaticText35 = ((SAPbouiCOM.StaticText)(this.GetItem("lblSuche").Specific));
+            this.etxtCrossSellingArtikelFilter = ((SAPbouiCOM.EditText)(this.GetItem("CrossFilt").Specific));
+            this.etxtCrossSellingArtikelFilter.KeyDownAfter += new SAPbouiCOM._IItemEvents_AfterEventHandler(this.etxtCrossSellingArtikelFilter_KeyDownAfter);
+            this.btnCrossSellingArtikelSuchen = ((SAPbouiCOM.Button)(this.GetItem("CrossSuch").Specific));
+            this.grdCrossSellingArtikel = ((SAPbouiCOM.Grid)(this.GetItem("grdCrossA").Specific));
+            this.btnCrossSellingArtikelHinzufuegen = ((SAPbouiCOM.Button)(this.GetItem("CrossAdd").Specific));
+            this.btnCrossSellingArtikelLoeschen = ((SAPbouiCOM.Button)(this.GetItem("CrossDel").Specific));
+            this.grdCrossSellingZuordnung = ((SAPbouiCOM.Grid)(this.GetItem("grdCross").Specific));
+
+            // Eigenschaften
+            this.StaticText36 = ((SAPbouiCOM.StaticText)(this.GetItem("lblEigQ").Specific));
+            this.cbxEigenschaftenAktiv = ((SAPbouiCOM.ComboBox)(this.GetItem("EigQ").Specific));
+            this.StaticText37 = ((SAPbouiCOM.StaticText)(this.GetItem("lblEigNeu").Specific));
+            this.cbxEigenschaften = ((SAPbouiCOM.ComboBox)(this.GetItem("EigNeu").Specific));
+            this.btnEigenschaftHinzu = ((SAPbouiCOM.Button)(this.GetItem("EigAdd").Specific));
+            this.btnEigenschaftLoeschen = ((SAPbouiCOM.Button)(this.GetItem("EigDel").Specific));
+            this.grdEigenschaften = ((SAPbouiCOM.Grid)(this.GetItem("grdEig").Specific));
+
+            // Kategorien
+            this.StaticText10 = ((SAPbouiCOM.StaticText)(this.GetItem("lblKatUeb").Specific));
+            this.StaticText38 = ((SAPbouiCOM.StaticText)(this.GetItem("lblKat").Specific));
+            this.grdKategorieBaum = ((SAPbouiCOM.Grid)(this.GetItem("grdKat").Specific));
+            this.btnKategorieZuordnen = ((SAPbouiCOM.Button)(this.GetItem("KatAdd").Specific));
+            this.btnKategorieZuordnungLoeschen = ((SAPbouiCOM.Button)(this.GetItem("KatDel").Specific));
+            this.StaticText39 = ((SAPbouiCOM.StaticText)(this.GetItem("lblKatZu").Specific));
+            this.grdKategorieZuordnung = ((SAPbouiCOM.Grid)(this.GetItem("grdKatZu").Specific));
+
+            // Varianten
+            this.StaticText40 = ((SAPbouiCOM.StaticText)(this.GetItem("lblVar").Specific));
+            this.grdVarianten = ((SAPbouiCOM.Grid)(this.GetItem("grdVar").Specific));
+            this.grdVarianten.DoubleClickBefore += new SAPbouiCOM._IItemEvents_BeforeEventHandler(this.grdVarianten_DoubleClickBefore);
+            this.btnVariantenWizard = ((SAPbouiCOM.Button)(this.GetItem("VarWiz").Specific));
+            this.btnAddVariant = ((SAPbouiCOM.Button)(this.GetItem("VarAdd").Specific));
+            this.btnDeleteVariant = ((SAPbouiCOM.Button)(this.GetItem("VarDel").Specific));
+
+            // Artikelsperre
+            this.StaticText41 = ((SAPbouiCOM.StaticText)(this.GetItem("lblSperrT").Specific));
+            this.cbxSperrListeType = ((SAPbouiCOM.ComboBox)(this.GetItem("SperrTyp").Specific));
+            this.StaticText42 = ((SAPbouiCOM.StaticText)(this.GetItem("lblKdGrp").Specific));
+            this.grdKundengruppen = ((SAPbouiCOM.Grid)(this.GetItem("grdKdGrp").Specific));
+
+            this.btnOkAktualisieren = ((SAPbouiCOM.Button)(this.GetItem("1").Specific));
+            this.btnAbbrechen = ((SAPbouiCOM.Button)(this.GetItem("2").Specific));
+            this.btnAbbrechen.ClickAfter += new SAPbouiCOM._IItemEvents_AfterEventHandler(this.btnAbbrechen_ClickAfter);
+            this.btnEinstellungen = ((SAPbouiCOM.Button)(this.GetItem("btnEinst").Specific));
+            this.btnArtikelKopieren = ((SAPbouiCOM.Button)(this.GetItem("btnKopie").Specific));
+            this.btnArtikelLoeschen = ((SAPbouiCOM.Button)(this.GetItem("btnLoesch").Specific));
+            this.OnCustomInitialize();
+        }
+
+        /// <summary>
+        /// Binds the header, the platform and language selection, the basic-data tab and the
+        /// buttons; the other tabs are bound on their first click. The basic-data tab is shown.
+        /// </summary>
+        public override async Task BindControlsAsync()
+        {
+            this.BindFormCloseEventAsync(this.mArtikelVM);
+            await this.BindFormFreezeValueAsync(this.mArtikelVM);
+
+            // Header: the item of the client, shown only.
+            await this.BindEditTextValueAsync(this.etxtItmCode, this.mArtikelVM, nameof(NcArtikelpflegeVM.ItemCode));
+            await this.BindEditTextValueAsync(this.etxtItemName, this.mArtikelVM, nameof(NcArtikelpflegeVM.ItemName));
+            await this.BindEditTextValueAsync(this.etxtItemEAN, this.mArtikelVM, nameof(NcArtikelpflegeVM.EanCode));
+            await this.BindEditTextValueAsync(this.etxtArtikelTyp, this.mArtikelVM, nameof(NcArtikelpflegeVM.ArtikelTyp));
+            await this.BindEditTextValueAsync(this.etxtMasterItemCode, this.mArtikelVM, nameof(NcArtikelpflegeVM.MasterItemCode));
+            foreach (SAPbouiCOM.Item lItem in new[] { this.etxtItmCode.Item, this.etxtItemName.Item, this.etxtItemEAN.Item, this.etxtArtikelTyp.Item, this.etxtMasterItemCode.Item })
+            {
+                lItem.Enabled = false;
+            }
+
+            // Platform and language; the tab check follows the language binding, so it sees the new
+            // language.
+            this.BindComboBoxValidValues(this.cbxPlattform, this.mStatischeDatenVM, nameof(NcStatischeDatenVM.Plattformen));
+            await this.BindComboBoxValueAsync(this.cbxPlattform, this.mStatischeDatenVM, nameof(NcStatischeDatenVM.Plattform));
+            this.BindComboBoxValidValues(this.cbxSprache, this.mStatischeDatenVM, nameof(NcStatischeDatenVM.PlattformSprachen));
+            await this.BindComboBoxValueAsync(this.cbxSprache, this.mStatischeDatenVM, nameof(NcStatischeDatenVM.Sprache));
+            this.cbxSprache.ComboSelectAfter += this.cbxSprache_ComboSelectAfter;
+
+            // The main picture is the first image; the event sizes the picture box to it.
+            this.mBilderArtikelpflegeVM.MainPictureChanged += this.mBilderArtikelpflegeVM_MainPictureChanged;
+            await this.BindPictureBoxValueAsync(this.pbxMainPicture, this.mBilderArtikelpflegeVM, nameof(NcBilderArtikelpflegeVM.HauptBildPfad));
+
+            await this.BasisdatenBindenAsync();
+
+            this.BindButtonCommand(this.btnOkAktualisieren, this.mArtikelVM, nameof(NcArtikelpflegeVM.SaveCommand));
+            this.BindFormMode(this.btnOkAktualisieren, this.mArtikelVM);
+            this.BindButtonCommand(this.btnEinstellungen, this.mArtikelVM, nameof(NcArtikelpflegeVM.OpenSettingsCmd));
+            this.BindButtonCommand(this.btnArtikelKopieren, this.mArtikelVM, nameof(NcArtikelpflegeVM.CopyItemCommand));
+            this.BindButtonCommand(this.btnArtikelLoeschen, this.mArtikelVM, nameof(NcArtikelpflegeVM.DeleteItemCommand));
+
+            this.fldBase.Select();
+        }
+
+        /// <summary>
+        /// Binds the basic-data tab: each text with the combo of its data source, which locks the
+        /// text while it is taken from the standard platform or the master item.
+        /// </summary>
+        private async Task BasisdatenBindenAsync()
+        {
+            ViewModel.Artikelpflege.Basisdaten.NcBasisdatenArtikelpflegeVM lVM = this.mBasisdatenArtikelpflegeVM;
+            string lQuellen = nameof(lVM.BasisDataSources);
+
+            await this.BindCheckBoxValueAsync(this.cbPlatformAktiv, lVM, nameof(lVM.PlattformAktiv));
+            await NcBindingHelper.BindDataSourceAsync(this, this.cbxPlatformActivAktiv, lVM, nameof(lVM.PlattformAktivSource), lVM, lQuellen, this.cbPlatformAktiv.Item);
+
+            await this.BindEditTextValueAsync(this.etxtWebBezeichnung, lVM, nameof(lVM.WebBezeichnung));
+            await NcBindingHelper.BindDataSourceAsync(this, this.cbxWebBezeichnungSource, lVM, nameof(lVM.WebBezeichnungSource), lVM, lQuellen, this.etxtWebBezeichnung.Item);
+            await this.BindEditTextValueAsync(this.etxtWebEan, lVM, nameof(lVM.WebEan));
+            await NcBindingHelper.BindDataSourceAsync(this, this.cbxEANSource, lVM, nameof(lVM.EANSource), lVM, lQuellen, this.etxtWebEan.Item);
+            await this.BindEditTextValueAsync(this.etxtBeschreibungKurz, lVM, nameof(lVM.BeschreibungKurz));
+            await NcBindingHelper.BindDataSourceAsync(this, this.cbxBeschreibungKurzAktiv, lVM, nameof(lVM.BeschreibungKurzSource), lVM, lQuellen, this.etxtBeschreibungKurz.Item);
+            this.BindButtonCommand(this.btnHtmlBeschreibungKurz, lVM, nameof(lVM.HtmlBeschreibungKurzCommand));
+            await this.BindEditTextValueAsync(this.etxtBeschreibungLang, lVM, nameof(lVM.BeschreibungLang));
+            await NcBindingHelper.BindDataSourceAsync(this, this.cbxBeschreibungLangSource, lVM, nameof(lVM.BeschreibungLangSource), lVM, lQuellen, this.etxtBeschreibungLang.Item);
+            this.BindButtonCommand(this.btnHtmlBeschreibungLang, lVM, nameof(lVM.HtmlBeschreibungLangCommand));
+            await this.BindEditTextValueAsync(this.etxtMetaTitle, lVM, nameof(lVM.MetaTitle));
+            await NcBindingHelper.BindDataSourceAsync(this, this.cbxMetaTitleAktiv, lVM, nameof(lVM.MetaTitleSource), lVM, lQuellen, this.etxtMetaTitle.Item);
+            await this.BindEditTextValueAsync(this.etxtMetaBeschreibung, lVM, nameof(lVM.MetaBeschreibung));
+            await NcBindingHelper.BindDataSourceAsync(this, this.cbxMetaBeschreibungAktiv, lVM, nameof(lVM.MetaBeschreibungSource), lVM, lQuellen, this.etxtMetaBeschreibung.Item);
+            await this.BindEditTextValueAsync(this.etxtKeywords, lVM, nameof(lVM.Keywords));
+            await NcBindingHelper.BindDataSourceAsync(this, this.cbxKeywordsAktiv, lVM, nameof(lVM.KeywordsSource), lVM, lQuellen, this.etxtKeywords.Item);
+
+            this.BindComboBoxValidValues(this.cbxHersteller, this.mStatischeDatenVM, nameof(NcStatischeDatenVM.Hersteller), true);
+            await this.BindComboBoxValueAsync(this.cbxHersteller, lVM, nameof(lVM.Hersteller));
+            this.BindComboBoxValidValues(this.cbxSalesUnit, this.mStatischeDatenVM, nameof(NcStatischeDatenVM.SalesUnits), true);
+            await this.BindComboBoxValueAsync(this.cbxSalesUnit, lVM, nameof(lVM.SalesUnit));
+            this.BindComboBoxValidValues(this.cbxUnitOfMeasurement, this.mStatischeDatenVM, nameof(NcStatischeDatenVM.UnitOfMeasurementValues), true);
+            await this.BindComboBoxValueAsync(this.cbxUnitOfMeasurement, lVM, nameof(lVM.UnitOfMeasurementValue));
+            await this.BindEditTextValueAsync(this.etxtUnitOfMeasurementFactor, lVM, nameof(lVM.UnitOfMeasurementFactor));
+            await NcBindingHelper.BindDataSourceAsync(this, this.cbxEinheitenAktiv, lVM, nameof(lVM.EinheitenSource), lVM, nameof(lVM.EinheitenDataSources), this.cbxSalesUnit.Item, this.cbxUnitOfMeasurement.Item, this.etxtUnitOfMeasurementFactor.Item);
+        }
+
         /// <summary>
         /// Runs when the language changes. It updates the checkbox columns that depend on the
         /// language. A column is still null if its tab has not been opened yet, and it is then
@@ -301,9 +543,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
                     // The collection is replaced by a new one sorted by Title. Anything holding
                     // the old collection reference keeps the old order.
                     this.mArtikelVM.StatischeDaten.EigenschaftsWerte = new NcObservableCollection<NcDoNCPROPERTYVALUE>(this.mArtikelVM.StatischeDaten.EigenschaftsWerte.OrderBy(t => t.Title));
-                    // Only values of the currently selected property are offered. If nothing is
-                    // selected, the list is empty and is not null.
-                    List<object> lPropertyValues = this.mArtikelVM.StatischeDaten.EigenschaftsWerte.Where(e => e != null && mEigenschaftenArtikelpflegeVM != null && mEigenschaftenArtikelpflegeVM.SelectedEigenschaft != null && e.UPropertyCode == mEigenschaftenArtikelpflegeVM.SelectedEigenschaft.PropertyCode).Select(e => (object)e).ToList();
+                    // Only values of the clicked property are offered (the row selection follows
+                    // the click only after this handler).
+                    List<object> lPropertyValues = this.mArtikelVM.StatischeDaten.EigenschaftsWerte.Where(e => e != null && e.UPropertyCode == (pVM as NcEigenschaftVM).PropertyCode).Select(e => (object)e).ToList();
                     Dictionary<string, string> lPropertyValueColumns = new System.Collections.Generic.Dictionary<string, string>();
                     // The keys are the property names shown as columns. The values are the German
                     // captions.
@@ -504,6 +746,48 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
     #endregion Varianten
 
     #region Preise
+    /// <summary>
+    /// The Preise tab is bound lazily on its first click, like the other tabs; the flag is set
+    /// last, so a failed binding is tried again on the next click.
+    /// </summary>
+    private async void fldPreise_ClickAfter(object sboObject, SAPbouiCOM.SBOItemEventArg pVal)
+    {
+      try
+      {
+        if (this.mPreiseInitialisiert)
+        {
+          return;
+        }
+
+        this.mPreiseArtikelpflegeVM.ArtikeldatenLaden(true);
+
+        // The customer group is not typed in: a click on its cell opens the picker. The dates are
+        // shown only, as the grid hands a date cell over as text.
+        List<NcGridBaseColumn> lGridColumns = new List<NcGridBaseColumn>();
+        lGridColumns.Add(new NcGridEditTextColumn(nameof(NcPreisVM.KundengruppeName), "Kundengruppe", SAPbouiCOM.BoFieldsType.ft_AlphaNumeric, 254));
+        lGridColumns.Add(new NcGridEditTextColumn(nameof(NcPreisVM.AbMenge), "AbMenge", SAPbouiCOM.BoFieldsType.ft_Quantity, 10, true));
+        lGridColumns.Add(new NcGridEditTextColumn(nameof(NcPreisVM.DatumVon), "GueltigVon", SAPbouiCOM.BoFieldsType.ft_Date, 10));
+        lGridColumns.Add(new NcGridEditTextColumn(nameof(NcPreisVM.DatumBis), "GueltigBis", SAPbouiCOM.BoFieldsType.ft_Date, 10));
+        lGridColumns.Add(new NcGridEditTextColumn(nameof(NcPreisVM.Preis), "Preis", SAPbouiCOM.BoFieldsType.ft_Price, 10, true));
+        lGridColumns.Add(new NcGridEditTextColumn(nameof(NcPreisVM.PseudoPreis), "Streichpreis", SAPbouiCOM.BoFieldsType.ft_Price, 10, true));
+
+        await this.BindGridValuesAsync(this.grdArtikelPreise, this.mPreiseArtikelpflegeVM, nameof(NcPreiseArtikelpflegeVM.Artikelpreise), lGridColumns);
+        this.BindGridSelectedRow(this.grdArtikelPreise, this.mPreiseArtikelpflegeVM, nameof(this.mPreiseArtikelpflegeVM.SelectedArtikelpreis));
+        // Subscribed after the row binding, so the picker gets the price of the clicked row.
+        this.grdArtikelPreise.ClickAfter += this.grdArtikelPreise_ClickAfter;
+
+        this.BindButtonCommand(this.btnPreisHinzu, this.mPreiseArtikelpflegeVM, nameof(this.mPreiseArtikelpflegeVM.AddPriceCommand));
+        this.BindButtonCommand(this.btnPreisLoeschen, this.mPreiseArtikelpflegeVM, nameof(this.mPreiseArtikelpflegeVM.RemovePriceCommand));
+
+        await NcBindingHelper.BindDataSourceAsync(this, this.cbxPreiseAktiv, this.mPreiseArtikelpflegeVM, nameof(this.mPreiseArtikelpflegeVM.PreiseSource), this.mPreiseArtikelpflegeVM, nameof(this.mPreiseArtikelpflegeVM.PriceDataSources), this.grdArtikelPreise.Item);
+        this.mPreiseInitialisiert = true;
+      }
+      catch (Exception e)
+      {
+        NcEnvironment.MessageBox($"{e.Message}{System.Environment.NewLine}{System.Environment.NewLine}{System.Environment.NewLine}{e.StackTrace}", NeMessageBoxType.Error);
+      }
+    }
+
     private async void grdArtikelPreise_ClickAfter(object sboObject, SAPbouiCOM.SBOItemEventArg pVal)
     {
       // Only the customer group column opens the selection dialog. Clicks in other columns go no
@@ -1000,10 +1284,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
     /// <summary>
     /// A click anywhere on the form while the categories tab is showing runs that tab's refresh
     /// again. That refresh reloads the categories and updates the take-over label each time.
+    /// Clicks on the tab's grids and buttons are left out: the refresh clears the selections they
+    /// work with.
     /// </summary>
     private void Form_ClickAfter(SAPbouiCOM.SBOItemEventArg pVal)
     {
-      if (this.fldKategorien.Selected)
+      string[] lKategorieItems = { this.grdKategorieBaum.Item.UniqueID, this.grdKategorieZuordnung.Item.UniqueID, this.btnKategorieZuordnen.Item.UniqueID, this.btnKategorieZuordnungLoeschen.Item.UniqueID };
+      if (this.fldKategorien.Selected && !lKategorieItems.Contains(pVal.ItemUID))
       {
         this.fldKategorien_ClickAfter(null, null);
       }

@@ -54,14 +54,24 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Datenuebernahme
 
         #region Initialisierungen
 
+        public override void OnInitializeComponent()
+        {
+            this.lbPasswort = ((SAPbouiCOM.StaticText)(this.GetItem("Item_0").Specific));
+            this.etxtPasswort = ((SAPbouiCOM.EditText)(this.GetItem("Item_1").Specific));
+            this.etxtPasswort.KeyDownAfter += new SAPbouiCOM._IItemEvents_AfterEventHandler(this.etxtPasswort_KeyDownAfter);
+            this.btnOK = ((SAPbouiCOM.Button)(this.GetItem("Item_2").Specific));
+            this.btnAbbrechen = ((SAPbouiCOM.Button)(this.GetItem("Item_3").Specific));
+            this.OnCustomInitialize();
+        }
+
         public override void OnInitializeFormEvents()
         {
         }
 
         private void OnCustomInitialize()
         {
-
-
+            // The password is shown masked.
+            this.etxtPasswort.IsPassword = true;
         }
 
         #endregion 

@@ -56,7 +56,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Datenuebernahme
                 var qryGroupHeaderVM = new NcQryGroupsVM();
                 var cols = new List<NcGridBaseColumn>();
                 var nameColumn = new NcGridEditTextColumn("ColumnName", "Eigenschaft", BoFieldsType.ft_AlphaNumeric, 50);
-                var isSelectedColumn = new NcGridCheckBoxColumn("IsSelected", "Auswahl");
+                var isSelectedColumn = new NcGridCheckBoxColumn("IsSelected", "Auswahl", true);
                 cols.Add(nameColumn);
                 cols.Add(isSelectedColumn);
                 // Each grid is filled from a view-model collection named through nameof. It gets a
@@ -68,7 +68,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Datenuebernahme
                 var itemGroupHeaderVM = new NcItemGroupsVM();
                 var cols2 = new List<NcGridBaseColumn>();
                 var nameColumn2 = new NcGridEditTextColumn("GroupName", "Artikelgruppe", BoFieldsType.ft_AlphaNumeric, 50);
-                var isSelectedColumn2 = new NcGridCheckBoxColumn("IsSelected", "Auswahl");
+                var isSelectedColumn2 = new NcGridCheckBoxColumn("IsSelected", "Auswahl", true);
                 cols2.Add(nameColumn2);
                 cols2.Add(isSelectedColumn2);
                 await base.BindGridValuesAsync(this.grdItemGroups, this.mVM, nameof(NcMigration1VM.ItemGroups), cols2);

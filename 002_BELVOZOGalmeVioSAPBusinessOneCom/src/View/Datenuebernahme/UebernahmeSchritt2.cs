@@ -83,6 +83,28 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Datenuebernahme
             base.BindButtonCommand(this.btnCancel, this.mVM, nameof(NcMigration2VM.CancelCmd));
         }
 
+        /// <summary>
+        /// The "Item_n" identifiers match the item UIDs in the .b1f layout.
+        /// </summary>
+        public override void OnInitializeComponent()
+        {
+            this.pbxHeader = ((SAPbouiCOM.PictureBox)(this.GetItem("Item_0").Specific));
+            this.grdMapping = ((SAPbouiCOM.Grid)(this.GetItem("Item_1").Specific));
+            this.StaticText0 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_2").Specific));
+            this.btnNext = ((SAPbouiCOM.Button)(this.GetItem("Item_3").Specific));
+            this.btnPrevious = ((SAPbouiCOM.Button)(this.GetItem("Item_4").Specific));
+            this.btnAddMapping = ((SAPbouiCOM.Button)(this.GetItem("Item_5").Specific));
+            this.btnRemoveMapping = ((SAPbouiCOM.Button)(this.GetItem("Item_6").Specific));
+            this.btnCancel = ((SAPbouiCOM.Button)(this.GetItem("Item_7").Specific));
+            this.stxSchritt = ((SAPbouiCOM.StaticText)(this.GetItem("Item_8").Specific));
+            this.grdSboFields = ((SAPbouiCOM.Grid)(this.GetItem("Item_9").Specific));
+            this.StaticText1 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_10").Specific));
+            this.etxSearch = ((SAPbouiCOM.EditText)(this.GetItem("Item_11").Specific));
+            this.etxSearch.KeyDownBefore += new SAPbouiCOM._IEditTextEvents_KeyDownBeforeEventHandler(this.etxSuche_KeyDownBefore);
+            this.btnSearch = ((SAPbouiCOM.Button)(this.GetItem("Item_12").Specific));
+            this.OnCustomInitialize();
+        }
+
         public override void OnInitializeFormEvents()
         {
         }

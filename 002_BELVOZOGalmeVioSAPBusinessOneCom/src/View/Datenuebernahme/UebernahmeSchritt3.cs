@@ -114,8 +114,52 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Datenuebernahme
 
         #region Initialisierungen
 
+        /// <summary>
+        /// The "Item_n" identifiers match the item UIDs in the .b1f layout.
+        /// </summary>
+        public override void OnInitializeComponent()
+        {
+            this.pbxHeader = ((SAPbouiCOM.PictureBox)(this.GetItem("Item_0").Specific));
+            this.grdKundengruppe = ((SAPbouiCOM.Grid)(this.GetItem("Item_1").Specific));
+            this.StaticText0 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_2").Specific));
+            this.btnNext = ((SAPbouiCOM.Button)(this.GetItem("Item_3").Specific));
+            this.btnPrevious = ((SAPbouiCOM.Button)(this.GetItem("Item_4").Specific));
+            this.grdPreisliste = ((SAPbouiCOM.Grid)(this.GetItem("Item_5").Specific));
+            this.StaticText1 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_6").Specific));
+            this.btnCancel = ((SAPbouiCOM.Button)(this.GetItem("Item_7").Specific));
+            this.stxSchritt = ((SAPbouiCOM.StaticText)(this.GetItem("Item_8").Specific));
+            this.btnPreislisteAdd = ((SAPbouiCOM.Button)(this.GetItem("Item_9").Specific));
+            this.btnPreislisteRemove = ((SAPbouiCOM.Button)(this.GetItem("Item_10").Specific));
+            this.btnPreislisteAlleAdd = ((SAPbouiCOM.Button)(this.GetItem("Item_11").Specific));
+            this.grdEigenschaften = ((SAPbouiCOM.Grid)(this.GetItem("Item_12").Specific));
+            this.StaticText2 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_13").Specific));
+            this.grdUserFields = ((SAPbouiCOM.Grid)(this.GetItem("Item_14").Specific));
+            this.StaticText3 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_15").Specific));
+            this.btnUserFieldAdd = ((SAPbouiCOM.Button)(this.GetItem("Item_16").Specific));
+            this.btnUserFieldRemove = ((SAPbouiCOM.Button)(this.GetItem("Item_17").Specific));
+            this.StaticText4 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_18").Specific));
+            this.StaticText5 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_19").Specific));
+            this.etxSearch = ((SAPbouiCOM.EditText)(this.GetItem("Item_20").Specific));
+            this.etxSearch.KeyDownBefore += new SAPbouiCOM._IEditTextEvents_KeyDownBeforeEventHandler(this.etxSearch_KeyDownBefore);
+            this.btnSearch = ((SAPbouiCOM.Button)(this.GetItem("Item_21").Specific));
+            this.OnCustomInitialize();
+        }
+
         public override void OnInitializeFormEvents()
         {
+            this.ResizeAfter += this.Form_ResizeAfter;
+        }
+
+        /// <summary>
+        /// Each pair of grids (customer groups and price lists, properties and item fields) shares
+        /// the form width, with buttons between them.
+        /// </summary>
+        private void Form_ResizeAfter(SBOItemEventArg pVal)
+        {
+            Item tmpItem1;
+            Item tmpItem2;
+            TabellenGroessenAnpassen(grdKundengruppe.Item, grdPreisliste.Item, true, true, out tmpItem1, out tmpItem2);
+            TabellenGroessenAnpassen(grdEigenschaften.Item, grdUserFields.Item, true, true, out tmpItem1, out tmpItem2);
         }
 
         private void OnCustomInitialize()

@@ -49,7 +49,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Datenuebernahme
             // buttons change.
             var columnPosition = new NcGridEditTextColumn("Position", "Pos", SAPbouiCOM.BoFieldsType.ft_Integer, 10);
             var columnName = new NcGridEditTextColumn("FieldName", "Feld", SAPbouiCOM.BoFieldsType.ft_AlphaNumeric, 50);
-            var isSelectedColumn = new NcGridCheckBoxColumn("IsSelected", "Auswahl");
+            var isSelectedColumn = new NcGridCheckBoxColumn("IsSelected", "Auswahl", true);
             cols.Add(columnPosition);
             cols.Add(columnName);
             cols.Add(isSelectedColumn);
@@ -64,11 +64,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Datenuebernahme
 
             // The document grid has no position column, only the field name and its selection.
             var columnName2 = new NcGridEditTextColumn("FieldName", "Feld", SAPbouiCOM.BoFieldsType.ft_AlphaNumeric, 50);
-            var isSelectedColumn2 = new NcGridCheckBoxColumn("IsSelected", "Auswahl");
+            var isSelectedColumn2 = new NcGridCheckBoxColumn("IsSelected", "Auswahl", true);
             cols2.Add(columnName2);
             cols2.Add(isSelectedColumn2);
             await base.BindGridValuesAsync(this.grdDocumentUserFields, this.mVM, nameof(NcMigration4VM.DocumentUserFields), cols2);
             base.BindGridSelectedRow(this.grdDocumentUserFields, this.mVM, nameof(NcMigration4VM.SelectedDocumentUserField));
+
+            base.BindButtonCommand(this.btnDocumentUp, this.mVM, nameof(NcMigration4VM.DocumentFieldUpCmd));
+            base.BindButtonCommand(this.btnDocumentDown, this.mVM, nameof(NcMigration4VM.DocumentFieldDownCmd));
 
 
             base.BindButtonCommand(this.btnNext, this.mVM, nameof(NcMigration4VM.NextCmd));

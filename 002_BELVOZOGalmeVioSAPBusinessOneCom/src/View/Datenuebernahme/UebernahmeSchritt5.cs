@@ -92,6 +92,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Datenuebernahme
 
                 this.BindButtonCommand(this.btnPrevious, this.mVM, "PreviousCmd");
                 this.BindButtonCommand(this.btnSaveConfig, this.mVM, "SaveConfigCmd");
+                this.BindButtonCommand(this.btnTest, this.mVM, "TestCmd");
                 this.BindButtonCommand(this.btnMigrate, this.mVM, "MigrateCmd");
                 this.BindButtonCommand(this.btnCancel, this.mVM, "CancelCmd");
             }
@@ -112,6 +113,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Datenuebernahme
             this.StaticText0 = (SAPbouiCOM.StaticText)(this.GetItem("Item_1").Specific);
             this.cbxAdd = (SAPbouiCOM.CheckBox)(this.GetItem("Item_2").Specific);
             this.cbxUpdate = (SAPbouiCOM.CheckBox)(this.GetItem("Item_3").Specific);
+            this.btnTest = (SAPbouiCOM.Button)(this.GetItem("Item_4").Specific);
             this.btnPrevious = (SAPbouiCOM.Button)(this.GetItem("Item_5").Specific);
             this.StaticText1 = (SAPbouiCOM.StaticText)(this.GetItem("Item_6").Specific);
             this.StaticText2 = (SAPbouiCOM.StaticText)(this.GetItem("Item_7").Specific);

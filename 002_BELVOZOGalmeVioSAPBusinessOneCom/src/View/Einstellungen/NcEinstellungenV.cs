@@ -882,7 +882,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Einstellungen
                 case nameof(NcPlattformenEinstellungenVM.SelektiertePlattform):
                     BeschriftungPlattformenOKButtonSetzen();
                     break;
-                case "SelektierteSprache":
+                case nameof(NcSprachenEinstellungenVM.SelektiertePlattformSprache):
                     BeschriftungSprachenOKButtonSetzen();
                     break;
                 case nameof(NcSalesUnitSettingsVM.SelectedSalesUnit):
@@ -1051,14 +1051,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Einstellungen
         /// <summary>
         /// Any click on the form while the categories tab is shown compares the takeover settings
         /// in the view model with the stored static data. Data is reloaded only when one of them
-        /// differs.
+        /// differs. The source platform counts only while takeover is on: without it the static
+        /// data hold none, while the view model offers its first candidate.
         /// </summary>
         private void Form_ClickAfter(SBOItemEventArg pVal)
         {
             if (fldKategorien.Selected)
             {
                 if (EinstellungenVM.StatischeDatenVM.KategorienUebernahmeAktiv != KategorienEinstellungenVM.KategorienUebernahmeAktiv ||
-                    EinstellungenVM.StatischeDatenVM.KategorienUebernahmeSelektiertePlattform != KategorienEinstellungenVM.KategorienUebernahmePlattform)
+                    (KategorienEinstellungenVM.KategorienUebernahmeAktiv && EinstellungenVM.StatischeDatenVM.KategorienUebernahmeSelektiertePlattform != KategorienEinstellungenVM.KategorienUebernahmePlattform))
                 {
                     KategorienEinstellungenVM.UebernahmeKategorienDatenAktualisieren();
                 }
@@ -1066,8 +1067,147 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Einstellungen
         }
 
         /// <summary>
-        /// Form-level events are wired here. Item events such as folder clicks are matched to the
-        /// handlers by their names.
+        /// Looks up the items of NcEinstellungenV.b1f and wires the item events: the eight folders,
+        /// the close button and the category takeover checkbox.
+        /// </summary>
+        public override void OnInitializeComponent()
+        {
+            lbPlattform = (StaticText)GetItem("lbPlattform").Specific;
+            cbxPlattform = (ComboBox)GetItem("cbxPlattform").Specific;
+            lbSprache = (StaticText)GetItem("lbSprache").Specific;
+            cbxSprache = (ComboBox)GetItem("cbxSprache").Specific;
+            fldAllgemein = (Folder)GetItem("fldAllgemein").Specific;
+            fldSalesUnit = (Folder)GetItem("fldSalesUnit").Specific;
+            fldHersteller = (Folder)GetItem("fldHersteller").Specific;
+            fldPlattfomen = (Folder)GetItem("fldPlattfomen").Specific;
+            fldEigenschaften = (Folder)GetItem("fldEigenschaften").Specific;
+            fldSprachen = (Folder)GetItem("fldSprachen").Specific;
+            fldKategorien = (Folder)GetItem("fldKategorien").Specific;
+            fldUnitOfMeasurement = (Folder)GetItem("fldUnitOfMeasurement").Specific;
+            lbAllgemeinArtikelInitialisierung = (StaticText)GetItem("lbAllgemeinArtikelInitialisierung").Specific;
+            btnAllgemeinHauptartikelInitialisierung = (Button)GetItem("btnAllgemeinHauptartikelInitialisierung").Specific;
+            btnAllgemeinVariantenartikelInitialisierung = (Button)GetItem("btnAllgemeinVariantenartikelInitialisierung").Specific;
+            lbAllgemeinMigration = (StaticText)GetItem("lbAllgemeinMigration").Specific;
+            btnAllgemeinMigrate = (Button)GetItem("btnAllgemeinMigrate").Specific;
+            btnAllgemeinGenerateMaster = (Button)GetItem("btnAllgemeinGenerateMaster").Specific;
+            btnServiceMode = (Button)GetItem("btnServiceMode").Specific;
+            lbEinheitenEinheiten = (StaticText)GetItem("lbEinheitenEinheiten").Specific;
+            grdSalesUnit = (Grid)GetItem("grdSalesUnit").Specific;
+            lbSalesUnitName = (StaticText)GetItem("lbSalesUnitName").Specific;
+            etxtSalesUnitName = (EditText)GetItem("etxtSalesUnitName").Specific;
+            lbSalesUnitShortName = (StaticText)GetItem("lbSalesUnitShortName").Specific;
+            etxtSalesUnitShortName = (EditText)GetItem("etxtSalesUnitShortName").Specific;
+            btnSaveSalesUnit = (Button)GetItem("btnSaveSalesUnit").Specific;
+            btnCancelSalesUnit = (Button)GetItem("btnCancelSalesUnit").Specific;
+            btnNewSalesUnit = (Button)GetItem("btnNewSalesUnit").Specific;
+            btnDeleteSalesUnit = (Button)GetItem("btnDeleteSalesUnit").Specific;
+            btnSalesUnitDefault = (Button)GetItem("btnSalesUnitDefault").Specific;
+            lbHerstellerHersteller = (StaticText)GetItem("lbHerstellerHersteller").Specific;
+            grdHersteller = (Grid)GetItem("grdHersteller").Specific;
+            lbHerstellerName = (StaticText)GetItem("lbHerstellerName").Specific;
+            etxtHerstellerName = (EditText)GetItem("etxtHerstellerName").Specific;
+            btnHerstellerSpeichern = (Button)GetItem("btnHerstellerSpeichern").Specific;
+            btnHerstellerAbbrechen = (Button)GetItem("btnHerstellerAbbrechen").Specific;
+            btnHerstellerNeu = (Button)GetItem("btnHerstellerNeu").Specific;
+            btnHerstellerLoeschen = (Button)GetItem("btnHerstellerLoeschen").Specific;
+            btnHerstellerStandard = (Button)GetItem("btnHerstellerStandard").Specific;
+            lbPlattformenPlattformen = (StaticText)GetItem("lbPlattformenPlattformen").Specific;
+            grdPlattformen = (Grid)GetItem("grdPlattformen").Specific;
+            lbPlattformName = (StaticText)GetItem("lbPlattformName").Specific;
+            etxtPlattformName = (EditText)GetItem("etxtPlattformName").Specific;
+            cbxPlatformTyp = (ComboBox)GetItem("cbxPlatformTyp").Specific;
+            btnPlattformSpeichern = (Button)GetItem("btnPlattformSpeichern").Specific;
+            btnPlattformAbbrechen = (Button)GetItem("btnPlattformAbbrechen").Specific;
+            btnPlattformNeu = (Button)GetItem("btnPlattformNeu").Specific;
+            btnPlattformLoeschen = (Button)GetItem("btnPlattformLoeschen").Specific;
+            lbEigenschaftenEigenschaften = (StaticText)GetItem("lbEigenschaftenEigenschaften").Specific;
+            grdEigenschaften = (Grid)GetItem("grdEigenschaften").Specific;
+            lbEigenschaftenName = (StaticText)GetItem("lbEigenschaftenName").Specific;
+            etxtEigenschaftenName = (EditText)GetItem("etxtEigenschaftenName").Specific;
+            lbEigenschaftenTyp = (StaticText)GetItem("lbEigenschaftenTyp").Specific;
+            cbxEigenschaftenTyp = (ComboBox)GetItem("cbxEigenschaftenTyp").Specific;
+            btnEigenschaftSpeichern = (Button)GetItem("btnEigenschaftSpeichern").Specific;
+            btnEigenschaftAbbrechen = (Button)GetItem("btnEigenschaftAbbrechen").Specific;
+            btnEigenschaftNeu = (Button)GetItem("btnEigenschaftNeu").Specific;
+            btnEigenschaftLoeschen = (Button)GetItem("btnEigenschaftLoeschen").Specific;
+            btnAttributeTypeWechseln = (Button)GetItem("btnAttributeTypeWechseln").Specific;
+            lbEigenschaftsWerte = (StaticText)GetItem("lbEigenschaftsWerte").Specific;
+            grdEigenschaftsWerte = (Grid)GetItem("grdEigenschaftsWerte").Specific;
+            btnEigenschaftsWertReihenfolgeVeringern = (Button)GetItem("btnEigenschaftsWertReihenfolgeVeringern").Specific;
+            btnEigenschaftsWertReihenfolgeErhoehen = (Button)GetItem("btnEigenschaftsWertReihenfolgeErhoehen").Specific;
+            lbEigenschaftsWerteName = (StaticText)GetItem("lbEigenschaftsWerteName").Specific;
+            etxtEigenschaftsWerteName = (EditText)GetItem("etxtEigenschaftsWerteName").Specific;
+            lbEigenschaftsWerteKuerzel = (StaticText)GetItem("lbEigenschaftsWerteKuerzel").Specific;
+            etxtEigenschaftsWerteKuerzel = (EditText)GetItem("etxtEigenschaftsWerteKuerzel").Specific;
+            btnEigenschaftsWertSpeichern = (Button)GetItem("btnEigenschaftsWertSpeichern").Specific;
+            btnEigenschaftsWertAbbrechen = (Button)GetItem("btnEigenschaftsWertAbbrechen").Specific;
+            btnEigenschaftsWertNeu = (Button)GetItem("btnEigenschaftsWertNeu").Specific;
+            btnEigenschaftsWertLoeschen = (Button)GetItem("btnEigenschaftsWertLoeschen").Specific;
+            lbSprachenSprachen = (StaticText)GetItem("lbSprachenSprachen").Specific;
+            grdSprachen = (Grid)GetItem("grdSprachen").Specific;
+            lbSprachenSprache = (StaticText)GetItem("lbSprachenSprache").Specific;
+            cbxSprachenSprache = (ComboBox)GetItem("cbxSprachenSprache").Specific;
+            btnSprachenSpeichern = (Button)GetItem("btnSprachenSpeichern").Specific;
+            btnSprachenAbbrechen = (Button)GetItem("btnSprachenAbbrechen").Specific;
+            btnSprachenNeu = (Button)GetItem("btnSprachenNeu").Specific;
+            btnSprachenLoeschen = (Button)GetItem("btnSprachenLoeschen").Specific;
+            cbUebernahmeAktivieren = (CheckBox)GetItem("cbUebernahmeAktivieren").Specific;
+            stUebernahmePlattform = (StaticText)GetItem("stUebernahmePlattform").Specific;
+            cbxUebernahmePlattformen = (ComboBox)GetItem("cbxUebernahmePlattformen").Specific;
+            btnKategorienUebernahmeAktualisieren = (Button)GetItem("btnKategorienUebernahmeAktualisieren").Specific;
+            lbKategorien = (StaticText)GetItem("lbKategorien").Specific;
+            grdKategorien = (Grid)GetItem("grdKategorien").Specific;
+            lbKategorienName = (StaticText)GetItem("lbKategorienName").Specific;
+            etxtKategorienName = (EditText)GetItem("etxtKategorienName").Specific;
+            lbKategorienBeschreibung = (StaticText)GetItem("lbKategorienBeschreibung").Specific;
+            etxtKategorienBeschreibung = (EditText)GetItem("etxtKategorienBeschreibung").Specific;
+            lbKategorienMetaTitel = (StaticText)GetItem("lbKategorienMetaTitel").Specific;
+            etxtKategorienMetaTitel = (EditText)GetItem("etxtKategorienMetaTitel").Specific;
+            lbKategorienMetaBeschreibung = (StaticText)GetItem("lbKategorienMetaBeschreibung").Specific;
+            etxtKategorienMetaBeschreibung = (EditText)GetItem("etxtKategorienMetaBeschreibung").Specific;
+            lbKategorienKeywords = (StaticText)GetItem("lbKategorienKeywords").Specific;
+            etxtKategorienKeywords = (EditText)GetItem("etxtKategorienKeywords").Specific;
+            btnKategorienSpeichern = (Button)GetItem("btnKategorienSpeichern").Specific;
+            btnKategorienAbbrechen = (Button)GetItem("btnKategorienAbbrechen").Specific;
+            btnKategorienNeuGleicheEbene = (Button)GetItem("btnKategorienNeuGleicheEbene").Specific;
+            btnKategorienNeuUntergeordneteEbene = (Button)GetItem("btnKategorienNeuUntergeordneteEbene").Specific;
+            btnKategorienLoeschen = (Button)GetItem("btnKategorienLoeschen").Specific;
+            lbUnitsOfMeasurement = (StaticText)GetItem("lbUnitsOfMeasurement").Specific;
+            grdUnitsOfMeasurement = (Grid)GetItem("grdUnitsOfMeasurement").Specific;
+            lbUnitOfMeasurementName = (StaticText)GetItem("lbUnitOfMeasurementName").Specific;
+            etxtUnitOfMeasurementName = (EditText)GetItem("etxtUnitOfMeasurementName").Specific;
+            lbUnitOfMeasurementShortName = (StaticText)GetItem("lbUnitOfMeasurementShortName").Specific;
+            etxtUnitOfMeasurementShortName = (EditText)GetItem("etxtUnitOfMeasurementShortName").Specific;
+            btnSaveUnitOfMeasurement = (Button)GetItem("btnSaveUnitOfMeasurement").Specific;
+            btnCancelUnitOfMeasurement = (Button)GetItem("btnCancelUnitOfMeasurement").Specific;
+            btnNewUnitOfMeasurement = (Button)GetItem("btnNewUnitOfMeasurement").Specific;
+            btnRemoveUnitOfMeasurement = (Button)GetItem("btnRemoveUnitOfMeasurement").Specific;
+            grdUnitOfMeasurementValues = (Grid)GetItem("grdUnitOfMeasurementValues").Specific;
+            lbUnitOfMeasurementFactor = (StaticText)GetItem("lbUnitOfMeasurementFactor").Specific;
+            etxtUnitOfMeasurementFactor = (EditText)GetItem("etxtUnitOfMeasurementFactor").Specific;
+            btnSaveUnitOfMeasurementValue = (Button)GetItem("btnSaveUnitOfMeasurementValue").Specific;
+            btnCancelUnitOfMeasurementValue = (Button)GetItem("btnCancelUnitOfMeasurementValue").Specific;
+            btnNewUnitOfMeasurementValue = (Button)GetItem("btnNewUnitOfMeasurementValue").Specific;
+            btnRemoveUnitOfMeasurementValue = (Button)GetItem("btnRemoveUnitOfMeasurementValue").Specific;
+            btnSchliessen = (Button)GetItem("btnSchliessen").Specific;
+
+            fldAllgemein.ClickAfter += fldAllgemein_ClickAfter;
+            fldSalesUnit.ClickAfter += fldSalesUnit_ClickAfter;
+            fldHersteller.ClickAfter += fldHersteller_ClickAfter;
+            fldPlattfomen.ClickAfter += fldPlattformen_ClickAfter;
+            fldEigenschaften.ClickAfter += fldEigenschaften_ClickAfter;
+            fldSprachen.ClickAfter += fldSprachen_ClickAfter;
+            fldKategorien.ClickAfter += fldKategorien_ClickAfter;
+            fldUnitOfMeasurement.ClickAfter += fldUnitOfMeasurement_ClickAfter;
+            btnSchliessen.ClickAfter += btnSchliessen_ClickAfter;
+            cbUebernahmeAktivieren.ClickAfter += cbUebernahmeAktivieren_ClickAfter;
+
+            OnCustomInitialize();
+        }
+
+        /// <summary>
+        /// Form-level events are wired here. Item events such as folder clicks are wired in
+        /// OnInitializeComponent.
         /// </summary>
         public override void OnInitializeFormEvents()
         {
@@ -1152,8 +1292,19 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Einstellungen
             }
         }
 
+        /// <summary>
+        /// Enables the platform and language combos at the top for the tabs whose data depend on
+        /// them and locks them for the others.
+        /// </summary>
         private void HauptControlsAktivSetzen(bool pPlattform, bool pSprachen)
         {
+            // A combo with focus cannot be disabled, so focus is taken off first.
+            if (cbxPlattform.Active && !pPlattform)
+                cbxPlattform.Active = false;
+            cbxPlattform.Item.Enabled = pPlattform;
+            if (cbxSprache.Active && !pSprachen)
+                cbxSprache.Active = false;
+            cbxSprache.Item.Enabled = pSprachen;
         }
         #endregion
         #endregion

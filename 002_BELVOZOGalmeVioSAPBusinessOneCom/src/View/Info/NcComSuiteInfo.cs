@@ -43,6 +43,42 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Info
         {
         }
 
+        /// <summary>
+        /// The item IDs match View/Info/NcComSuiteInfo.b1f; the link labels and buttons get their
+        /// click handlers here.
+        /// </summary>
+        public override void OnInitializeComponent()
+        {
+            this.PictureBox0 = ((SAPbouiCOM.PictureBox)(this.GetItem("Item_0").Specific));
+            this.StaticText0 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_1").Specific));
+            this.StaticText1 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_2").Specific));
+            this.StaticText2 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_3").Specific));
+            this.EditText0 = ((SAPbouiCOM.EditText)(this.GetItem("Item_4").Specific));
+            this.StaticText3 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_5").Specific));
+            this.EditText1 = ((SAPbouiCOM.EditText)(this.GetItem("Item_6").Specific));
+            this.StaticText4 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_7").Specific));
+            this.EditText2 = ((SAPbouiCOM.EditText)(this.GetItem("Item_8").Specific));
+            this.StaticText5 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_9").Specific));
+            this.StaticText9 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_10").Specific));
+            this.StaticText10 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_11").Specific));
+            this.StaticText11 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_12").Specific));
+            this.StaticText12 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_13").Specific));
+            this.PictureBox1 = ((SAPbouiCOM.PictureBox)(this.GetItem("Item_14").Specific));
+            this.StaticText14 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_15").Specific));
+            this.StaticText15 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_16").Specific));
+            this.StaticText15.ClickBefore += new SAPbouiCOM._IItemEvents_BeforeEventHandler(this.StaticText15_ClickBefore);
+            this.StaticText16 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_17").Specific));
+            this.StaticText16.ClickBefore += new SAPbouiCOM._IItemEvents_BeforeEventHandler(this.StaticText16_ClickBefore);
+            this.StaticText17 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_18").Specific));
+            this.StaticText18 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_19").Specific));
+            this.StaticText18.ClickBefore += new SAPbouiCOM._IItemEvents_BeforeEventHandler(this.StaticText18_ClickBefore);
+            this.StaticText19 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_20").Specific));
+            this.Button0 = ((SAPbouiCOM.Button)(this.GetItem("Item_21").Specific));
+            this.Button0.ClickAfter += new SAPbouiCOM._IItemEvents_AfterEventHandler(this.Button0_ClickAfter);
+            this.Button1 = ((SAPbouiCOM.Button)(this.GetItem("Item_22").Specific));
+            this.Button1.ClickBefore += new SAPbouiCOM._IItemEvents_BeforeEventHandler(this.Button1_ClickBefore);
+            this.OnCustomInitialize();
+        }
 
         public override void OnInitializeFormEvents()
         {
@@ -146,7 +182,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Info
         private void Button1_ClickBefore(object sboObject, SBOItemEventArg pVal, out bool BubbleEvent)
         {
             BubbleEvent = true;
-            // Shows an information box with empty text.
+            // With an empty text no box is shown: the ticket form opens at once.
             NcEnvironment.MessageBox(string.Empty, NeMessageBoxType.OkTicket);
         }
     }

@@ -371,9 +371,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelliste
             {
                 NcArtikelLoeschenVM tmpArtikelVM = new NcArtikelLoeschenVM(SelectedArtikel.ItemCode);
 
-                // For a variant, mVarianten still holds whatever was loaded for an earlier main
-                // product, or null if none was loaded.
-                if (tmpArtikelVM.StartDelete(mVarianten))
+                // Only a main product passes its variants; a variant is deleted alone.
+                if (tmpArtikelVM.StartDelete(ArtikelIstVariante ? null : mVarianten))
                 {
                     // The list is reloaded only when the delete reports success.
                     ArtikelLaden();

@@ -53,7 +53,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         public NcUserFieldSelectionVM SelectedDocumentUserField
         {
             get { return this.mSelectedDocumentUserField; }
-            set { SetField(ref this.mSelectedDocumentUserField, value); }
+            set { SetField(ref this.mSelectedDocumentUserField, value);
+                ((NcCommand) DocumentFieldUpCmd).OnCanExecuteChanged();
+                ((NcCommand) DocumentFieldDownCmd).OnCanExecuteChanged();
+            }
         }
 
         public bool FehlendeBilder
@@ -104,6 +107,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
 
             ImageFieldUpCmd = new NcCommand(this.ImageFieldUp, this.ImageFieldMoveCanExecute);
             ImageFieldDownCmd = new NcCommand(this.ImageFieldDown, this.ImageFieldMoveCanExecute);
+
+            DocumentFieldUpCmd = new NcCommand(this.DocumentFieldUp, this.DocumentFieldMoveCanExecute);
+            DocumentFieldDownCmd = new NcCommand(this.DocumentFieldDown, this.DocumentFieldMoveCanExecute);
         }
 
         private bool CancelCanExecute(object pParameter)
@@ -178,6 +184,43 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 return true;
             }
             return false;
+        }
+
+        private void DocumentFieldUp(object pParameter)
+        {
+            this.DocumentFieldVerschieben(-1);
+        }
+
+        private void DocumentFieldDown(object pParameter)
+        {
+            this.DocumentFieldVerschieben(1);
+        }
+
+        /// <summary>
+        /// Swaps the selected document field with the field pSchritt positions away and resorts the
+        /// list; nothing changes when no field holds that position.
+        /// </summary>
+        private void DocumentFieldVerschieben(int pSchritt)
+        {
+            int tmpOldPos = this.SelectedDocumentUserField.Position;
+            int tmpNewPos = tmpOldPos + pSchritt;
+            NcUserFieldSelectionVM tmpOtherVM = this.DocumentUserFields.FirstOrDefault(t => t.Position == tmpNewPos);
+
+            if (tmpOtherVM == null)
+            {
+                return;
+            }
+
+            this.Updating = true;
+            tmpOtherVM.Position = tmpOldPos;
+            this.SelectedDocumentUserField.Position = tmpNewPos;
+            this.DocumentUserFields.ReplaceRange(this.DocumentUserFields.ToList().OrderBy(t => t.Position));
+            this.Updating = false;
+        }
+
+        private bool DocumentFieldMoveCanExecute(object arg)
+        {
+            return this.SelectedDocumentUserField != null;
         }
 
         /// <summary>

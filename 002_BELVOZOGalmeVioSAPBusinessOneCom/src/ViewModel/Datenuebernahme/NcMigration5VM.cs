@@ -187,6 +187,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             protected set;
         }
 
+        public ICommand TestCmd
+        {
+            get;
+            protected set;
+        }
+
         /// <summary>
         /// The store is shared across all wizard pages. This page reads the earlier pages' settings
         /// from it and writes nothing back except the profile name.
@@ -217,6 +223,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             this.SaveConfigCmd = new NcCommand(SaveConfig, SaveConfigCanExecute);
             this.MigrateCmd = new NcCommand(Migrate, MigrateCanExecute);
             this.CancelCmd = new NcCommand(Cancel, CancelCanExecute);
+            this.TestCmd = new NcCommand(TestMigrate);
         }
 
         private bool CancelCanExecute(object pParameter)
@@ -242,10 +249,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         /// </summary>
         private async void Migrate(object pParameter)
         {
-            if (NcEnvironment.MessageBox("Wollen Sie die Migration wirklich starten?", NeMessageBoxType.OkCancel) != NeMessageBoxReturnValue.Ok)
+            if (NcEnvironment.MessageBox("Wollen Sie die Migration wirklich starten?", NeMessageBoxType.OkCancel) != NeMessageBoxReturnValue.Yes)
                 return;
 
-            if (NcEnvironment.MessageBox("Haben Sie Backups durchgeführt?" + Environment.NewLine + "Wenn nein, dann wird die Migration nicht gestartet!", NeMessageBoxType.YesNo) != NeMessageBoxReturnValue.Ok)
+            if (NcEnvironment.MessageBox("Haben Sie Backups durchgeführt?" + Environment.NewLine + "Wenn nein, dann wird die Migration nicht gestartet!", NeMessageBoxType.YesNo) != NeMessageBoxReturnValue.Yes)
                 return;
 
             try

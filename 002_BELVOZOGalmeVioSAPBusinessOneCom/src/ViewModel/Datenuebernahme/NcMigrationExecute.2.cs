@@ -459,10 +459,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                         // 0.5. A value such as "1.000,5" is read by de-DE as 1000.5.
                         IFormatProvider tmpFormatProvider = CultureInfo.CreateSpecificCulture("en-GB");
 
-                        // Contains is called before the empty check below, so a null mapped value
-                        // throws here. That exception is caught by MigrateItem and logged for the
-                        // item.
-                        if (tmpUnitOfMeasurementValue.Contains(','))
+                        if (!string.IsNullOrEmpty(tmpUnitOfMeasurementValue) && tmpUnitOfMeasurementValue.Contains(','))
                         {
                             tmpFormatProvider = CultureInfo.CreateSpecificCulture("de-DE");
                         }
@@ -491,7 +488,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                             string tmpUnitOfMeasurementFactor = GetMappedSAPFieldValueByComSuiteFieldName(typeof(NcDoOITM), "U_UnitOfMeasFactor", pItem, "NcItem");
                             tmpFormatProvider = CultureInfo.CreateSpecificCulture("en-GB");
 
-                            if (tmpUnitOfMeasurementFactor.Contains(','))
+                            if (!string.IsNullOrEmpty(tmpUnitOfMeasurementFactor) && tmpUnitOfMeasurementFactor.Contains(','))
                             {
                                 tmpFormatProvider = CultureInfo.CreateSpecificCulture("de-DE");
                             }

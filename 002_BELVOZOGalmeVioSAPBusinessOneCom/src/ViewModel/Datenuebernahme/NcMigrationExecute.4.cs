@@ -236,7 +236,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             {
                 // The COM object is released in finally, so it is freed even after an error.
                 NcDIAPIHelper.ComObjektFreigeben(ref tmpOItmObject);
-                NcEnvironment.CompanyErstellen();
+                NcEnvironment.CompanyFreigebeDatumSetzen();
             }
             return tmpPriceValue;
         }
@@ -318,6 +318,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                                 pCopyFrom = Path.Combine(pBitmapPath, tmpBildpfad);
                             }
 
+                        }
+                        else if (!Path.IsPathRooted(tmpBildpfad))
+                        {
+                            // The item's own picture field holds a file name in the bitmap folder.
+                            pCopyFrom = Path.Combine(pBitmapPath, tmpBildpfad);
                         }
                         // The target is always the item-code subfolder, so the stored file name is
                         // relative to the bitmap path, for example "A100\pic.jpg".

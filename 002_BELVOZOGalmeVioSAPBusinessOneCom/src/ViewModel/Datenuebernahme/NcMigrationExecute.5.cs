@@ -282,17 +282,17 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                                         if (tmpDoNCITEMPROPERTYVALUE.Modified)
                                         {
                                             tmpDbNCITEMPROPERTYVALUE.Save(tmpDoNCITEMPROPERTYVALUE, mIsBatching);
-                                            // The code is known only after saving; only then can
-                                            // the value be put into the cache under its key.
-                                            if (tmpDoNCITEMPROPERTYVALUE.Code != null)
+                                            // The cache is keyed by the item property code, like
+                                            // the lookup above.
+                                            if (tmpDoNCITEMPROPERTYVALUE.UItemPropertyCode != null)
                                             {
-                                                if (!AllItemPropertyValuesDict.ContainsKey(tmpDoNCITEMPROPERTYVALUE.Code))
+                                                if (!AllItemPropertyValuesDict.ContainsKey(tmpDoNCITEMPROPERTYVALUE.UItemPropertyCode))
                                                 {
-                                                    AllItemPropertyValuesDict.Add(tmpDoNCITEMPROPERTYVALUE.Code, tmpDoNCITEMPROPERTYVALUE);
+                                                    AllItemPropertyValuesDict.Add(tmpDoNCITEMPROPERTYVALUE.UItemPropertyCode, tmpDoNCITEMPROPERTYVALUE);
                                                 }
                                                 else
                                                 {
-                                                    AllItemPropertyValuesDict[tmpDoNCITEMPROPERTYVALUE.Code] = tmpDoNCITEMPROPERTYVALUE;
+                                                    AllItemPropertyValuesDict[tmpDoNCITEMPROPERTYVALUE.UItemPropertyCode] = tmpDoNCITEMPROPERTYVALUE;
                                                 }
                                             }
                                         }

@@ -106,7 +106,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                     }
 
                     // Alte Kategorien holen für den Artikel
-                    CreateCategories(pItem.ItemCode, lNewValues, pItemPlattforms.First(), pMigrationLogger, ref pStatischeDaten, pSQLAnbieter);
+                    CreateCategories(pItem.ItemCode, lNewValues, pItemPlattforms.First(p => p.UPlatformCode == lPlatform.Code), pMigrationLogger, ref pStatischeDaten, pSQLAnbieter);
                 }
             }
             catch (Exception ex)

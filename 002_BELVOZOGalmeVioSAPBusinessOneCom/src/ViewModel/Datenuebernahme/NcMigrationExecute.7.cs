@@ -135,8 +135,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 pDoNCITEMPROPERTY.UPropertyCode = tmpPropertyCode;
                 pDoNCITEMPROPERTY.UPropertyValueCode = tmpPropertyValueCode;
                 pDoNCITEMPROPERTY.UVarRelevant = "Y";
-                // updateAssignedProperties is false on every save of an item property in this
-                // file.
+                // Item properties in this file are saved at once, not batched.
                 tmpDbNCITEMPROPERTY.Save(pDoNCITEMPROPERTY, pIsBatching: false);
                 if (pDoNCITEMPROPERTY.Code != null && !AllItemPropertiesDict.ContainsKey(pDoNCITEMPROPERTY.Code))
                     AllItemPropertiesDict.Add(pDoNCITEMPROPERTY.Code, pDoNCITEMPROPERTY);
@@ -238,9 +237,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             }
             else
             {
-                // Only the part after the last backslash is taken as the file name, so paths that
-                // use forward slashes keep their directories in the name.
-                var tmpSearchImageFileName = pSourceFilePath.Substring(pSourceFilePath.LastIndexOf("\\") + 1);
+                // Only the part after the last backslash or directory separator is taken as the
+                // file name.
+                var tmpSearchImageFileName = pSourceFilePath.Substring(pSourceFilePath.LastIndexOfAny(new[] { '\\', Path.DirectorySeparatorChar }) + 1);
                 var tmpDestinationFilePath = Path.Combine(pDestinationPath, tmpSearchImageFileName);
 
                 try

@@ -261,6 +261,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                         mMessageBoxTimer.Stop();
                         return;
                     }
+                    // Also stopped after a Yes, so the timer does not close the next form.
+                    mMessageBoxTimer.Stop();
                     this.Migrate(true);
                 }
             }
@@ -397,8 +399,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 else
                 {
                     this.PlausiPassed = true;
-                    mMigrationLogger?.Info("Plausibilit\xe4t wurde erfolgreich \xfcberpr\xfcft!", "");
-                    NcEnvironment.SboApp.SetStatusBarMessage("Plausibilit\xe4t wurde erfolgreich \xfcberpr\xfcft!", BoMessageTime.bmt_Medium, false);
+                    mMigrationLogger?.Info("Plausibilit\xe4t wurde erfolgreich überprüft!", "");
+                    NcEnvironment.SboApp.SetStatusBarMessage("Plausibilit\xe4t wurde erfolgreich überprüft!", BoMessageTime.bmt_Medium, false);
                 }
             }
             catch (Exception ex)

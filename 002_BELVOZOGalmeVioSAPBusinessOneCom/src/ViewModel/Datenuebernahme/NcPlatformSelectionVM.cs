@@ -47,10 +47,19 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             set { SetField(ref mName, value); }
         }
 
+        /// <summary>
+        /// A change raises LoadLanguagesEvent, so the language choice follows the platforms.
+        /// </summary>
         public bool IsSelected
         {
             get { return mChecked; }
-            set { SetField(ref mChecked, value); }
+            set
+            {
+                if (SetField(ref mChecked, value))
+                {
+                    LoadLanguagesEvent?.Invoke(this, EventArgs.Empty);
+                }
+            }
         }
 
         #endregion Properties

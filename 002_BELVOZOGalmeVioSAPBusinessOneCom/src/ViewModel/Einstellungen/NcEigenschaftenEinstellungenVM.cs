@@ -222,6 +222,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
             // the filtered list from it.
             this.mEinstellungenVM.StatischeDatenVM.EigenschaftsWerte.CollectionChangedEvent += EigenschaftsWerte_CollectionChangedEvent;
             this.mEinstellungenVM.StatischeDatenVM.PropertyChanged += StatischeDatenVM_PropertyChanged;
+            // Runs the setter once so a new property starts with the type "S" the combo shows.
+            this.SelektierteEigenschaft = null;
         }
 
         void EigenschaftsWerte_CollectionChangedEvent(List<NcDoNCPROPERTYVALUE> pAddedItems, List<NcDoNCPROPERTYVALUE> pRemovedItems)
@@ -446,14 +448,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
             this.SelektierterEigenschaftsWert = null;
             
             List<NcDoNCPROPERTYVALUE> tmpEigenschaftsWerte = mEinstellungenVM.StatischeDatenVM.EigenschaftsWerte.Where(e => e.UPropertyCode == SelektierteEigenschaft.Code).ToList();
-            if(mEigenschaftsWerte == null)
-            {
-                mEigenschaftsWerte = new NcObservableCollection<NcDoNCPROPERTYVALUE>(tmpEigenschaftsWerte);
-            }
-            else
-            {
-                mEigenschaftsWerte.ReplaceRange(tmpEigenschaftsWerte);
-            }
+            // Shown in the order of UOrder, which the up/down buttons change.
+            EigenschaftsWerteSortieren(tmpEigenschaftsWerte);
 
             if(tmpSelektierterPropertyValueCode != null)
             {                

@@ -150,9 +150,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                 {
                     hersteller = new NcDoNCMANUFACTURERTRAN();
                 }
-                // The translation code is drawn under "NCMANUFACTURER", not a separate translation
-                // key, unlike the sales-unit variant which uses "NCSALESUNITTRAN".
-                hersteller.Code = NcTableCodeGenerator.NewCode("NCMANUFACTURER");
+                // The translation code is drawn under its own key, as NcDbNCMANUFACTURERTRAN does.
+                hersteller.Code = NcTableCodeGenerator.NewCode("NCMANUFACTURERTRAN");
                 hersteller.Name = hersteller.Code;
                 hersteller.UManufacturerCode = artikelHersteller.Code;
                 // SysLangCode is converted with Convert.ToInt32, which throws if the value is not

@@ -102,7 +102,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Arti
                     {
                         isChecked = true;
                     }
-                    vNeueKundengruppen.Add(new NcKundegruppeVM(tmpDo.GroupCode.Value, tmpDo.GroupName, isChecked));
+                    vNeueKundengruppen.Add(new NcKundegruppeVM(tmpDo.GroupCode.Value, tmpDo.GroupName, isChecked, mArtikelpflegeVM.ViewState));
                 }
 
                 // Replaces the contents of the existing collection rather than assigning a new

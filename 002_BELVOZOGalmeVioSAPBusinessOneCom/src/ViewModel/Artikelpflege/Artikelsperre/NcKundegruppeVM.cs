@@ -43,8 +43,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Arti
 
         /// <summary>
         /// Assigns the fields directly, so no change notifications are raised during construction.
+        /// pViewState is the item maintenance's view state, so a tick marks the item changed.
         /// </summary>
-        public NcKundegruppeVM(int pGroupCode, string pGroupName, bool pIsChecked) : base()
+        public NcKundegruppeVM(int pGroupCode, string pGroupName, bool pIsChecked, NcViewState pViewState = null) : base(pViewState)
         {
             mGroupCode = pGroupCode;
             mGroupName = pGroupName;

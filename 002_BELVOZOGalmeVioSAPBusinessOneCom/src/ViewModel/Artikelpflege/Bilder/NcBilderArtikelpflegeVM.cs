@@ -938,7 +938,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 				// The target name replaces ".webp" with a time stamp plus ".jpg", and only the
 				// file name is kept, inside the temp folder. For example, "...\A100\front.webp"
 				// becomes "front" + stamp + ".jpg" under Comsuite-temp.
-				var lDestPath = pSourcePath.Replace(".webp", DateTime.Now.ToString("yyyy.mm.dd-HH.mm.ss") + ".jpg");
+				var lDestPath = pSourcePath.Replace(".webp", DateTime.Now.ToString("yyyy.MM.dd-HH.mm.ss") + ".jpg");
 				var lDestName = Path.GetFileName(lDestPath);
 				lDestPath = Path.Combine(mTempDirPath, lDestName);
 				var lResult = pSourcePath;

@@ -73,27 +73,28 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
 
             set
             {
+                // A new value is an edit of the item, so the form offers to save it.
                 switch (mDoProperty.UValueType.ToLower())
                 {
                     case "h":
-                        if (value != null) { SetProperty(mDoItemPropertyValue, x => x.UTextValue, (string)value); }
+                        if (value != null) { SetProperty(mDoItemPropertyValue, x => x.UTextValue, (string)value, true); }
                         break;
 
                     case "d":
-                        if (value != null) { SetProperty(mDoItemPropertyValue, x => x.UDoubleValue, (double?)value); }
+                        if (value != null) { SetProperty(mDoItemPropertyValue, x => x.UDoubleValue, (double?)value, true); }
                         break;
 
                     case "i":
-                        if (value != null) { SetProperty(mDoItemPropertyValue, x => x.UIntValue, (int?)value); }
+                        if (value != null) { SetProperty(mDoItemPropertyValue, x => x.UIntValue, (int?)value, true); }
                         break;
 
                     case "s":
-                        if (value != null) { SetProperty(mDoItemPropertyValue, x => x.UTextValue, (string)value); }
+                        if (value != null) { SetProperty(mDoItemPropertyValue, x => x.UTextValue, (string)value, true); }
                         break;
 
                     // For choice attributes the selected value object is stored only by its Code.
                     case "c":
-                        if (value != null) { SetProperty(mDoItemProperty, x => x.UPropertyValueCode, (value as NcDoNCPROPERTYVALUE).Code); }
+                        if (value != null) { SetProperty(mDoItemProperty, x => x.UPropertyValueCode, (value as NcDoNCPROPERTYVALUE).Code, true); }
                         break;
                 }
 

@@ -53,9 +53,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Kate
 					{
 						mKategorienUebernahmeItemPlattform = new NcDoNCITEMPLATFORM();
 						mKategorienUebernahmeItemPlattform.UItemCode = mArtikelpflegeVM.ItemCode;
-						// The new record takes the current platform code, not the selected
-						// takeover platform code that the lookup above used.
-						mKategorienUebernahmeItemPlattform.UPlatformCode = mArtikelpflegeVM.StatischeDaten.Plattform.Code;
+						// The new record belongs to the takeover platform the lookup above used.
+						mKategorienUebernahmeItemPlattform.UPlatformCode = mArtikelpflegeVM.StatischeDaten.KategorienUebernahmeSelektiertePlattform.Code;
 						mKategorienUebernahmeItemPlattform.UActive = "Y";
 
 						// wenn Für Eigenich-Plattform Artikelstammdaten übernommen werden

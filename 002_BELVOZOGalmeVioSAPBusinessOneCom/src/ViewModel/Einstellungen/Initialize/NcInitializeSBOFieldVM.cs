@@ -354,7 +354,6 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Init
         private NcInitializeSBOFieldVM CreateSBOFieldVM(IList<NcDoNCSBOITEMINITCONFIG> pSBOItemInitConfigDOs, String pName, String pTitle, BoFieldTypes pDataType)
         {
             NcInitializeSBOFieldVM mSBOField = new NcInitializeSBOFieldVM();
-            mSBOField.Name = pName;
             mSBOField.DataType = pDataType;
             mSBOField.Title = pTitle;
 
@@ -374,6 +373,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Init
                 };
                 mSBOField.Activ = false;
             }
+            // Name writes into the config row, so it is set once the row exists.
+            mSBOField.Name = pName;
 
             return mSBOField;
         }
@@ -389,6 +390,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Init
             mDbSBOItemInitConfig.DeleteByInitType(InitType);
 
             mAllFields = mAllFields.Where(i => i.Activ).ToList();
+            // The stored rows are gone now, so every active field is inserted with a new code.
+            mAllFields.ForEach(i => i.SBOItemInitConfigDo.Code = null);
             mDbSBOItemInitConfig.SaveBatch(mAllFields.Select(i => i.SBOItemInitConfigDo).ToList());
                 
             

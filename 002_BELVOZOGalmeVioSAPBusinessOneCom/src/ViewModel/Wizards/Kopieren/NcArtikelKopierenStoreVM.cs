@@ -464,12 +464,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Kopieren
                 return;
             }
 
-            // The target-property lookup uses the first entry of mSchritt2VM.Plattformen, not the
-            // target item's platform record; throws NullReferenceException when that list is
-            // empty, which Start reports as an error after earlier targets were already written.
-            NcDoNCPLATFORM tmpDoZielPlattform = mSchritt2VM.Plattformen.FirstOrDefault();
-
-            IList<NcDoNCITEMPROPERTY> tmpZielItemEigenschaften = pDbItemProperty.GetByItemPlatformCode(tmpDoZielPlattform.Code);
+            // The properties the target item platform kept (the variant-relevant ones).
+            IList<NcDoNCITEMPROPERTY> tmpZielItemEigenschaften = pDbItemProperty.GetByItemPlatformCode(pZielItemPlattform.Code);
 
             foreach (NcDoNCITEMPROPERTY tmpQuellItemProperty in pQuellItemProperties)
             {

@@ -75,8 +75,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Loeschen
 
         /// <summary>
         /// Removes, per platform entry of the item, texts in every platform language, prices,
-        /// images, categories, cross-selling, documents and properties, then the platform entry
-        /// itself.
+        /// images, categories, cross-selling, documents, item lock and properties, then the
+        /// platform entry itself.
         /// </summary>
         internal void DeleteRelatedData(NiSQLAnbieter pSQLAnbieter, string pItemCode)
         {
@@ -86,43 +86,45 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Loeschen
                 IList<NcDoNCLANGUAGE> cSprachen = (new NcDbNCLANGUAGE(pSQLAnbieter)).SprachenDerPlattformAbrufen(tmpItemPlatform.UPlatformCode);
                 foreach (var tmpSprache in cSprachen)
                 {
-                    (new NcDbNCITEMTRAN(pSQLAnbieter)).RemoveTextByItemAndLanguage(tmpItemPlatform.UPlatformCode, Convert.ToInt32(tmpSprache.USysLangCode));
+                    (new NcDbNCITEMTRAN(pSQLAnbieter)).RemoveTextByItemAndLanguage(tmpItemPlatform.Code, Convert.ToInt32(tmpSprache.USysLangCode));
 
                     // Only the result of this second removal per language decides whether the step
                     // fails.
-                    if (!(new NcDbNCITEMTRAN(pSQLAnbieter)).RemoveTextByItemAndLanguage(tmpItemPlatform.UPlatformCode, Convert.ToInt32(tmpSprache.USysLangCode)))
+                    if (!(new NcDbNCITEMTRAN(pSQLAnbieter)).RemoveTextByItemAndLanguage(tmpItemPlatform.Code, Convert.ToInt32(tmpSprache.USysLangCode)))
                     {
                         throw new Exception("Translation konnte nicht gelöscht werden!");
                     }
 
                 }
 
-                if (!(new NcDbNCITEMPRICE(pSQLAnbieter)).RemoveAllFromPlatformItem(tmpItemPlatform.UPlatformCode))
+                if (!(new NcDbNCITEMPRICE(pSQLAnbieter)).RemoveAllFromPlatformItem(tmpItemPlatform.Code))
                 {
                     throw new Exception("Preise konnten nicht gelöscht werden!");
                 }
 
-                if (!(new NcDbNCITEMIMAGE(pSQLAnbieter)).RemoveAllFromPlatformItem(tmpItemPlatform.UPlatformCode))
+                if (!(new NcDbNCITEMIMAGE(pSQLAnbieter)).RemoveAllFromPlatformItem(tmpItemPlatform.Code))
                 {
                     throw new Exception("Bilder konnten nicht gelöscht werden!");
                 }
 
-                if (!(new NcDbNCITEMCATEGORY(pSQLAnbieter)).RemoveAllFromPlatformItem(tmpItemPlatform.UPlatformCode))
+                if (!(new NcDbNCITEMCATEGORY(pSQLAnbieter)).RemoveAllFromPlatformItem(tmpItemPlatform.Code))
                 {
                     throw new Exception("Kategorien konnten nicht gelöscht werden!");
                 }
 
-                if (!(new NcDbNCITEMCROSS(pSQLAnbieter)).RemoveAllFromPlatformItem(tmpItemPlatform.UPlatformCode))
+                if (!(new NcDbNCITEMCROSS(pSQLAnbieter)).RemoveAllFromPlatformItem(tmpItemPlatform.Code))
                 {
                     throw new Exception("Cross-Selling Produkte konnten nicht gelöscht werden!");
                 }
-                if (!(new NcDbNCITEMDOCUMENT(pSQLAnbieter)).RemoveAllFromPlatformItem(tmpItemPlatform.UPlatformCode))
+                if (!(new NcDbNCITEMDOCUMENT(pSQLAnbieter)).RemoveAllFromPlatformItem(tmpItemPlatform.Code))
                 {
                     throw new Exception("Dokumente konnten nicht gelöscht werden!");
                 }
+                // The item lock (customer groups) of this platform entry.
+                (new NcDbNCITEMBPGRPLIST(pSQLAnbieter)).DeleteByItemPlatformCode(tmpItemPlatform.Code);
                 NcDbNCITEMPROPERTY cDbNCITEMPROPERTIES = new NcDbNCITEMPROPERTY(pSQLAnbieter);
                 NcDbNCITEMPROPERTYVALUE cDbNCITEMPROPERTYVALUE = new NcDbNCITEMPROPERTYVALUE(pSQLAnbieter);
-                IList<NcDoNCITEMPROPERTY> cItemProperties = cDbNCITEMPROPERTIES.GetByItemPlatformCode(tmpItemPlatform.UPlatformCode);
+                IList<NcDoNCITEMPROPERTY> cItemProperties = cDbNCITEMPROPERTIES.GetByItemPlatformCode(tmpItemPlatform.Code);
                 // A null property list is skipped, so an item without properties still gets its
                 // platform entry removed.
                 if (cItemProperties != null)

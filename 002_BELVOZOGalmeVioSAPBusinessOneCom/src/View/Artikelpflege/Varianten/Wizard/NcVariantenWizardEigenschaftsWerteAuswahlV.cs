@@ -67,6 +67,24 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege.Varianten
             }
         }
 
+        /// <summary>
+        /// Initialize components. Called by framework after form created. OK and Abbrechen both
+        /// close the list, because each check takes effect at once.
+        /// </summary>
+        public override void OnInitializeComponent()
+        {
+            this.StaticText0 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_0").Specific));
+            this.etxtSuchFeld = ((SAPbouiCOM.EditText)(this.GetItem("Item_1").Specific));
+            this.etxtSuchFeld.KeyDownBefore += new SAPbouiCOM._IEditTextEvents_KeyDownBeforeEventHandler(this.EtxtSuchFeld_KeyDownBefore);
+            this.btnSuchen = ((SAPbouiCOM.Button)(this.GetItem("Item_2").Specific));
+            this.grdEigenschaftswerte = ((SAPbouiCOM.Grid)(this.GetItem("Item_3").Specific));
+            this.btnOkCommand = ((SAPbouiCOM.Button)(this.GetItem("Item_4").Specific));
+            this.btnOkCommand.ClickBefore += new SAPbouiCOM._IItemEvents_BeforeEventHandler(this.btnCommand_ClickBefore);
+            this.btnAbbrechen = ((SAPbouiCOM.Button)(this.GetItem("Item_5").Specific));
+            this.btnAbbrechen.ClickBefore += new SAPbouiCOM._IItemEvents_BeforeEventHandler(this.btnCommand_ClickBefore);
+            this.OnCustomInitialize();
+        }
+
         public override void OnInitializeFormEvents()
         {
         }

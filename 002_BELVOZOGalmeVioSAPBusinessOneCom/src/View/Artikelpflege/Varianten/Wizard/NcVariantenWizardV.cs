@@ -84,6 +84,25 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege.Varianten
             (this.mArtikelVM.GenerateVariantsCommand as NcCommand).OnCanExecuteChanged();
         }
 
+        /// <summary>
+        /// Initialize components. Called by framework after form created.
+        /// </summary>
+        public override void OnInitializeComponent()
+        {
+            this.pbxHeader = ((SAPbouiCOM.PictureBox)(this.GetItem("Item_0").Specific));
+            this.StaticText2 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_1").Specific));
+            this.etxtArtikelNr = ((SAPbouiCOM.EditText)(this.GetItem("Item_2").Specific));
+            this.StaticText3 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_3").Specific));
+            this.etxtArtikelname = ((SAPbouiCOM.EditText)(this.GetItem("Item_4").Specific));
+            this.grdArtikelEigenschaften = ((SAPbouiCOM.Grid)(this.GetItem("Item_5").Specific));
+            this.btnEigenschaftNachOben = ((SAPbouiCOM.Button)(this.GetItem("Item_6").Specific));
+            this.btnEigenschaftNachUnten = ((SAPbouiCOM.Button)(this.GetItem("Item_7").Specific));
+            this.btnGenerateVariantsCmd = ((SAPbouiCOM.Button)(this.GetItem("Item_8").Specific));
+            this.btnAbbrechen = ((SAPbouiCOM.Button)(this.GetItem("Item_9").Specific));
+            this.btnAbbrechen.ClickBefore += new SAPbouiCOM._IItemEvents_BeforeEventHandler(this.btnAbbrechen_ClickBefore);
+            this.OnCustomInitialize();
+        }
+
         public override void OnInitializeFormEvents()
         {
         }

@@ -47,6 +47,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege.Varianten
             await BindGridValuesAsync(grdVarianten, mArtikelVM, nameof(mArtikelVM.Varianten), lColumns);
             BindButtonCommand(btnGenerierenCmd, mArtikelVM, nameof(mArtikelVM.GenerierenCmd));
             BindButtonCommand(btnCancel, mArtikelVM, nameof(mArtikelVM.CancelCmd));
+            BindButtonCommand(btnPrevious, mArtikelVM, nameof(mArtikelVM.PreviousCmd));
         }
 
         public override void OnInitializeComponent()

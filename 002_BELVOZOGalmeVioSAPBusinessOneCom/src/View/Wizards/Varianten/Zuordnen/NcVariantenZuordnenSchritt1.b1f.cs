@@ -75,6 +75,27 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zuord
         }
 
         /// <summary>
+        /// Initialize components. Called by framework after form created.
+        /// </summary>
+        public override void OnInitializeComponent()
+        {
+            this.pbxHeader = ((SAPbouiCOM.PictureBox)(this.GetItem("Item_0").Specific));
+            this.stxSchritt = ((SAPbouiCOM.StaticText)(this.GetItem("Item_1").Specific));
+            this.StaticText0 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_2").Specific));
+            this.etxSuche = ((SAPbouiCOM.EditText)(this.GetItem("Item_3").Specific));
+            this.etxSuche.KeyDownBefore += new SAPbouiCOM._IEditTextEvents_KeyDownBeforeEventHandler(this.etxSuche_KeyDownBefore);
+            this.btnSuche = ((SAPbouiCOM.Button)(this.GetItem("Item_4").Specific));
+            this.grdArtikel = ((SAPbouiCOM.Grid)(this.GetItem("Item_5").Specific));
+            this.btnArtikelAdd = ((SAPbouiCOM.Button)(this.GetItem("Item_6").Specific));
+            this.btnArtikelRemove = ((SAPbouiCOM.Button)(this.GetItem("Item_7").Specific));
+            this.grdArtikelZuordnung = ((SAPbouiCOM.Grid)(this.GetItem("Item_8").Specific));
+            this.btnPrevious = ((SAPbouiCOM.Button)(this.GetItem("Item_9").Specific));
+            this.btnNext = ((SAPbouiCOM.Button)(this.GetItem("Item_10").Specific));
+            this.btnCancel = ((SAPbouiCOM.Button)(this.GetItem("Item_11").Specific));
+            this.OnCustomInitialize();
+        }
+
+        /// <summary>
         /// Initialize form events. Called by framework before form creation.
         /// </summary>
         public override void OnInitializeFormEvents()

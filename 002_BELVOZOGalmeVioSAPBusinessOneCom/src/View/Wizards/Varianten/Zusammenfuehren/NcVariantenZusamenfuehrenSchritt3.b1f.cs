@@ -122,6 +122,28 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zusam
         }
 
         /// <summary>
+        /// Initialize components. Called by framework after form created.
+        /// </summary>
+        public override void OnInitializeComponent()
+        {
+            this.pbxHeader = ((SAPbouiCOM.PictureBox)(this.GetItem("Item_0").Specific));
+            this.stxSchritt = ((SAPbouiCOM.StaticText)(this.GetItem("Item_1").Specific));
+            this.StaticText0 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_2").Specific));
+            this.etxItemCodeNeu = ((SAPbouiCOM.EditText)(this.GetItem("Item_3").Specific));
+            this.btnCheckItemCode = ((SAPbouiCOM.Button)(this.GetItem("Item_4").Specific));
+            this.StaticText1 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_5").Specific));
+            this.etxBezeichnungNeu = ((SAPbouiCOM.EditText)(this.GetItem("Item_6").Specific));
+            this.StaticText2 = ((SAPbouiCOM.StaticText)(this.GetItem("Item_7").Specific));
+            this.grdVarianten = ((SAPbouiCOM.Grid)(this.GetItem("Item_8").Specific));
+            this.grdVarianten.ClickBefore += new SAPbouiCOM._IItemEvents_BeforeEventHandler(this.grdVarianten_ClickBefore);
+            this.cbxOpenMaster = ((SAPbouiCOM.CheckBox)(this.GetItem("Item_9").Specific));
+            this.btnPrevious = ((SAPbouiCOM.Button)(this.GetItem("Item_10").Specific));
+            this.btnStart = ((SAPbouiCOM.Button)(this.GetItem("Item_11").Specific));
+            this.btnCancel = ((SAPbouiCOM.Button)(this.GetItem("Item_12").Specific));
+            this.OnCustomInitialize();
+        }
+
+        /// <summary>
         /// Initialize form events. Called by framework before form creation.
         /// </summary>
         public override void OnInitializeFormEvents()

@@ -34,6 +34,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Vari
 
         public ICommand GenerierenCmd { get; set; }
         public ICommand CancelCmd { get; set; }
+        /// <summary>
+        /// Back to the first step, which stays open behind the preview.
+        /// </summary>
+        public ICommand PreviousCmd { get; set; }
         private NcArtikelpflegeVM mArtikelPflegeVM;
         private NcVariantenWizardVM mVariantenWizardVM;
         private SAPbouiCOM.ProgressBar mStatusBar;
@@ -47,6 +51,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Vari
 
             GenerierenCmd = new NcCommand(Generieren, GenerierenCanExecute);
             CancelCmd = new NcCommand(Cancel, CancelCanExecute);
+            PreviousCmd = new NcCommand(Cancel, CancelCanExecute);
         }
 
         private bool CancelCanExecute(object pParameter)
