@@ -63,7 +63,7 @@ namespace ComSuite.Tests
             });
         }
 
-        /// <summary>Types the search text, presses Search and returns the grid as shown.</summary>
+        /// <summary>Types the search text, presses Search and returns the list form as shown.</summary>
         private static string Search(string pText)
         {
             Client.Execute("set Item_1 " + pText);

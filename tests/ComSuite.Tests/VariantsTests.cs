@@ -1,5 +1,4 @@
-using System.IO;
-using System.Text;
+using System;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Programmsteuerung;
 using SAPbouiCOM;
 using Xunit;
@@ -12,12 +11,30 @@ namespace ComSuite.Tests
     /// under a new master. The items use two choice properties: colour (red, blue) and size (S, M, L).
     /// </summary>
     [Collection("AddOn")]
-    public class VariantsTests
+    public class VariantsTests : IDisposable
     {
+        private readonly int mFormulare;
+
         public VariantsTests()
         {
             Eigenschaft("VAPF", "VA-Farbe", "VAFR:Rot:R", "VAFB:Blau:B");
             Eigenschaft("VAPG", "VA-Größe", "VAGS:Klein:S", "VAGM:Mittel:M", "VAGL:Groß:L");
+            mFormulare = Client.SBO_Application.Forms.Count;
+        }
+
+        /// <summary>Closes what the test left open, without saving.</summary>
+        public void Dispose()
+        {
+            while (Client.SBO_Application.Forms.Count > mFormulare)
+            {
+                Form tmpForm = AddOnFixture.ActiveForm;
+                Client.Execute("answer 2");
+                Client.Execute("close");
+                if (AddOnFixture.IsOpen(tmpForm))
+                {
+                    break;
+                }
+            }
         }
 
         [Fact]
@@ -59,6 +76,34 @@ namespace ComSuite.Tests
         }
 
         [Fact]
+        public void TheWizardFollowsThePropertyOrderAndFiltersTheValues()
+        {
+            Master("VAM9", "Kappe");
+            ArtikelOeffnen("VAM9");
+            Client.Execute("click VarWiz");
+            Client.Execute("select Item_5 1");
+            Client.Execute("click Item_6");
+            Assert.Equal("VAM9_[VA-Größe-Kürzel]_[VA-Farbe-Kürzel]", AddOnFixture.Shown("Item_2"));
+
+            Client.Execute("select Item_5 0 Werte");
+            Client.Execute("set Item_1 kl");
+            Client.Execute("enter Item_1");
+            Assert.Equal(1, ((Grid)AddOnFixture.ActiveForm.Items.Item("Item_3").Specific).Rows.Count);
+            Client.Execute("cell Item_3 0 Auswahl Y");
+            Client.Execute("click Item_5");
+            Assert.Contains("Item_8 Button (inaktiv)", Client.Execute("show"));
+            Client.Execute("select Item_5 1 Werte");
+            Client.Execute("cell Item_3 0 Auswahl Y");
+            Client.Execute("click Item_4");
+            string tmpVorschau = Client.Execute("click Item_8") + Client.Execute("show");
+
+            Assert.Equal(1, Zeilen(tmpVorschau, "VAM9_"));
+            Assert.Contains("VAM9_S_R | Kappe VA-Größe: Klein VA-Farbe: Rot", tmpVorschau);
+            Client.Execute("click Item_4");
+            Client.Execute("click Item_9");
+        }
+
+        [Fact]
         public void TwoExistingItemsAreAssignedWithTheirPropertyValues()
         {
             Master("VAM3", "Jacke");
@@ -96,6 +141,7 @@ namespace ComSuite.Tests
             Client.Execute("click VarAdd");
             Client.Execute("set Item_3 VAZ7");
             Client.Execute("click Item_4");
+            Client.Execute("select Item_5 0");
             Client.Execute("click Item_6");
             Client.Execute("select Item_5 1");
             Client.Execute("click Item_6");
@@ -132,6 +178,7 @@ namespace ComSuite.Tests
             Variante("VAM5", "VAZ51", "Schal rot");
             ArtikelOeffnen("VAM5");
 
+            Client.Execute("select grdVar 0");
             Client.Execute("dblclick grdVar 0");
 
             Assert.Equal("VAZ51", AddOnFixture.Shown("ItemCode"));
@@ -271,7 +318,7 @@ namespace ComSuite.Tests
         /// <summary>The variant value codes of an item on the standard platform, sorted.</summary>
         private static string Werte(string pItemCode)
         {
-            return AddOnFixture.Value("SELECT GROUP_CONCAT(ip.\"U_PropertyValueCode\" ORDER BY ip.\"U_PropertyValueCode\" DESC) FROM \"@NCITEMPROPERTY\" ip JOIN \"@NCITEMPLATFORM\" p ON p.\"Code\" = ip.\"U_ItemPlatformCode\" " +
+            return AddOnFixture.Value("SELECT GROUP_CONCAT(ip.\"U_PropertyValueCode\" ORDER BY ip.\"U_PropertyValueCode\") FROM \"@NCITEMPROPERTY\" ip JOIN \"@NCITEMPLATFORM\" p ON p.\"Code\" = ip.\"U_ItemPlatformCode\" " +
                                       "WHERE p.\"U_ItemCode\" = '" + pItemCode + "' AND p.\"U_PlatformCode\" = '1' AND ip.\"U_VarRelevant\" = 'Y'");
         }
 

@@ -756,8 +756,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                 SetCommonSetting("CategoryReferencePlatformFor:" + mEinstellungenVM.StatischeDatenVM.Plattform.Code, null);
             }
 
-            KategorienAktualisieren();
+            // The static data read the stored takeover first, so the list shows its categories.
             mEinstellungenVM.StatischeDatenVM.KategorienUebernahmeAktualisieren();
+            KategorienAktualisieren();
             // Clearing the flag disables the save command until the next change.
             KategorienUebernahmeGeaendert = false;
             mEinstellungenVM.ViewState.ChangeViewState(NeViewState.eCategoriesSettings);

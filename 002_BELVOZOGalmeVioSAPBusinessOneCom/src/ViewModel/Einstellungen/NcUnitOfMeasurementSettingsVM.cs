@@ -315,6 +315,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                 {
                     NcDbNCUNITOFMEASUREVAL lNcDbNCUNITOFMEASUREVAL = new NcDbNCUNITOFMEASUREVAL(new BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.NcBusinessOneInterfaceItemModel());
                     lNcDbNCUNITOFMEASUREVAL.Delete(SelectedUnitOfMeasurementValue);
+                    // The deleted factor leaves the list and the selection.
+                    SelectedUnitOfMeasurementValue = null;
+                    ValuesNeuLaden();
                 }
                 finally
                 {

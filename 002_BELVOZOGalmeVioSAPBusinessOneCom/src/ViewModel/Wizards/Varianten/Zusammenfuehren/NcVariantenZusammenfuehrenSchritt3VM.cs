@@ -60,7 +60,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
         public string MasterItemCode
         {
             get { return mMasterItemCode; }
-            set { SetField(ref this.mMasterItemCode, value, true, "MasterItemCode"); }
+            set
+            {
+                SetField(ref this.mMasterItemCode, value, true, "MasterItemCode");
+                // The check button depends on a non-empty code; LoadData sets the code before the
+                // commands exist.
+                (this.ItemCodePruefenCmd as NcCommand)?.OnCanExecuteChanged();
+            }
         }
 
         /// <summary>
