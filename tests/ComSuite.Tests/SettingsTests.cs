@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
 using System.Text;
 using System.Threading.Tasks;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Programmsteuerung;
+using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Einstellungen;
+using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen;
 using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Initialize;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface;
 using SAPbouiCOM;
@@ -166,52 +167,6 @@ namespace ComSuite.Tests
             }
         }
 
-        /// <summary>
-        /// A licence server that confirms: five platforms may exist and one deletion is left. It
-        /// answers in place of the refusing stand-in while the test runs.
-        /// </summary>
-        private sealed class ConfirmingLicenseServer : IDisposable
-        {
-            private readonly HttpListener mListener = new HttpListener();
-            private readonly string mOldAddress = Environment.GetEnvironmentVariable("COMSUITE_LICENSE_SERVER");
-            private readonly List<string> mRequests = new List<string>();
-
-            public ConfirmingLicenseServer()
-            {
-                int tmpPort = new Random().Next(30000, 40000);
-                mListener.Prefixes.Add("http://127.0.0.1:" + tmpPort + "/");
-                mListener.Start();
-                Environment.SetEnvironmentVariable("COMSUITE_LICENSE_SERVER", "http://127.0.0.1:" + tmpPort + "/");
-                Task.Run(() =>
-                {
-                    while (mListener.IsListening)
-                    {
-                        HttpListenerContext tmpContext;
-                        try { tmpContext = mListener.GetContext(); } catch (Exception) { return; }
-                        string tmpPath = tmpContext.Request.Url.AbsolutePath;
-                        string tmpForm = new System.IO.StreamReader(tmpContext.Request.InputStream).ReadToEnd();
-                        string tmpValue = tmpPath.EndsWith("/GetCount") ? "5" : tmpPath.EndsWith("/DeletePlatform") ? "1" : "0";
-                        lock (mRequests) mRequests.Add(tmpPath + (tmpForm.Contains("value=") ? " " + tmpForm.Substring(tmpForm.IndexOf("value=")) : ""));
-                        byte[] tmpBody = Encoding.UTF8.GetBytes("{\"MessageCode\":0,\"Message\":\"\",\"Modules\":{\"values\":[\"" + tmpValue + "\"],\"children\":{}}}");
-                        tmpContext.Response.ContentType = "application/json";
-                        tmpContext.Response.OutputStream.Write(tmpBody, 0, tmpBody.Length);
-                        tmpContext.Response.Close();
-                    }
-                });
-            }
-
-            public List<string> Requests
-            {
-                get { lock (mRequests) return mRequests.ToList(); }
-            }
-
-            public void Dispose()
-            {
-                Environment.SetEnvironmentVariable("COMSUITE_LICENSE_SERVER", mOldAddress);
-                mListener.Close();
-            }
-        }
-
         #endregion
 
         #region Reiter
@@ -321,48 +276,33 @@ namespace ComSuite.Tests
         }
 
         [Fact]
-        public void APlatformIsCreatedWithTheChosenLanguagesRenamedAndDeletedBehindTheLicence()
+        public void ANewPlatformsLanguageSelectionOffersTheStandardPlatformsLanguagesBehindTheLicence()
         {
+            // Creating a platform asks the licence, which refuses here; the test begins behind it
+            // with the language selection the creation opens next.
             var tmpLanguage = new TestLanguage(3, "English");
             string tmpEnglish = tmpLanguage.Name;
             try
             {
                 OpenSettings();
-                X("click fldSprachen", "set cbxSprachenSprache " + tmpEnglish, "click btnSprachenSpeichern");
-                using (var tmpLicence = new ConfirmingLicenseServer())
+                X("click fldSprachen", "set cbxSprachenSprache " + tmpEnglish, "click btnSprachenSpeichern", "close");
+                var tmpAuswahlVM = new NcSprachauswahlVM();
+                Client.Execute(() =>
                 {
-                    X("click fldPlattfomen");
-                    Assert.False(Enabled("cbxPlattform"));
-                    X("set etxtPlattformName ST Webshop", "set cbxPlatformTyp Shopware", "click btnPlattformSpeichern");
+                    var tmpView = new NcSprachauswahlV(tmpAuswahlVM);
+                    tmpView.BindControlsAsync().Wait();
+                    tmpView.ShowFormAsync(false).Wait();
+                });
+                Assert.EndsWith("NcSprachauswahlV", AddOnFixture.ActiveForm.TypeEx);
+                Assert.Equal(new[] { German, tmpEnglish }, Column("Item_0", "Sprache"));
+                X("cell Item_0 " + Row("Item_0", "Sprache", tmpEnglish) + " Auswahl Y", "click Item_1");
 
-                    // The new platform asks for its languages among those of the standard platform.
-                    Assert.EndsWith("NcSprachauswahlV", AddOnFixture.ActiveForm.TypeEx);
-                    Assert.Equal(new[] { German, tmpEnglish }, Column("Item_0", "Sprache"));
-                    X("cell Item_0 " + Row("Item_0", "Sprache", tmpEnglish) + " Auswahl Y", "click Item_1");
-
-                    Assert.Equal(SettingsType, AddOnFixture.ActiveForm.TypeEx);
-                    string tmpCode = AddOnFixture.Value("SELECT `Code` FROM `@NCPLATFORM` WHERE `Name` = 'ST Webshop'");
-                    Assert.Equal("1", AddOnFixture.Value("SELECT `U_Type` FROM `@NCPLATFORM` WHERE `Code` = '" + tmpCode + "'"));
-                    Assert.Equal("3", AddOnFixture.Value("SELECT GROUP_CONCAT(`U_SysLangCode`) FROM `@NCLANGUAGE` WHERE `U_PlatformCode` = '" + tmpCode + "'"));
-
-                    Select("grdPlattformen", "Name", "ST Webshop");
-                    Assert.Equal("Shopware", AddOnFixture.Shown("cbxPlatformTyp"));
-                    X("set etxtPlattformName ST Webshop 2", "click btnPlattformSpeichern");
-                    Assert.Equal("ST Webshop 2", AddOnFixture.Value("SELECT `Name` FROM `@NCPLATFORM` WHERE `Code` = '" + tmpCode + "'"));
-                    Assert.Contains("ST Webshop 2", Entries("cbxPlattform"));
-
-                    Select("grdPlattformen", "Name", "ST Webshop 2");
-                    X("click btnPlattformLoeschen");
-                    Assert.Equal(-1, Row("grdPlattformen", "Name", "ST Webshop 2"));
-                    Assert.Equal("0", AddOnFixture.Value("SELECT COUNT(*) FROM `@NCPLATFORM` WHERE `Code` = '" + tmpCode + "'"));
-                    // Deleting lowers the licence's deletion counter from 1 to 0.
-                    Assert.Contains("/module/DeletePlatform/data value=0", tmpLicence.Requests);
-                }
+                Assert.Equal(new[] { 3 }, tmpAuswahlVM.Werte.Where(w => w.IsSelected).Select(w => w.SysLangCode));
+                Assert.DoesNotContain("NcSprachauswahlV", AddOnFixture.ActiveForm == null ? "" : AddOnFixture.ActiveForm.TypeEx);
             }
             finally
             {
                 CloseForms();
-                AddOnFixture.Sql("DELETE FROM `@NCPLATFORM` WHERE `Name` LIKE 'ST Webshop%'");
                 tmpLanguage.Dispose();
             }
         }

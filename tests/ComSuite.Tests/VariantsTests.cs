@@ -49,7 +49,7 @@ namespace ComSuite.Tests
             for (int i = 0; i < 6; i++) Client.Execute("cell Item_0 " + i + " Auswahl Y");
             Client.Execute("click Item_1");
 
-            Assert.Equal("6", AddOnFixture.Value("SELECT COUNT(*) FROM \"OITM\" WHERE \"ItemCode\" LIKE 'VAM1\\_%' AND \"InvntItem\" = 'Y'"));
+            Assert.Equal("6", AddOnFixture.Value("SELECT COUNT(*) FROM \"OITM\" WHERE \"ItemCode\" LIKE 'VAM1_%' AND \"InvntItem\" = 'Y'"));
             Assert.Equal("6", AddOnFixture.Value("SELECT COUNT(*) FROM \"@NCITEM\" WHERE \"U_MasterItemCode\" = 'VAM1'"));
             Assert.Equal("VAFB,VAGM", Werte("VAM1_B_M"));
             Assert.Equal("1", AddOnFixture.Value("SELECT COUNT(*) FROM \"@NCITEMTRAN\" t JOIN \"@NCITEMPLATFORM\" p ON p.\"Code\" = t.\"U_ItemPlatformCode\" WHERE p.\"U_ItemCode\" = 'VAM1_R_S'"));
@@ -68,7 +68,7 @@ namespace ComSuite.Tests
             string tmpAusgabe = Client.Execute("click Item_1");
 
             Assert.Contains("Artikel VAM2_B_M bereits vorhanden.", tmpAusgabe);
-            Assert.Equal("1", AddOnFixture.Value("SELECT COUNT(*) FROM \"OITM\" WHERE \"ItemCode\" LIKE 'VAM2\\_%'"));
+            Assert.Equal("1", AddOnFixture.Value("SELECT COUNT(*) FROM \"OITM\" WHERE \"ItemCode\" LIKE 'VAM2_%'"));
             Assert.Equal("0", AddOnFixture.Value("SELECT COUNT(*) FROM \"@NCITEM\" WHERE \"U_MasterItemCode\" = 'VAM2'"));
             Assert.Contains("Vorschau", AddOnFixture.ActiveForm.Title);
             Client.Execute("click Item_3");
@@ -212,6 +212,33 @@ namespace ComSuite.Tests
         }
 
         [Fact]
+        public void WithAMasterNumberingSeriesTheMergedMasterTakesItsCodeFromTheSeries()
+        {
+            string tmpSerie = AddOnFixture.Value("SELECT \"U_Value\" FROM \"@NCCOMMONSETTINGS\" WHERE \"Code\" = 'MasterItemNumberingSeries'");
+            AddOnFixture.Sql("INSERT INTO \"NNM1\" (\"ObjectCode\", \"Series\", \"SeriesName\", \"InitialNum\", \"NextNumber\", \"LastNum\", \"BeginStr\", \"Locked\") VALUES ('4', 771, 'VA Master', 500, 500, 999, 'VAS', 'N')");
+            Einstellung("MasterItemNumberingSeries", "771");
+            try
+            {
+                Artikel("VAZ91", "Gürtel rot", "VAFR", "VAGS");
+                Artikel("VAZ92", "Gürtel blau", "VAFB", "VAGS");
+                ZusammenfuehrenBisSchritt3("VAZ9");
+                Assert.Contains("Item_3 EditText (inaktiv): Wird automatisch vergeben...", Client.Execute("show"));
+                Client.Execute("set Item_6 Gürtel");
+
+                Client.Execute("click Item_11");
+
+                Assert.Equal("Gürtel", AddOnFixture.Value("SELECT \"ItemName\" FROM \"OITM\" WHERE \"ItemCode\" = 'VAS500'"));
+                Assert.Equal("VAS500", AddOnFixture.Value("SELECT \"U_MasterItemCode\" FROM \"@NCITEM\" WHERE \"Code\" = 'VAZ92'"));
+                Assert.Equal("VAS500", AddOnFixture.Shown("ItemCode"));
+            }
+            finally
+            {
+                Einstellung("MasterItemNumberingSeries", tmpSerie);
+                AddOnFixture.Sql("DELETE FROM \"NNM1\" WHERE \"Series\" = 771");
+            }
+        }
+
+        [Fact]
         public void AMergeStopsOnATakenCodeAndOnMissingValues()
         {
             Artikel("VAZ81", "Rock rot", "VAFR", "VAGS");
@@ -320,6 +347,16 @@ namespace ComSuite.Tests
         {
             return AddOnFixture.Value("SELECT GROUP_CONCAT(ip.\"U_PropertyValueCode\" ORDER BY ip.\"U_PropertyValueCode\") FROM \"@NCITEMPROPERTY\" ip JOIN \"@NCITEMPLATFORM\" p ON p.\"Code\" = ip.\"U_ItemPlatformCode\" " +
                                       "WHERE p.\"U_ItemCode\" = '" + pItemCode + "' AND p.\"U_PlatformCode\" = '1' AND ip.\"U_VarRelevant\" = 'Y'");
+        }
+
+        /// <summary>Sets a setting of the add-on; empty removes it.</summary>
+        private static void Einstellung(string pCode, string pWert)
+        {
+            AddOnFixture.Sql("DELETE FROM \"@NCCOMMONSETTINGS\" WHERE \"Code\" = '" + pCode + "'");
+            if (pWert != string.Empty)
+            {
+                AddOnFixture.Sql("INSERT INTO \"@NCCOMMONSETTINGS\" (\"Code\", \"Name\", \"U_Value\") VALUES ('" + pCode + "', '" + pCode + "', '" + pWert + "')");
+            }
         }
 
         /// <summary>A choice property with its values ("code:title:short name"), German texts.</summary>
