@@ -63,8 +63,10 @@ namespace SAPbouiCOM
             });
         }
 
+        /// <summary>A double click: the first click selects the row, then the double-click events.</summary>
         internal void UserDoubleClick(int pRow, string pColUID)
         {
+            UserClick(pRow, pColUID, BoModifiersEnum.mt_None);
             Raise(BoEventTypes.et_DOUBLE_CLICK, "DoubleClick", pRow, pColUID);
         }
 
