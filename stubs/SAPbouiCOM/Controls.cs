@@ -355,8 +355,14 @@ namespace SAPbouiCOM
 
         internal override string Show()
         {
-            ValidValue tmpSelected = Selected;
-            return (tmpSelected == null ? Value : tmpSelected.Value + " - " + tmpSelected.Description) + " {" + string.Join(", ", ValidValues.List.Select(v => v.Value + "=" + v.Description)) + "}";
+            return Text(Selected) + " {" + string.Join(", ", ValidValues.List.Select(Text)) + "}";
+        }
+
+        /// <summary>An entry as value and description, once when both are the same.</summary>
+        private string Text(ValidValue pEntry)
+        {
+            if (pEntry == null) return Value;
+            return pEntry.Value == pEntry.Description || string.IsNullOrWhiteSpace(pEntry.Description) ? pEntry.Value : pEntry.Value + "=" + pEntry.Description;
         }
     }
 

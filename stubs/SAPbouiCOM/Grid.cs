@@ -107,7 +107,7 @@ namespace SAPbouiCOM
             if (mDataTable == null) return "(keine Daten)";
             var tmpVisible = ColumnList.Where(c => c.Visible).ToList();
             var tmpText = new StringBuilder();
-            tmpText.Append("     | ").Append(string.Join(" | ", tmpVisible.Select(c => c.UniqueID + (string.IsNullOrEmpty(c.TitleObject.Caption) ? "" : " (" + c.TitleObject.Caption + ")"))));
+            tmpText.Append("     | ").Append(string.Join(" | ", tmpVisible.Select(c => c.UniqueID + (string.IsNullOrEmpty(c.TitleObject.Caption) || c.TitleObject.Caption == c.UniqueID ? "" : " (" + c.TitleObject.Caption + ")"))));
             for (int i = 0; i < mDataTable.Rows.Count; i++)
             {
                 tmpText.AppendLine().Append(Rows.IsSelected(i) ? " >" : "  ").Append(i.ToString().PadLeft(3)).Append(" | ");
