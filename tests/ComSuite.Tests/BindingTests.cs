@@ -25,7 +25,8 @@ namespace ComSuite.Tests
         {
             while (AddOnFixture.ActiveForm != null && AddOnFixture.ActiveForm.TypeEx != "150")
             {
-                Client.Execute("answer 2");
+                // Unsaved changes are discarded when the form asks.
+                if (AddOnFixture.Shown("1") == "Aktualisieren") Client.Execute("answer 2");
                 Client.Execute("close");
             }
             while (AddOnFixture.ActiveForm != null) Client.Execute("close");
