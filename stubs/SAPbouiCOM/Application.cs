@@ -172,7 +172,7 @@ namespace SAPbouiCOM
             Form tmpForm = Forms.ActiveForm;
             if (tmpForm == null || RightClickEvent == null) return;
             RaiseRightClick(tmpForm, true);
-            Print("Kontextmenü: " + string.Join(", ", Menus.Item("1280").SubMenus.Entries.Select(m => m.UID + " " + m.String)));
+            Print("Kontextmenü:" + Environment.NewLine + string.Join(Environment.NewLine, Menus.Describe("1280", "").Skip(1)));
             mRightClickAfter = () => RaiseRightClick(tmpForm, false);
         }
 
