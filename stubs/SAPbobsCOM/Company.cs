@@ -34,7 +34,6 @@ namespace SAPbobsCOM
     {
         private readonly string mConnectionString;
         private MySqlConnection mConnection;
-        private int mLastErrorCode;
         private string mLastErrorDescription = string.Empty;
 
         public Company(string pConnectionString)
@@ -107,15 +106,7 @@ namespace SAPbobsCOM
             throw new NotSupportedException(pType.ToString());
         }
 
-        public int GetLastErrorCode() { return mLastErrorCode; }
-
         public string GetLastErrorDescription() { return mLastErrorDescription; }
-
-        public void GetLastError(out int pErrorCode, out string pErrorDescription)
-        {
-            pErrorCode = mLastErrorCode;
-            pErrorDescription = mLastErrorDescription;
-        }
 
         public string GetNewObjectCode() { return NewObjectCode; }
 
@@ -127,7 +118,6 @@ namespace SAPbobsCOM
 
         internal int SetError(int pCode, string pDescription)
         {
-            mLastErrorCode = pCode;
             mLastErrorDescription = pDescription;
             return pCode;
         }

@@ -32,10 +32,8 @@ namespace SAPbobsCOM
 
         public string ItemCode { get { return Text("ItemCode"); } set { mValues["ItemCode"] = value; } }
         public string ItemName { get { return Text("ItemName"); } set { mValues["ItemName"] = value; } }
-        public string ForeignName { get { return Text("FrgnName"); } set { mValues["FrgnName"] = value; } }
         public string BarCode { get { return Text("CodeBars"); } set { mValues["CodeBars"] = value; } }
         public string User_Text { get { return Text("UserText"); } set { mValues["UserText"] = value; } }
-        public int ItemsGroupCode { get { return Convert.ToInt32(mValues["ItmsGrpCod"] ?? 0); } set { mValues["ItmsGrpCod"] = value; } }
         public double PurchaseUnitWeight { get { return Convert.ToDouble(mValues["BWeight1"] ?? 0d); } set { mValues["BWeight1"] = value; } }
         public double SalesUnitWeight { get { return Convert.ToDouble(mValues["SWeight1"] ?? 0d); } set { mValues["SWeight1"] = value; } }
         public BoYesNoEnum InventoryItem { get { return YesNo("InvntItem"); } set { mValues["InvntItem"] = value == BoYesNoEnum.tYES ? "Y" : "N"; } }
@@ -215,10 +213,6 @@ namespace SAPbobsCOM
 
         public int PriceList { get { return mItems.Prices[mLine].Key; } }
 
-        public double Price
-        {
-            get { return mItems.Prices[mLine].Value; }
-            set { mItems.Prices[mLine] = new KeyValuePair<int, double>(mItems.Prices[mLine].Key, value); }
-        }
+        public double Price { get { return mItems.Prices[mLine].Value; } }
     }
 }

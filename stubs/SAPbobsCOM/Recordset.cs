@@ -25,10 +25,8 @@ namespace SAPbobsCOM
         public Fields Fields { get; private set; }
         public int RecordCount { get { return mRows.Count; } }
         public bool EoF { get { return mPosition >= mRows.Count; } }
-        public bool BoF { get { return mPosition <= 0; } }
 
         public void MoveNext() { mPosition++; }
-        public void MoveFirst() { mPosition = 0; }
 
         internal List<string> Names { get { return mNames; } }
 

@@ -264,11 +264,6 @@ namespace SAPbouiCOM
             mApplication.Print("[Fortschritt] " + pText);
             return new ProgressBar(mApplication, pText, pMaximum);
         }
-
-        public void SetText(string pText, BoMessageTime pSeconds = BoMessageTime.bmt_Short, int pType = 0)
-        {
-            mApplication.Print("[Statusleiste] " + pText);
-        }
     }
 
     public class ProgressBar

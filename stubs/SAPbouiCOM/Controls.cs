@@ -54,22 +54,17 @@ namespace SAPbouiCOM
 
         public event _IItemEvents_BeforeEventHandler ClickBefore { add { AddHandler("Click", value); } remove { RemoveHandler("Click", value); } }
         public event _IItemEvents_AfterEventHandler ClickAfter { add { AddHandler("ClickAfter", value); } remove { RemoveHandler("ClickAfter", value); } }
-        public event _IItemEvents_BeforeEventHandler PressedBefore { add { AddHandler("Pressed", value); } remove { RemoveHandler("Pressed", value); } }
         public event _IItemEvents_AfterEventHandler PressedAfter { add { AddHandler("PressedAfter", value); } remove { RemoveHandler("PressedAfter", value); } }
         public event _IItemEvents_BeforeEventHandler DoubleClickBefore { add { AddHandler("DoubleClick", value); } remove { RemoveHandler("DoubleClick", value); } }
-        public event _IItemEvents_AfterEventHandler DoubleClickAfter { add { AddHandler("DoubleClickAfter", value); } remove { RemoveHandler("DoubleClickAfter", value); } }
         public event _IEditTextEvents_KeyDownBeforeEventHandler KeyDownBefore { add { AddHandler("KeyDown", value); } remove { RemoveHandler("KeyDown", value); } }
         public event _IItemEvents_AfterEventHandler KeyDownAfter { add { AddHandler("KeyDownAfter", value); } remove { RemoveHandler("KeyDownAfter", value); } }
-        public event _IItemEvents_BeforeEventHandler ValidateBefore { add { AddHandler("Validate", value); } remove { RemoveHandler("Validate", value); } }
         public event _IItemEvents_AfterEventHandler ValidateAfter { add { AddHandler("ValidateAfter", value); } remove { RemoveHandler("ValidateAfter", value); } }
-        public event _IItemEvents_BeforeEventHandler ComboSelectBefore { add { AddHandler("ComboSelect", value); } remove { RemoveHandler("ComboSelect", value); } }
         public event _IItemEvents_AfterEventHandler ComboSelectAfter { add { AddHandler("ComboSelectAfter", value); } remove { RemoveHandler("ComboSelectAfter", value); } }
-        public event _IItemEvents_AfterEventHandler LostFocusAfter { add { AddHandler("LostFocusAfter", value); } remove { RemoveHandler("LostFocusAfter", value); } }
 
         /// <summary>Raises the before and after event of one kind; false when a before handler stopped it.</summary>
         internal bool Raise(BoEventTypes pType, string pName, int pRow = -1, string pColUID = null, int pChar = 0, BoModifiersEnum pModifiers = BoModifiersEnum.mt_None, Action pAction = null)
         {
-            var tmpArg = new SBOItemEventArg { FormUID = Item.Form.UniqueID, ItemUID = Item.UniqueID, ColUID = pColUID ?? string.Empty, Row = pRow, CharPressed = pChar, Modifiers = pModifiers, EventType = pType, BeforeAction = true, ItemChanged = true };
+            var tmpArg = new SBOItemEventArg { FormUID = Item.Form.UniqueID, ItemUID = Item.UniqueID, ColUID = pColUID ?? string.Empty, Row = pRow, CharPressed = pChar, Modifiers = pModifiers, EventType = pType, BeforeAction = true };
             bool tmpBubble = Item.Form.ItemEventHandler == null || Item.Form.ItemEventHandler(tmpArg);
             List<Delegate> tmpList;
             if (tmpBubble && mHandlers.TryGetValue(pName, out tmpList))
@@ -91,7 +86,6 @@ namespace SAPbouiCOM
                 pAction();
             }
             tmpArg.BeforeAction = false;
-            tmpArg.ActionSuccess = true;
             if (mHandlers.TryGetValue(pName + "After", out tmpList))
             {
                 foreach (Delegate tmpHandler in tmpList.ToArray())
@@ -373,8 +367,6 @@ namespace SAPbouiCOM
 
         /// <summary>The pane shown while this folder is selected.</summary>
         internal int Pane { get; set; }
-
-        public void GroupWith(string pUID) { }
 
         public void Select()
         {

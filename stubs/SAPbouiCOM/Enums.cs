@@ -27,7 +27,6 @@ namespace SAPbouiCOM
 
     public enum BoTextStyle { ts_PLAIN = 0, ts_BOLD = 1, ts_ITALIC = 2, ts_UNDERLINE = 4, bost_Bold = ts_BOLD }
 
-    public enum BoFormMode { fm_OK_MODE = 1, fm_UPDATE_MODE = 2, fm_ADD_MODE = 3, fm_FIND_MODE = 0 }
 
     public enum BoGridColumnType { gct_EditText = 16, gct_ComboBox = 113, gct_CheckBox = 121, gct_Picture = 117 }
 

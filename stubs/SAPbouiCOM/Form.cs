@@ -15,9 +15,6 @@ namespace SAPbouiCOM
         public string ColUID { get; internal set; }
         public int Row { get; internal set; }
         public bool BeforeAction { get; internal set; }
-        public bool ActionSuccess { get; internal set; }
-        public bool ItemChanged { get; internal set; }
-        public bool InnerEvent { get; internal set; }
         public int CharPressed { get; internal set; }
         public BoEventTypes EventType { get; internal set; }
         public BoModifiersEnum Modifiers { get; internal set; }
@@ -48,8 +45,6 @@ namespace SAPbouiCOM
         public int Width { get; set; }
         public int Height { get; set; }
         public int PaneLevel { get; set; }
-        public BoFormMode Mode { get; set; }
-        public bool Frozen { get; private set; }
 
         public bool Visible
         {
@@ -78,7 +73,7 @@ namespace SAPbouiCOM
             return FormEventHandler == null || FormEventHandler(pType, pBefore);
         }
 
-        public void Freeze(bool pFreeze) { Frozen = pFreeze; }
+        public void Freeze(bool pFreeze) { }
 
         public void Select() { Application.Instance.Activate(this); }
 
@@ -150,7 +145,6 @@ namespace SAPbouiCOM
         public int Height { get; set; }
         public int FromPane { get; set; }
         public int ToPane { get; set; }
-        public bool AffectsFormMode { get; set; }
         public int TextStyle { get; set; }
         public int FontSize { get; set; }
         public int ForeColor { get; set; }
@@ -184,8 +178,6 @@ namespace SAPbouiCOM
     {
         private readonly List<UserDataSource> mSources = new List<UserDataSource>();
 
-        public int Count { get { return mSources.Count; } }
-
         public UserDataSource Add(string pUID, BoDataType pType, int pLength = 0)
         {
             if (mSources.Any(s => s.UID == pUID))
@@ -195,11 +187,6 @@ namespace SAPbouiCOM
             var tmpSource = new UserDataSource(pUID, pType, pLength);
             mSources.Add(tmpSource);
             return tmpSource;
-        }
-
-        public UserDataSource Item(object pIndex)
-        {
-            return pIndex is string ? mSources.First(s => s.UID == (string)pIndex) : mSources[Convert.ToInt32(pIndex)];
         }
 
         internal UserDataSource Find(string pUID)
@@ -264,8 +251,6 @@ namespace SAPbouiCOM
     {
         private readonly List<DataTable> mTables = new List<DataTable>();
 
-        public int Count { get { return mTables.Count; } }
-
         public DataTable Add(string pUID)
         {
             if (mTables.Any(t => t.UniqueID == pUID))
@@ -275,11 +260,6 @@ namespace SAPbouiCOM
             var tmpTable = new DataTable(pUID);
             mTables.Add(tmpTable);
             return tmpTable;
-        }
-
-        public DataTable Item(object pIndex)
-        {
-            return pIndex is string ? mTables.First(t => t.UniqueID == (string)pIndex) : mTables[Convert.ToInt32(pIndex)];
         }
     }
 
@@ -299,7 +279,6 @@ namespace SAPbouiCOM
         public string UniqueID { get; private set; }
         public DataColumns Columns { get; private set; }
         public DataRows Rows { get; private set; }
-        public bool IsEmpty { get { return RowList.Count == 0; } }
 
         /// <summary>Removes all columns and rows.</summary>
         public void Clear()
@@ -407,11 +386,6 @@ namespace SAPbouiCOM
             {
                 mTable.RowList.Add(mTable.ColumnList.Select(c => c.Convert(null)).ToArray());
             }
-        }
-
-        public void Remove(int pRow)
-        {
-            mTable.RowList.RemoveAt(pRow);
         }
     }
 

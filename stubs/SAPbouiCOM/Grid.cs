@@ -41,7 +41,6 @@ namespace SAPbouiCOM
             }
         }
 
-        public void AutoResizeColumns() { }
 
         /// <summary>The data-table row shown in a grid row (the grid neither sorts nor groups).</summary>
         public int GetDataTableRowIndex(int pRow) { return pRow; }
@@ -136,7 +135,6 @@ namespace SAPbouiCOM
     public class GridColumnTitle
     {
         public string Caption { get; set; }
-        public bool Sortable { get; set; }
     }
 
     public interface GridColumn
@@ -147,7 +145,6 @@ namespace SAPbouiCOM
         bool Visible { get; set; }
         int Width { get; set; }
         string Description { get; set; }
-        bool RightJustified { get; set; }
         GridColumnTitle TitleObject { get; }
     }
 
@@ -163,10 +160,7 @@ namespace SAPbouiCOM
     public interface ComboBoxColumn : GridColumn
     {
         ValidValues ValidValues { get; }
-        BoComboDisplayType DisplayType { get; set; }
     }
-
-    public enum BoComboDisplayType { cdt_Value = 0, cdt_Description = 1, cdt_both = 2 }
 
     internal class GridColumnImpl : EditTextColumn, CheckBoxColumn, ComboBoxColumn
     {
@@ -186,11 +180,9 @@ namespace SAPbouiCOM
         public bool Visible { get; set; }
         public int Width { get; set; }
         public string Description { get; set; }
-        public bool RightJustified { get; set; }
         public GridColumnTitle TitleObject { get; private set; }
         public string LinkedObjectType { get; set; }
         public ValidValues ValidValues { get; private set; }
-        public BoComboDisplayType DisplayType { get; set; }
     }
 
     public class GridRows

@@ -10,7 +10,6 @@ namespace SAPbouiCOM
     {
         public string MenuUID { get; set; }
         public bool BeforeAction { get; set; }
-        public bool InnerEvent { get; set; }
     }
 
     public class ContextMenuInfo

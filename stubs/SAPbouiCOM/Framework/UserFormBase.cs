@@ -66,7 +66,7 @@ namespace SAPbouiCOM.Framework
         /// <summary>Routes the client's form events to the subscribed handlers.</summary>
         internal bool OnFormEvent(BoEventTypes pType, bool pBefore)
         {
-            var tmpArg = new SBOItemEventArg { FormUID = UIAPIRawForm.UniqueID, EventType = pType, BeforeAction = pBefore, ActionSuccess = !pBefore, Row = -1 };
+            var tmpArg = new SBOItemEventArg { FormUID = UIAPIRawForm.UniqueID, EventType = pType, BeforeAction = pBefore, Row = -1 };
             bool tmpBubble = true;
             switch (pType)
             {

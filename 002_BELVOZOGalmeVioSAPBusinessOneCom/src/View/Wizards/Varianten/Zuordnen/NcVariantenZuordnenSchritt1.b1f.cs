@@ -8,6 +8,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zuord
     using System.Collections.Generic;
     using System.Threading.Tasks;
     using System.Windows.Forms;
+    using Application = System.Windows.Forms.Application;
     using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.Zuordnen;
 
     [FormAttribute("BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zuordnen.NcVariantenZuordnenSchritt1", "View/Wizards/Varianten/Zuordnen/NcVariantenZuordnenSchritt1.b1f")]
@@ -106,7 +107,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zuord
         {
             // The header image path is built from the startup folder, so the image file must ship
             // in Resources beside the add-on.
-            this.pbxHeader.Picture = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Resources", "VarWizAdd1.jpg");
+            this.pbxHeader.Picture = System.IO.Path.Combine(Application.StartupPath, "Resources", "VarWizAdd1.jpg");
             this.stxSchritt.Item.FontSize = 11;
             this.stxSchritt.Item.TextStyle = (int)SAPbouiCOM.BoTextStyle.ts_BOLD;
         }

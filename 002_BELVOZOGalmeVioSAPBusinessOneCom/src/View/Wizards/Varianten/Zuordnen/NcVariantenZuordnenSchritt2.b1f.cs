@@ -8,6 +8,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zuord
     using System.Collections.Generic;
     using System.Threading.Tasks;
     using System.Windows.Forms;
+    using Application = System.Windows.Forms.Application;
     using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.Zuordnen;
     using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.Zusammenfuehren;
 
@@ -82,7 +83,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zuord
         {
             // Each step loads its own header image from the Resources folder under the startup
             // path.
-            this.pbxHeader.Picture = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Resources", "VarWizAdd2.jpg");
+            this.pbxHeader.Picture = System.IO.Path.Combine(Application.StartupPath, "Resources", "VarWizAdd2.jpg");
             this.stxSchritt.Item.FontSize = 11;
             this.stxSchritt.Item.TextStyle = (int)SAPbouiCOM.BoTextStyle.ts_BOLD;
         }

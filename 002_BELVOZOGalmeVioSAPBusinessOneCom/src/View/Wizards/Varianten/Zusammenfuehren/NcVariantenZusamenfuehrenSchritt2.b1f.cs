@@ -8,6 +8,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zusam
     using System.Collections.Generic;
     using System.Threading.Tasks;
     using System.Windows.Forms;
+    using Application = System.Windows.Forms.Application;
     using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.Zusammenfuehren;
 
     /// <summary>
@@ -96,7 +97,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zusam
         {
             // The header image is resolved relative to the add-on's startup folder, so the
             // Resources directory must be deployed next to the executable.
-            this.pbxHeader.Picture = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Resources", "VarWiz2.jpg");
+            this.pbxHeader.Picture = System.IO.Path.Combine(Application.StartupPath, "Resources", "VarWiz2.jpg");
             this.stxSchritt.Item.FontSize = 11;
             this.stxSchritt.Item.TextStyle = (int)SAPbouiCOM.BoTextStyle.ts_BOLD;
         }

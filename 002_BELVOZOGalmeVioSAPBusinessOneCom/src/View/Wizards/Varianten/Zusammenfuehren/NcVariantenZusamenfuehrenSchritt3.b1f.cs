@@ -8,6 +8,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zusam
     using System.Collections.Generic;
     using System.Threading.Tasks;
     using System.Windows.Forms;
+    using Application = System.Windows.Forms.Application;
     using BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.Zusammenfuehren;
 
     [FormAttribute("BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zusammenfuehren.NcVariantenZusamenfuehrenSchritt3", "View/Wizards/Varianten/Zusammenfuehren/NcVariantenZusamenfuehrenSchritt3.b1f")]
@@ -154,7 +155,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zusam
         {
             // Each step loads its own header image from the Resources folder under the startup
             // path.
-            this.pbxHeader.Picture = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Resources", "VarWiz3.jpg");
+            this.pbxHeader.Picture = System.IO.Path.Combine(Application.StartupPath, "Resources", "VarWiz3.jpg");
             this.stxSchritt.Item.FontSize = 11;
             this.stxSchritt.Item.TextStyle = (int)SAPbouiCOM.BoTextStyle.ts_BOLD;
         }
