@@ -546,6 +546,21 @@ namespace ComSuite.Tests
             Assert.Equal("N", Cell("grdKdGrp", "Checked", Row("grdKdGrp", "Kundengruppe", "Endkunden")));
         }
 
+        [Fact]
+        public void ASaveWithoutTheItemLockFolderKeepsTheLock()
+        {
+            NewItem("IM18", "Schal IM");
+            Client.Execute("set Keywords Sommer");
+            SaveAndReopen("IM18");
+            AddOnFixture.Sql("INSERT INTO \"@NCITEMBPGRPLIST\" (\"Code\", \"Name\", \"U_ItemPlatformCode\", \"U_CustomerGroupCode\") VALUES ('IM18S', 'IM18S', '" + ItemPlatform("IM18") + "', 101)");
+
+            Client.Execute("set Keywords Winter");
+            Client.Execute("click 1");
+
+            Assert.Equal("Winter", AddOnFixture.Value("SELECT \"U_Keywords\" FROM \"@NCITEMTRAN\" WHERE \"U_ItemPlatformCode\" = '" + ItemPlatform("IM18") + "'"));
+            Assert.Equal("101", AddOnFixture.Value("SELECT GROUP_CONCAT(\"U_CustomerGroupCode\") FROM \"@NCITEMBPGRPLIST\" WHERE \"U_ItemPlatformCode\" = '" + ItemPlatform("IM18") + "'"));
+        }
+
         #endregion
     }
 }

@@ -40,7 +40,15 @@ namespace ComSuite.Tests
         [Fact]
         public void TheWizardPreviewsSixVariantsAndCreatesThem()
         {
-            Master("VAM1", "Shirt");
+            Master("VAM1", "Shirt", "N");
+            ArtikelOeffnen("VAM1");
+            Client.Execute("click fldEig");
+            Client.Execute("cell grdEig " + Zeile("grdEig", "Eigenschaft", "VA-Farbe") + " Variantenrelevant Y");
+            Client.Execute("cell grdEig " + Zeile("grdEig", "Eigenschaft", "VA-Größe") + " Variantenrelevant Y");
+            Assert.Equal("Aktualisieren", AddOnFixture.Shown("1"));
+            Client.Execute("click 1");
+            Client.Execute("click 1");
+            Assert.Equal("2", AddOnFixture.Value("SELECT COUNT(*) FROM \"@NCITEMPROPERTY\" WHERE \"U_ItemPlatformCode\" = 'VAM1' AND \"U_VarRelevant\" = 'Y'"));
             string tmpVorschau = WizardBisVorschau("VAM1");
 
             Assert.Contains("VAM1_R_S | Shirt VA-Farbe: Rot VA-Größe: Klein", tmpVorschau);
@@ -386,12 +394,12 @@ namespace ComSuite.Tests
                              "('" + pItemCode + "F', '" + pItemCode + "F', '" + pItemCode + "', 'VAPF', '" + pFarbe + "', 'N'), ('" + pItemCode + "G', '" + pItemCode + "G', '" + pItemCode + "', 'VAPG', '" + pGroesse + "', 'N')");
         }
 
-        /// <summary>A master item with colour and size marked as its variant properties.</summary>
-        private static void Master(string pItemCode, string pItemName)
+        /// <summary>A master item with colour and size marked (Y) or not (N) as its variant properties.</summary>
+        private static void Master(string pItemCode, string pItemName, string pVarRelevant = "Y")
         {
             Artikel(pItemCode, pItemName);
             AddOnFixture.Sql("INSERT INTO \"@NCITEMPROPERTY\" (\"Code\", \"Name\", \"U_ItemPlatformCode\", \"U_PropertyCode\", \"U_PropertyValueCode\", \"U_VarRelevant\") VALUES " +
-                             "('" + pItemCode + "F', '" + pItemCode + "F', '" + pItemCode + "', 'VAPF', '', 'Y'), ('" + pItemCode + "G', '" + pItemCode + "G', '" + pItemCode + "', 'VAPG', '', 'Y')");
+                             "('" + pItemCode + "F', '" + pItemCode + "F', '" + pItemCode + "', 'VAPF', '', '" + pVarRelevant + "'), ('" + pItemCode + "G', '" + pItemCode + "G', '" + pItemCode + "', 'VAPG', '', '" + pVarRelevant + "')");
         }
 
         /// <summary>An item assigned to the master as its variant.</summary>

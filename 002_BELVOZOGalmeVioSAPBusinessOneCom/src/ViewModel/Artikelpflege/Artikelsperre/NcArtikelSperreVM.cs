@@ -125,6 +125,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Arti
 
             Interface.Db.NcDbNCITEMBPGRPLIST vDbNCITEMBPGRPLIST = new Interface.Db.NcDbNCITEMBPGRPLIST(new NcFrw.Interface.NcBusinessOneInterfaceItemModel());
 
+            // Groups not read yet (folder never opened) are loaded first, so the stored blocks are
+            // written back unchanged.
+            if (mKundengruppen.Count <= 0)
+            {
+                LoadKundengruppen();
+            }
+
             // Deleting before inserting is what keeps unticked groups from staying blocked; the
             // steps are not wrapped in a transaction here, so a failed insert leaves fewer rows
             // than ticked.

@@ -120,7 +120,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
                 string lNewValue = value ? "Y" : "N";
                 if (mDoItemProperty.UVarRelevant != lNewValue)
                 {
-                    SetProperty(mDoItemProperty, x => x.UVarRelevant, lNewValue);
+                    SetProperty(mDoItemProperty, x => x.UVarRelevant, lNewValue, true);
 
                     OnPropertyChanged(nameof(VariantenAttribut));
 
