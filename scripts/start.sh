@@ -16,5 +16,7 @@ python3 ../../../../stubs/LicenseServer/license_server.py 8471 >/dev/null 2>&1 &
 LICENSE_SERVER=$!
 python3 ../../../../stubs/TicketService/ticket_service.py 8472 tickets >/dev/null 2>&1 &
 TICKET_SERVICE=$!
+export COMSUITE_TICKET_SERVICE_1=http://127.0.0.1:8472/srv1/ticketservice/client/soap/v1
+export COMSUITE_TICKET_SERVICE_2=http://127.0.0.1:8472/srv2/ticketservice/client/soap/v1
 trap 'kill $LICENSE_SERVER $TICKET_SERVICE 2>/dev/null' EXIT
 MONO_IOMAP=all xvfb-run -a mono ComSuite.exe "Server=127.0.0.1;Database=$DB;User ID=sbo;Password=sbo"

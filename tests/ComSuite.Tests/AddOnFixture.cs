@@ -100,8 +100,8 @@ namespace ComSuite.Tests
             get
             {
                 var tmpDir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-                while (tmpDir != null && !File.Exists(Path.Combine(tmpDir.FullName, "ComSuite.sln"))) tmpDir = tmpDir.Parent;
-                return tmpDir != null ? tmpDir.FullName : Environment.GetEnvironmentVariable("COMSUITE_ROOT") ?? "/work/main";
+                while (!File.Exists(Path.Combine(tmpDir.FullName, "ComSuite.sln"))) tmpDir = tmpDir.Parent;
+                return tmpDir.FullName;
             }
         }
 

@@ -32,50 +32,44 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Dokumentation.Ticket
         public const string TicketServiceVariable2 = "COMSUITE_TICKET_SERVICE_2";
 
         /// <summary>
-        /// Adresse des ersten Ticket-Webservices, wenn die Umgebungsvariable fehlt.
-        /// </summary>
-        public const string DefaultTicketService1 = "http://127.0.0.1:8472/srv1/ticketservice/client/soap/v1";
-
-        /// <summary>
-        /// Adresse des zweiten Ticket-Webservices, wenn die Umgebungsvariable fehlt.
-        /// </summary>
-        public const string DefaultTicketService2 = "http://127.0.0.1:8472/srv2/ticketservice/client/soap/v1";
-
-        /// <summary>
-        /// The two ticket services (settings <see cref="TicketServiceVariable1"/> and
-        /// <see cref="TicketServiceVariable2"/>), each keyed by its host and port.
+        /// The two ticket services, each keyed by its host; the settings
+        /// <see cref="TicketServiceVariable1"/> and <see cref="TicketServiceVariable2"/> replace the
+        /// address of srv1 and srv2.
         /// </summary>
         public static KeyValuePair<string, string>[] GetClientWebServiceUrls()
         {
             KeyValuePair<string, string>[] urls = new KeyValuePair<string, string>[2];
-            KeyValuePair<string, string> tmpSrv1 = TicketServiceUrl(TicketServiceVariable1, DefaultTicketService1);
-            KeyValuePair<string, string> tmpSrv2 = TicketServiceUrl(TicketServiceVariable2, DefaultTicketService2);
 
             // The order of the two hosts depends on whether the current second is odd or even. Odd
             // seconds put srv1 first, even seconds srv2, so the first entry varies between calls.
             if (DateTime.Now.Second % 2 == 1)
             {
-                urls[0] = tmpSrv1;
-                urls[1] = tmpSrv2;
+                urls[0] = new KeyValuePair<string, string>("srv1-ticket-api.example", "https://srv1-ticket-api.example/ticketservice/client/soap/v1");
+                urls[1] = new KeyValuePair<string, string>("srv2-ticket-api.example", "https://srv2-ticket-api.example/ticketservice/client/soap/v1");
             }
             else
             {
-                urls[0] = tmpSrv2;
-                urls[1] = tmpSrv1;
+                urls[0] = new KeyValuePair<string, string>("srv2-ticket-api.example", "https://srv2-ticket-api.example/ticketservice/client/soap/v1");
+                urls[1] = new KeyValuePair<string, string>("srv1-ticket-api.example", "https://srv1-ticket-api.example/ticketservice/client/soap/v1");
+            }
+
+            for (int i = 0; i < urls.Length; i++)
+            {
+                urls[i] = TicketServiceUrl(urls[i].Key.StartsWith("srv1") ? TicketServiceVariable1 : TicketServiceVariable2, urls[i]);
             }
 
             return urls;
         }
 
         /// <summary>
-        /// Adresse aus der Umgebungsvariablen pVariable (sonst pDefault) mit Host und Port als Schlüssel.
+        /// Adresse aus der Umgebungsvariablen pVariable mit Host und Port als Schlüssel, sonst pDefault.
         /// </summary>
-        private static KeyValuePair<string, string> TicketServiceUrl(string pVariable, string pDefault)
+        private static KeyValuePair<string, string> TicketServiceUrl(string pVariable, KeyValuePair<string, string> pDefault)
         {
             string tmpUrl = Environment.GetEnvironmentVariable(pVariable);
             if (string.IsNullOrWhiteSpace(tmpUrl))
             {
-                tmpUrl = pDefault;
+                return pDefault;
             }
             tmpUrl = tmpUrl.Trim();
             Uri tmpUri;

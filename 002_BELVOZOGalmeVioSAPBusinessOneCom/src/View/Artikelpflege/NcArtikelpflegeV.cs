@@ -919,7 +919,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
     /// <summary>
     /// The take-over label and the article categories are refreshed on every click, even after
     /// binding. Only the grid and button binding is done once. Form_ClickAfter also calls this
-    /// method on every click on the form while the tab is selected.
+    /// method on every click on the form while the tab is selected, except on the tab's grids and
+    /// buttons.
     /// </summary>
     private async void fldKategorien_ClickAfter(object sboObject, SAPbouiCOM.SBOItemEventArg pVal)
     {
@@ -985,8 +986,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
 
         if (this.mStatischeDatenVM.KategorienUebernahmeAktiv == true)
         {
-          // The caption is written only when it differs. This avoids an extra UI API call on every
-          // form click while the Kategorien tab is open.
+          // The caption is written only when it differs. This avoids an extra UI API call each time
+          // a form click refreshes the Kategorien tab.
           if (this.StaticText10.Caption != "Übernommen aus der Plattform: " + this.mStatischeDatenVM.KategorienUebernahmeSelektiertePlattform.Name)
           {
             this.StaticText10.Caption = "Übernommen aus der Plattform: " + this.mStatischeDatenVM.KategorienUebernahmeSelektiertePlattform.Name;
@@ -1282,8 +1283,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
     }
 
     /// <summary>
-    /// A click anywhere on the form while the categories tab is showing runs that tab's refresh
-    /// again. That refresh reloads the categories and updates the take-over label each time.
+    /// A click on the form while the categories tab is showing runs that tab's refresh again.
+    /// That refresh reloads the categories and updates the take-over label each time.
     /// Clicks on the tab's grids and buttons are left out: the refresh clears the selections they
     /// work with.
     /// </summary>

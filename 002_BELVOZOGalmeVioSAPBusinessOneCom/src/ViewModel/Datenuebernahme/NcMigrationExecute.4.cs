@@ -310,7 +310,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                         pCopyFrom = tmpBildpfad;
 
                         // Field values other than "PicturName" fields are treated as relative to
-                        // the bitmap path, unless they already contain it.
+                        // the bitmap path, unless they already contain it; a "PicturName" value
+                        // is joined to the bitmap path only when it is relative.
                         if (!tmpFieldName.FieldName.Contains("PicturName"))
                         {
                             if (!tmpBildpfad.Contains(pBitmapPath))

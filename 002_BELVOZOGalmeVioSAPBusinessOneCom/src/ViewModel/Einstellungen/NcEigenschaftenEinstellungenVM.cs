@@ -434,7 +434,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                 return;
             }
 
-            // Updating is set while the list is replaced and the selection is reset and restored.
+            // Updating is set while the selection is reset and the list is replaced;
+            // EigenschaftsWerteSortieren turns it off again, so the selection is restored with
+            // Updating off.
             this.Updating = true;
             // The selection is remembered by Code, because after a reload the list holds new
             // objects and reference equality would not find it.

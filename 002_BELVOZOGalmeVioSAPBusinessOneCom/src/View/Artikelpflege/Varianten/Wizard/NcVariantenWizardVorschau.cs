@@ -12,7 +12,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege.Varianten
 {
     /// <summary>
     /// Form for the preview step of the wizard: lists the generated variant items with a selection
-    /// checkbox and binds the generate and cancel buttons to the view model.
+    /// checkbox and binds the generate, cancel and previous buttons to the view model.
     /// </summary>
     [SAPbouiCOM.Framework.FormAttribute("BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.NcVariantenAnsicht",
         "View/Artikelpflege/Varianten/Wizard/NcVariantenWizardVorschau.b1f")]
