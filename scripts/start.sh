@@ -11,7 +11,7 @@ mariadb -h 127.0.0.1 -u sbo -psbo -e "CREATE DATABASE IF NOT EXISTS \`$DB\`"
 mariadb -h 127.0.0.1 -u sbo -psbo --init-command="$MODE" "$DB" < stubs/SAPbobsCOM/ClientTables.sql
 mariadb -h 127.0.0.1 -u sbo -psbo --init-command="$MODE" "$DB" < stubs/SAPbobsCOM/DemoData.sql
 cd 002_BELVOZOGalmeVioSAPBusinessOneCom/bin/Debug/net48
-mkdir -p log-files tickets
+mkdir -p tickets
 python3 ../../../../stubs/LicenseServer/license_server.py 8471 >/dev/null 2>&1 &
 LICENSE_SERVER=$!
 python3 ../../../../stubs/TicketService/ticket_service.py 8472 tickets >/dev/null 2>&1 &

@@ -24,7 +24,6 @@ namespace ComSuite.Tests
 
         public AddOnFixture()
         {
-            Directory.CreateDirectory(Path.Combine(Environment.CurrentDirectory, "log-files"));
             int tmpPort = new Random().Next(20000, 30000);
             mLicenseServer = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("python3", "\"" + Path.Combine(RepositoryRoot, "stubs", "LicenseServer", "license_server.py") + "\" " + tmpPort) { UseShellExecute = false });
             Environment.SetEnvironmentVariable("COMSUITE_LICENSE_SERVER", "http://127.0.0.1:" + tmpPort + "/");

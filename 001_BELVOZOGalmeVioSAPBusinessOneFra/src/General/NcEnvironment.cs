@@ -379,6 +379,16 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General
             // Environment.CurrentDirectory verwenden, um den Ort des Log-Verzeichnisses dynamisch zu finden
             // Versucht, ein Log-Verzeichnis im aktuellen Verzeichnis zu erstellen
             mLogDir = System.IO.Path.Combine(Environment.CurrentDirectory, "log-files");
+            try
+            {
+                if (!Directory.Exists(mLogDir))
+                {
+                    Directory.CreateDirectory(mLogDir);
+                }
+            }
+            catch (Exception)
+            {
+            }
 
             // Überprüfen, ob Schreibrechte vorhanden sind
             if (!CheckWritePermissions(new DirectoryInfo(mLogDir)))
