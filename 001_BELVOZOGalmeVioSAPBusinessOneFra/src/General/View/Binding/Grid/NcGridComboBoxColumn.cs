@@ -106,14 +106,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding.Grid
             {
                 return string.Empty;
             }
-            // Matched by reference through Dictionary equality on object, so an equal but distinct
-            // instance shows as empty.
+            // Matched through Equals, so an equal but distinct instance finds its cached entry.
             if (!mValidValues.ContainsValue(pValue))
             {
                 return string.Empty;
             }
             // ValidValue-Text ermitteln, an der Index liegt
-            return (string)mValidValues.FirstOrDefault(v => v.Value == pValue).Key;
+            return (string)mValidValues.FirstOrDefault(v => Equals(v.Value, pValue)).Key;
         }
     }
 }
