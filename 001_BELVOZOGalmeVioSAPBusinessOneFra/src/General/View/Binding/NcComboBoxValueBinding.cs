@@ -94,9 +94,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
                 else
                     return;
             }
-            // Values are matched by reference (object ==), so a boxed value type or an equal but
-            // different instance is not found.
-            string key = validValueBinding.ValidValuesMapping.FirstOrDefault((v) => v.Value == tmpValue).Key;
+            // Values are matched by value (object.Equals), the same way as the presence check above.
+            string key = validValueBinding.ValidValuesMapping.FirstOrDefault((v) => object.Equals(v.Value, tmpValue)).Key;
             SetValue(key);
         }
 
