@@ -102,7 +102,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
             {
                 // Booleans arrive as "Y"/"N" text; only "y" in any case becomes true, everything
                 // else, "N" included, is false.
-                if (pValue.ToString().ToLower() == "y")
+                if (pValue != null && pValue.ToString().ToLower() == "y")
                     this.VMPropertyInfo.SetValue(this.VM, true);
                 else
                     this.VMPropertyInfo.SetValue(this.VM, false);
@@ -115,7 +115,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
                 this.VMPropertyInfo.SetValue(this.VM, Convert.ToDouble(pValue, culture));
             }
             else if (vType == typeof(System.DateTime))
-                this.VMPropertyInfo.SetValue(this.VM, System.DateTime.Parse(pValue.ToString()));
+                this.VMPropertyInfo.SetValue(this.VM, pValue == null ? default(System.DateTime) : System.DateTime.Parse(pValue.ToString()));
             else if (vType == typeof(Nullable<System.DateTime>))
             {
                 // A nullable date becomes null for null or empty input; a non-nullable date has no
