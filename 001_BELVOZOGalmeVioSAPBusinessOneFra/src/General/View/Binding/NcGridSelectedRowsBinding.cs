@@ -101,23 +101,36 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
 
             SAPbouiCOM.Grid tmpControl = (SAPbouiCOM.Grid) Control;
 
-            // Zuerst aktuelle Liste aller ausgewählten Zeilen holen um diese hinten wieder zu übergeben (also setzen)
+            // Zuerst die Zeilen zu den Werten des VM-Property ermitteln, um diese hinten zu setzen
             if (VMPropertyInfo.GetValue(VM) == null)
             {
                 return;
             }
-            // The current selection is read first, because SelectedRows is changed while rows are
-            // added back.
-            for (int intRow = 0; intRow < tmpControl.Rows.SelectedRows.Count; intRow++)
+            var tmpVMValues = VMPropertyInfo.GetValue(VM) as System.Collections.IEnumerable;
+            NcGridValuesBinding tmpGridValueBinding = GetGridValueBinding();
+            if (tmpVMValues == null || tmpGridValueBinding == null || tmpGridValueBinding.ObservableCollection == null)
             {
-                int tmpSelectedRowIndex = tmpControl.Rows.SelectedRows.Item(intRow);
-                tmpSelectedRowList.Add(tmpSelectedRowIndex);
+                return;
+            }
+            // Grid row index equals the position in the collection of the values binding.
+            int tmpIndex = 0;
+            foreach (var tmpValue in tmpGridValueBinding.ObservableCollection)
+            {
+                foreach (var tmpVMValue in tmpVMValues)
+                {
+                    if (Equals(tmpVMValue, tmpValue))
+                    {
+                        tmpSelectedRowList.Add(tmpIndex);
+                        break;
+                    }
+                }
+                tmpIndex++;
             }
 
+            tmpControl.Rows.SelectedRows.Clear();
             foreach (int tmpSelectedRow in tmpSelectedRowList)
             {
-                // Reselects the rows just read so the grid keeps its selection after the view
-                // model value changes.
+                // Selects the rows that hold the view model values.
                 tmpControl.Rows.SelectedRows.Add(tmpSelectedRow);
             }
         }
