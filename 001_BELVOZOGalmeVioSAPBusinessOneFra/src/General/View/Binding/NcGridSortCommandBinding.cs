@@ -82,7 +82,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
             // The command is read from the view model each time, so replacing the command property
             // rebinds to the new instance.
             this.Command = (ICommand)this.VMPropertyInfo.GetValue(this.VM);
-            this.Command.CanExecuteChanged += this.Command_CanExecuteChanged;
+            if (this.Command != null)
+                this.Command.CanExecuteChanged += this.Command_CanExecuteChanged;
         }
         
         private void UnRegisterCommand()
