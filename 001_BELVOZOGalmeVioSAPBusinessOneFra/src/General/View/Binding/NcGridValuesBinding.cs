@@ -26,6 +26,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
         object mCreateDataTableLock = new object();
 
         /// <summary>
+        /// VMs, on which VM_PropertyChanged is currently registered
+        /// </summary>
+        private List<NcBaseVM> mSubscribedVMs = new List<NcBaseVM>();
+
+        /// <summary>
         /// Event das ausgelöst wird, wenn sich Werte im Observable-Collection ändern
         /// </summary>
         public event NdRowsChanged RowsChangedEvent;
@@ -46,6 +51,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
         {
             base.ReleaseBinding();
             UnRegisterObservableCollection();
+            foreach (NcBaseVM tmpOldVM in mSubscribedVMs)
+            {
+                tmpOldVM.PropertyChanged -= VM_PropertyChanged;
+            }
+            mSubscribedVMs.Clear();
             ((SAPbouiCOM.Grid)Control).ClickAfter -= Grid_ClickAfter;
         }
 
@@ -176,6 +186,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
             }
 
             // Werte setzen und auswerten
+            foreach (NcBaseVM tmpOldVM in mSubscribedVMs)
+            {
+                tmpOldVM.PropertyChanged -= VM_PropertyChanged;
+            }
+            mSubscribedVMs.Clear();
             int tmpRowIndex = 0;
             // Every item must be an NcBaseVM, or the loop throws an invalid cast.
             foreach (NcBaseVM tmpVM in ObservableCollection)
@@ -190,6 +205,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
 
                 // Eventhandler für PropertyChanged aufbauen
                 tmpVM.PropertyChanged += VM_PropertyChanged;
+                mSubscribedVMs.Add(tmpVM);
                 tmpRowIndex++;
             }
 
