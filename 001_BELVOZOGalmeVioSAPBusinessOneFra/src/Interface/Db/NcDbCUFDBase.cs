@@ -392,7 +392,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
                     CustomFieldsSelect = String.Format("{0}, CUFD.{1} ", CustomFieldsSelect, CustomField);
                 }
 
-                CustomFieldsSelect = String.Format("{0} FROM CUFD", CustomFieldsSelect);
+                CustomFieldsSelect = String.Format("{0} FROM {1}", CustomFieldsSelect, TABLE_NAME);
 
                 return Select(CustomFieldsSelect, null, pCustomFields);
             }
@@ -438,8 +438,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
                 return pDo;
             }
 
-            // OriginalValues must be set here; a null value throws at the first comparison.
-            NcDoCUFD oldValues = ((NcDoCUFD)pDo.OriginalValues);
+            // Without original values every non-null field counts as changed and is written.
+            NcDoCUFD oldValues = ((NcDoCUFD)pDo.OriginalValues) ?? new NcDoCUFD();
 
             // Each changed field appends '"Col"=@Col, '; the trailing comma is trimmed below.
             string sqlStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
@@ -613,7 +613,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
                     // Every custom field is written whether changed or not, and its name goes into
                     // the SQL text unquoted.
                     sqlStatement = string.Format("{0} {1}=@{1}, ", sqlStatement, customField.Key);
-                    mSQLInterface.ParameterHinzufuegen(string.Format("?{0}", customField.Key), customField.Value);
+                    mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", customField.Key), customField.Value);
                 }
             }
 
@@ -631,8 +631,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
 
             mSQLInterface.SQLAnweisung = sqlStatement;
 
-            // Where-clause parameters are added after the SET parameters; @TableID and @FieldID
-            // may already be present from the SET part.
+            // Where-clause parameters are added after the SET parameters; their names must differ
+            // from the SET placeholders.
             if (pParameter != null)
             {
                 foreach (KeyValuePair<String, object> pair in pParameter)
@@ -675,19 +675,19 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
 
             //Feld Pk: TableID
 
-            mWhereBedingung = string.Format("{0} \"TableID\"=@TableID AND ", mWhereBedingung);
+            mWhereBedingung = string.Format("{0} \"TableID\"=@PkTableID AND ", mWhereBedingung);
 
             // The key comes from the original values so an update that changes TableID or FieldID
             // still finds the old row.
-            mParameter.Add("@TableID", oldValues.TableID);
+            mParameter.Add("@PkTableID", oldValues.TableID);
 
             //Feld Pk: FieldID
 
-            mWhereBedingung = string.Format("{0} \"FieldID\"=@FieldID AND ", mWhereBedingung);
+            mWhereBedingung = string.Format("{0} \"FieldID\"=@PkFieldID AND ", mWhereBedingung);
 
-            mParameter.Add("@FieldID", oldValues.FieldID);
+            mParameter.Add("@PkFieldID", oldValues.FieldID);
 
-            // Removes the last "AND ", leaving " WHERE  "TableID"=@TableID AND  "FieldID"=@FieldID
+            // Removes the last "AND ", leaving " WHERE  "TableID"=@PkTableID AND  "FieldID"=@PkFieldID
             // ".
             mWhereBedingung = mWhereBedingung.Substring(0, mWhereBedingung.LastIndexOf("AND "));
 
