@@ -250,9 +250,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
 				return pDo;
 			}
 
-			// The cast assumes OriginalValues is set whenever Modified is true; a null here fails
-			// on the first changed-field comparison.
-			NcDoNCLOG lOriginalDO = (NcDoNCLOG)pDo.OriginalValues;
+			// Without OriginalValues every non-null field counts as changed and is written.
+			NcDoNCLOG lOriginalDO = (NcDoNCLOG)pDo.OriginalValues ?? new NcDoNCLOG();
 			string lStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 			// A property set to null is never written, so an update cannot clear a column; null
 			// values are treated as "unchanged".
@@ -355,9 +354,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
 			}
 			// The row is located by the original Code, so a changed Code in the SET list still
 			// finds the stored row.
-			lWhereStatement = string.Format("{0} \"Code\"=@Code AND ", lWhereStatement);
-			lParameter.Add("@Code", lOriginalDo.Code);
-			// Removes the trailing "AND ", leaving " WHERE  \"Code\"=@Code ".
+			lWhereStatement = string.Format("{0} \"Code\"=@WhereCode AND ", lWhereStatement);
+			lParameter.Add("@WhereCode", lOriginalDo.Code);
+			// Removes the trailing "AND ", leaving " WHERE  \"Code\"=@WhereCode ".
 			lWhereStatement = lWhereStatement.Substring(0, lWhereStatement.LastIndexOf("AND "));
 			return Update(pDo, lWhereStatement, lParameter);
 		}
