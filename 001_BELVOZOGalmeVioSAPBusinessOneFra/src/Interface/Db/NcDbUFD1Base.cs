@@ -207,7 +207,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
                 {
                     lSQLStatement = string.Format("{0}, UFD1.{1} ", lSQLStatement, lColName);
                 }
-                lSQLStatement = string.Format("{0} FROM UFD1", lSQLStatement);
+                lSQLStatement = string.Format("{0} FROM {1}", lSQLStatement, TABLE_NAME);
                 return Select(lSQLStatement, null, pCustomFields);
             }
             return Select(STANDARD_SELECT_STATEMENT, null, null);
@@ -245,7 +245,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
             {
                 return pDo;
             }
-            NcDoUFD1 lUfd1OriginalValues = (NcDoUFD1)pDo.OriginalValues;
+            NcDoUFD1 lUfd1OriginalValues = (NcDoUFD1)pDo.OriginalValues ?? new NcDoUFD1();
             string lSQLStatement = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME);
             if (pDo.TableID != null && !pDo.TableID.Equals(lUfd1OriginalValues.TableID))
             {
@@ -339,12 +339,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
                 lUfd1OriginalValues = (NcDoUFD1)pDo.OriginalValues;
             }
             string lWhereBedingung = " WHERE ";
-            lWhereBedingung = string.Format("{0} \"TableID\"=@TableID AND ", lWhereBedingung);
-            lWhereParameterValue.Add("@TableID", lUfd1OriginalValues.TableID);
-            lWhereBedingung = string.Format("{0} \"FieldID\"=@FieldID AND ", lWhereBedingung);
-            lWhereParameterValue.Add("@FieldID", lUfd1OriginalValues.FieldID);
-            lWhereBedingung = string.Format("{0} \"IndexID\"=@IndexID AND ", lWhereBedingung);
-            lWhereParameterValue.Add("@IndexID", lUfd1OriginalValues.IndexID);
+            lWhereBedingung = string.Format("{0} \"TableID\"=@WhereTableID AND ", lWhereBedingung);
+            lWhereParameterValue.Add("@WhereTableID", lUfd1OriginalValues.TableID);
+            lWhereBedingung = string.Format("{0} \"FieldID\"=@WhereFieldID AND ", lWhereBedingung);
+            lWhereParameterValue.Add("@WhereFieldID", lUfd1OriginalValues.FieldID);
+            lWhereBedingung = string.Format("{0} \"IndexID\"=@WhereIndexID AND ", lWhereBedingung);
+            lWhereParameterValue.Add("@WhereIndexID", lUfd1OriginalValues.IndexID);
             lWhereBedingung = lWhereBedingung.Substring(0, lWhereBedingung.LastIndexOf("AND "));
             return Update(pDo, lWhereBedingung, lWhereParameterValue);
         }
