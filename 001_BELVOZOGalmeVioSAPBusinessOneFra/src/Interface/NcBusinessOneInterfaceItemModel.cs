@@ -109,6 +109,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface
 
                 // Errors not caused by the connection are logged together with the statement and
                 // rethrown unchanged.
+                mParameter.Clear();
                 NcMigrationLogger.WriteMigrationCOMObjectErrorsLocal("Exception bei SQLAbfrageAusfuehren:" + Environment.NewLine
                                                                   +"Message: " + ex.Message + Environment.NewLine
                                                                   + "Exception Stack Trace: " + ex.StackTrace.ToString()+Environment.NewLine
@@ -225,6 +226,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface
                     return false;
                 }
 
+                mParameter.Clear();
                 NcMigrationLogger.WriteMigrationCOMObjectErrorsLocal("Exception bei SQLBefehlAusfuehren: + $" + Environment.NewLine
                                                               + "Message: " + ex.Message + Environment.NewLine
                                                              + "Exception Stack Trace: " + ex.StackTrace.ToString() + Environment.NewLine
@@ -326,7 +328,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface
                 return;
             }
 
-            var sqlStatements = pSQLStatement.Split(';');
+            var sqlStatements = SQLStatementsTrennen(pSQLStatement);
             string insertStatements = "";
             string updateStatements = "";
 
@@ -347,6 +349,27 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface
 
         }
 
+        private static List<string> SQLStatementsTrennen(string pSQL)
+        {
+            var result = new List<string>();
+            bool inLiteral = false;
+            int start = 0;
+            for (int i = 0; i < pSQL.Length; i++)
+            {
+                if (pSQL[i] == '\'')
+                {
+                    inLiteral = !inLiteral;
+                }
+                else if (pSQL[i] == ';' && !inLiteral)
+                {
+                    result.Add(pSQL.Substring(start, i - start));
+                    start = i + 1;
+                }
+            }
+            result.Add(pSQL.Substring(start));
+            return result;
+        }
+
         public bool SQLBefehlAusfuehren(string pSQLStatement)
         {
             try
@@ -357,9 +380,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface
             {
                 try
                 {
-                    // This overload retries on any message containing "com", a looser check than
-                    // the other two entry points.
-                    if (ex.Message.ToLower().Contains("com"))
+                    // This overload uses the same connection check as the other two entry points.
+                    if (ex.Message.ToLower().Contains("com-objekt") || ex.StackTrace.Contains("SAPbobsCOM.ICompany.GetBusinessObject"))
                     {
                         try
                         {
