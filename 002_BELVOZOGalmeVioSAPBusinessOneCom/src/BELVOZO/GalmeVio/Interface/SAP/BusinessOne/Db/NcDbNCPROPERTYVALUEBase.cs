@@ -318,22 +318,22 @@ namespace BELVOZO.GalmeVio.Interface.SAP.BusinessOne.Db
             NcDoNCPROPERTYVALUE origDo = (NcDoNCPROPERTYVALUE)pDo.OriginalValues;
 
             String sqlAnweisung = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
-            if (pDo.Code != null && !pDo.Code.Equals(origDo.Code))
+            if (pDo.Code != null && (origDo == null || !pDo.Code.Equals(origDo.Code)))
             {
-                sqlAnweisung = String.Format("{0} \"Code\"=@Code, ", sqlAnweisung, pDo.Code);
-                mSQLInterface.ParameterHinzufuegen("@Code", pDo.Code);
+                sqlAnweisung = String.Format("{0} \"Code\"=@SetCode, ", sqlAnweisung, pDo.Code);
+                mSQLInterface.ParameterHinzufuegen("@SetCode", pDo.Code);
             }
-            if (pDo.Name != null && !pDo.Name.Equals(origDo.Name))
+            if (pDo.Name != null && (origDo == null || !pDo.Name.Equals(origDo.Name)))
             {
                 sqlAnweisung = String.Format("{0} \"Name\"=@Name, ", sqlAnweisung, pDo.Name);
                 mSQLInterface.ParameterHinzufuegen("@Name", pDo.Name);
             }
-            if (pDo.UPropertyCode != null && !pDo.UPropertyCode.Equals(origDo.UPropertyCode))
+            if (pDo.UPropertyCode != null && (origDo == null || !pDo.UPropertyCode.Equals(origDo.UPropertyCode)))
             {
                 sqlAnweisung = String.Format("{0} \"U_PropertyCode\"=@UPropertyCode, ", sqlAnweisung, pDo.UPropertyCode);
                 mSQLInterface.ParameterHinzufuegen("@UPropertyCode", pDo.UPropertyCode);
             }
-            if (pDo.UOrder != null && !pDo.UOrder.Equals(origDo.UOrder))
+            if (pDo.UOrder != null && (origDo == null || !pDo.UOrder.Equals(origDo.UOrder)))
             {
                 sqlAnweisung = String.Format("{0} \"U_Order\"=@UOrder, ", sqlAnweisung, pDo.UOrder);
                 mSQLInterface.ParameterHinzufuegen("@UOrder", pDo.UOrder);
@@ -346,7 +346,7 @@ namespace BELVOZO.GalmeVio.Interface.SAP.BusinessOne.Db
                 foreach (KeyValuePair<String, Object> customField in pDo.CustomFields)
                 {
                     sqlAnweisung = String.Format("{0} {1}=@{1}, ", sqlAnweisung, customField.Key);
-                    mSQLInterface.ParameterHinzufuegen("?" + customField.Key, customField.Value);
+                    mSQLInterface.ParameterHinzufuegen("@" + customField.Key, customField.Value);
                 }
             }
 
