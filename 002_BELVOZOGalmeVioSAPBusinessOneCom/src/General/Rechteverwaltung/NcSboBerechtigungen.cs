@@ -124,11 +124,17 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Rechteverwaltung
                     // string literal.
                     mRecordset.DoQuery($"SELECT \"Code\" from \"@NCUSERLIZENZ\" WHERE \"U_UserID\" = {pUserId} and \"U_ModulID\" = '{pModulId?.Replace("'", "''")}'");
                     sCode = mRecordset.Fields.Item(0).Value.ToString();
-                    pUserTable.GetByKey(sCode);
+                    if (!pUserTable.GetByKey(sCode))
+                    {
+                        throw new Exception(mCompany.GetLastErrorDescription());
+                    }
                     pUserTable.UserFields.Fields.Item("U_UserID").Value = pUserId;
                     pUserTable.UserFields.Fields.Item("U_ModulID").Value = pModulId;
                     pUserTable.UserFields.Fields.Item("U_Recht").Value = pRecht;
-                    pUserTable.Update();
+                    if (pUserTable.Update() != 0)
+                    {
+                        throw new Exception(mCompany.GetLastErrorDescription());
+                    }
                 }
                 finally
                 {
