@@ -247,7 +247,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                     // by the same name in FillDOs.
                     lsSelect = string.Format(@"{0}, NCCOMMONSETTINGS.{1} ", lsSelect, customField);
                 }
-                lsSelect = string.Format(@"{0} FROM @NCCOMMONSETTINGS", lsSelect);
+                lsSelect = string.Format(@"{0} FROM {1}", lsSelect, TABLE_NAME);
 
                 return Select(lsSelect, null, pCustomFields);
             }
@@ -308,17 +308,17 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 return pDo;
             }
 
-            NcDoNCCOMMONSETTINGS loAlt = (NcDoNCCOMMONSETTINGS)pDo.OriginalValues;
+            NcDoNCCOMMONSETTINGS loAlt = (NcDoNCCOMMONSETTINGS)pDo.OriginalValues ?? new NcDoNCCOMMONSETTINGS();
 
-            string lsUpdateStatement = string.Format(@"UPDATE ""{0}"" SET ", mTABLE_NAME);
+            string lsUpdateStatement = string.Format(@"UPDATE ""{0}{1}"" SET ", mTABLE_NAME_PREFIX, mTABLE_NAME);
 
             //--- Code ---
             if (pDo.Code != null && !pDo.Code.Equals(loAlt.Code))
             {
                 // Only a non-null value that differs from the loaded one is written, so setting a
                 // field to null never clears its column.
-                lsUpdateStatement = string.Format(@"{0} ""Code""=@Code, ", lsUpdateStatement, pDo.Code);
-                mSQLInterface.ParameterHinzufuegen("@Code", pDo.Code);
+                lsUpdateStatement = string.Format(@"{0} ""Code""=@SetCode, ", lsUpdateStatement, pDo.Code);
+                mSQLInterface.ParameterHinzufuegen("@SetCode", pDo.Code);
             }
             //----------
 
@@ -344,7 +344,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 {
                     lsUpdateStatement = string.Format(@"{0} {1}=@{1}, ", lsUpdateStatement,
                         loItem.Key);
-                    mSQLInterface.ParameterHinzufuegen(@"?" + loItem.Key, loItem.Value);
+                    mSQLInterface.ParameterHinzufuegen(@"@" + loItem.Key, loItem.Value);
                 }
             }
             // With no changed column and no custom fields, the text is still only "UPDATE "..."
@@ -431,7 +431,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         /// </returns>
         public virtual NcDoNCCOMMONSETTINGS Insert(NcDoNCCOMMONSETTINGS pDo)
         {
-            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_Value\" ", mTABLE_NAME);
+            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}{1}\" (  \"Code\", \"Name\", \"U_Value\" ", mTABLE_NAME_PREFIX, mTABLE_NAME);
             if (pDo.CustomFields != null)
             {
                 foreach (KeyValuePair<string, object> loItem in pDo.CustomFields)
