@@ -214,15 +214,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             {
                 return pDo;
             }
-            // Changes are detected against OriginalValues, which must be set here for a modified
-            // object.
-            NcDoNCITEMBPGRPLIST lDOOriginal = (NcDoNCITEMBPGRPLIST)pDo.OriginalValues;
+            // Changes are detected against OriginalValues; without OriginalValues every non-null
+            // field counts as changed and is written.
+            NcDoNCITEMBPGRPLIST lDOOriginal = (NcDoNCITEMBPGRPLIST)pDo.OriginalValues ?? new NcDoNCITEMBPGRPLIST();
             string lSQL = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
             // A property set to null is never written, so this update cannot clear a column.
             if (pDo.Code != null && pDo.Code.Equals(lDOOriginal.Code) == false)
             {
-                lSQL = string.Format("{0} \"Code\"=@Code, ", lSQL, pDo.Code);
-                mSQLInterface.ParameterHinzufuegen("@Code", pDo.Code);
+                lSQL = string.Format("{0} \"Code\"=@SetCode, ", lSQL, pDo.Code);
+                mSQLInterface.ParameterHinzufuegen("@SetCode", pDo.Code);
             }
             if (pDo.Name != null && pDo.Name.Equals(lDOOriginal.Name) == false)
             {
