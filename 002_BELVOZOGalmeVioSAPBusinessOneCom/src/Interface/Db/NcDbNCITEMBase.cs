@@ -286,17 +286,16 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		{
 			if (pDo.Modified)
 			{
-				// OriginalValues must be set when Modified is true, otherwise the comparisons
-				// below dereference null.
-				BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEM originValues = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEM)pDo.OriginalValues;
+				// Without OriginalValues every non-null field counts as changed and is written.
+				BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEM originValues = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEM)pDo.OriginalValues ?? new BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEM();
 				string updateSql = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 				
 				// For these string fields a null new value is never written, so they cannot be
 				// cleared to null through this path.
 				if ((pDo.Code != null) && (!pDo.Code.Equals(originValues.Code)))
 				{
-					updateSql = string.Format("{0} \"Code\"=@Code, ", updateSql, pDo.Code);
-					mSQLInterface.ParameterHinzufuegen("@Code", pDo.Code);
+					updateSql = string.Format("{0} \"Code\"=@NewCode, ", updateSql, pDo.Code);
+					mSQLInterface.ParameterHinzufuegen("@NewCode", pDo.Code);
 				}
 				if ((pDo.Name != null) && (!pDo.Name.Equals(originValues.Name)))
 				{
@@ -380,8 +379,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				updateSql = string.Format("{0} {1}", updateSql, pWhereBedingung);
 				mSQLInterface.SQLAnweisung = updateSql;
 
-				// WHERE parameters are added after the SET parameters; a name used in both, such
-				// as "@Code", is added twice.
+				// WHERE parameters are added after the SET parameters; a name used in both is
+				// added twice.
 				if (pParameter != null)
 				{
 					foreach (KeyValuePair<string, object> pair in pParameter)
