@@ -145,12 +145,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			if (pCustomFields != null)
 			 {
 				// Custom fields are appended as raw column text after the standard columns, e.g.
-				// "U_X" gives ", NCITEMDOCUMENT.U_X"; this query ignores TABLE_NAME_PREFIX and
-				// uses "@NCITEMDOCUMENT" directly.
+				// "U_X" gives ", NCITEMDOCUMENT.U_X"; the table comes from TABLE_NAME, as in the
+				// standard select.
 				String LSELECT = String.Format("SELECT {0} ", ALLE_SPALTEN);
 				foreach (var LCustomField in pCustomFields)
 					LSELECT = String.Format("{0}, NCITEMDOCUMENT.{1} ", LSELECT, LCustomField); 
-				LSELECT = String.Format("{0} FROM \"@NCITEMDOCUMENT\"", LSELECT);
+				LSELECT = String.Format("{0} FROM {1}", LSELECT, TABLE_NAME);
 				return Select(LSELECT, null, pCustomFields);
 			}
 			return Select(STANDARD_SELECT_STATEMENT, null, null);
@@ -175,12 +175,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				return pDo;
 			// Only fields that differ from OriginalValues are written; a null new value is never
 			// written, so a column cannot be cleared to NULL here.
-			NcDoNCITEMDOCUMENT LDataObject = (NcDoNCITEMDOCUMENT) pDo.OriginalValues;
+			NcDoNCITEMDOCUMENT LDataObject = (NcDoNCITEMDOCUMENT) pDo.OriginalValues ?? new NcDoNCITEMDOCUMENT();
 			String LUPDATE_STATEMENT = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME); 
 			if (pDo.Code != null && !pDo.Code.Equals(LDataObject.Code))
 			{
-				LUPDATE_STATEMENT = String.Format("{0} \"Code\"=@Code, ", LUPDATE_STATEMENT); 
-				mSQLInterface.ParameterHinzufuegen("@Code", pDo.Code);
+				LUPDATE_STATEMENT = String.Format("{0} \"Code\"=@SetCode, ", LUPDATE_STATEMENT); 
+				mSQLInterface.ParameterHinzufuegen("@SetCode", pDo.Code);
 			}			
 			if (pDo.Name != null && !pDo.Name.Equals(LDataObject.Name))
 			{
@@ -211,7 +211,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				foreach (var LCustomField in pDo.CustomFields)
 				{
 					LUPDATE_STATEMENT = String.Format("{0} {1}=@{1}, ", LUPDATE_STATEMENT, LCustomField.Key);
-					mSQLInterface.ParameterHinzufuegen("?" + LCustomField.Key, LCustomField.Value);
+					mSQLInterface.ParameterHinzufuegen("@" + LCustomField.Key, LCustomField.Value);
 				}
 				
 			// No ", " in the statement means no column changed, so nothing is run and Modified
