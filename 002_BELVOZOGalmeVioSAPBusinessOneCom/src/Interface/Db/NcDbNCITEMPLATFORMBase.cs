@@ -318,9 +318,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 {
                     vSQL_SELECT_STATEMENT = string.Format(@"{0}, NCITEMPLATFORM.{1} ", vSQL_SELECT_STATEMENT, qFieldName);
                 }
-                // Uses the literal table name with its NCITEMPLATFORM alias implied by position,
-                // not TABLE_NAME, so no table prefix is applied here.
-                vSQL_SELECT_STATEMENT = string.Format(@"{0} FROM @NCITEMPLATFORM", vSQL_SELECT_STATEMENT);
+                // Uses TABLE_NAME, like the standard select.
+                vSQL_SELECT_STATEMENT = string.Format(@"{0} FROM {1}", vSQL_SELECT_STATEMENT, TABLE_NAME);
                 return Select(vSQL_SELECT_STATEMENT, null, pCustomFields); ;
             }
             else
@@ -359,8 +358,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 return pDo;
             }
 
-            // Assumes OriginalValues is set; a null there makes the first comparison below throw.
-            NcDoNCITEMPLATFORM vOriginalDoNCITEMPLATFORM = (NcDoNCITEMPLATFORM)pDo.OriginalValues;
+            // Without OriginalValues an empty object is compared against, so every non-null field is written.
+            NcDoNCITEMPLATFORM vOriginalDoNCITEMPLATFORM = (NcDoNCITEMPLATFORM)pDo.OriginalValues ?? new NcDoNCITEMPLATFORM();
 
             string vSQLStatement = string.Format(@"UPDATE ""{0}"" SET ", mTABLE_NAME);
 
@@ -370,8 +369,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             {
                 // Parameters are added while the SET list grows; they stay on the interface even
                 // if the method returns early below.
-                vSQLStatement = string.Format(@"{0} ""Code""=@Code, ", vSQLStatement, pDo.Code);
-                mSQLInterface.ParameterHinzufuegen(@"@Code", pDo.Code);
+                vSQLStatement = string.Format(@"{0} ""Code""=@SetCode, ", vSQLStatement, pDo.Code);
+                mSQLInterface.ParameterHinzufuegen(@"@SetCode", pDo.Code);
             }
 
             if (pDo.Name != null && !pDo.Name.Equals(vOriginalDoNCITEMPLATFORM.Name))
@@ -459,7 +458,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                     // Every custom field is written on each update, whether or not its value
                     // changed.
                     vSQLStatement = string.Format(@"{0} {1}=@{1}, ", vSQLStatement, qCustomField.Key);
-                    mSQLInterface.ParameterHinzufuegen(string.Format("?{0}", qCustomField.Key), qCustomField.Value);
+                    mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", qCustomField.Key), qCustomField.Value);
                 }
             }
 
