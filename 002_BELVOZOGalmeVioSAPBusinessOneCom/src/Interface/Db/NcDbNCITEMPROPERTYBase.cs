@@ -211,9 +211,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
 			//Do muss geändert worden sein, sonst keine Aktualisierung
 			if (!pDo.Modified) return pDo;
 
-			// This line assumes OriginalValues is set. If it is null, any non-null field causes a
-			// NullReferenceException when it is compared.
+			// If OriginalValues is not set, every non-null field is compared against an empty
+			// object and therefore written.
 			NcDoNCITEMPROPERTY myOriDO = (NcDoNCITEMPROPERTY)pDo.OriginalValues;
+			if (myOriDO == null) myOriDO = new NcDoNCITEMPROPERTY();
 
 			// UPDATE and INSERT use mTABLE_NAME without TABLE_NAME_PREFIX, unlike the select
 			// statements.
@@ -221,8 +222,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
 			// A field that was set back to null is never written, so this method cannot clear a
 			// column. It only writes non-null values that differ from the original.
 			if ((pDo.Code != null) && !pDo.Code.Equals(myOriDO.Code)) {
-				Cmdstr = String.Format("{0} \"Code\"=@Code, ", Cmdstr, pDo.Code);
-				mSQLInterface.ParameterHinzufuegen("@Code", pDo.Code);
+				Cmdstr = String.Format("{0} \"Code\"=@NewCode, ", Cmdstr, pDo.Code);
+				mSQLInterface.ParameterHinzufuegen("@NewCode", pDo.Code);
 			}
 			if ((pDo.Name != null) && !pDo.Name.Equals(myOriDO.Name)) {
 				Cmdstr = String.Format("{0} \"Name\"=@Name, ", Cmdstr, pDo.Name);
@@ -267,8 +268,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
 			
 			// Parameter hinzufuegen.
 			if (pParameter != null) {
-				// Caller parameters are added after the SET parameters. A caller key such as
-				// "@Code" therefore registers that name a second time next to a changed Code.
+				// Caller parameters are added after the SET parameters. A caller key matching a
+				// SET parameter name therefore registers that name a second time.
 				foreach (KeyValuePair<string, object> myPara in pParameter) {
 					mSQLInterface.ParameterHinzufuegen(myPara.Key, myPara.Value);
 				}
