@@ -342,8 +342,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 return pDo;
             }
 
-            // OriginalValues must be set here, since each column check reads from it.
-            NcDoNCITEMTRAN lOriginalValues = (NcDoNCITEMTRAN)pDo.OriginalValues;
+            // Without OriginalValues the object is compared with itself, since each column check reads from it.
+            NcDoNCITEMTRAN lOriginalValues = (NcDoNCITEMTRAN)pDo.OriginalValues ?? pDo;
 
             string lSQLStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 
@@ -448,7 +448,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 foreach (var lCustomField in pDo.CustomFields)
                 {
                     lSQLStatement = String.Format("{0} {1}=@{1}, ", lSQLStatement, lCustomField.Key);
-                    mSQLInterface.ParameterHinzufuegen(String.Format("?{0}", lCustomField.Key), lCustomField.Value);
+                    mSQLInterface.ParameterHinzufuegen(String.Format("@{0}", lCustomField.Key), lCustomField.Value);
                 }
             }
 
@@ -500,10 +500,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             }
             
 
-            lWhereBed = String.Format("{0} \"Code\"=@Code AND ", lWhereBed);
-            // Both the SET part and the WHERE part can add "@Code", so a changed Code leads to the
-            // same parameter name being added twice.
-            lParameterListWhere.Add("@Code", lOriginalValues.Code);
+            lWhereBed = String.Format("{0} \"Code\"=@OldCode AND ", lWhereBed);
+            // The WHERE part uses its own parameter name, so it does not clash with "@Code" from
+            // the SET part when Code was changed.
+            lParameterListWhere.Add("@OldCode", lOriginalValues.Code);
 
             // Cuts the trailing "AND " so the clause ends after the last condition.
             lWhereBed = lWhereBed.Substring(0, lWhereBed.LastIndexOf("AND "));
