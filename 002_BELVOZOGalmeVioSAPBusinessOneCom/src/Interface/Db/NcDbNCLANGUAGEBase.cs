@@ -230,13 +230,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // Update compares each field against the snapshot in OriginalValues and writes only
             // the changed, non-null ones; a field set to null is never written, so it cannot clear
             // a column.
-            NcDoNCLANGUAGE lDoOriginalValues = (NcDoNCLANGUAGE)pDo.OriginalValues;
+            NcDoNCLANGUAGE lDoOriginalValues = (NcDoNCLANGUAGE)pDo.OriginalValues ?? new NcDoNCLANGUAGE();
             string lSQLAnweisung = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 
             if (pDo.Code != null && !pDo.Code.Equals(lDoOriginalValues.Code))
             {
-                lSQLAnweisung = string.Format("{0} \"Code\"=@Code, ", lSQLAnweisung, pDo.Code);
-                mSQLInterface.ParameterHinzufuegen("@Code", pDo.Code);
+                lSQLAnweisung = string.Format("{0} \"Code\"=@NewCode, ", lSQLAnweisung, pDo.Code);
+                mSQLInterface.ParameterHinzufuegen("@NewCode", pDo.Code);
             }
 
             if (pDo.Name != null && !pDo.Name.Equals(lDoOriginalValues.Name))
@@ -284,7 +284,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             lSQLAnweisung = string.Format("{0} {1}", lSQLAnweisung, pWhereBedingung);
             mSQLInterface.SQLAnweisung = lSQLAnweisung;
             // The WHERE parameters are added after the SET parameters; both go into the same
-            // parameter set, so keys such as "@Code" appear in both when Code changes.
+            // parameter set, so the SET clause binds a changed Code as "@NewCode".
             if (pParameter != null)
             {
                 foreach (KeyValuePair<string, object> lParameter in pParameter)
