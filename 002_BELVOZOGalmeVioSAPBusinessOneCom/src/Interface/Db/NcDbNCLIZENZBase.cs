@@ -384,7 +384,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 foreach (KeyValuePair<string, object> pair in pDo.CustomFields)
                 {
                     mStatement = $"{mStatement} {pair.Key}=@{pair.Key}, ";
-                    mSQLInterface.ParameterHinzufuegen($"?{pair.Key}", pair.Value);
+                    mSQLInterface.ParameterHinzufuegen($"@{pair.Key}", pair.Value);
                 }
             }
 
