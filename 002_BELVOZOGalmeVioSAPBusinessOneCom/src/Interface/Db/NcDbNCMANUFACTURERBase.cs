@@ -207,9 +207,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             {
                 return pDo;
             }
-            // Only fields that differ from the original snapshot are written; this cast assumes
-            // OriginalValues is set whenever Modified is true.
-            NcDoNCMANUFACTURER DoOriginal = (NcDoNCMANUFACTURER)pDo.OriginalValues;
+            // Only fields that differ from the original snapshot are written; without
+            // OriginalValues every non-null field counts as changed and is written.
+            NcDoNCMANUFACTURER DoOriginal = (NcDoNCMANUFACTURER)pDo.OriginalValues ?? new NcDoNCMANUFACTURER();
             string SQLStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
             if (pDo.Code != null && !pDo.Code.Equals(DoOriginal.Code))
             {
@@ -270,9 +270,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             {
                 DoToCreateKey = (NcDoNCMANUFACTURER)pDo.OriginalValues;
             }
-            Where = string.Format("{0} \"Code\"=@Code AND ", Where);
-            Parameters.Add("@Code", DoToCreateKey.Code);
-            // The trailing "AND " is cut so the one-key pattern reads " WHERE  \"Code\"=@Code ".
+            Where = string.Format("{0} \"Code\"=@KeyCode AND ", Where);
+            Parameters.Add("@KeyCode", DoToCreateKey.Code);
+            // The trailing "AND " is cut so the one-key pattern reads " WHERE  \"Code\"=@KeyCode ".
             Where = Where.Substring(0, Where.LastIndexOf("AND "));
             return Update(pDo, Where, Parameters);
         }
