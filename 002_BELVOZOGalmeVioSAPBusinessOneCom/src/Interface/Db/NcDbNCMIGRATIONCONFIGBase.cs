@@ -257,17 +257,17 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 return pDo;
             }
             
-            // OriginalValues must be set here, or the comparisons below throw. The one-argument
-            // overload only covers its own WHERE parameter.
-            NcDoNCMIGRATIONCONFIG pOldDo = (NcDoNCMIGRATIONCONFIG)pDo.OriginalValues;
+            // Without OriginalValues the entity itself acts as the original, so no column counts
+            // as changed.
+            NcDoNCMIGRATIONCONFIG pOldDo = (NcDoNCMIGRATIONCONFIG)pDo.OriginalValues ?? pDo;
             
             // Uses the raw table name without prefix or alias, unlike TABLE_NAME.
             string sSQLAnweisung = $"UPDATE \"{mTABLE_NAME}\" SET ";
             
             if(pDo.Code!=null && !pDo.Code.Equals(pOldDo.Code))
             {
-                sSQLAnweisung = $"{sSQLAnweisung} \"Code\"=@Code, ";
-                mSQLInterface.ParameterHinzufuegen("@Code", pDo.Code);
+                sSQLAnweisung = $"{sSQLAnweisung} \"Code\"=@NewCode, ";
+                mSQLInterface.ParameterHinzufuegen("@NewCode", pDo.Code);
             }
             if(pDo.Name!=null && !pDo.Name.Equals(pOldDo.Name))
             {
@@ -300,7 +300,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 foreach(var customField in pDo.CustomFields)
                 {
                     sSQLAnweisung = $"{sSQLAnweisung} {customField.Key}=@{customField.Key}, ";
-                    mSQLInterface.ParameterHinzufuegen($"?{customField.Key}", customField.Value);
+                    mSQLInterface.ParameterHinzufuegen($"@{customField.Key}", customField.Value);
                 }
             }
 
