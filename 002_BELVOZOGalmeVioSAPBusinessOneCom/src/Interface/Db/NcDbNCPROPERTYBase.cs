@@ -295,9 +295,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 return pDo;
             }
 
-            // Cast to the table's own type, so OriginalValues must be set here when Modified is
-            // true, or the comparisons below throw.
-            NcDoNCPROPERTY lOriginalValues = (NcDoNCPROPERTY)pDo.OriginalValues;
+            // Cast to the table's own type; without stored OriginalValues every non-null field is
+            // treated as changed.
+            NcDoNCPROPERTY lOriginalValues = (NcDoNCPROPERTY)pDo.OriginalValues ?? new NcDoNCPROPERTY();
             String lSQL = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
             // A null value is never written, so a field cannot be cleared to NULL through Update;
             // only changed, non-null fields enter the SET list.
@@ -324,9 +324,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 foreach (KeyValuePair<string, Object> customField in pDo.CustomFields)
                 {
                     lSQL = string.Format("{0} {1}=@{1}, ", lSQL, customField.Key);
-                    // The parameter is added as "?name" while the SQL text uses "@name"; every
+                    // The parameter is added as "@name" to match the SQL text; every
                     // custom field is written whether it changed or not.
-                    mSQLInterface.ParameterHinzufuegen("?" + customField.Key, customField.Value);
+                    mSQLInterface.ParameterHinzufuegen("@" + customField.Key, customField.Value);
                 }
             }
 
@@ -382,10 +382,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
             // The row is matched by its original Code, so changing Code updates the existing row
             // instead of missing it.
-            lWhereBedingung = string.Format("{0} \"Code\"=@Code AND ", lWhereBedingung);
-            pParameter.Add("@Code", lOrginalValue.Code);
+            lWhereBedingung = string.Format("{0} \"Code\"=@OrigCode AND ", lWhereBedingung);
+            pParameter.Add("@OrigCode", lOrginalValue.Code);
 
-            // Cuts off the trailing "AND " and leaves " WHERE  \"Code\"=@Code ".
+            // Cuts off the trailing "AND " and leaves " WHERE  \"Code\"=@OrigCode ".
             lWhereBedingung = lWhereBedingung.Substring(0, lWhereBedingung.LastIndexOf("AND "));
 
             return Update(pDo, lWhereBedingung, pParameter);
