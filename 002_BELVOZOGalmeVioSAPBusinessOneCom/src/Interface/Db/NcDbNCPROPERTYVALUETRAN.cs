@@ -81,7 +81,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
             var vQuery = $"SELECT {ALLE_SPALTEN} " +
                 $"FROM {TABLE_NAME} INNER JOIN {vDbPropertyValue.TABLE_NAME} " +
-                $"ON NCPROPERTYVALUETRAN.\"Code\" = NCPROPERTYVALUE.\"U_PropertyCode\" " +
+                $"ON NCPROPERTYVALUETRAN.\"U_PropertyValueCode\" = NCPROPERTYVALUE.\"Code\" " +
                 $" WHERE NCPROPERTYVALUE.\"U_PropertyCode\" = @PropertyCode AND NCPROPERTYVALUETRAN.\"U_SysLangCode\" = {(int)vSS.StandardSprache.SysLangCode}";
             SQLInterface.SQLAnweisung = vQuery;
             SQLInterface.ParameterHinzufuegen("@PropertyCode", pCode);
