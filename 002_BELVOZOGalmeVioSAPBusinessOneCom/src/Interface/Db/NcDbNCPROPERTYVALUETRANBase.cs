@@ -267,8 +267,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				return pDo;
 			}
 			
-			// OriginalValues must be set when Modified is true, or the comparisons below throw.
-			NcDoNCPROPERTYVALUETRAN weLSEntityTemp = (NcDoNCPROPERTYVALUETRAN)pDo.OriginalValues;
+			// Without OriginalValues every non-null field is compared against an empty object and so written.
+			NcDoNCPROPERTYVALUETRAN weLSEntityTemp = (NcDoNCPROPERTYVALUETRAN)pDo.OriginalValues ?? new NcDoNCPROPERTYVALUETRAN();
 			string weSQLUpdateCode = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME);
 
 			// A value set to null is never written, so this method cannot clear a column.
@@ -357,9 +357,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				weLSEntityTemp = (NcDoNCPROPERTYVALUETRAN)pDo.OriginalValues;
 			}
 			
-			weSQLWhereCode = string.Format("{0} \"Code\"=@Code AND ", weSQLWhereCode);
-			key_parameter.Add("@Code", weLSEntityTemp.Code);
-			// Leaves " WHERE  \"Code\"=@Code " once the trailing AND is cut.
+			weSQLWhereCode = string.Format("{0} \"Code\"=@OrigCode AND ", weSQLWhereCode);
+			key_parameter.Add("@OrigCode", weLSEntityTemp.Code);
+			// Leaves " WHERE  \"Code\"=@OrigCode " once the trailing AND is cut.
 			weSQLWhereCode = weSQLWhereCode.Substring(0, weSQLWhereCode.LastIndexOf("AND "));
 			
 			return this.Update(pDo, weSQLWhereCode, key_parameter);
