@@ -218,7 +218,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		
 		/// <summary>
 		/// Sets only non-null fields that differ from OriginalValues, plus every custom field;
-		/// OriginalValues must be set when Modified is true.
+		/// without OriginalValues every non-null field is set.
 		/// </summary>
 		public virtual NcDoNCSALESUNIT Update(NcDoNCSALESUNIT pDo, string pWhereBedingung, IDictionary<string, object> pParameter)
 		{
@@ -232,12 +232,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			string weSQLUpdateCode = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME);
 
 			// A value set to null is never written, so this method cannot clear a column.
-			if (pDo.Code != null && !pDo.Code.Equals(weLSEntityTemp.Code))
+			if (pDo.Code != null && !pDo.Code.Equals(weLSEntityTemp?.Code))
 			{
-				weSQLUpdateCode = string.Format("{0} \"Code\"=@Code, ", weSQLUpdateCode, pDo.Code);
-				this.mSQLInterface.ParameterHinzufuegen("@Code", pDo.Code);
+				weSQLUpdateCode = string.Format("{0} \"Code\"=@CodeNew, ", weSQLUpdateCode, pDo.Code);
+				this.mSQLInterface.ParameterHinzufuegen("@CodeNew", pDo.Code);
 			}
-			if (pDo.Name != null && !pDo.Name.Equals(weLSEntityTemp.Name))
+			if (pDo.Name != null && !pDo.Name.Equals(weLSEntityTemp?.Name))
 			{
 				weSQLUpdateCode = string.Format("{0} \"Name\"=@Name, ", weSQLUpdateCode, pDo.Name);
 				this.mSQLInterface.ParameterHinzufuegen("@Name", pDo.Name);
