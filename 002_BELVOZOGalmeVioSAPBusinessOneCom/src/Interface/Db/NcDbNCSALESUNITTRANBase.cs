@@ -189,7 +189,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 						customField);
 				}
 
-				customStandardSelectStatement = string.Format("{0} FROM @NCSALESUNITTRAN", customStandardSelectStatement);
+				customStandardSelectStatement = string.Format("{0} FROM {1}", customStandardSelectStatement, TABLE_NAME);
 
 				return Select(customStandardSelectStatement, null, pCustomFields);
 			}
@@ -214,7 +214,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
 		/// <summary>
 		/// Sets only fields that are not null and differ from OriginalValues, so a property cannot
-		/// be cleared to null this way. Requires OriginalValues when Modified is true.
+		/// be cleared to null this way. Without OriginalValues every non-null field counts as
+		/// changed and is written.
 		/// </summary>
 		public virtual NcDoNCSALESUNITTRAN Update(NcDoNCSALESUNITTRAN pDo, string pWhereBedingung, IDictionary<string, object> pParameter) {
 
@@ -222,14 +223,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				return pDo;
 			}
 
-			var originalrecord = (NcDoNCSALESUNITTRAN)pDo.OriginalValues;
+			var originalrecord = (NcDoNCSALESUNITTRAN)pDo.OriginalValues ?? new NcDoNCSALESUNITTRAN();
 
 			var updateStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 
 			if (pDo.Code != null
 				&& !pDo.Code.Equals(originalrecord.Code)) {
-				updateStatement = string.Format("{0} \"Code\"=@Code, ", updateStatement, pDo.Code);
-				mSQLInterface.ParameterHinzufuegen("@Code", pDo.Code);
+				updateStatement = string.Format("{0} \"Code\"=@NewCode, ", updateStatement, pDo.Code);
+				mSQLInterface.ParameterHinzufuegen("@NewCode", pDo.Code);
 			}
 
 			if (pDo.Name != null
@@ -268,7 +269,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			if (pDo.CustomFields != null) {
 				foreach (var customField in pDo.CustomFields) {
 					updateStatement = string.Format("{0} {1}=@{1}, ", updateStatement, customField.Key, customField.Key);
-					mSQLInterface.ParameterHinzufuegen(string.Format("?{0}", customField.Key), customField.Value);
+					mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", customField.Key), customField.Value);
 				}
 			}
 
@@ -292,7 +293,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			mSQLInterface.SQLAnweisung = updateStatement;
 
 			// WHERE parameters are added after the SET parameters; the overload below adds "@Code"
-			// again with the original Code, so a changed Code shares that name with the SET value.
+			// with the original Code, while a changed Code is set through "@NewCode".
 			if (pParameter != null) {
 				foreach (var kvp in pParameter) {
 					mSQLInterface.ParameterHinzufuegen(kvp.Key, kvp.Value);
