@@ -247,7 +247,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 					mSQLStatement = string.Format("{0}, NCSBOITEMINITCONFIG.{1} ", mSQLStatement, mField);
 				}
 
-				mSQLStatement = string.Format("{0} FROM @NCSBOITEMINITCONFIG", mSQLStatement);
+				mSQLStatement = string.Format("{0} FROM {1}", mSQLStatement, TABLE_NAME);
 
 				return Select(mSQLStatement, null, pCustomFields);
 			}
@@ -286,12 +286,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				return pDo;
 			}
 
-			// OriginalValues must be set here. A column is written only when its new value is
-			// non-null and differs from the original. A field set back to null therefore leaves
-			// the stored value unchanged.
-			Do.NcDoNCSBOITEMINITCONFIG mOriginalValues = (Do.NcDoNCSBOITEMINITCONFIG) pDo.OriginalValues;
+			// Without OriginalValues every non-null field counts as changed and is written. A
+			// column is written only when its new value is non-null and differs from the
+			// original. A field set back to null therefore leaves the stored value unchanged.
+			Do.NcDoNCSBOITEMINITCONFIG mOriginalValues = (Do.NcDoNCSBOITEMINITCONFIG) pDo.OriginalValues ?? new Do.NcDoNCSBOITEMINITCONFIG();
 			string mSQLStatement;
-			mSQLStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+			mSQLStatement = string.Format("UPDATE \"{0}{1}\" SET ", mTABLE_NAME_PREFIX, mTABLE_NAME);
 
 			if (pDo.Code != null && !pDo.Code.Equals(mOriginalValues.Code))
 			{
@@ -329,7 +329,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				foreach( KeyValuePair<string, object> kvp in pDo.CustomFields )
 				{
 					mSQLStatement = string.Format("{0} {1}=@{1}, ", mSQLStatement, kvp.Key);
-					mSQLInterface.ParameterHinzufuegen(string.Format("?{0}", kvp.Key), kvp.Value);
+					mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", kvp.Key), kvp.Value);
 				}
 			}
 
@@ -381,9 +381,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			{
 				mOriginalValues = (Do.NcDoNCSBOITEMINITCONFIG) pDo.OriginalValues;
 			}
-			mSQLWhere = string.Format("{0} \"Code\"=@Code AND ", mSQLWhere);
-			mParameter.Add("@Code", mOriginalValues.Code);
-			// Removes the trailing "AND ", leaving " WHERE  \"Code\"=@Code ".
+			mSQLWhere = string.Format("{0} \"Code\"=@OriginalCode AND ", mSQLWhere);
+			mParameter.Add("@OriginalCode", mOriginalValues.Code);
+			// Removes the trailing "AND ", leaving " WHERE  \"Code\"=@OriginalCode ".
 			mSQLWhere = mSQLWhere.Substring(0, mSQLWhere.LastIndexOf("AND "));
 			
 			return Update(pDo, mSQLWhere, mParameter);
@@ -396,7 +396,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		/// </summary>
 		public virtual Do.NcDoNCSBOITEMINITCONFIG Insert(Do.NcDoNCSBOITEMINITCONFIG pDo)
 		{
-			mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_InitType\", \"U_Property\", \"U_Value\", \"U_Copy\" ", mTABLE_NAME);
+			mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}{1}\" (  \"Code\", \"Name\", \"U_InitType\", \"U_Property\", \"U_Value\", \"U_Copy\" ", mTABLE_NAME_PREFIX, mTABLE_NAME);
 			// Neue CustomFields
 			if (pDo.CustomFields != null)
 			{
