@@ -218,7 +218,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 					mSQLStatement = string.Format("{0}, NCTABLECODES.{1} ", mSQLStatement, mField);
 				}
 
-				mSQLStatement = string.Format("{0} FROM @NCTABLECODES", mSQLStatement);
+				mSQLStatement = string.Format("{0} FROM {1}", mSQLStatement, TABLE_NAME);
 
 				return Select(mSQLStatement, null, pCustomFields);
 			}
@@ -256,10 +256,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				return pDo;
 			}
 
-			// OriginalValues must be set. A column is written only when its new value is non-null
-			// and differs from the original. U_NextNum is compared with Equals, so values such as
-			// 5 and 5 count as unchanged.
-			Do.NcDoNCTABLECODES mOriginalValues = (Do.NcDoNCTABLECODES) pDo.OriginalValues;
+			// Without OriginalValues every non-null field counts as changed and is written. A
+			// column is written only when its new value is non-null and differs from the original.
+			// U_NextNum is compared with Equals, so values such as 5 and 5 count as unchanged.
+			Do.NcDoNCTABLECODES mOriginalValues = (Do.NcDoNCTABLECODES) pDo.OriginalValues ?? new Do.NcDoNCTABLECODES();
 			string mSQLStatement;
 			mSQLStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 
@@ -284,7 +284,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				foreach( KeyValuePair<string, object> kvp in pDo.CustomFields )
 				{
 					mSQLStatement = string.Format("{0} {1}=@{1}, ", mSQLStatement, kvp.Key);
-					mSQLInterface.ParameterHinzufuegen(string.Format("?{0}", kvp.Key), kvp.Value);
+					mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", kvp.Key), kvp.Value);
 				}
 			}
 
@@ -331,8 +331,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			{
 				mOriginalValues = (Do.NcDoNCTABLECODES) pDo.OriginalValues;
 			}
-			mSQLWhere = string.Format("{0} \"Code\"=@Code AND ", mSQLWhere);
-			mParameter.Add("@Code", mOriginalValues.Code);
+			mSQLWhere = string.Format("{0} \"Code\"=@OrigCode AND ", mSQLWhere);
+			mParameter.Add("@OrigCode", mOriginalValues.Code);
 			mSQLWhere = mSQLWhere.Substring(0, mSQLWhere.LastIndexOf("AND "));
 			
 			return Update(pDo, mSQLWhere, mParameter);
