@@ -233,7 +233,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             string lSQL = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 
 		    // Code
-            if ( pDo.Code != null && !pDo.Code.Equals(lOriginalDo.Code))
+            if ( pDo.Code != null && (lOriginalDo == null || !pDo.Code.Equals(lOriginalDo.Code)))
 			{
                 // A null value is never written, so a column cannot be cleared to null through
                 // this path.
@@ -241,7 +241,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 this.mSQLInterface.ParameterHinzufuegen("@Code", pDo.Code);
         	}
 		    // Name
-            if ( pDo.Name != null && !pDo.Name.Equals(lOriginalDo.Name))
+            if ( pDo.Name != null && (lOriginalDo == null || !pDo.Name.Equals(lOriginalDo.Name)))
 			{
                 lSQL = string.Format("{0} \"Name\"=@Name, ", lSQL, pDo.Name);
                 this.mSQLInterface.ParameterHinzufuegen("@Name", pDo.Name);
@@ -301,11 +301,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
       		    lOriginalDo = (NcDoNCUNITOFMEASUREMENT)pDo.OriginalValues;
             }
 
-      		// Same key name as the SET clause uses; when Code itself changed, both @Code
-      		// parameters are added to the interface.
-      		lWhereBedingung = string.Format("{0} \"Code\"=@Code AND ", lWhereBedingung);
-		    lParameter.Add("@Code", lOriginalDo.Code);
-            // Removes the trailing "AND " so the condition reads " WHERE  \"Code\"=@Code ".
+      		// Uses a key name distinct from the SET clause, so a changed Code does not
+      		// clash with the original value.
+      		lWhereBedingung = string.Format("{0} \"Code\"=@OriginalCode AND ", lWhereBedingung);
+		    lParameter.Add("@OriginalCode", lOriginalDo.Code);
+            // Removes the trailing "AND " so the condition reads " WHERE  \"Code\"=@OriginalCode ".
             lWhereBedingung = lWhereBedingung.Substring(0, lWhereBedingung.LastIndexOf("AND "));
 
         	return this.Update(pDo, lWhereBedingung, lParameter);
