@@ -198,8 +198,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
                 return pDo;
             }
 
-            // OriginalValues must be set here; a null value makes the comparisons below throw.
-            NcDoNCUNITOFMEASURETRAN uOldDO = (NcDoNCUNITOFMEASURETRAN)pDo.OriginalValues;
+            // Without OriginalValues every non-null field counts as changed and is written.
+            NcDoNCUNITOFMEASURETRAN uOldDO = (NcDoNCUNITOFMEASURETRAN)pDo.OriginalValues ?? new NcDoNCUNITOFMEASURETRAN();
             // Uses the bare table name without prefix, unlike the select statements.
             string uUpdateStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 
@@ -272,14 +272,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
                 uOldDO = (NcDoNCUNITOFMEASURETRAN)pDo.OriginalValues;
             }
 
-            uWhereBedingung = string.Format("{0} \"Code\"=@Code AND ", uWhereBedingung);
-            uParameter.Add("@Code", uOldDO.Code);
+            uWhereBedingung = string.Format("{0} \"Code\"=@OldCode AND ", uWhereBedingung);
+            uParameter.Add("@OldCode", uOldDO.Code);
             
-            // Strips the trailing "AND " so the clause ends as " WHERE  \"Code\"=@Code ".
+            // Strips the trailing "AND " so the clause ends as " WHERE  \"Code\"=@OldCode ".
             uWhereBedingung = uWhereBedingung.Substring(0, uWhereBedingung.LastIndexOf("AND "));
 
-            // Both Update methods add "@Code" to the same provider when Code changed; this call
-            // then adds the old Code under that name as well.
+            // The other Update method adds "@Code" for a changed Code; the old Code is bound
+            // under its own name, so both values reach the same provider.
             return Update(pDo, uWhereBedingung, uParameter);
         }
 
