@@ -279,9 +279,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             if (!pDo.Modified)
                 return pDo;
 
-            // The original values are cast without a null check; an unmodified-tracking object
-            // must carry them for this path.
-            NcDoNCUNITOFMEASUREVAL oldDo = (NcDoNCUNITOFMEASUREVAL)pDo.OriginalValues;
+            // Without original values every non-null column counts as changed.
+            NcDoNCUNITOFMEASUREVAL oldDo = (NcDoNCUNITOFMEASUREVAL)pDo.OriginalValues ?? new NcDoNCUNITOFMEASUREVAL();
 
             string set = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 
@@ -289,8 +288,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // setting a value to null never clears it in the database.
             if (pDo.Code != null && !pDo.Code.Equals(oldDo.Code))
             {
-                set = string.Format("{0} \"Code\"=@Code, ", set, pDo.Code);
-                mSQLInterface.ParameterHinzufuegen("@Code", pDo.Code);
+                set = string.Format("{0} \"Code\"=@NewCode, ", set, pDo.Code);
+                mSQLInterface.ParameterHinzufuegen("@NewCode", pDo.Code);
             }
             if (pDo.Name != null && !pDo.Name.Equals(oldDo.Name))
             {
@@ -315,10 +314,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             {
                 foreach (KeyValuePair<string, object> keyValuePair in pDo.CustomFields)
                 {
-                    // Custom fields are always written, changed or not; the SET uses @name while
-                    // the parameter is registered as ?name.
+                    // Custom fields are always written, changed or not; the SET and the parameter
+                    // both use @name.
                     set = string.Format("{0} {1}=@{1}, ", set, keyValuePair.Key);
-                    mSQLInterface.ParameterHinzufuegen(string.Format("?{0}", keyValuePair.Key), keyValuePair.Value);
+                    mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", keyValuePair.Key), keyValuePair.Value);
                 }
             }
 
