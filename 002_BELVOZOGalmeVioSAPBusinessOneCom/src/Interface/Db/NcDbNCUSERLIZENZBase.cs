@@ -362,7 +362,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         return pDo; // keine Ã„nderungen -> nix tun
       }
 
-      NcDoNCUSERLIZENZ lOriginalValue = (NcDoNCUSERLIZENZ)(object)pDo.OriginalValues;
+      NcDoNCUSERLIZENZ lOriginalValue = (NcDoNCUSERLIZENZ)(object)pDo.OriginalValues ?? new NcDoNCUSERLIZENZ();
 
       // Uses the bare table name, without prefix or alias, because UPDATE targets the table
       // directly.
@@ -472,7 +472,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         foreach(KeyValuePair<string, object> lEntry in pDo.CustomFields)
         {
           lSQLStatement = string.Format("{0} {1}=@{1}, ", lSQLStatement, lEntry.Key);
-          mSQLInterface.ParameterHinzufuegen(string.Format("?{0}", lEntry.Key), lEntry.Value);
+          mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", lEntry.Key), lEntry.Value);
         }
       }
 
@@ -528,11 +528,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         lOriginalValueDo = (NcDoNCUSERLIZENZ)pDo.OriginalValues;
       }
 
-      lWhereBedigungen = string.Format("{0} \"Code\"=@Code AND ", lWhereBedigungen);
-      lParameter.Add("@Code", lOriginalValueDo.Code);
+      lWhereBedigungen = string.Format("{0} \"Code\"=@WhereCode AND ", lWhereBedigungen);
+      lParameter.Add("@WhereCode", lOriginalValueDo.Code);
 
-      // Drops the trailing "AND ". Example: " WHERE  \"Code\"=@Code AND " becomes " WHERE
-      // \"Code\"=@Code ".
+      // Drops the trailing "AND ". Example: " WHERE  \"Code\"=@WhereCode AND " becomes " WHERE
+      // \"Code\"=@WhereCode ".
       lWhereBedigungen = lWhereBedigungen.Substring(0, lWhereBedigungen.LastIndexOf("AND "));
 
       return Update(pDo, lWhereBedigungen, lParameter);
