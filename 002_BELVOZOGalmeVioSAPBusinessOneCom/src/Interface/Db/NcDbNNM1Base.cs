@@ -512,7 +512,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
             // Every standard column is compared against OriginalValues, and only changed, non-null
             // values are written. A field set to null is therefore never written, so this path
             // cannot set a column to NULL.
-            NcDoNNM1 lDOOriginal = pDo.OriginalValues as NcDoNNM1;
+            NcDoNNM1 lDOOriginal = pDo.OriginalValues as NcDoNNM1 ?? new NcDoNNM1();
 
             // The table is named with its base name only. TABLE_NAME_PREFIX is not applied to
             // updates.
@@ -720,7 +720,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
             if (pDo.CustomFields != null) {
                 foreach (KeyValuePair<string, object> lEntry in pDo.CustomFields) {
                     lUpdateStatement = string.Format("{0} {1}=@{1}, ", lUpdateStatement, lEntry.Key);
-                    mSQLInterface.ParameterHinzufuegen(string.Format("?{0}", lEntry.Key), lEntry.Value);
+                    mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", lEntry.Key), lEntry.Value);
                 }
             }
 
@@ -775,9 +775,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
                 lDOOriginal = pDo.OriginalValues as NcDoNNM1;
             }
 
-            // Series is the only key column. The condition becomes " WHERE  "Series"=@Series ".
-            lWhereBedingung = string.Format(@"{0} ""Series""=@Series AND ", lWhereBedingung);
-            lParanameter.Add("@Series", lDOOriginal.Series);
+            // Series is the only key column. The condition becomes " WHERE  "Series"=@KeySeries ".
+            lWhereBedingung = string.Format(@"{0} ""Series""=@KeySeries AND ", lWhereBedingung);
+            lParanameter.Add("@KeySeries", lDOOriginal.Series);
 
             //Letzten And löschen
             lWhereBedingung = lWhereBedingung.Substring(0, lWhereBedingung.LastIndexOf("AND "));
