@@ -254,8 +254,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
         /// <summary>
         /// Writes only the columns whose value is not null and differs from OriginalValues, so a
-        /// field set back to null is never written. OriginalValues must not be null here, or the
-        /// comparisons throw.
+        /// field set back to null is never written. When OriginalValues is null, every column whose
+        /// value is not null is written.
         /// </summary>
         public virtual NcDoOCRG Update(NcDoOCRG pDo, string pWhereBedingung, IDictionary<string, object> pParameter)
         {
@@ -265,7 +265,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
             //SQL Statement vorbereiten
             StringBuilder sb = new StringBuilder();
-            NcDoOCRG originalValues = (NcDoOCRG)pDo.OriginalValues;
+            NcDoOCRG originalValues = (NcDoOCRG)pDo.OriginalValues ?? new NcDoOCRG();
 
             // Uses the bare table name without prefix or quotes, unlike TABLE_NAME, which Select
             // and SelectCount use.
@@ -274,9 +274,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             {
                 if (!pDo.GroupCode.Equals(originalValues.GroupCode))
                 {
-                    sb.AppendFormat(@" GroupCode=@GroupCode, ", pDo.GroupCode);
+                    sb.AppendFormat(@" GroupCode=@NewGroupCode, ", pDo.GroupCode);
                     //Parameter hinzufügen
-                    this.mSQLInterface.ParameterHinzufuegen("@GroupCode", pDo.GroupCode); 
+                    this.mSQLInterface.ParameterHinzufuegen("@NewGroupCode", pDo.GroupCode); 
                 }
             }
             if (pDo.GroupName != null)
@@ -350,7 +350,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 foreach (KeyValuePair<string, object> item in pDo.CustomFields)
                 {
                     sb.AppendFormat(@" {0}=@{0}, ", item.Key);
-                    this.mSQLInterface.ParameterHinzufuegen(string.Format("?{0}", item.Key), item.Value);
+                    this.mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", item.Key), item.Value);
                 }
             }
 
