@@ -202,7 +202,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				{
 					pSQLStatement = $"{pSQLStatement}, OLNG.{text} ";
 				}
-				pSQLStatement = $"{pSQLStatement} FROM OLNG";
+				pSQLStatement = $"{pSQLStatement} FROM {TABLE_NAME}";
 				return Select(pSQLStatement, null, pCustomFields);
 			}
 			return Select(STANDARD_SELECT_STATEMENT, null, null);
@@ -229,7 +229,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			}
 			// Changes are detected against OriginalValues. Only non-null fields that differ are
 			// written, so setting a property to null never clears its column.
-			NcDoOLNG ncDoOLNG = (NcDoOLNG)pDo.OriginalValues;
+			NcDoOLNG ncDoOLNG = (NcDoOLNG)pDo.OriginalValues ?? new NcDoOLNG();
 			string text = $"UPDATE \"{mTABLE_NAME}\" SET ";
 			if (pDo.Code != null && !pDo.Code.Equals(ncDoOLNG.Code))
 			{
@@ -271,7 +271,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				foreach (KeyValuePair<string, object> keyValuePair in pDo.CustomFields)
 				{
 					text = $"{text} {keyValuePair.Key}=@{keyValuePair.Key}, ";
-					mSQLInterface.ParameterHinzufuegen($"?{keyValuePair.Key}", keyValuePair.Value);
+					mSQLInterface.ParameterHinzufuegen($"@{keyValuePair.Key}", keyValuePair.Value);
 				}
 			}
 			// If no column was appended, the text holds no ", " and LastIndexOf returns -1, so
@@ -312,9 +312,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			{
 				ncDoOLNG = (NcDoOLNG)pDo.OriginalValues;
 			}
-			text = $"{text} \"Code\"=@Code AND ";
-			dictionary.Add("@Code", ncDoOLNG.Code);
-			// This strips the trailing "AND ", leaving " WHERE  \"Code\"=@Code ".
+			text = $"{text} \"Code\"=@OrigCode AND ";
+			dictionary.Add("@OrigCode", ncDoOLNG.Code);
+			// This strips the trailing "AND ", leaving " WHERE  \"Code\"=@OrigCode ".
 			text = text.Substring(0, text.LastIndexOf("AND "));
 			return Update(pDo, text, dictionary);
 		}
