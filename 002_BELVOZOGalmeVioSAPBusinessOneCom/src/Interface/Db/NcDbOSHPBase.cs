@@ -291,7 +291,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			}
 			
 			//Die originalen Werte des DO:
-			NcDoOSHP vOriginalKunuserInfoDO = (NcDoOSHP)pDo.OriginalValues;
+			NcDoOSHP vOriginalKunuserInfoDO = (NcDoOSHP)pDo.OriginalValues ?? pDo;
 
 			// Uses the bare table name without prefix or alias.
 			string vSQL = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
@@ -337,7 +337,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				// Custom fields are written every time, whether changed or not.
 				foreach (KeyValuePair<string, object> vField in pDo.CustomFields) {
 					vSQL = string.Format("{0} {1}=@{1}, ", vSQL, vField.Key);
-					mSQLInterface.ParameterHinzufuegen(string.Format("?{0}", vField.Key), vField.Value);
+					mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", vField.Key), vField.Value);
 				}
 			}
 
@@ -390,8 +390,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				vOriginalNcDoOSHP = (NcDoOSHP)pDo.OriginalValues;
 			}
 
-			vWhere = string.Format("{0} \"TrnspCode\"=@TrnspCode AND ", vWhere);
-			vParameterlist.Add("@TrnspCode", vOriginalNcDoOSHP.TrnspCode);
+			vWhere = string.Format("{0} \"TrnspCode\"=@OrigTrnspCode AND ", vWhere);
+			vParameterlist.Add("@OrigTrnspCode", vOriginalNcDoOSHP.TrnspCode);
 
 			// Letzten AND  löschen.
 			vWhere = vWhere.Substring(0, vWhere.LastIndexOf("AND "));
