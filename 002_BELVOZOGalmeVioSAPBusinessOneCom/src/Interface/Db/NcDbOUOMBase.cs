@@ -404,9 +404,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             if (!pDo.Modified)
                 return pDo;
 
-            // OriginalValues is cast without a null check here. This overload therefore needs the
-            // snapshot to exist, while the one-argument Update falls back to pDo itself.
-            NcDoOUOM tmpOriginal = (NcDoOUOM)pDo.OriginalValues;
+            // Without an OriginalValues snapshot an empty object is compared against, so every
+            // non-null value of pDo goes into the SET list.
+            NcDoOUOM tmpOriginal = (NcDoOUOM)pDo.OriginalValues ?? new NcDoOUOM();
             // UPDATE and INSERT use mTABLE_NAME without the prefix. They therefore target a
             // different table name than the SELECTs when a prefix is set.
             string strSql = string.Format(@"UPDATE ""{0}"" SET ", mTABLE_NAME);
@@ -752,16 +752,16 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             }
 
             // UomEntry
-            strSqlWhere = string.Format(@"{0} ""UomEntry""=@UomEntry AND ", strSqlWhere);
+            strSqlWhere = string.Format(@"{0} ""UomEntry""=@OrigUomEntry AND ", strSqlWhere);
             // The row is located by the UomEntry from the snapshot, not the current value. This
             // lets an update change UomEntry itself and still hit the original row.
-            tmpParameter.Add("@UomEntry", tmpOriginal.UomEntry);
+            tmpParameter.Add("@OrigUomEntry", tmpOriginal.UomEntry);
 
             // remove last AND
             strSqlWhere = strSqlWhere.Substring(0, strSqlWhere.LastIndexOf("AND "));
 
-            // The key parameter is named @UomEntry, the same name the SET clause uses when
-            // UomEntry changed. In that case both values are registered under one name on the SQL
+            // The key parameter is named @OrigUomEntry, distinct from the @UomEntry name the SET
+            // clause uses when UomEntry changed, so both values stay separate on the SQL
             // interface.
             return Update(pDo, strSqlWhere, tmpParameter);
         }
