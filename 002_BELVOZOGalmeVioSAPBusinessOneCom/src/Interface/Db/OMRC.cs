@@ -251,9 +251,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 return pDo;
             }
 
-            // OriginalValues must be set on a modified object; each column is written only when it
-            // is non-null and differs from it.
-            NcDoOMRC lOriginalDo = (NcDoOMRC)pDo.OriginalValues;
+            // Without OriginalValues every non-null field counts as changed and is written; each
+            // column is written only when it is non-null and differs from it.
+            NcDoOMRC lOriginalDo = (NcDoOMRC)pDo.OriginalValues ?? new NcDoOMRC();
 
             string lSQLStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
                          if (pDo.FirmCode != null)
@@ -349,8 +349,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			
 			            // The key is taken from OriginalValues when present, so a changed FirmCode
 			            // still updates the row stored under its old code.
-			            lWhereString = string.Format("{0} \"FirmCode\"=@FirmCode AND ", lWhereString);
-            lParaMap.Add("@FirmCode", lNcDoOMRC.FirmCode);
+			            lWhereString = string.Format("{0} \"FirmCode\"=@OrigFirmCode AND ", lWhereString);
+            lParaMap.Add("@OrigFirmCode", lNcDoOMRC.FirmCode);
             // Strips the trailing "AND " so the single condition stands alone.
             lWhereString = lWhereString.Substring(0, lWhereString.LastIndexOf("AND "));
             return Update(pDo, lWhereString, lParaMap);
