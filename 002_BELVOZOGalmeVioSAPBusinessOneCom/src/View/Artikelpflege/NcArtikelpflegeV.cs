@@ -451,8 +451,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
                 // Here "variant relevant" is editable only on the standard platform with the
                 // standard language, and only for an article that is not itself a variant. When
                 // the Eigenschaften tab builds this column, it also locks the column if the
-                // article already has variants. This handler does not repeat that check.
-                if (this.mArtikelVM.StandardPlattformUndSpracheAusgewaehlt == false || this.mArtikelVM.ArtikelIstVariante == true)
+                // article already has variants. This handler applies the same check.
+                if (this.mArtikelVM.StandardPlattformUndSpracheAusgewaehlt == false || this.mArtikelVM.ArtikelIstVariante == true || (this.mArtikelVM.VariantenArtikelpflegeVM != null && this.mArtikelVM.VariantenArtikelpflegeVM.Varianten != null && this.mArtikelVM.VariantenArtikelpflegeVM.Varianten.Count > 0))
                 {
                     mSpalteEigenschaftenVariantenReleveant.Editable = false;
                 }
