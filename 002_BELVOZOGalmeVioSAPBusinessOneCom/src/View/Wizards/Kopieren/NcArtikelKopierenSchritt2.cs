@@ -110,7 +110,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Kopieren
             pbxHeader.Picture = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Resources", "VarWizKopieren2.jpg");
 
             stxSchritt.Item.FontSize = 11;
-            stxSchritt.Item.TextStyle = (int)SAPbouiCOM.BoTextStyle.bost_Bold;
+            stxSchritt.Item.TextStyle = (int)SAPbouiCOM.BoTextStyle.ts_BOLD;
         }
         private SAPbouiCOM.StaticText StaticText3;
         private SAPbouiCOM.StaticText StaticText4;
