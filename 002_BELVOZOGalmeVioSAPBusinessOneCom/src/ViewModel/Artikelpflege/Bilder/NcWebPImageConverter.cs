@@ -15,13 +15,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
             // folder replaces the previous one.
             string imgStName = "image123.webp";
 
-            Bitmap standardBitmap = new Bitmap(imageSource);
-
-            string  FilenameOut = Path.Combine(Path.GetDirectoryName(imageSource), imgStName);
-            using (FileStream fsWebp = File.Open(FilenameOut, FileMode.Create))
+            using (Bitmap standardBitmap = new Bitmap(imageSource))
             {
-                // Quality 75 on a 0 to 100 scale.
-                new SimpleEncoder().Encode(standardBitmap, fsWebp, 75);
+                string  FilenameOut = Path.Combine(Path.GetDirectoryName(imageSource), imgStName);
+                using (FileStream fsWebp = File.Open(FilenameOut, FileMode.Create))
+                {
+                    // Quality 75 on a 0 to 100 scale.
+                    new SimpleEncoder().Encode(standardBitmap, fsWebp, 75);
+                }
             }
         }
 
@@ -35,11 +36,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
             using (Stream tempWebP = System.IO.File.Open(pWebpImageSource, FileMode.Open))
             {
                 var webpBytes = ReadFully(tempWebP);
-                var nBitMap = webPLib.DecodeFromBytes(webpBytes, webpBytes.Length);
-
-                FileStream fso = new FileStream(pOutImageName, FileMode.Create);
-                nBitMap.Save(fso, pImageFormat);
-                fso.Close();
+                using (var nBitMap = webPLib.DecodeFromBytes(webpBytes, webpBytes.Length))
+                using (FileStream fso = new FileStream(pOutImageName, FileMode.Create))
+                {
+                    nBitMap.Save(fso, pImageFormat);
+                }
             }
 
             FileInfo fi = new FileInfo(pOutImageName);
