@@ -513,7 +513,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Cros
             if (mCrossSellingArtikel != null)
                 mCrossSellingArtikel.ReplaceRange(pArtikelCrossVM);
             else
+            {
                 mCrossSellingArtikel = new NcObservableCollection<NcArtikelCrossVM>(pArtikelCrossVM);
+                OnPropertyChanged(nameof(CrossSellingArtikel));
+            }
 
             (AddCrossSellItemCommand as NcCommand).OnCanExecuteChanged();
             (RemoveCrossSellItemCommand as NcCommand).OnCanExecuteChanged();
