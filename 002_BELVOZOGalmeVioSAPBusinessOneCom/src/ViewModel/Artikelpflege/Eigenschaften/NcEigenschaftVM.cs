@@ -157,6 +157,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
                 }
                 else
                 {
+                    if (mDoMasterItemPropertyValue == null) { return true; }
                     if (mDoItemPropertyValue.UDoubleValue != mDoMasterItemPropertyValue.UDoubleValue) { return true; }
                     if (mDoItemPropertyValue.UIntValue != mDoMasterItemPropertyValue.UIntValue) { return true; }
                     // A null and an empty text count as the same, e.g. null against "" gives no
