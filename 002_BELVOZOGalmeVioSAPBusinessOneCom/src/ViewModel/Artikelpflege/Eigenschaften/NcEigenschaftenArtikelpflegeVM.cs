@@ -71,12 +71,19 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
         {
             set
             {
-                // Stores the choice on the item platform and reloads only the property list. The
-                // data-source options are not rebuilt here, because SetDataSourcesForFields sets
-                // this property itself and rebuilding them would call back into this setter.
+                // Stores the choice on the item platform, reloads the property list and updates
+                // whether editing is allowed. The data-source options are not rebuilt here,
+                // because SetDataSourcesForFields sets this property itself and rebuilding them
+                // would call back into this setter.
                 SetProperty(mArtikelpflegeVM.ItemPlatform, pIp => pIp.UPropertiesSource,
                     NcDBCastHelper.DataSourceToDBString(value));
                 ArtikeldatenLaden(false);
+                PropertiesCanChange = (mArtikelpflegeVM.StandardSpracheAusgewaehlt ||
+                                       EigenschaftenSource == NeDataSource.EIGENE_PLATTFORM) &&
+                                      (!mArtikelpflegeVM.ArtikelIstVariante ||
+                                       (mArtikelpflegeVM.MasterItemPlatform != null &&
+                                        NcDBCastHelper.DBStringToDataSource(mArtikelpflegeVM.MasterItemPlatform.UPropertiesSource) !=
+                                        NeDataSource.STANDARDPLATTFORM));
             }
 
             get => NcDBCastHelper.DBStringToDataSource(mArtikelpflegeVM.ItemPlatform.UPropertiesSource);
