@@ -74,6 +74,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Prei
                     // Eintrag in Regelung existiert bereits bzw. es soll Regelung gelöscht werden -> Änderung nicht zulässig
                     //alten Wert setzen UND ganzes ViewModel refreshen!
                     OnPropertyChanged("KundengruppeCode");
+                    OnPropertyChanged("KundengruppeDo");
 
 
                 }
