@@ -260,7 +260,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 this.mMigrationLogger = new NcMigrationLoggerVM();
 
                 // The empty string only fills the unused command parameter.
+                this.PlausiPassed = false;
                 TestMigrate("");
+                if (!this.PlausiPassed)
+                    return;
 
                 var tmpMigration = new NcMigrationExecute(mMigrationsDaten);
 
@@ -560,9 +563,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 }
             }
 
-            // This row has no UProperty. Unlike the others, a failed insert here shows the message
-            // but does not return, and any exception is ignored, so saving continues with the
-            // image rows.
+            // This row has no UProperty. Unlike the others, any exception here is ignored, so
+            // saving continues with the image rows.
             try
             {
                 NcDoNCMIGRATIONCONFIG tmpMigrationConfig2 = new NcDoNCMIGRATIONCONFIG();
@@ -575,6 +577,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                     tmpMigrationConfigDb.SQLInterface.TransaktionAbbrechen();
 
                     NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Ok);
+                    return;
                 }
             }
             catch (Exception)
