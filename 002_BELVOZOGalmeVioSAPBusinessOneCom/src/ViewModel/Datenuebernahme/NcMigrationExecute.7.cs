@@ -32,10 +32,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             if (string.IsNullOrWhiteSpace(tmpFirstVariantPropertyName) || string.IsNullOrWhiteSpace(tmpFirstVariantPropertyValue))
                 return true;
 
-            // The property is looked up by title without regard to case, and only among the German
-            // translations. New translations below are saved under the standard language, so they
-            // are found here only if the standard language is German.
-            var tmpDoPropertyTran = AllPropertyTrans.FirstOrDefault(p => p.UTitle.ToUpper() == tmpFirstVariantPropertyName.ToUpper() && p.USysLangCode == Convert.ToInt32(BoSuppLangs.ln_German));
+            // The property is looked up by title without regard to case, among the German
+            // translations and those of the standard language. New translations below are saved
+            // under the standard language, so they are found here as well.
+            var tmpDoPropertyTran = AllPropertyTrans.FirstOrDefault(p => p.UTitle.ToUpper() == tmpFirstVariantPropertyName.ToUpper() && (p.USysLangCode == Convert.ToInt32(BoSuppLangs.ln_German) || p.USysLangCode == Convert.ToInt32(pStatischeDaten.StandardSprache.SysLangCode)));
             var tmpDbNCITEMPROPERTY = new NcDbNCITEMPROPERTY(pSQLAnbieter);
             string tmpPropertyCode = string.Empty;
             string tmpPropertyValueCode = string.Empty;
@@ -93,10 +93,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                         pMigrationLogger.Error(pItem.ItemCode, $"Einem bestehenden Masterartikel mit Varianten kann keine weitere variantenrelevante Eigenschaft: ({tmpFirstVariantPropertyName}) hinzugefügt werden!");
                         return false;
                     }
-                    AddVariantPropertyToMaster(pVariantRelevantItemProperties, pMasterItemPlattform, tmpDbNCITEMPROPERTY, tmpDoPropertyTran.UPropertyCode);
+                    if (!pSimulate)
+                        AddVariantPropertyToMaster(pVariantRelevantItemProperties, pMasterItemPlattform, tmpDbNCITEMPROPERTY, tmpDoPropertyTran.UPropertyCode);
                 }
-                // In simulation mode this returns only after the master link was checked, but
-                // AddVariantPropertyToMaster above has already saved in that case.
+                // In simulation mode this returns only after the master link was checked, and
+                // AddVariantPropertyToMaster above is not called in that case.
                 if (pSimulate)
                     return true;
 
