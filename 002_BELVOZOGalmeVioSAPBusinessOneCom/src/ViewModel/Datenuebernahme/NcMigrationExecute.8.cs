@@ -3,6 +3,7 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Interface;
 using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -32,11 +33,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 string pattern = @"^[-+]?[0-9]*\.?[0-9]+$";
                 if (Regex.IsMatch(tmpValue, pattern))
                 {
-                    // Only the current culture's decimal separator decides the parse; the dot is
-                    // swapped for a comma, so under a dot culture "1.50" fails TryParse and is
-                    // kept unchanged.
+                    // The value is parsed with the invariant culture; the comma copy only marks
+                    // whether a fractional part was present.
                     string tmpValueformat = tmpValue.Replace('.', ',');
-                    if (decimal.TryParse(tmpValueformat, out decimal result))
+                    if (decimal.TryParse(tmpValue, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal result))
                     {
                         if (tmpValueformat.Contains(','))
                         {
