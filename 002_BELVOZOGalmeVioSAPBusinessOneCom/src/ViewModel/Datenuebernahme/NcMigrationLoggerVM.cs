@@ -100,7 +100,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
 
             if (pItemCode != null)
             {
-                if (!string.IsNullOrEmpty(pMessage))
+                if (!string.IsNullOrEmpty(pMessage) && pArgs != null && pArgs.Length > 0)
                 {
                     LogItems.Add(new NcMigrationLogEntry(pItemCode, string.Format(pMessage, pArgs)));
                 }
