@@ -160,7 +160,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Init
                 return ValidValues.FirstOrDefault(v => v.Value == Value.ToString()); 
             }
             // The setter dereferences the given entry, so it must not be null.
-            set { Value = value.Value; }
+            set { SetProperty(SBOItemInitConfigDo, x => x.UValue, value.Value, false, nameof(Value)); }
         }
         #endregion
 
