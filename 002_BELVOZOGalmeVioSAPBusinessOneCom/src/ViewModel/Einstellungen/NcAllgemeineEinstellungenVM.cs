@@ -85,11 +85,25 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
 		{
 			HauptartikelInitialisierungCommand = new NcCommand(async parameter =>
 			{
-				await HauptartikelInitialisierungStarten();
+				try
+				{
+					await HauptartikelInitialisierungStarten();
+				}
+				catch (Exception ex)
+				{
+					NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.Error);
+				}
 			});
 			VariantenartikelInitialisierungCommand = new NcCommand(async parameter =>
 			{
-				await VariantenartikelInitialisierungStarten();
+				try
+				{
+					await VariantenartikelInitialisierungStarten();
+				}
+				catch (Exception ex)
+				{
+					NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.Error);
+				}
 			});
 			MigrationWizardCommand = new NcCommand(OpenMigrationWizard);
 			GenerateMasterCommand = new NcCommand(OpenMasterGenerator);
