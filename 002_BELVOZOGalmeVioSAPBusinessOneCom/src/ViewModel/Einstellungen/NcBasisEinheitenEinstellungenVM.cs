@@ -353,8 +353,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
             string lNewCode = NcTableCodeGenerator.NewCode("NCUNITOFMEASUREVAL");
             lDoUnitVal.Code = lNewCode;
             lDoUnitVal.Name = lNewCode;
-            // The value is attached to the selected unit by its code; this command is always
-            // enabled, so it assumes a unit is selected.
+            // The value is attached to the selected unit by its code; this command is enabled
+            // only while a unit is selected.
             lDoUnitVal.UUnitOfMeasureCode = mSelectedBasisEinheit.Code;
             // Every confirmation inserts a new row; an existing selected value is not updated.
             lDoUnitVal.UValue = Factor;
@@ -413,7 +413,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
 
         private bool UnitValueOkCanExecute(object pParameter)
         {
-            return true;
+            return SelectedBasisEinheit != null;
         }
 
         private bool UnitValueCancelCanExecute(object pParameter)
