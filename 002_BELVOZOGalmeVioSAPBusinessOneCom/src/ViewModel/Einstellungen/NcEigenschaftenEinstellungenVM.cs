@@ -789,7 +789,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
             // Eigenschaftswert
             EigenschaftsWertSpeichernCommand = new NcCommand(
                                 (parameter) => EigenschaftsWertSpeichern(),
-                                (pParameter) => { if(SelektierteEigenschaft != null && SelektierteEigenschaft.UValueType == "C" && mEinstellungenVM.StatischeDatenVM.Sprache != null) { return true; } return false; }
+                                (pParameter) => { if(SelektierteEigenschaft != null && SelektierteEigenschaft.UValueType == "C" && mEinstellungenVM.StatischeDatenVM.Sprache != null && (SelektierterEigenschaftsWert != null || mEinstellungenVM.StatischeDatenVM.Sprache == mEinstellungenVM.StatischeDatenVM.StandardSprache)) { return true; } return false; }
                             );
 
             // Like properties, new values are only created in the standard language.
