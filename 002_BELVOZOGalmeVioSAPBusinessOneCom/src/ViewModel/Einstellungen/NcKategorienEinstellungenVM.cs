@@ -614,8 +614,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ShowNotification("Beim Löschen der Kategorie ist ein Fehler aufgetreten: " + ex.Message);
             }
         }
         private void CommandsErstellen()
