@@ -237,6 +237,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                 // RemoveUnitOfMeasurement.
                 SelectedUnitOfMeasurementValue = null;
                 SelectedUnitOfMeasurement = null;
+                UnitOfMeasurementName = string.Empty;
+                UnitOfMeasurementShortName = string.Empty;
                 ValuesNeuLaden();
             }
         }
