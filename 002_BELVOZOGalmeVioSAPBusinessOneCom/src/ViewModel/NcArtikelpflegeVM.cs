@@ -631,7 +631,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel
 			}
 
 			//Master nur wenn Variante.
-			if (ArtikelIstVariante)
+			if (ArtikelIstVariante && mMasterItemDo != null)
 			{
 				//Aktuelle Plattform
 				mMasterItemPlatform = DbItemPlattform.GetByPlatform(mMasterItemDo.Code, StatischeDaten.Plattform.Code);
