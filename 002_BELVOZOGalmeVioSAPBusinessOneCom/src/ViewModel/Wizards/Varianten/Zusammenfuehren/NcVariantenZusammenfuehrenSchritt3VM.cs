@@ -96,7 +96,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
             set
             {
                 SetField(ref this.mMasterItemName, value, true, "MasterItemName");
-                (this.StartCmd as NcCommand).OnCanExecuteChanged();
+                (this.StartCmd as NcCommand)?.OnCanExecuteChanged();
             }
         }
 
