@@ -67,7 +67,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
         private void RegisterCommand()
         {
             this.Command = (ICommand)this.VMPropertyInfo.GetValue(this.VM);
-            this.Command.CanExecuteChanged += this.Command_CanExecuteChanged;
+            if (this.Command != null)
+                this.Command.CanExecuteChanged += this.Command_CanExecuteChanged;
         }
 
         private void UnRegisterCommand()
