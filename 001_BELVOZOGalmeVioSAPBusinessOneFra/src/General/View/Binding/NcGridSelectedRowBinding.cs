@@ -95,12 +95,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
             }
             // Jede Row durchgehen und prüfen ob darauf der ausgewählte BO liegt
             int tmpIndex = -1;
-            // Rows are matched by reference, not by Equals, so an equal but distinct object
-            // selects nothing.
+            // Rows are matched through Equals, so an equal but distinct object finds its row.
             foreach (var tmpObject in tmpObservableCollection)
             {
                 tmpIndex += 1;
-                if (tmpObject == tmpVMValue)
+                if (Equals(tmpObject, tmpVMValue))
                 {
                     // Row ist in der Datatable vorhanden (nach deren Insert/Update/Delete)
                     if (tmpGrid.Rows.Count > tmpIndex)
