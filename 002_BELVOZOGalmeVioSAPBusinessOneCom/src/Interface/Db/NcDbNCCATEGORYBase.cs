@@ -152,7 +152,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
           tmpFieldList = $"{tmpFieldList}, NCCATEGORY.{tmpFieldName} ";
         }
-        tmpFieldList = $"{tmpFieldList} FROM \"@NCCATEGORY\"";
+        tmpFieldList = $"{tmpFieldList} FROM {TABLE_NAME}";
 
         return Select(tmpFieldList, null, pCustomFields);
       }
@@ -187,8 +187,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
       {
         return pDo;
       }
-      // Needs OriginalValues to be set, since every field is compared against it.
-      NcDoNCCATEGORY tmpOriginalValue = (NcDoNCCATEGORY)pDo.OriginalValues;
+      // Without OriginalValues every non-null field counts as changed and is written.
+      NcDoNCCATEGORY tmpOriginalValue = (NcDoNCCATEGORY)pDo.OriginalValues ?? new NcDoNCCATEGORY();
       string tmpSQLStatement = $"UPDATE \"{mTABLE_NAME}\" SET ";
       if (pDo.Code != null && !pDo.Code.Equals(tmpOriginalValue.Code))
       {
@@ -215,7 +215,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         foreach (var tmpCustomField in pDo.CustomFields)
         {
           tmpSQLStatement = $"{tmpSQLStatement} {tmpCustomField.Key}=@{tmpCustomField.Key}, ";
-          mSQLInterface.ParameterHinzufuegen($"?{tmpCustomField.Key}", tmpCustomField.Value);
+          mSQLInterface.ParameterHinzufuegen($"@{tmpCustomField.Key}", tmpCustomField.Value);
         }
       }
       // If no "SET" item was added, the statement has no ", " and the update is skipped.
@@ -257,9 +257,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
       {
         tmpOldValue = (NcDoNCCATEGORY)pDo.OriginalValues;
       }
-      tmpWhere = $"{tmpWhere} \"Code\"=@Code AND ";
-      tmpParameter.Add("@Code", tmpOldValue.Code);
-      // Strips the trailing "AND ", leaving " WHERE  "Code"=@Code ".
+      tmpWhere = $"{tmpWhere} \"Code\"=@WhereCode AND ";
+      tmpParameter.Add("@WhereCode", tmpOldValue.Code);
+      // Strips the trailing "AND ", leaving " WHERE  "Code"=@WhereCode ".
       tmpWhere = tmpWhere.Substring(0, tmpWhere.LastIndexOf("AND "));
       return Update(pDo, tmpWhere, tmpParameter);
     }
