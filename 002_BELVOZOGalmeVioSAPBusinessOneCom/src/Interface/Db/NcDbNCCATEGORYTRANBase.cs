@@ -249,8 +249,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		}
 
 		/// <summary>
-		/// The custom field names are joined into the SQL as they are. This query uses the bare
-		/// table name with no prefix and no alias, yet its columns are qualified as NCCATEGORYTRAN.
+		/// The custom field names are joined into the SQL as they are. This query uses TABLE_NAME,
+		/// whose alias NCCATEGORYTRAN matches the qualified columns.
 		/// </summary>
 		virtual public IList<NcDoNCCATEGORYTRAN> Select(IList<String> pCustomFields)
 		{
@@ -262,7 +262,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				{
 					mSQLStatement = String.Format("{0}, NCCATEGORYTRAN.{1} ", mSQLStatement, mFieldName);
 				}
-				mSQLStatement = String.Format("{0} FROM \"@NCCATEGORYTRAN\"", mSQLStatement);
+				mSQLStatement = String.Format("{0} FROM {1}", mSQLStatement, TABLE_NAME);
 				return Select(mSQLStatement, null, pCustomFields);
 			}
 			return Select(STANDARD_SELECT_STATEMENT, null, null);
@@ -290,9 +290,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			{
 				return pDo;
 			}
-			// OriginalValues must be set here; when it is null, mOrig.Code throws for any non-null
-			// field.
-			NcDoNCCATEGORYTRAN mOrig = (NcDoNCCATEGORYTRAN)pDo.OriginalValues;
+			// Without OriginalValues every non-null field counts as changed and is written.
+			NcDoNCCATEGORYTRAN mOrig = (NcDoNCCATEGORYTRAN)pDo.OriginalValues ?? new NcDoNCCATEGORYTRAN();
 			String mSQLStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 			if (pDo.Code != null && pDo.Code.Equals(mOrig.Code) == false)
 			{
@@ -350,7 +349,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				foreach (var mField in pDo.CustomFields)
 				{
 					mSQLStatement = String.Format("{0} {1}=@{1}, ", mSQLStatement, mField.Key);
-					mSQLInterface.ParameterHinzufuegen(String.Format("?{0}", mField.Key), mField.Value);
+					mSQLInterface.ParameterHinzufuegen(String.Format("@{0}", mField.Key), mField.Value);
 				}
 			}
 			#endregion // Update CustomFields
@@ -367,8 +366,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			mSQLStatement = String.Format("{0} {1}", mSQLStatement, pWhereBedingung);
 			#endregion // Schließe UPDATE-Statement ab
 			mSQLInterface.SQLAnweisung = mSQLStatement;
-			// Adds the WHERE parameters after the SET parameters. When the Code itself changed,
-			// "@Code" is added twice, once with the new value and once with the old.
+			// Adds the WHERE parameters after the SET parameters. The overload below binds the old
+			// Code as "@WhereCode", so a changed Code set through "@Code" does not clash with it.
 			if (pParameter != null)
 			{
 				foreach (var mParameter in pParameter)
@@ -401,10 +400,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				pOrigValues = (NcDoNCCATEGORYTRAN)pDo.OriginalValues;
 			}
 			
-			mWhere = String.Format("{0} \"Code\"=@Code AND ", mWhere);
-			mOrigParams.Add("@Code", pOrigValues.Code);
+			mWhere = String.Format("{0} \"Code\"=@WhereCode AND ", mWhere);
+			mOrigParams.Add("@WhereCode", pOrigValues.Code);
 
-			// Removes the trailing "AND ", leaving " WHERE  \"Code\"=@Code ".
+			// Removes the trailing "AND ", leaving " WHERE  \"Code\"=@WhereCode ".
 			mWhere = mWhere.Substring(0, mWhere.LastIndexOf("AND "));
 			
 
