@@ -197,8 +197,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
         public virtual IList<NcDoNCITEMCATEGORY> Select(IList<string> pCustomFields)
         {
-            // With custom fields, the FROM clause is fixed to "@NCITEMCATEGORY" with no prefix and
-            // no alias; it relies on the table name itself being usable as the column qualifier.
+            // With custom fields, the FROM clause uses TABLE_NAME, whose alias NCITEMCATEGORY
+            // qualifies the columns.
             if (pCustomFields != null)
             {
                 string tmpSelect = string.Format("SELECT {0} ", ALLE_SPALTEN);
@@ -209,7 +209,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                     tmpSelect = string.Format("{0}, NCITEMCATEGORY.{1} ", tmpSelect, tmpCustomField);
                 }
 
-                tmpSelect = string.Format("{0} FROM \"@NCITEMCATEGORY\"", tmpSelect);
+                tmpSelect = string.Format("{0} FROM {1}", tmpSelect, TABLE_NAME);
 
                 return Select(tmpSelect, null, pCustomFields);
             }
@@ -235,7 +235,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         /// <summary>
         /// Writes only columns whose new value is non-null and differs from OriginalValues, so a
         /// column can't be set back to null this way. Custom fields are always written.
-        /// OriginalValues must be set, or the cast and comparisons fail.
+        /// Without OriginalValues every non-null field counts as changed and is written.
         /// </summary>
         public virtual NcDoNCITEMCATEGORY Update(NcDoNCITEMCATEGORY pDo, string pWhereBedingung, IDictionary<string, object> pParameter)
         {
@@ -245,7 +245,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 return pDo;
             }
 
-            NcDoNCITEMCATEGORY tmpOriginalValues = (NcDoNCITEMCATEGORY) pDo.OriginalValues;
+            NcDoNCITEMCATEGORY tmpOriginalValues = (NcDoNCITEMCATEGORY) pDo.OriginalValues ?? new NcDoNCITEMCATEGORY();
 
             string tmpSqlAnweisung = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 
@@ -336,10 +336,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 tmpOriginal = (NcDoNCITEMCATEGORY) pDo.OriginalValues;
             }
 
-            tmpWhereBedingung = string.Format("{0} \"Code\"=@Code AND ", tmpWhereBedingung);
-            tmpParameter.Add("@Code", tmpOriginal.Code);
+            tmpWhereBedingung = string.Format("{0} \"Code\"=@WhereCode AND ", tmpWhereBedingung);
+            tmpParameter.Add("@WhereCode", tmpOriginal.Code);
 
-            // Strips the trailing "AND ", leaving " WHERE  \"Code\"=@Code ".
+            // Strips the trailing "AND ", leaving " WHERE  \"Code\"=@WhereCode ".
             tmpWhereBedingung = tmpWhereBedingung.Substring(0, tmpWhereBedingung.LastIndexOf("AND "));
 
             return Update(pDo, tmpWhereBedingung, tmpParameter);
