@@ -238,7 +238,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             if (pCustomFields != null)
             {
                 // Custom columns are appended with the NCITEMCROSS qualifier but without quoting.
-                // The FROM clause below uses the bare table name with no prefix and no alias.
+                // The FROM clause below uses TABLE_NAME, which declares the alias NCITEMCROSS.
                 string sqlSelect = string.Format("SELECT {0} ", ALLE_SPALTEN);
 
                 foreach (string field in pCustomFields)
@@ -246,9 +246,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                     sqlSelect = string.Format("{0}, NCITEMCROSS.{1} ", sqlSelect, field);
                 }
 
-                // The alias NCITEMCROSS used in ALLE_SPALTEN and in the custom columns is not
-                // declared in this FROM clause.
-                sqlSelect = string.Format("{0} FROM \"@NCITEMCROSS\"", sqlSelect);
+                // The alias NCITEMCROSS used in ALLE_SPALTEN and in the custom columns is
+                // declared by TABLE_NAME.
+                sqlSelect = string.Format("{0} FROM {1}", sqlSelect, this.TABLE_NAME);
 
                 return this.Select(sqlSelect, null, pCustomFields);
             }
@@ -289,9 +289,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 return pDo; // Datensatz wurde nicht geändert
             }
 
-            // OriginalValues is cast and dereferenced for each field below, so a modified record
-            // must carry its original values.
-            BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS pDoOrig = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS)pDo.OriginalValues; // Originalwert aus der Datenbank
+            // Without OriginalValues every non-null field counts as changed and is written.
+            BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS pDoOrig = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS)pDo.OriginalValues ?? new BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS(); // Originalwert aus der Datenbank
 
             string sql = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME);
 
@@ -334,7 +333,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                     // Every custom field is written on each update, whether it changed or not. Its
                     // name goes into the SQL as it stands.
                     sql = string.Format("{0} {1}=@{1}, ", sql, field.Key);
-                    mSQLInterface.ParameterHinzufuegen(string.Format("?{0}", field.Key), field.Value);
+                    mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", field.Key), field.Value);
                 }
             }
 
@@ -383,10 +382,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 tempDo = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS)pDo.OriginalValues;
             }
 
-            where = string.Format("{0} \"Code\"=@Code AND ", where);
-            // The original Code is also registered as "@Code". If Code changed, the SET clause has
-            // already added "@Code" with the new value.
-            param.Add("@Code", tempDo.Code);
+            where = string.Format("{0} \"Code\"=@WhereCode AND ", where);
+            // The original Code is registered as "@WhereCode", apart from the SET clause's "@Code"
+            // that carries a changed Code.
+            param.Add("@WhereCode", tempDo.Code);
             where = where.Substring(0, where.LastIndexOf("AND "));
             return this.Update(pDo, where, param);
         }
