@@ -301,10 +301,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                     {
                         tempSelectStatement = string.Format("{0}, NCITEMIMAGE.{1} ", tempSelectStatement, tempField);
                     }
-                    // FROM uses the bare table name without the prefix or the alias from
-                    // TABLE_NAME, so the NCITEMIMAGE.<field> qualifier depends on the database
-                    // resolving that table name.
-                    tempSelectStatement = string.Format("{0} FROM \"@NCITEMIMAGE\"", tempSelectStatement);
+                    // FROM uses TABLE_NAME, whose alias NCITEMIMAGE resolves the
+                    // NCITEMIMAGE.<field> qualifier.
+                    tempSelectStatement = string.Format("{0} FROM {1}", tempSelectStatement, this.TABLE_NAME);
 
                     return this.Select(tempSelectStatement, null, pCustomFields);
                 }
@@ -346,7 +345,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
 				// Each column is written only when it is non-null and differs from this snapshot;
 				// setting a value to null never changes the column.
-				NcDoNCITEMIMAGE tempOldDo = (NcDoNCITEMIMAGE)pDo.OriginalValues;
+				NcDoNCITEMIMAGE tempOldDo = (NcDoNCITEMIMAGE)pDo.OriginalValues ?? new NcDoNCITEMIMAGE();
 
 				string tempStrSQL = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME);
 
@@ -392,9 +391,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                     foreach (KeyValuePair<string, object> tempValues in pDo.CustomFields)
                     {
                         tempStrSQL = string.Format("{0} {1}=@{1}, ", tempStrSQL, tempValues.Key);
-                        // The parameter is named with "?" while the SET text uses "@" for the same
+                        // The parameter is named with "@" to match the SET text for the same
                         // field.
-                        mSQLInterface.ParameterHinzufuegen(string.Format("?{0}", tempValues.Key), tempValues.Value);
+                        mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", tempValues.Key), tempValues.Value);
                     }
                 }
 
@@ -450,10 +449,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				}
 
 
-				tempWhereBed = string.Format("{0} \"Code\"=@Code AND ", tempWhereBed);
-				tempParas.Add("@Code", tempOldDo.Code);
+				tempWhereBed = string.Format("{0} \"Code\"=@WhereCode AND ", tempWhereBed);
+				tempParas.Add("@WhereCode", tempOldDo.Code);
 
-				// Removes the trailing "AND ", leaving " WHERE  "Code"=@Code ".
+				// Removes the trailing "AND ", leaving " WHERE  "Code"=@WhereCode ".
 				tempWhereBed = tempWhereBed.Substring(0, tempWhereBed.LastIndexOf("AND "));
 
 				return this.Update(pDo, tempWhereBed, tempParas);
