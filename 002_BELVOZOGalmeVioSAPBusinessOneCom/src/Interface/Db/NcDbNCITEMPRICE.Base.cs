@@ -272,9 +272,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                     // and FillDOs reads them by the same name as given.
                     sql = string.Format("{0}, NCITEMPRICE.{1} ", sql, vItem);
                 }
-                // The table name here carries no prefix, but the NCITEMPRICE alias is needed
+                // TABLE_NAME carries the prefix and the NCITEMPRICE alias, which is needed
                 // because the column list uses it as a qualifier.
-                sql = string.Format("{0} FROM \"@NCITEMPRICE\"", sql);
+                sql = string.Format("{0} FROM {1}", sql, TABLE_NAME);
                 return Select(sql, null, pCustomFields);
             }
 
@@ -315,7 +315,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             }
             // Only columns whose value differs from the original snapshot go into the SET list. A
             // null new value is never written, so this method cannot clear a column to NULL.
-            BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE pOrgValuesDo = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE)pDo.OriginalValues;
+            BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE pOrgValuesDo = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE)pDo.OriginalValues ?? new BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE();
 
             string sqlCommand = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
             if (pDo.Code != null && !pDo.Code.Equals(pOrgValuesDo.Code))
@@ -390,7 +390,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 foreach (System.Collections.Generic.KeyValuePair<string, object> vItem in pDo.CustomFields)
                 {
                     sqlCommand = string.Format("{0} {1}=@{1}, ", sqlCommand, vItem.Key);
-                    mSQLInterface.ParameterHinzufuegen(string.Format("?{0}", vItem.Key), vItem.Value);
+                    mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", vItem.Key), vItem.Value);
                 }
             }
 
@@ -433,8 +433,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         /// <returns>Aktualisierte NcDoNCITEMPRICE-Objekt.</returns>
         public virtual BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE Update(BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE pDo)
         {
-            // Builds "WHERE "Code"=@Code" and matches on the original Code, so changing the Code
-            // itself still finds the stored row.
+            // Builds "WHERE "Code"=@WhereCode" and matches on the original Code, so changing the
+            // Code itself still finds the stored row.
             string pWhereBedingung = " WHERE ";
             System.Collections.Generic.IDictionary<string, object> pParameter = new System.Collections.Generic.Dictionary<string, object>();
 
@@ -449,8 +449,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             {
                 pOrgValuesDo = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE)pDo.OriginalValues;
             }
-            pWhereBedingung = string.Format("{0} \"Code\"=@Code AND ", pWhereBedingung);
-            pParameter.Add("@Code", pOrgValuesDo.Code);
+            pWhereBedingung = string.Format("{0} \"Code\"=@WhereCode AND ", pWhereBedingung);
+            pParameter.Add("@WhereCode", pOrgValuesDo.Code);
             // Cuts off the trailing "AND " left by the key loop, which supports more than one key
             // column.
             pWhereBedingung = pWhereBedingung.Substring(0, pWhereBedingung.LastIndexOf("AND "));
