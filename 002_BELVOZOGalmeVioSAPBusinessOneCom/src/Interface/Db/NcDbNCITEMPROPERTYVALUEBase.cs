@@ -221,8 +221,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         }
 
         /// <summary>
-        /// With custom fields, the statement names the raw table without prefix or alias, yet each
-        /// custom column is qualified with the alias NCITEMPROPERTYVALUE.
+        /// With custom fields, the statement names the table through TABLE_NAME, whose alias
+        /// NCITEMPROPERTYVALUE qualifies each custom column.
         /// </summary>
         public virtual IList<NcDoNCITEMPROPERTYVALUE> Select(IList<String> pCustomFields)
         {
@@ -234,7 +234,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                     harcodedSelect = String.Format("{0}, NCITEMPROPERTYVALUE.{1} ", harcodedSelect, customField);
                 }
 
-                harcodedSelect = String.Format("{0} FROM \"@NCITEMPROPERTYVALUE\"", harcodedSelect);
+                harcodedSelect = String.Format("{0} FROM {1}", harcodedSelect, TABLE_NAME);
                 return Select(harcodedSelect, null, pCustomFields);
             }
 
@@ -266,9 +266,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 return pDo;
             }
 
-            // OriginalValues must be present here; the overload taking only the object falls back
-            // to the object itself, but this one does not.
-            NcDoNCITEMPROPERTYVALUE doVals = (NcDoNCITEMPROPERTYVALUE)pDo.OriginalValues;
+            // Without OriginalValues every non-null field counts as changed and is written.
+            NcDoNCITEMPROPERTYVALUE doVals = (NcDoNCITEMPROPERTYVALUE)pDo.OriginalValues ?? new NcDoNCITEMPROPERTYVALUE();
 
             String sqlStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
             if (pDo.Code != null && !pDo.Code.Equals(doVals.Code))
@@ -322,7 +321,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 {
                     // Every custom field is written on each update, whether or not it changed.
                     sqlStatement = String.Format("{0} {1}=@{1}, ", sqlStatement, customField.Key);
-                    mSQLInterface.ParameterHinzufuegen(String.Format("?{0}", customField.Key), customField.Value);
+                    mSQLInterface.ParameterHinzufuegen(String.Format("@{0}", customField.Key), customField.Value);
                 }
             }
 
@@ -373,9 +372,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 doVals = (NcDoNCITEMPROPERTYVALUE)pDo.OriginalValues;
             }
 
-            queryBedingung = String.Format("{0} \"Code\"=@Code AND ", queryBedingung);
-            queryParameter.Add("@Code", doVals.Code);
-            // Cuts the trailing "AND ", leaving " WHERE  \"Code\"=@Code ".
+            queryBedingung = String.Format("{0} \"Code\"=@WhereCode AND ", queryBedingung);
+            queryParameter.Add("@WhereCode", doVals.Code);
+            // Cuts the trailing "AND ", leaving " WHERE  \"Code\"=@WhereCode ".
             queryBedingung = queryBedingung.Substring(0, queryBedingung.LastIndexOf("AND "));
 
             return Update(pDo, queryBedingung, queryParameter, pIsBatching);
