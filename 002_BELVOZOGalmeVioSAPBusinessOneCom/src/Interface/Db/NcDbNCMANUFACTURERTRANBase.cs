@@ -271,9 +271,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 					sWhereZusatz = string.Format("{0}, NCMANUFACTURERTRAN.{1} ", sWhereZusatz, CustomField);
 				}
 				
-				// The table here is always the fixed "@NCMANUFACTURERTRAN", ignoring
-				// TABLE_NAME_PREFIX and any name set through TABLE_NAME.
-				sWhereZusatz = string.Format("{0} FROM \"@NCMANUFACTURERTRAN\"", sWhereZusatz);
+				// The table comes from TABLE_NAME, with TABLE_NAME_PREFIX and the alias
+				// NCMANUFACTURERTRAN that qualifies the columns.
+				sWhereZusatz = string.Format("{0} FROM {1}", sWhereZusatz, TABLE_NAME);
 				
 				return Select(sWhereZusatz, null, pCustomFields);
 			}
@@ -315,9 +315,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				return pDo;
 			}
 
-			// OriginalValues is dereferenced below, so a modified object must carry its original
-			// values.
-			NcDoNCMANUFACTURERTRAN oNcDoNCMANUFACTURERTRANOriginal = (NcDoNCMANUFACTURERTRAN)pDo.OriginalValues;
+			// Without OriginalValues every non-null field counts as changed and is written.
+			NcDoNCMANUFACTURERTRAN oNcDoNCMANUFACTURERTRANOriginal = (NcDoNCMANUFACTURERTRAN)pDo.OriginalValues ?? new NcDoNCMANUFACTURERTRAN();
 
 			string sSQLAnweisung = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 
@@ -363,7 +362,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				foreach (KeyValuePair<string, object> oCustomFieldsEntry in pDo.CustomFields)
 				{
 					sSQLAnweisung = string.Format("{0} {1}=@{1}, ", sSQLAnweisung, oCustomFieldsEntry.Key);
-					mSQLInterface.ParameterHinzufuegen(string.Format("?{0}", oCustomFieldsEntry.Key), oCustomFieldsEntry.Value);
+					mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", oCustomFieldsEntry.Key), oCustomFieldsEntry.Value);
 				}
 			}
 
@@ -384,8 +383,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			
 			mSQLInterface.SQLAnweisung = sSQLAnweisung;
 			
-			// The WHERE parameters are added after the SET parameters. With the one-argument
-			// Update, both use the name @Code when Code itself changed.
+			// The WHERE parameters are added after the SET parameters. The one-argument Update
+			// uses @WhereCode, so it never clashes with @Code when Code itself changed.
 			if (pParameter != null)
 			{
 				foreach(KeyValuePair<string, object> entry in pParameter)
@@ -422,10 +421,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				oDoUpdateRef = (NcDoNCMANUFACTURERTRAN)pDo.OriginalValues;
 			}
 
-			sWhereBedingung = string.Format("{0} \"Code\"=@Code AND ", sWhereBedingung);
-			oPara.Add("@Code", oDoUpdateRef.Code);
+			sWhereBedingung = string.Format("{0} \"Code\"=@WhereCode AND ", sWhereBedingung);
+			oPara.Add("@WhereCode", oDoUpdateRef.Code);
 			
-			// Cuts the trailing "AND ", leaving " WHERE  \"Code\"=@Code ".
+			// Cuts the trailing "AND ", leaving " WHERE  \"Code\"=@WhereCode ".
 			sWhereBedingung = sWhereBedingung.Substring(0, sWhereBedingung.LastIndexOf("AND "));
 			
 			return Update(pDo, sWhereBedingung, oPara);
