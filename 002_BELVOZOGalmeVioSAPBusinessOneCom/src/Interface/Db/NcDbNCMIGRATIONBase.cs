@@ -234,9 +234,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 					sWhereZusatz = string.Format("{0}, NCMIGRATION.{1} ", sWhereZusatz, CustomField);
 				}
 				
-				// Uses the fixed table name, ignoring the prefix and any name set through
-				// TABLE_NAME.
-				sWhereZusatz = string.Format("{0} FROM \"@NCMIGRATION\"", sWhereZusatz);
+				// Uses TABLE_NAME, with the prefix and the alias NCMIGRATION that qualifies the
+				// columns.
+				sWhereZusatz = string.Format("{0} FROM {1}", sWhereZusatz, TABLE_NAME);
 				
 				return Select(sWhereZusatz, null, pCustomFields);
 			}
@@ -278,7 +278,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				return pDo;
 			}
 
-			NcDoNCMIGRATION oNcDoNCMIGRATIONOriginal = (NcDoNCMIGRATION)pDo.OriginalValues;
+			NcDoNCMIGRATION oNcDoNCMIGRATIONOriginal = (NcDoNCMIGRATION)pDo.OriginalValues ?? new NcDoNCMIGRATION();
 
 			string sSQLAnweisung = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 
@@ -301,7 +301,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				foreach (KeyValuePair<string, object> oCustomFieldsEntry in pDo.CustomFields)
 				{
 					sSQLAnweisung = string.Format("{0} {1}=@{1}, ", sSQLAnweisung, oCustomFieldsEntry.Key);
-					mSQLInterface.ParameterHinzufuegen(string.Format("?{0}", oCustomFieldsEntry.Key), oCustomFieldsEntry.Value);
+					mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", oCustomFieldsEntry.Key), oCustomFieldsEntry.Value);
 				}
 			}
 
@@ -357,8 +357,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				oDoUpdateRef = (NcDoNCMIGRATION)pDo.OriginalValues;
 			}
 
-			sWhereBedingung = string.Format("{0} \"Code\"=@Code AND ", sWhereBedingung);
-			oPara.Add("@Code", oDoUpdateRef.Code);
+			sWhereBedingung = string.Format("{0} \"Code\"=@WhereCode AND ", sWhereBedingung);
+			oPara.Add("@WhereCode", oDoUpdateRef.Code);
 			
 			sWhereBedingung = sWhereBedingung.Substring(0, sWhereBedingung.LastIndexOf("AND "));
 			
