@@ -294,7 +294,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                     // identifiers.
                     sqlStatement = string.Format("{0}, NCMODULE.{1} ", sqlStatement, field);
                 }
-                sqlStatement = string.Format(@"{0} FROM ""@NCMODULE""", sqlStatement);
+                sqlStatement = string.Format("{0} FROM {1}", sqlStatement, TABLE_NAME);
 
                 return Select(sqlStatement, null, pCustomFields);
             }
@@ -319,7 +319,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         /// <summary>
         /// Writes only the columns whose current value is non-null and differs from OriginalValues.
         /// Setting a field back to null is therefore never written. Unmodified objects return at
-        /// once without touching the database. OriginalValues must be set when Modified is true.
+        /// once without touching the database. Without OriginalValues every non-null field counts
+        /// as changed and is written.
         /// </summary>
         public virtual BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCMODULE Update(
                     BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCMODULE pDo
@@ -330,7 +331,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             {
                 return pDo;
             }
-            BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCMODULE originalDO =((BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCMODULE)(pDo.OriginalValues));
+            BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCMODULE originalDO =((BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCMODULE)(pDo.OriginalValues)) ?? new BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCMODULE();
             string sqlStatement =string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
             // Code is compared against the original as well, so changing it updates the key. The
             // one-argument overload still matches the row by the original Code.
@@ -469,8 +470,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             string extraWhereBedingung=" WHERE ";
             System.Collections.Generic.IDictionary<string, object> parameter=new System.Collections.Generic.Dictionary<string, object>();
             BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCMODULE originalDO =null;
-            // Without OriginalValues the current Code is used as the key. Update(pDo, ...) still
-            // casts OriginalValues, so a modified object needs them anyway.
+            // Without OriginalValues the current Code is used as the key, and Update(pDo, ...)
+            // then writes every non-null field.
             if ((pDo.OriginalValues == null))
             {
                 originalDO = pDo;
@@ -479,9 +480,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             {
                 originalDO = ((BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCMODULE)(pDo.OriginalValues));
             }
-            extraWhereBedingung = string.Format(@"{0} ""Code""=@Code AND ", extraWhereBedingung);
-            parameter.Add("@Code", originalDO.Code);
-            // Trims the final "AND " so the clause reads " WHERE  "Code"=@Code ".
+            extraWhereBedingung = string.Format(@"{0} ""Code""=@WhereCode AND ", extraWhereBedingung);
+            parameter.Add("@WhereCode", originalDO.Code);
+            // Trims the final "AND " so the clause reads " WHERE  "Code"=@WhereCode ".
             extraWhereBedingung = extraWhereBedingung.Substring(0, extraWhereBedingung.LastIndexOf("AND "));
             return Update(pDo, extraWhereBedingung, parameter);
         }
