@@ -207,7 +207,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		{
 			if (pCustomFields != null)
 			{
-				// This path uses the fixed table name without the prefix, unlike
+				// This path uses TABLE_NAME, with the prefix and alias, like
 				// STANDARD_SELECT_STATEMENT.
 				string vSelectStatement = string.Format("SELECT {0} ", ALLE_SPALTEN);
 				foreach (string vCustomField in pCustomFields)
@@ -215,7 +215,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 					vSelectStatement = string.Format("{0}, NCPROPERTYTRAN.{1} ",
 							vSelectStatement, vCustomField);
 				}
-				vSelectStatement = string.Format("{0} FROM \"@NCPROPERTYTRAN\"", vSelectStatement);
+				vSelectStatement = string.Format("{0} FROM {1}", vSelectStatement, TABLE_NAME);
 				return Select(vSelectStatement, null, pCustomFields);
 			}
 			else
@@ -250,7 +250,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
 			// Only columns whose value differs from OriginalValues are put in the SET list; a null
 			// new value is skipped, so a column cannot be set to null this way.
-			NcDoNCPROPERTYTRAN vDOOriginal = (NcDoNCPROPERTYTRAN) pDo.OriginalValues;
+			NcDoNCPROPERTYTRAN vDOOriginal = (NcDoNCPROPERTYTRAN) pDo.OriginalValues ?? new NcDoNCPROPERTYTRAN();
 			string vUpdateStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 
 			if ((pDo.Code != null) && ((!pDo.Code.Equals(vDOOriginal.Code))))
@@ -348,8 +348,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
 
 			// Matches by the original Code, so a row whose Code was changed is still found.
-			vWhere = string.Format("{0} \"Code\"=@Code AND ", vWhere);
-			vParameter.Add("@Code", vOriginal.Code);
+			vWhere = string.Format("{0} \"Code\"=@WhereCode AND ", vWhere);
+			vParameter.Add("@WhereCode", vOriginal.Code);
 
 			// Takes off the trailing "AND " so the clause ends on the last condition.
 			vWhere = vWhere.Substring(0,vWhere.LastIndexOf("AND ")); 
