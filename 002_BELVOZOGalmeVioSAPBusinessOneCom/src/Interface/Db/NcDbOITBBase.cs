@@ -563,10 +563,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             if (!pDo.Modified)
                 return pDo;
 
-            // The cast assumes OriginalValues holds a NcDoOITB. It is dereferenced for every
-            // comparison below, so a modified record needs original values before it reaches this
-            // overload.
-            NcDoOITB original = (NcDoOITB)pDo.OriginalValues;
+            // The cast assumes OriginalValues holds a NcDoOITB. Without OriginalValues every
+            // non-null field counts as changed and is written.
+            NcDoOITB original = (NcDoOITB)pDo.OriginalValues ?? new NcDoOITB();
 
             string lSQLStatement = "";
 
@@ -1066,8 +1065,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             mSQLInterface.SQLAnweisung = lSQLStatement;
 
             // Where parameters are added after the SET parameters. The same name must not be used
-            // on both sides. With Update(pDo), @ItmsGrpCod is used twice when the code changed: it
-            // is added once with the new value for SET and once with the old value for WHERE.
+            // on both sides. Update(pDo) binds the old code as @WhereItmsGrpCod, so a changed code
+            // set through @ItmsGrpCod does not clash with it.
             if (pParameter != null)
             {
                 foreach (var p in pParameter)
@@ -1109,14 +1108,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             }
 
             // The condition is built as a list of "AND"-joined key columns and the final "AND " is
-            // cut off below. With the single key here, " WHERE  \"ItmsGrpCod\"=@ItmsGrpCod AND "
-            // becomes " WHERE  \"ItmsGrpCod\"=@ItmsGrpCod ".
-            lWhereBedingung = String.Format("{0} \"ItmsGrpCod\"=@ItmsGrpCod AND ", lWhereBedingung);
+            // cut off below. With the single key here,
+            // " WHERE  \"ItmsGrpCod\"=@WhereItmsGrpCod AND " becomes
+            // " WHERE  \"ItmsGrpCod\"=@WhereItmsGrpCod ".
+            lWhereBedingung = String.Format("{0} \"ItmsGrpCod\"=@WhereItmsGrpCod AND ", lWhereBedingung);
 
             // The key is taken from the original values, not from the record. If ItmsGrpCod itself
             // was changed, the WHERE clause still matches the row under its old code while the SET
             // part writes the new one, which is how a group code gets renamed.
-            parameter.Add("@ItmsGrpCod", original.ItmsGrpCod);
+            parameter.Add("@WhereItmsGrpCod", original.ItmsGrpCod);
 
             //Letztes AND weglöschen
             lWhereBedingung = lWhereBedingung.Substring(0, lWhereBedingung.LastIndexOf("AND "));
