@@ -418,9 +418,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             {
                 return (pDo);
             }
-            // OriginalValues is dereferenced for every field comparison, so it must be non-null
-            // here.
-            NcDoOPLN vOriginalValues = (NcDoOPLN)pDo.OriginalValues;
+            // Without OriginalValues every non-null field counts as changed and is written.
+            NcDoOPLN vOriginalValues = (NcDoOPLN)pDo.OriginalValues ?? new NcDoOPLN();
             string vSQLStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 
             // A field is written only when it is non-null and differs from the original. Setting a
@@ -605,10 +604,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
             // Every key condition is appended with a trailing "AND ", and the last one is cut
             // below. This pattern would cover composite keys as well.
-            vWhereBedingung = String.Format("{0} \"ListNum\"=@ListNum AND ", vWhereBedingung);
-            vParameter.Add("@ListNum", vOriginalValues.ListNum);
+            vWhereBedingung = String.Format("{0} \"ListNum\"=@WhereListNum AND ", vWhereBedingung);
+            vParameter.Add("@WhereListNum", vOriginalValues.ListNum);
 
-            // Result: " WHERE  \"ListNum\"=@ListNum ".
+            // Result: " WHERE  \"ListNum\"=@WhereListNum ".
             vWhereBedingung = vWhereBedingung.Substring(0, vWhereBedingung.LastIndexOf("AND "));
             return Update(pDo, vWhereBedingung, vParameter);
         }
