@@ -620,6 +620,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
                     System.Drawing.Image lImage = System.Drawing.Image.FromFile(lBildPfad);
                     double lBildBreite = lImage.Width;
                     double lBildHoehe = lImage.Height;
+                    lImage.Dispose();
 
                     // For a portrait image only the width is changed, and the height keeps its
                     // previous value. Example: 1000 x 2000 gives a scale of 2 and a width of
@@ -685,6 +686,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
                     System.Drawing.Image lImage = System.Drawing.Image.FromFile(lBildPfad);
                     double lBildBreite = lImage.Width;
                     double lBildHoehe = lImage.Height;
+                    lImage.Dispose();
 
                     // Example for portrait: 1000 x 2000 gives a width of round(170 / 2) = 85. The
                     // height stays as it was.
