@@ -910,6 +910,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 			else
 			{
 				mArtikelBilder = new NcObservableCollection<NcBildVM>(pArtikelBilder);
+				OnPropertyChanged(nameof(ArtikelBilder));
 			}
 
 			(DecreaseImageOrderCommand as NcCommand).OnCanExecuteChanged();

@@ -480,6 +480,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Doku
             else
             {
                 mArtikelDokumente = new NcObservableCollection<NcDokumentVM>(pArtikelDokumente);
+                OnPropertyChanged(nameof(ArtikelDokumente));
             }
 
             Updating = false;

@@ -556,6 +556,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
                 else
                 {
                     mArtikelEigenschaften = new NcObservableCollection<NcEigenschaftVM>(pArtikelEigenschaften);
+                    OnPropertyChanged(nameof(ArtikelEigenschaften));
                 }
             }
             Updating = false;

@@ -460,6 +460,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Kate
 			else
 			{
 				mZugeordneteArtikelKategorien = new NcObservableCollection<NcArtikelKategorieVM>(pArtikelKategorien);
+				OnPropertyChanged(nameof(ZugeordneteArtikelKategorien));
 			}
 
 

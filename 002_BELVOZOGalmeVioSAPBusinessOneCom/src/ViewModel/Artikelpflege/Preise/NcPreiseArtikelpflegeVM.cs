@@ -767,6 +767,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Prei
             else
             {
                 mArtikelpreise = new NcObservableCollection<NcPreisVM>(pArtikelPreise);
+                OnPropertyChanged(nameof(Artikelpreise));
             }            
 
         }

@@ -251,6 +251,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Vari
             else
             {
                 mVarianten = new NcObservableCollection<NcVarianteVM>(pArtikelVarianten);
+                OnPropertyChanged(nameof(Varianten));
             }
 
             Updating = false;
