@@ -158,7 +158,10 @@ namespace ComSuite.Tests
             Artikel("DTR01", "Lauf Jacke", 920);
             Artikel("DTR02", "Lauf Hose", 920);
             Artikel("DTR03", "Lauf Flasche", 921);
+            Artikel("DTR04", "Lauf Schuh", 920);
             AddOnFixture.Sql("UPDATE \"OITM\" SET \"UserText\" = 'Wasserdicht', \"PicturName\" = 'dtr01.jpg', \"U_Farbe\" = 'R' WHERE \"ItemCode\" = 'DTR01'");
+            AddOnFixture.Sql("UPDATE \"OITM\" SET \"U_Farbe\" = '2.5' WHERE \"ItemCode\" = 'DTR02'");
+            AddOnFixture.Sql("UPDATE \"OITM\" SET \"U_Farbe\" = 'Blau; matt' WHERE \"ItemCode\" = 'DTR04'");
             AddOnFixture.Sql("INSERT INTO \"ITM1\" (\"ItemCode\", \"PriceList\", \"Price\", \"Currency\") VALUES ('DTR01', 1, 42.5, 'EUR')");
             string tmpBitmapPath = BitmapPath();
             File.WriteAllBytes(Path.Combine(tmpBitmapPath, "dtr01.jpg"), new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 });
@@ -187,6 +190,11 @@ namespace ComSuite.Tests
                 Assert.True(File.Exists(Path.Combine(tmpBitmapPath, "DTR01", "dtr01.jpg")));
                 // A user field value with a valid value is taken by its description.
                 Assert.Equal("Rot", AddOnFixture.Value("SELECT v.\"U_TextValue\" FROM \"@NCITEMPROPERTY\" p JOIN \"@NCITEMPROPERTYVALUE\" v ON v.\"U_ItemPropertyCode\" = p.\"Code\" WHERE p.\"U_ItemPlatformCode\" = '" + tmpPlattform + "' AND p.\"U_PropertyCode\" = 'DTP1'"));
+                // A number keeps its decimal point, a text its semicolon.
+                foreach (string tmpArtikelWert in new[] { "DTR02|2.50", "DTR04|Blau; matt" })
+                {
+                    Assert.Equal(tmpArtikelWert.Split('|')[1], AddOnFixture.Value("SELECT v.\"U_TextValue\" FROM \"@NCITEMPROPERTY\" p JOIN \"@NCITEMPROPERTYVALUE\" v ON v.\"U_ItemPropertyCode\" = p.\"Code\" JOIN \"@NCITEMPLATFORM\" i ON i.\"Code\" = p.\"U_ItemPlatformCode\" WHERE i.\"U_ItemCode\" = '" + tmpArtikelWert.Split('|')[0] + "' AND p.\"U_PropertyCode\" = 'DTP1'"));
+                }
             }
             finally
             {
@@ -318,6 +326,10 @@ namespace ComSuite.Tests
                 Assert.Contains("Fehler: Es wurde keine Importmethode gewählt.", tmpOutput);
                 Assert.Contains("Fehler: Es wurde keine Plattform gewählt.", tmpOutput);
                 Assert.Contains("Fehler: Es wurde keine Sprache gewählt.", tmpOutput);
+                // A run without a passed check takes nothing over and keeps the step open.
+                Client.Execute("click Item_14");
+                Assert.Same(tmpSchritt5, AddOnFixture.ActiveForm);
+                Assert.Equal("0", AddOnFixture.Value("SELECT COUNT(*) FROM \"@NCITEM\" WHERE \"Code\" = 'DTF01'"));
 
                 Client.Execute("cell Item_11 " + Row("Item_11", "Plattform", "- Standard -") + " Auswahl Y");
                 Client.Execute("cell Item_13 " + Row("Item_13", "Language", "Deutsch") + " Auswahl Y");

@@ -436,6 +436,9 @@ namespace ComSuite.Tests
                 X("click fldUnitOfMeasurement");
                 Assert.False(Enabled("btnSaveUnitOfMeasurement"));
                 X("set etxtUnitOfMeasurementName ST Kilogramm", "set etxtUnitOfMeasurementShortName skg", "click btnSaveUnitOfMeasurement");
+                // The saved names are cleared, so a second click adds no second unit.
+                X("click btnSaveUnitOfMeasurement");
+                Assert.Equal("1", AddOnFixture.Value("SELECT COUNT(*) FROM `@NCUNITOFMEASURETRAN` WHERE `U_Title` = 'ST Kilogramm'"));
                 Select("grdUnitsOfMeasurement", "Name", "ST Kilogramm");
                 X("set etxtUnitOfMeasurementFactor 2.5", "click btnSaveUnitOfMeasurementValue",
                   "click btnNewUnitOfMeasurementValue", "set etxtUnitOfMeasurementFactor 10", "click btnSaveUnitOfMeasurementValue");
