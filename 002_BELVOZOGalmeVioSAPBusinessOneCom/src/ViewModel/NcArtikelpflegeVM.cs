@@ -535,7 +535,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel
 				if (mItemDo == null)
 				{
 					mItemDo = new NcDoNCITEM();
-					mItemDo.InitializeDo(NeDataSource.SBO, StatischeDaten.StandardHersteller, StatischeDaten.DefaultSalesUnit);
+					mItemDo.InitializeDo(NeDataSource.Keine, StatischeDaten.StandardHersteller, StatischeDaten.DefaultSalesUnit);
 
 					NcDbNCITEM tmpDbNCITEMSave = new NcDbNCITEM(tmpSQLAnbieter);
 					tmpDbNCITEMSave.Save(mItemDo, ItemCode);

@@ -13,17 +13,17 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper
         /// <returns>DB-String der Datenquelle</returns>
         public static string DataSourceToDBString(this NeDataSource pValue)
         {
-            // Invisible and unknown values are stored as an empty string, which reads back as
-            // Invisible.
+            // Keine and unknown values are stored as an empty string, which reads back as
+            // Keine.
             switch (pValue)
             {
-                case NeDataSource.Invisible:
+                case NeDataSource.Keine:
                     return string.Empty;
 
-                case NeDataSource.StandardPlattform:
+                case NeDataSource.Standardplattform:
                     return "SP";
 
-                case NeDataSource.MasterInteressent:
+                case NeDataSource.MasterItem:
                     return "MI";
 
                 default:
@@ -40,24 +40,24 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper
         {
             if (string.IsNullOrEmpty(pValue))
             {
-                return NeDataSource.Invisible;
+                return NeDataSource.Keine;
             }
 
             // Matching ignores case, so "sp" and "SP" read the same. Any unknown code falls back
-            // to Invisible.
+            // to Keine.
             switch (pValue.ToLower())
             {
                 case "":
-                    return NeDataSource.Invisible;
+                    return NeDataSource.Keine;
 
                 case "sp":
-                    return NeDataSource.StandardPlattform;
+                    return NeDataSource.Standardplattform;
 
                 case "mi":
-                    return NeDataSource.MasterInteressent;
+                    return NeDataSource.MasterItem;
 
                 default:
-                    return NeDataSource.Invisible;
+                    return NeDataSource.Keine;
             }
         }
 
@@ -81,22 +81,22 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper
 
             if (string.IsNullOrEmpty(tmpDataSource))
             {
-                return NeDataSource.Invisible;
+                return NeDataSource.Keine;
             }
 
             switch (tmpDataSource.ToLower())
             {
                 case "":
-                    return NeDataSource.Invisible;
+                    return NeDataSource.Keine;
 
                 case "sp":
-                    return NeDataSource.StandardPlattform;
+                    return NeDataSource.Standardplattform;
 
                 case "mi":
-                    return NeDataSource.MasterInteressent;
+                    return NeDataSource.MasterItem;
 
                 default:
-                    return NeDataSource.Invisible;
+                    return NeDataSource.Keine;
             }
         }
 
@@ -137,34 +137,34 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper
             // master reads the master's platform data.
             switch (pDataSourceAktuellesObjekt)
             {
-                case NeDataSource.Invisible:
+                case NeDataSource.Keine:
                     tmpResult = GetValueByReflection(pAktuellesObjekt, pWertExpression);
                     break;
 
-                case NeDataSource.StandardPlattform:
+                case NeDataSource.Standardplattform:
 
                     if (!pDataSourceStandardPlattformObjekt.HasValue || 
-                        (pDataSourceStandardPlattformObjekt.HasValue && pDataSourceStandardPlattformObjekt.Value == NeDataSource.Invisible))
+                        (pDataSourceStandardPlattformObjekt.HasValue && pDataSourceStandardPlattformObjekt.Value == NeDataSource.Keine))
                     {
                         tmpResult = GetValueByReflection(pStandardPlattformObjekt, pWertExpression);
                     }
 
-                    if (pDataSourceStandardPlattformObjekt.HasValue && pDataSourceStandardPlattformObjekt.Value == NeDataSource.MasterInteressent)
+                    if (pDataSourceStandardPlattformObjekt.HasValue && pDataSourceStandardPlattformObjekt.Value == NeDataSource.MasterItem)
                     {
                         tmpResult = GetValueByReflection(pMasterStandardPlattformObjekt, pWertExpression);
                     }
 
                     break;
-                case NeDataSource.MasterInteressent:
+                case NeDataSource.MasterItem:
 
                     // Master data works the same way: a master that points to the platform reads
                     // the master's platform object instead of the master object.
-                    if (!pDataSourceMasterObjekt.HasValue || (pDataSourceMasterObjekt.HasValue && pDataSourceMasterObjekt.Value == NeDataSource.Invisible))
+                    if (!pDataSourceMasterObjekt.HasValue || (pDataSourceMasterObjekt.HasValue && pDataSourceMasterObjekt.Value == NeDataSource.Keine))
                     {
                         tmpResult = GetValueByReflection(pMasterObjekt, pWertExpression);
                     }
 
-                    if (pDataSourceMasterObjekt.HasValue && pDataSourceMasterObjekt.Value == NeDataSource.StandardPlattform)
+                    if (pDataSourceMasterObjekt.HasValue && pDataSourceMasterObjekt.Value == NeDataSource.Standardplattform)
                     {
                         tmpResult = GetValueByReflection(pMasterStandardPlattformObjekt, pWertExpression);
                     }

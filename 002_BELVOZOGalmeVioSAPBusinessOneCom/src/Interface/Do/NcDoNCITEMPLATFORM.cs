@@ -41,7 +41,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do
             UPropertiesSource = NcDBCastHelper.DataSourceToDBString(pDataSource);
             
             // Images and documents are not assigned in a first run from file
-            if (pDataSource != NeDataSource.FileDirectory)
+            if (pDataSource != NeDataSource.Keine)
             {
                 // With a file directory source, the images and documents sources stay null, so a
                 // later run can still set them.

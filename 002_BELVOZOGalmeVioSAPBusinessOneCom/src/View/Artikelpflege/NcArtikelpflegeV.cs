@@ -503,11 +503,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
 
         /// <summary>
         /// Opens a type-specific editor when a property value cell is clicked. Variant attributes
-        /// are never edited here. Nothing opens either when the data source is Hana_Unbekannt.
+        /// are never edited here. Nothing opens either when the data source is Standardplattform.
         /// </summary>
         private async void EigenschaftWertColumn_CellClickedEvent(NcBaseVM pVM)
         {
-            if ((pVM as NcEigenschaftVM).VariantenAttribut == true || mEigenschaftenArtikelpflegeVM.EigenschaftenSource == Framework.Common.Enumerations.NeDataSource.Hana_Unbekannt)
+            if ((pVM as NcEigenschaftVM).VariantenAttribut == true || mEigenschaftenArtikelpflegeVM.EigenschaftenSource == Framework.Common.Enumerations.NeDataSource.Standardplattform)
             {
                 return;
             }

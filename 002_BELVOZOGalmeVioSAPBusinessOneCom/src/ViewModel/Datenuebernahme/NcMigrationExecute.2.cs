@@ -355,7 +355,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 tmpDONCITEM = new NcDoNCITEM();
                 // A new item starts with the standard manufacturer and the default sales unit. The
                 // mappings below overwrite these only when they give a value.
-                tmpDONCITEM.InitializeDo(NeDataSource.MigrationsTool, pStatischeDaten.StandardHersteller, pStatischeDaten.DefaultSalesUnit);
+                tmpDONCITEM.InitializeDo(NeDataSource.Keine, pStatischeDaten.StandardHersteller, pStatischeDaten.DefaultSalesUnit);
             }
 
             //Set NcItem.U_ManufacturerCode 

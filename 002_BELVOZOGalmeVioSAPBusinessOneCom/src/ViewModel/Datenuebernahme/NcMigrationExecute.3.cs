@@ -84,10 +84,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                     // platform uses Addon.
                     if (tmpPlatform.Code != "1")
                     {
-                        tmpNcItemPlatform.InitializeDo(NeDataSource.Addon, pItem.ItemCode, tmpPlatform.Code);
+                        tmpNcItemPlatform.InitializeDo(NeDataSource.Keine, pItem.ItemCode, tmpPlatform.Code);
                     }
                     else
-                        tmpNcItemPlatform.InitializeDo(NeDataSource.Sap, pItem.ItemCode, tmpPlatform.Code);
+                        tmpNcItemPlatform.InitializeDo(NeDataSource.Keine, pItem.ItemCode, tmpPlatform.Code);
                 }
 
                 // The barcode is touched only when a U_EAN column is mapped at all.
@@ -143,10 +143,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                         // others use Addon.
                         if (tmpItemPlatform.UPlatformCode != "1")
                         {
-                            tmpNcItemTran.InitializeDo(NeDataSource.Addon, tmpItemPlatform.Code, tmpLanguage.SysLangCode);
+                            tmpNcItemTran.InitializeDo(NeDataSource.Keine, tmpItemPlatform.Code, tmpLanguage.SysLangCode);
                         }
                         else
-                            tmpNcItemTran.InitializeDo(NeDataSource.Sap, tmpItemPlatform.Code, tmpLanguage.SysLangCode);
+                            tmpNcItemTran.InitializeDo(NeDataSource.Keine, tmpItemPlatform.Code, tmpLanguage.SysLangCode);
                         // A new row is cached right after initialization, before its fields are
                         // filled, and only when it already has a Code.
                         if (tmpNcItemTran.Code != null && !AllItemTransDict.ContainsKey(tmpNcItemTran.Code))

@@ -35,14 +35,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.View.Binding
             // DataSource property.
             switch (this.DataSource)
             {
-                case NeDataSource.Invisible:
-                    // Invisible and unknown values both appear as "---".
+                case NeDataSource.Keine:
+                    // Keine and unknown values both appear as "---".
                     return "---";
 
-                case NeDataSource.StandardPlattform:
+                case NeDataSource.Standardplattform:
                     return "Standardplattform";
 
-                case NeDataSource.MasterInteressent:
+                case NeDataSource.MasterItem:
                     return "Master-Artikel";
 
                 default:

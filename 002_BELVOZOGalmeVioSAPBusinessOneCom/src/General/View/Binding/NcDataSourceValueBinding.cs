@@ -21,7 +21,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.View.Binding
         /// Holds the last applied data source so a change of the enabled-status property can
         /// re-apply the locking without a new value.
         /// </summary>
-        private NeDataSource mCurrentDataSourceValue = NeDataSource.Invisible;
+        private NeDataSource mCurrentDataSourceValue = NeDataSource.Keine;
 
         #region Constructor
         /// <summary>
@@ -139,19 +139,19 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.View.Binding
 
             bool tmpEnableStatus = true;
 
-            // Own entry (Invisible) and unknown values leave the dependent fields editable.
+            // Own entry (Keine) and unknown values leave the dependent fields editable.
             // Standard platform and master data lock them.
             switch (pDataSource)
             {
-                case NeDataSource.Invisible:
+                case NeDataSource.Keine:
                     tmpEnableStatus = true;
                     break;
 
-                case NeDataSource.StandardPlattform:
+                case NeDataSource.Standardplattform:
                     tmpEnableStatus = false;
                     break;
 
-                case NeDataSource.MasterInteressent:
+                case NeDataSource.MasterItem:
                     tmpEnableStatus = false;
                     break;
 

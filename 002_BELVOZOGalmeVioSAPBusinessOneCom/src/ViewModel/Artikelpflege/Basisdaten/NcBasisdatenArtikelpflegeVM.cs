@@ -347,7 +347,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Basi
                     if (mItemTran == null)
                     {
                         mItemTran = new NcDoNCITEMTRAN();
-                        mItemTran.InitializeDo(mArtikelpflegeVM.StandardPlattformAusgewaehlt ? NeDataSource.Keine : NeDataSource.StandardPlattform,
+                        mItemTran.InitializeDo(mArtikelpflegeVM.StandardPlattformAusgewaehlt ? NeDataSource.Keine : NeDataSource.Standardplattform,
                             tmpItemPlatform.Code, tmpSprache.IntSysLangCode);
                     }
 
@@ -406,7 +406,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Basi
             List<NeDataSource> tmpEinheiten = new List<NeDataSource> { NeDataSource.Keine };
 
             if (mArtikelpflegeVM.ItemPlatform != null && !mArtikelpflegeVM.StandardPlattformAusgewaehlt)
-                tmpBasis.Add(NeDataSource.StandardPlattform);
+                tmpBasis.Add(NeDataSource.Standardplattform);
 
             if (mArtikelpflegeVM.Item != null && mArtikelpflegeVM.ArtikelIstVariante)
             {

@@ -386,9 +386,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 			var ItemPlatformCode = mArtikelpflegeVM.ItemPlatform.Code;
 			// For a variant whose master platform inherits from its master, the platform code is
 			// resolved with the master platform passed as null.
-			if (mArtikelpflegeVM.ArtikelIstVariante && mArtikelpflegeVM.MasterItemPlatform != null && mArtikelpflegeVM.MasterItemPlatform.UImagesSource.DBStringToDataSource() == NeDataSource.DataSourceMasterCode)
+			if (mArtikelpflegeVM.ArtikelIstVariante && mArtikelpflegeVM.MasterItemPlatform != null && mArtikelpflegeVM.MasterItemPlatform.UImagesSource.DBStringToDataSource() == NeDataSource.MasterItem)
 			{
-				ItemPlatformCode = mArtikelpflegeVM.ItemPlatform.GetPropertyValue(mArtikelpflegeVM.ItemStandardPlatform, null, mArtikelpflegeVM.MasterItemStandardPlatform, NeDataSource.DataSourceMasterCode, mArtikelpflegeVM.ItemStandardPlatform.DBStringToDataSource(_ => _.UImagesSource), null, _ => _.Code);
+				ItemPlatformCode = mArtikelpflegeVM.ItemPlatform.GetPropertyValue(mArtikelpflegeVM.ItemStandardPlatform, null, mArtikelpflegeVM.MasterItemStandardPlatform, NeDataSource.MasterItem, mArtikelpflegeVM.ItemStandardPlatform.DBStringToDataSource(_ => _.UImagesSource), null, _ => _.Code);
 			}
 			else
 			{
@@ -461,7 +461,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 		{
 			// Only pictures owned by the item platform are written. Inherited lists are never
 			// saved. All current pictures are saved first, then the removed ones are deleted.
-			if (BilderSource != NeDataSource.DataSourceItemPlatform)
+			if (BilderSource != NeDataSource.Keine)
 			{
 				return;
 			}
@@ -495,29 +495,29 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 			// variant only if its master platform itself inherits.
 			if (mArtikelpflegeVM.StandardPlattformAusgewaehlt == false)
 			{
-				if (!mArtikelpflegeVM.ArtikelIstVariante || (mArtikelpflegeVM.ArtikelIstVariante && mArtikelpflegeVM.MasterItemPlatform != null && mArtikelpflegeVM.MasterItemPlatform.UImagesSource.DBStringToDataSource() == NeDataSource.DataSourceMasterCode))
+				if (!mArtikelpflegeVM.ArtikelIstVariante || (mArtikelpflegeVM.ArtikelIstVariante && mArtikelpflegeVM.MasterItemPlatform != null && mArtikelpflegeVM.MasterItemPlatform.UImagesSource.DBStringToDataSource() == NeDataSource.MasterItem))
 				{
-					lDataSourcesBilder.Add(NeDataSource.DataSourceMasterCode);
+					lDataSourcesBilder.Add(NeDataSource.MasterItem);
 				}
 			}
 
 			// The option for the item's own pictures is offered unless the item is a variant whose
 			// master platform inherits from its master.
-			if (!mArtikelpflegeVM.ArtikelIstVariante || mArtikelpflegeVM.MasterItem == null || (mArtikelpflegeVM.ArtikelIstVariante && mArtikelpflegeVM.MasterItemPlatform != null && mArtikelpflegeVM.MasterItemPlatform.UImagesSource.DBStringToDataSource() != NeDataSource.DataSourceMasterCode))
+			if (!mArtikelpflegeVM.ArtikelIstVariante || mArtikelpflegeVM.MasterItem == null || (mArtikelpflegeVM.ArtikelIstVariante && mArtikelpflegeVM.MasterItemPlatform != null && mArtikelpflegeVM.MasterItemPlatform.UImagesSource.DBStringToDataSource() != NeDataSource.MasterItem))
 			{
-				lDataSourcesBilder.Add(NeDataSource.DataSourceItemPlatform);
+				lDataSourcesBilder.Add(NeDataSource.Keine);
 			}
 
 			ImageDataSources.ReplaceRange(lDataSourcesBilder);
 
-			var lMasterItemPlatformNotUsingMasterItemData = mArtikelpflegeVM.MasterItemPlatform != null && mArtikelpflegeVM.MasterItemPlatform.UImagesSource.DBStringToDataSource() != NeDataSource.DataSourceMasterCode;
+			var lMasterItemPlatformNotUsingMasterItemData = mArtikelpflegeVM.MasterItemPlatform != null && mArtikelpflegeVM.MasterItemPlatform.UImagesSource.DBStringToDataSource() != NeDataSource.MasterItem;
 
 			// Editing is allowed on the standard language or when the item uses its own pictures.
 			// A variant additionally needs a master platform that does not inherit.
 			if ((!mArtikelpflegeVM.ArtikelIstVariante
-					 && (mArtikelpflegeVM.StandardSpracheAusgewaehlt || BilderSource == NeDataSource.DataSourceItemPlatform)) ||
+					 && (mArtikelpflegeVM.StandardSpracheAusgewaehlt || BilderSource == NeDataSource.Keine)) ||
 					(mArtikelpflegeVM.ArtikelIstVariante
-					 && (mArtikelpflegeVM.StandardSpracheAusgewaehlt || BilderSource == NeDataSource.DataSourceItemPlatform)
+					 && (mArtikelpflegeVM.StandardSpracheAusgewaehlt || BilderSource == NeDataSource.Keine)
 					 && mArtikelpflegeVM.MasterItemPlatform != null
 					 && lMasterItemPlatformNotUsingMasterItemData))
 			{
@@ -533,7 +533,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 			// BilderSource here also reloads the images.
 			if (mArtikelpflegeVM.ArtikelIstVariante && mArtikelpflegeVM.MasterItemPlatform != null && !lMasterItemPlatformNotUsingMasterItemData)
 			{
-				BilderSource = NeDataSource.DataSourceMasterCode;
+				BilderSource = NeDataSource.MasterItem;
 			}
 
 			OnPropertyChanged(nameof(BilderSource));
@@ -580,7 +580,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 		/// <returns></returns>
 		private bool ImageAddCanExecute(object pParameter)
 		{
-			if (BilderSource == NeDataSource.DataSourceMasterCode)
+			if (BilderSource == NeDataSource.MasterItem)
 			{
 				return false;
 			}
@@ -599,7 +599,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 			// language is selected. Inherited pictures are never changed.
 			if (SelectedBild == null ||
 					((!SelectedBild.Sprachenbezogen) && (!mArtikelpflegeVM.StandardSpracheAusgewaehlt)) ||
-					BilderSource == NeDataSource.DataSourceMasterCode)
+					BilderSource == NeDataSource.MasterItem)
 			{
 				return false;
 			}
@@ -620,7 +620,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 					SelectedBild == ArtikelBilder.First() ||
 
 					((!SelectedBild.Sprachenbezogen) && (!mArtikelpflegeVM.StandardSpracheAusgewaehlt)) ||
-					BilderSource == NeDataSource.DataSourceMasterCode)
+					BilderSource == NeDataSource.MasterItem)
 			{
 				return false;
 			}
@@ -649,7 +649,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 					SelectedBild == ArtikelBilder.Last() ||
 
 					((!SelectedBild.Sprachenbezogen) && (!mArtikelpflegeVM.StandardSpracheAusgewaehlt)) ||
-					BilderSource == NeDataSource.DataSourceMasterCode)
+					BilderSource == NeDataSource.MasterItem)
 			{
 				return false;
 			}
@@ -672,7 +672,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 					!ArtikelBilder.Contains(SelectedBild) ||
 					SelectedBild == ArtikelBilder.Last() ||
 					((!SelectedBild.Sprachenbezogen) && (!mArtikelpflegeVM.StandardSpracheAusgewaehlt)) ||
-					BilderSource == NeDataSource.DataSourceMasterCode)
+					BilderSource == NeDataSource.MasterItem)
 			{
 				return;
 			}

@@ -310,7 +310,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Cros
         {
             // Only links owned by this item are written; with any other source the list belongs to
             // another item and nothing is saved, pending deletions included.
-            if (CrossSellingSource != NeDataSource.Platform)
+            if (CrossSellingSource != NeDataSource.Keine)
                 return;
 
             NcDbNCITEMCROSS crossDb = new NcDbNCITEMCROSS(new NcBusinessOneInterfaceItemModel());
@@ -345,13 +345,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Cros
             // The item's own platform data is always offered; the other two only when they apply.
             List<NeDataSource> items = new List<NeDataSource>();
 
-            items.Add(NeDataSource.Platform);
+            items.Add(NeDataSource.Keine);
             // When the standard platform is the selected one, it would point to itself, so it is
             // not offered.
             if (!mArtikelpflegeVM.StandardPlattformAusgewaehlt)
                 items.Add(NeDataSource.Standardplattform);
             if (mArtikelpflegeVM.ArtikelIstVariante)
-                items.Add(NeDataSource.Variantenmaster);
+                items.Add(NeDataSource.MasterItem);
 
             CrossSellingDataSources.ReplaceRange(items);
             // Raised after the options are replaced so the bound selection re-resolves against the
@@ -372,7 +372,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Cros
         private bool CrossAddCanExecute(object pParameter)
         {
             // Adding is only allowed while the links come from the item itself.
-            if (SelectedArtikel == null || CrossSellingSource != NeDataSource.Platform)
+            if (SelectedArtikel == null || CrossSellingSource != NeDataSource.Keine)
                 return false;
 
             return true;
@@ -384,7 +384,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Cros
         private bool CrossRemoveCanExecute(object pParameter)
         {
             // Removing needs a selected link, and the source must be the item itself.
-            if (SelectedCrossItem == null || CrossSellingSource != NeDataSource.Platform)
+            if (SelectedCrossItem == null || CrossSellingSource != NeDataSource.Keine)
                 return false;
 
             return true;
@@ -396,7 +396,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Cros
         private bool ArtikelSuchenCanExecute(object pParameter)
         {
             // Search has no use unless adding is possible, so it follows the same source rule.
-            if (CrossSellingSource != NeDataSource.Platform)
+            if (CrossSellingSource != NeDataSource.Keine)
                 return false;
 
             return true;

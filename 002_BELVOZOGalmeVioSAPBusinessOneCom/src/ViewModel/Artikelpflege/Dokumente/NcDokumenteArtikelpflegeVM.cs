@@ -202,7 +202,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Doku
         internal void ArtikelDokumenteSpeichern()
         {
             // Documents shown from the standard or master platform are never written here.
-            if (mArtikelpflegeVM.ItemPlatform == null || DokumenteSource != NeDataSource.DataSourceItemPlatform)
+            if (mArtikelpflegeVM.ItemPlatform == null || DokumenteSource != NeDataSource.Keine)
             {
                 return;
             }
@@ -287,28 +287,28 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Doku
         {
             // Own documents are always offered; the standard platform on other platforms, the
             // master only for variants.
-            var tmpDataSources = new List<NeDataSource> { NeDataSource.DataSourceItemPlatform };
+            var tmpDataSources = new List<NeDataSource> { NeDataSource.Keine };
 
             if (mArtikelpflegeVM.StandardPlattformAusgewaehlt == false)
             {
-                tmpDataSources.Add(NeDataSource.StandardPlattform);
+                tmpDataSources.Add(NeDataSource.Standardplattform);
             }
 
             if (mArtikelpflegeVM.ArtikelIstVariante)
             {
-                tmpDataSources.Add(NeDataSource.DataSourceMasterCode);
+                tmpDataSources.Add(NeDataSource.MasterItem);
             }
 
             DocumentDataSources.ReplaceRange(tmpDataSources);
 
             // As for images: changeable on the standard language or with own documents; a variant
             // also needs a master platform that does not inherit itself.
-            bool tmpCanChange = mArtikelpflegeVM.StandardSpracheAusgewaehlt || DokumenteSource == NeDataSource.DataSourceItemPlatform;
+            bool tmpCanChange = mArtikelpflegeVM.StandardSpracheAusgewaehlt || DokumenteSource == NeDataSource.Keine;
             if (mArtikelpflegeVM.ArtikelIstVariante)
             {
                 tmpCanChange = tmpCanChange
                     && mArtikelpflegeVM.MasterItemPlatform != null
-                    && mArtikelpflegeVM.MasterItemPlatform.UDocumentsSource.DBStringToDataSource() != NeDataSource.DataSourceMasterCode;
+                    && mArtikelpflegeVM.MasterItemPlatform.UDocumentsSource.DBStringToDataSource() != NeDataSource.MasterItem;
             }
 
             DocumentsCanChange = tmpCanChange;
@@ -330,7 +330,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Doku
         /// </summary>
         private bool DokumentAddCanExecute(object pParameter)
         {
-            return mArtikelpflegeVM.ItemPlatform != null && DokumenteSource == NeDataSource.DataSourceItemPlatform;
+            return mArtikelpflegeVM.ItemPlatform != null && DokumenteSource == NeDataSource.Keine;
         }
 
         /// <summary>
@@ -339,7 +339,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Doku
         private bool DokumentRemoveCanExecute(object pParameter)
         {
             if (SelectedDokument == null ||
-                    DokumenteSource != NeDataSource.DataSourceItemPlatform ||
+                    DokumenteSource != NeDataSource.Keine ||
                     ((!SelectedDokument.Sprachenbezogen) && (!mArtikelpflegeVM.StandardSpracheAusgewaehlt)))
             {
                 return false;

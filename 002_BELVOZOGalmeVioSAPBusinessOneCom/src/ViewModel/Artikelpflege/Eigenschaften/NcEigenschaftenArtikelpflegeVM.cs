@@ -79,11 +79,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
                     NcDBCastHelper.DataSourceToDBString(value));
                 ArtikeldatenLaden(false);
                 PropertiesCanChange = (mArtikelpflegeVM.StandardSpracheAusgewaehlt ||
-                                       EigenschaftenSource == NeDataSource.EIGENE_PLATTFORM) &&
+                                       EigenschaftenSource == NeDataSource.Keine) &&
                                       (!mArtikelpflegeVM.ArtikelIstVariante ||
                                        (mArtikelpflegeVM.MasterItemPlatform != null &&
                                         NcDBCastHelper.DBStringToDataSource(mArtikelpflegeVM.MasterItemPlatform.UPropertiesSource) !=
-                                        NeDataSource.STANDARDPLATTFORM));
+                                        NeDataSource.Standardplattform));
             }
 
             get => NcDBCastHelper.DBStringToDataSource(mArtikelpflegeVM.ItemPlatform.UPropertiesSource);
@@ -188,16 +188,16 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
                     var masterDataSource =
                         NcDBCastHelper.DBStringToDataSource(mArtikelpflegeVM.MasterItemPlatform, pIp => pIp.UPropertiesSource);
 
-                    if (masterDataSource == NeDataSource.STANDARDPLATTFORM)
+                    if (masterDataSource == NeDataSource.Standardplattform)
                     {
-                        usedItemSource = NeDataSource.STANDARDPLATTFORM;
+                        usedItemSource = NeDataSource.Standardplattform;
                     }
                 }
 
                 switch (usedItemSource)
                 {
                     // EigenschaftVM sollen nicht übernommen werden.
-                    case NeDataSource.EIGENE_PLATTFORM:
+                    case NeDataSource.Keine:
                         if (!mArtikelpflegeVM.ArtikelIstVariante || mArtikelpflegeVM?.MasterItemPlatform == null)
                         {
                             properties = GetItemProperties(mArtikelpflegeVM?.ItemPlatform?.Code,
@@ -213,7 +213,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
                         break;
 
                     // EigenschaftVM sollen von der Standardplattform übernommen werden.
-                    case NeDataSource.STANDARDPLATTFORM:
+                    case NeDataSource.Standardplattform:
                         if (mArtikelpflegeVM?.ArtikelIstVariante == false)
                         {
                             properties =
@@ -244,7 +244,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
                 // several platforms. The live EigenschaftenSource is read here, not
                 // usedItemSource, so a variant forced to the standard platform by its master still
                 // takes this branch when its own stored source is the own platform.
-                if (EigenschaftenSource != NeDataSource.STANDARDPLATTFORM)
+                if (EigenschaftenSource != NeDataSource.Standardplattform)
                 {
                     itemProperty = lItemPropertyGroup.Value.FirstOrDefault(i =>
                         i.UItemPlatformCode == mArtikelpflegeVM.ItemPlatform.Code);
@@ -326,7 +326,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
         internal void ArtikelEigenschaftenSpeichern()
         {
             // nur speichern wenn die eigene Plattform genutzt wird
-            if (EigenschaftenSource != NeDataSource.EIGENE_PLATTFORM)
+            if (EigenschaftenSource != NeDataSource.Keine)
             {
                 return;
             }
@@ -383,9 +383,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
                 (!mArtikelpflegeVM.ArtikelIstVariante ||
                     (mArtikelpflegeVM.ArtikelIstVariante && mArtikelpflegeVM.MasterItem != null &&
                         NcDBCastHelper.DBStringToDataSource(mArtikelpflegeVM.MasterItemPlatform?.UPropertiesSource) ==
-                        NeDataSource.STANDARDPLATTFORM)))
+                        NeDataSource.Standardplattform)))
             {
-                propertyDataSources.Add(NeDataSource.STANDARDPLATTFORM);
+                propertyDataSources.Add(NeDataSource.Standardplattform);
             }
 
             // The own-platform option is hidden only for a variant with a master item that
@@ -393,9 +393,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
             // standard-platform option.
             if (!mArtikelpflegeVM.ArtikelIstVariante || mArtikelpflegeVM.MasterItem == null ||
                 NcDBCastHelper.DBStringToDataSource(mArtikelpflegeVM.MasterItemPlatform?.UPropertiesSource) !=
-                NeDataSource.STANDARDPLATTFORM)
+                NeDataSource.Standardplattform)
             {
-                propertyDataSources.Add(NeDataSource.EIGENE_PLATTFORM);
+                propertyDataSources.Add(NeDataSource.Keine);
             }
 
             // The list is replaced in place, so bindings to PropertyDataSources keep the same
@@ -406,15 +406,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
             // additionally needs a master platform that does not inherit from the standard
             // platform.
             if (!mArtikelpflegeVM.ArtikelIstVariante && (mArtikelpflegeVM.StandardSpracheAusgewaehlt ||
-                EigenschaftenSource == NeDataSource.EIGENE_PLATTFORM))
+                EigenschaftenSource == NeDataSource.Keine))
             {
                 PropertiesCanChange = true;
             }
             else if (mArtikelpflegeVM.ArtikelIstVariante && (mArtikelpflegeVM.StandardSpracheAusgewaehlt ||
-                                                             EigenschaftenSource == NeDataSource.EIGENE_PLATTFORM) &&
+                                                             EigenschaftenSource == NeDataSource.Keine) &&
                      (mArtikelpflegeVM.MasterItemPlatform != null &&
                       NcDBCastHelper.DBStringToDataSource(mArtikelpflegeVM.MasterItemPlatform.UPropertiesSource) !=
-                      NeDataSource.STANDARDPLATTFORM))
+                      NeDataSource.Standardplattform))
             {
                 PropertiesCanChange = true;
             }
@@ -427,11 +427,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
             if (mArtikelpflegeVM.ArtikelIstVariante &&
                 mArtikelpflegeVM.MasterItemPlatform != null &&
                 NcDBCastHelper.DBStringToDataSource(mArtikelpflegeVM.MasterItemPlatform.UPropertiesSource) ==
-                NeDataSource.STANDARDPLATTFORM)
+                NeDataSource.Standardplattform)
             {
                 // Goes through the setter, which writes the source to the item platform and
                 // reloads the properties once more.
-                EigenschaftenSource = NeDataSource.STANDARDPLATTFORM;
+                EigenschaftenSource = NeDataSource.Standardplattform;
             }
 
             // Raised without a check so the view reads the source again after the options list has
@@ -455,7 +455,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
         {
             if (SelektierteNeueEigenschaft == null ||
                 !mArtikelpflegeVM.StandardSpracheAusgewaehlt ||
-                EigenschaftenSource != NeDataSource.EIGENE_PLATTFORM)
+                EigenschaftenSource != NeDataSource.Keine)
             {
                 return false;
             }
@@ -467,7 +467,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
         {
             if (SelectedEigenschaft == null ||
                 !mArtikelpflegeVM.StandardSpracheAusgewaehlt ||
-                EigenschaftenSource != NeDataSource.EIGENE_PLATTFORM)
+                EigenschaftenSource != NeDataSource.Keine)
             {
                 return false;
             }

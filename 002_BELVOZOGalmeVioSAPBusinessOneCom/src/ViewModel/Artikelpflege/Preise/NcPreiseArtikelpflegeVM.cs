@@ -232,7 +232,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Prei
             // Prices are saved only when this platform owns them. With another source, the rows
             // shown belong to the standard or master platform and must not be written under this
             // item platform.
-            if (PreiseSource != NeDataSource.ThisPlattform)
+            if (PreiseSource != NeDataSource.Keine)
                 return;
 
             NcDbNCITEMPRICE tmpDB = new NcDbNCITEMPRICE(new NcBusinessOneInterfaceItemModel());
@@ -264,14 +264,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Prei
             // platform is selected, and the master platform only for variants.
             List<NeDataSource> tmpDataSourcesForFields = new List<NeDataSource>
             {
-                NeDataSource.ThisPlattform
+                NeDataSource.Keine
             };
 
             if (mArtikelpflegeVM.StandardPlattformAusgewaehlt == false)
-                tmpDataSourcesForFields.Add(NeDataSource.StandardPlattform);
+                tmpDataSourcesForFields.Add(NeDataSource.Standardplattform);
 
             if (mArtikelpflegeVM.ArtikelIstVariante == true)
-                tmpDataSourcesForFields.Add(NeDataSource.MasterPlattform);
+                tmpDataSourcesForFields.Add(NeDataSource.MasterItem);
 
             PriceDataSources.ReplaceRange(tmpDataSourcesForFields);
             // Raised after the options are replaced, so the selection box picks up the current
@@ -304,7 +304,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Prei
         private bool PreisAddCanExecute (object pParameter)
         {
             // Prices can only be edited when this platform is the source.
-            if (PreiseSource != NeDataSource.ThisPlattform)
+            if (PreiseSource != NeDataSource.Keine)
                 return false;
 
             return true;
@@ -317,7 +317,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Prei
         /// <returns></returns>
         private bool PreisDeleteCanExecute(object pParameter)
         {
-            if (SelectedArtikelpreis == null || PreiseSource != NeDataSource.ThisPlattform)
+            if (SelectedArtikelpreis == null || PreiseSource != NeDataSource.Keine)
                 return false;
 
             return true;

@@ -138,7 +138,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Kopieren
             if (tmpDo == null)
             {
                 tmpDo = new NcDoNCITEM();
-                tmpDo.InitializeDo(NeDataSource.Active, null, null);
+                tmpDo.InitializeDo(NeDataSource.Keine, null, null);
             }
 
             if (mSchritt1VM.HerstellerUebernehmen)
@@ -175,7 +175,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Kopieren
             if (tmpDo == null)
             {
                 tmpDo = new NcDoNCITEMPLATFORM();
-                tmpDo.InitializeDo(NeDataSource.Active, pZielArtikel.ItemCode, this.mSchritt2VM.SelektierteZielPlattform.Code);
+                tmpDo.InitializeDo(NeDataSource.Keine, pZielArtikel.ItemCode, this.mSchritt2VM.SelektierteZielPlattform.Code);
             }
 
             // Active flag and its source are copied together so the target does not get a value
@@ -222,7 +222,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Kopieren
             if (tmpDo == null)
             {
                 tmpDo = new NcDoNCITEMTRAN();
-                tmpDo.InitializeDo(NeDataSource.Active, pZielItemPlattform.Code, (Int32)BoSuppLangs.ln_German);
+                tmpDo.InitializeDo(NeDataSource.Keine, pZielItemPlattform.Code, (Int32)BoSuppLangs.ln_German);
             }
 
             if (mSchritt1VM.LangbeschreibungUebernehmen)
@@ -519,15 +519,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Kopieren
 
             switch (tmpQuellDataSource)
             {
-                case NeDataSource.Active:
-                case NeDataSource.Inherited:
+                case NeDataSource.Keine:
+                case NeDataSource.Standardplattform:
                     break;
 
-                case NeDataSource.Unknown:
+                case NeDataSource.MasterItem:
 
                     if (String.IsNullOrWhiteSpace(pDoZielItem.UMasterItemCode))
                     {
-                        tmpQuellDataSource = NeDataSource.Active;
+                        tmpQuellDataSource = NeDataSource.Keine;
                     }
 
                     break;

@@ -160,7 +160,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Vari
             //Standard Variante speichern
             NcDbNCITEM tmpNcItem = new NcDbNCITEM(new NcBusinessOneInterfaceItemModel());
             NcDoNCITEM tmpArtikel = new NcDoNCITEM();
-            tmpArtikel.InitializeDo(NeDataSource.DBTable, null, null);
+            tmpArtikel.InitializeDo(NeDataSource.Keine, null, null);
             tmpArtikel.UMasterItemCode = mArtikelPflegeVM.ItemCode;
             // The unit of measure is copied only when the master has one; otherwise those fields
             // keep the values set by InitializeDo.

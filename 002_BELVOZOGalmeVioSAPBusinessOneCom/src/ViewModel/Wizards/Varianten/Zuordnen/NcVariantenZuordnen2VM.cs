@@ -120,7 +120,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
                     lDoItem = new NcDoNCITEM()
                     {
                     };
-                    lDoItem.InitializeDo(NeDataSource.C1_ncItem, null, null);
+                    lDoItem.InitializeDo(NeDataSource.Keine, null, null);
                     lDbNCITEM.Save(lDoItem, fv.ItemCode);
                 }
 

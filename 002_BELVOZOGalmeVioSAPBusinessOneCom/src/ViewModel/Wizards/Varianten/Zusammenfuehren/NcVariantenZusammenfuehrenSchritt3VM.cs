@@ -395,7 +395,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
             if (doItemPlatform == null)
             {
                 doItemPlatform = new NcDoNCITEMPLATFORM();
-                doItemPlatform.InitializeDo(NeDataSource.NeReadFromERPAdapter, pDoItem.Code, "1");
+                doItemPlatform.InitializeDo(NeDataSource.Keine, pDoItem.Code, "1");
                 dbItemPlatform.Save(doItemPlatform);
             }
 
@@ -436,7 +436,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
             NcDoNCITEM doItemNC = new NcDoNCITEM();
 
             //Artikelvariante im NC anlegen
-            doItemNC.InitializeDo(NeDataSource.NeReadFromERPAdapter, null, null);
+            doItemNC.InitializeDo(NeDataSource.Keine, null, null);
             // The channel record must be saved under the variant's code first, because
             // VariantenVorbereiten looks up the platform by pDoItem.Code.
             dbItem.Save(doItemNC, pVM.ItemCode);
@@ -470,7 +470,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
             if (string.IsNullOrEmpty(doItem.USalesUnitCode) &&
                 string.IsNullOrEmpty(doItem.UUnitOfMeasValCode) &&
                 (doItem.UUnitOfMeasFactor == null || doItem.UUnitOfMeasFactor == 0))
-                doItem.UUnitsSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.NeReadFromERPAdapter);
+                doItem.UUnitsSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.Keine);
             dbItem.Update(doItem);
 
             NcDbNCITEMPLATFORM dbItemPlatform = new NcDbNCITEMPLATFORM(nSQLAnbieter);
@@ -482,11 +482,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
             // A count of 0 or less means no prices or cross-selling rows exist, so those sources
             // switch to the ERP adapter.
             if (dbItemPrice.GetCountByItemPlatformCode(doItemPlatform.Code) <= 0)
-                doItemPlatform.UPricesSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.NeReadFromERPAdapter);
+                doItemPlatform.UPricesSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.Keine);
 
             NcDbNCITEMCROSS dbItemCross = new NcDbNCITEMCROSS(nSQLAnbieter);
             if (dbItemCross.GetCountByItemPlatformCode(doItemPlatform.Code) <= 0)
-                doItemPlatform.UCrossSellingSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.NeReadFromERPAdapter);
+                doItemPlatform.UCrossSellingSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.Keine);
 
             dbItemPlatform.Save(doItemPlatform);
 
@@ -497,22 +497,22 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
             if (doItemTran != null)
             {
                 if (string.IsNullOrEmpty(doItemTran.UDescription))
-                    doItemTran.UDescriptionSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.NeReadFromERPAdapter);
+                    doItemTran.UDescriptionSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.Keine);
 
                 if (string.IsNullOrEmpty(doItemTran.UKeywords))
-                    doItemTran.UKeyWordsSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.NeReadFromERPAdapter);
+                    doItemTran.UKeyWordsSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.Keine);
 
                 if (string.IsNullOrEmpty(doItemTran.UMetaDescription))
-                    doItemTran.UMetaDescSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.NeReadFromERPAdapter);
+                    doItemTran.UMetaDescSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.Keine);
 
                 if (string.IsNullOrEmpty(doItemTran.UMetaTitle))
-                    doItemTran.UMetaTitleSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.NeReadFromERPAdapter);
+                    doItemTran.UMetaTitleSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.Keine);
 
                 if (string.IsNullOrEmpty(doItemTran.UShortDescription))
-                    doItemTran.UShortDescSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.NeReadFromERPAdapter);
+                    doItemTran.UShortDescSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.Keine);
 
                 if (string.IsNullOrEmpty(doItemTran.UTitle))
-                    doItemTran.UTitleSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.NeReadFromERPAdapter);
+                    doItemTran.UTitleSource = General.Helper.NcDBCastHelper.DataSourceToDBString(NeDataSource.Keine);
                 dbItemTran.Save(doItemTran);
             }
         }
@@ -600,7 +600,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
             {
                 var pStdVM = new NcStatischeDatenVM();
                 doItem = new NcDoNCITEM();
-                doItem.InitializeDo(NeDataSource.NeReadFromBBMExtract, pStdVM.StandardHersteller, pStdVM.DefaultSalesUnit);
+                doItem.InitializeDo(NeDataSource.Keine, pStdVM.StandardHersteller, pStdVM.DefaultSalesUnit);
 
                 //Artikel anhand Suchmuster suchen (Gesucht wird nach Variantennummer ohne Eigenschaften zu betrachten (Attribut infoDisregardProperties
 
@@ -635,7 +635,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
             if (doItemPlatform == null)
             {
                 doItemPlatform = new NcDoNCITEMPLATFORM();
-                doItemPlatform.InitializeDo(NeDataSource.NeReadFromBBMExtract, doItem.Code, "1");
+                doItemPlatform.InitializeDo(NeDataSource.Keine, doItem.Code, "1");
                 dbItemPlatform.Save(doItemPlatform);
             }
 
@@ -646,7 +646,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
             if (doItemTran == null)
             {
                 doItemTran = new NcDoNCITEMTRAN();
-                doItemTran.InitializeDo(NeDataSource.NeReadFromBBMExtract, doItemPlatform.Code,
+                doItemTran.InitializeDo(NeDataSource.Keine, doItemPlatform.Code,
                     Convert.ToInt32(BoSuppLangs.ln_German));
                 // The German title is set only when the translation record is new. It always takes
                 // the master name, while the other texts come from the template.
