@@ -25,7 +25,7 @@ namespace SAPbouiCOM
 
     public enum BoSearchKey { psk_Index = 0, psk_ByValue = 1, psk_ByDescription = 2 }
 
-    public enum BoTextStyle { ts_PLAIN = 0, ts_BOLD = 1, ts_ITALIC = 2, ts_UNDERLINE = 4, bost_Bold = ts_BOLD }
+    public enum BoTextStyle { ts_PLAIN = 0, ts_BOLD = 1, ts_ITALIC = 2, ts_UNDERLINE = 4 }
 
 
     public enum BoGridColumnType { gct_EditText = 16, gct_ComboBox = 113, gct_CheckBox = 121, gct_Picture = 117 }

@@ -142,7 +142,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Kopieren
             pbxHeader.Picture = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Resources", "VarWizKopieren1.jpg");
 
             stxSchritt.Item.FontSize = 11;
-            stxSchritt.Item.TextStyle = (int)SAPbouiCOM.BoTextStyle.bost_Bold;
+            stxSchritt.Item.TextStyle = (int)SAPbouiCOM.BoTextStyle.ts_BOLD;
         }
         #endregion
     }
