@@ -38,14 +38,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Diagnose
         /// </summary>
         public void ReportErzeugen(TextWriter pWriter)
         {
-            var lOffset = 0L;
-            foreach (var lKey in mStopWatches)
+            var lSumme = 0L;
+            foreach (var lEntry in mStopWatches)
             {
-                pWriter.WriteLine($"{lKey.Key}: {lKey.Value.ElapsedMilliseconds} ms");
-                lOffset += lKey.Value.ElapsedMilliseconds;
+                pWriter.WriteLine($"{lEntry.Key}: {lEntry.Value.ElapsedMilliseconds} ms");
+                lSumme += lEntry.Value.ElapsedMilliseconds;
             }
 
-            pWriter.WriteLine($"Summe: {lOffset} ms");
+            pWriter.WriteLine($"Summe: {lSumme} ms");
         }
     }
 }

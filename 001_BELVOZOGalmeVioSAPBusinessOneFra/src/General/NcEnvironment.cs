@@ -140,7 +140,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General
 
         private static string VerionAuslesen()
         {
-            var lVerssionNumber = "2.0.00169";
+            var lVersionNumber = "2.0.00169";
             try
             {
                 FileVersionInfo lVersionInfo = FileVersionInfo.GetVersionInfo(
@@ -150,12 +150,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General
                 {
                     return lVersionInfo.FileVersion;
                 }
-                return lVerssionNumber;
+                return lVersionNumber;
 
             }
             catch (Exception)
             {
-                return lVerssionNumber;
+                return lVersionNumber;
             }
         }
         #endregion "Variablen"
@@ -304,7 +304,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General
                     {
                         mCompany = (SAPbobsCOM.Company)SboApp.Company.GetDICompany();
                         mZuletztFreigegeben = null;
-                        return (SAPbobsCOM.Company)mCompany;
+                        return mCompany;
                     }
                 }
             }
@@ -335,9 +335,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General
 
                 if (mCompany != null)
                 {
-                    if (((SAPbobsCOM.Company)mCompany).Connected)
+                    if (mCompany.Connected)
                     {
-                        ((SAPbobsCOM.Company)mCompany).Disconnect();
+                        mCompany.Disconnect();
                     }
 
                     NcDIAPIHelper.ComObjektFreigeben(ref mCompany);

@@ -449,7 +449,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface
         public string ParameterErsetzen(string pSQLStatement)
         {
             //Dieses Provider wird benötigt, damit das Dezimaltrennzeichen immer der Punkt ist.
-            IFormatProvider en_US = CultureInfo.GetCultureInfo("en-GB").NumberFormat;
+            IFormatProvider numberFormat = CultureInfo.GetCultureInfo("en-GB").NumberFormat;
             // Values are inserted as quoted literals; a null value becomes the empty string ''.
             string sqlStatementParameter = pSQLStatement;
 
@@ -462,8 +462,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface
                 {
                     if (item.Value.GetType() == typeof(DateTime))
                     {
-                        var mDate = (DateTime)item.Value;
-                        if (mDate == DateTime.MinValue)
+                        var dateValue = (DateTime)item.Value;
+                        if (dateValue == DateTime.MinValue)
                         {
                             //bei SQL Server ist DateTime.MinValue bzw. 0001-01-01 00:00:00 nicht ok.
                             parameterValue = "0000-00-00 00:00:00";
@@ -471,13 +471,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface
                         else
                         {
                             // Example: 5 March 2024 14:07:09 becomes "2024-03-05T14:07:09".
-                            parameterValue = mDate.ToString("yyyy-MM-ddTHH:mm:ss");
+                            parameterValue = dateValue.ToString("yyyy-MM-ddTHH:mm:ss");
                         }
                     }
-                    else if (item.Value.GetType() == typeof(int)) { parameterValue = ((int)item.Value).ToString(en_US); }
-                    else if (item.Value.GetType() == typeof(double)) { parameterValue = ((double)item.Value).ToString(en_US); }
-                    else if (item.Value.GetType() == typeof(float)) { parameterValue = ((float)item.Value).ToString(en_US); }
-                    else if (item.Value.GetType() == typeof(decimal)) { parameterValue = ((decimal)item.Value).ToString(en_US); }
+                    else if (item.Value.GetType() == typeof(int)) { parameterValue = ((int)item.Value).ToString(numberFormat); }
+                    else if (item.Value.GetType() == typeof(double)) { parameterValue = ((double)item.Value).ToString(numberFormat); }
+                    else if (item.Value.GetType() == typeof(float)) { parameterValue = ((float)item.Value).ToString(numberFormat); }
+                    else if (item.Value.GetType() == typeof(decimal)) { parameterValue = ((decimal)item.Value).ToString(numberFormat); }
                     else { parameterValue = item.Value.ToString(); }
                 }
 
@@ -519,16 +519,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface
             var watcher = new NcStopwatchService();
             watcher["1"].Start();
 
-            DataTable tabla = new DataTable();
-            string xml = pXML;
+            DataTable resultTable = new DataTable();
 
-            using (XmlTextReader xtr = new System.Xml.XmlTextReader(new StringReader(xml)) { WhitespaceHandling = WhitespaceHandling.Significant })
+            using (XmlTextReader xtr = new System.Xml.XmlTextReader(new StringReader(pXML)) { WhitespaceHandling = WhitespaceHandling.Significant })
             {
                 int recordCount = 0;
                 bool containsDataRow = false;
                 bool inRow = false;
                 string columnName = string.Empty;
-                Dictionary<string, string> dic = new Dictionary<string, string>();
+                Dictionary<string, string> rowValues = new Dictionary<string, string>();
 
                 while (xtr.Read())
                 {
@@ -550,39 +549,39 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface
                                 // element the first lacked would fail when its value is assigned.
                                 if (recordCount == 0)
                                 {
-                                    foreach (string item in dic.Keys)
+                                    foreach (string item in rowValues.Keys)
                                     {
-                                        tabla.Columns.Add(item);
+                                        resultTable.Columns.Add(item);
                                     }
                                 }
-                                var newRow = tabla.NewRow();
+                                var newRow = resultTable.NewRow();
                                 
-                                foreach (KeyValuePair<string, string> item in dic)
+                                foreach (KeyValuePair<string, string> item in rowValues)
                                 {
                                     newRow[item.Key] = item.Value;
                                 }
 
-                                tabla.Rows.Add(newRow);
+                                resultTable.Rows.Add(newRow);
 
                                 recordCount += 1;
-                                dic.Clear();
+                                rowValues.Clear();
                             }
                             inRow = !inRow;
                             break;
                         case "":
                             if (containsDataRow)
                             {
-                                dic[columnName] = xtr.Value;
+                                rowValues[columnName] = xtr.Value;
                             }
                             break;
                         default:
                             if (containsDataRow)
                             {
-                                if (!dic.ContainsKey(xtr.Name))
+                                if (!rowValues.ContainsKey(xtr.Name))
                                 {
                                     // A column that appears without a text value keeps null in the
                                     // row.
-                                    dic.Add(xtr.Name, null);
+                                    rowValues.Add(xtr.Name, null);
                                 }
 
                                 columnName = xtr.Name;
@@ -595,7 +594,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface
             watcher["1"].Stop();
             watcher.ReportErzeugen();
 
-            return tabla;
+            return resultTable;
         }
 
         /// <summary>

@@ -210,22 +210,22 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Dokumentation.Ticket
         {
             AddTicketAttachment addTicketAttachment = null;
 
-            var files1 = Directory.GetFiles(env.LogVerzeichnis, "framework*");
-            var files2 = Directory.GetFiles(env.LogVerzeichnis, "migration*");
+            var frameworkLogFiles = Directory.GetFiles(env.LogVerzeichnis, "framework*");
+            var migrationLogFiles = Directory.GetFiles(env.LogVerzeichnis, "migration*");
 
-            string[] files = files1.Concat(files2).ToArray();
+            string[] files = frameworkLogFiles.Concat(migrationLogFiles).ToArray();
 
-            Dictionary<string, DateTime> dict = new Dictionary<string, DateTime>();
+            Dictionary<string, DateTime> lastWriteTimes = new Dictionary<string, DateTime>();
 
             // Paths from the two patterns are distinct only if no file matches both prefixes; a
             // duplicate key would make Add throw.
             for (int i = 0; i < files.Count(); i++)
             {
                 DateTime dateTime = File.GetLastWriteTime(files[i]);
-                dict.Add(files[i], dateTime);
+                lastWriteTimes.Add(files[i], dateTime);
             }
 
-            var dictOrdered = dict.OrderByDescending(a => a.Value);
+            var newestFirst = lastWriteTimes.OrderByDescending(a => a.Value);
 
             var zipAttachmentsPath = Path.Combine(NcEnvironment.TempVerzeichnis, "Anhang.zip");
 
@@ -236,13 +236,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Dokumentation.Ticket
                 zipOutputStream.SetLevel(9); // 0-9, 9 being the highest compression
                 byte[] buffer = new byte[4096];
 
-                // Caps the count at 10; with 3 log files, number is 3.
-                var number = dict.Count < 10 ? dict.Count : 10;
+                // Caps the count at 10; with 3 log files, maxFiles is 3.
+                var maxFiles = lastWriteTimes.Count < 10 ? lastWriteTimes.Count : 10;
                 int count = 0;
 
-                foreach (var file in dictOrdered)
+                foreach (var file in newestFirst)
                 {
-                    if (count >= number)
+                    if (count >= maxFiles)
                     {
                         break;
                     }

@@ -656,8 +656,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
         /// <returns>das aktualisierte Daten Objekt</returns>
         public virtual NcDoCUFD Update(NcDoCUFD pDo)
         {
-            String mWhereBedingung = " WHERE ";
-            IDictionary<String, Object> mParameter = new Dictionary<String, Object>();
+            String lWhereBedingung = " WHERE ";
+            IDictionary<String, Object> lParameter = new Dictionary<String, Object>();
 
             NcDoCUFD oldValues = null;
 
@@ -675,23 +675,23 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
 
             //Feld Pk: TableID
 
-            mWhereBedingung = string.Format("{0} \"TableID\"=@PkTableID AND ", mWhereBedingung);
+            lWhereBedingung = string.Format("{0} \"TableID\"=@PkTableID AND ", lWhereBedingung);
 
             // The key comes from the original values so an update that changes TableID or FieldID
             // still finds the old row.
-            mParameter.Add("@PkTableID", oldValues.TableID);
+            lParameter.Add("@PkTableID", oldValues.TableID);
 
             //Feld Pk: FieldID
 
-            mWhereBedingung = string.Format("{0} \"FieldID\"=@PkFieldID AND ", mWhereBedingung);
+            lWhereBedingung = string.Format("{0} \"FieldID\"=@PkFieldID AND ", lWhereBedingung);
 
-            mParameter.Add("@PkFieldID", oldValues.FieldID);
+            lParameter.Add("@PkFieldID", oldValues.FieldID);
 
             // Removes the last "AND ", leaving " WHERE  "TableID"=@PkTableID AND  "FieldID"=@PkFieldID
             // ".
-            mWhereBedingung = mWhereBedingung.Substring(0, mWhereBedingung.LastIndexOf("AND "));
+            lWhereBedingung = lWhereBedingung.Substring(0, lWhereBedingung.LastIndexOf("AND "));
 
-            return Update(pDo, mWhereBedingung, mParameter);
+            return Update(pDo, lWhereBedingung, lParameter);
         }
 
 

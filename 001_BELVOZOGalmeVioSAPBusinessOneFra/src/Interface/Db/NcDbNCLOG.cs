@@ -22,23 +22,23 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
         {
             // The format pads to nine digits, for example 41 becomes "000000042"; the ".##" part
             // has no effect on integers.
-            String mPatternCode = "000000000.##";
+            String lPatternCode = "000000000.##";
 
             SQLInterface.SQLAnweisung = "select MAX(\"Code\") AS \"Code\" from \"@NCLOG\"";
 
-            DataTable mDataTable = SQLInterface.SQLAbfrageAusfuehren();
+            DataTable lDataTable = SQLInterface.SQLAbfrageAusfuehren();
 
-            int mMaxCode = 0;
-            if ((mDataTable.Rows.Count > 0))
+            int lMaxCode = 0;
+            if ((lDataTable.Rows.Count > 0))
             {
                 // A text that does not parse, such as a null maximum on an empty table, leaves 0,
                 // so the first code is "000000001".
-                Int32.TryParse(mDataTable.Rows[0][0].ToString(), out mMaxCode);
+                Int32.TryParse(lDataTable.Rows[0][0].ToString(), out lMaxCode);
             }
             // Taking MAX plus one without a lock can give two concurrent writers the same code.
-            mMaxCode++;
+            lMaxCode++;
 
-            return mMaxCode.ToString(mPatternCode);
+            return lMaxCode.ToString(lPatternCode);
         }
 
         /// <summary>
@@ -56,33 +56,33 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
             // bei jungfräulichen Firmen gab es (bis mind. Patch 07) keine Tabelle NCLOG / @NCLOG - darum erst mal diese NPE abfangen
             if (logTable != null && logTable.Columns.Contains("U_Message"))
             {
-                Company mCompany = null;
+                Company lCompany = null;
                 try
                 {
                     // The company object is needed for the user name; the finally block always
                     // calls CompanyFreigebeDatumSetzen, even when insert fails.
-                    mCompany = NcEnvironment.CompanyErstellen();
+                    lCompany = NcEnvironment.CompanyErstellen();
 
                     //Einfügen des ausgewählten Datensatzes in die Datenbank mit dem Data Access Layer
-                    NcDoNCLOG mDoNcLog = new NcDoNCLOG();
+                    NcDoNCLOG lDoNcLog = new NcDoNCLOG();
 
-                    mDoNcLog.Code = GetNewCode();
-                    mDoNcLog.Name = mDoNcLog.Code;
-                    mDoNcLog.UDate = System.DateTime.Now;
+                    lDoNcLog.Code = GetNewCode();
+                    lDoNcLog.Name = lDoNcLog.Code;
+                    lDoNcLog.UDate = System.DateTime.Now;
                     // The time is stored as an HHmm integer, for example 14:05 becomes 1405;
                     // seconds are dropped.
-                    mDoNcLog.UTime = Convert.ToInt32(System.DateTime.Now.ToString("HHmm", CultureInfo.InvariantCulture));
-                    mDoNcLog.UMessage = pMessage;
-                    mDoNcLog.UUserName = mCompany.UserName;
+                    lDoNcLog.UTime = Convert.ToInt32(System.DateTime.Now.ToString("HHmm", CultureInfo.InvariantCulture));
+                    lDoNcLog.UMessage = pMessage;
+                    lDoNcLog.UUserName = lCompany.UserName;
 
                     if (pEx != null)
                     {
-                        mDoNcLog.UStackTrace = pEx.ToString();
+                        lDoNcLog.UStackTrace = pEx.ToString();
                     }
 
-                    mDoNcLog.ULogLevel = pLogLevel.ToString();
+                    lDoNcLog.ULogLevel = pLogLevel.ToString();
 
-                    Insert(mDoNcLog);
+                    Insert(lDoNcLog);
                 }
                 finally
                 {

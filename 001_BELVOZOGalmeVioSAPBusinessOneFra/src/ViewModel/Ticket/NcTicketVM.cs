@@ -108,7 +108,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.ViewModel.Ticket
       get => this.mTicketContext.Betreff;
       set
       {
-        this.SetProperty<NcTicketContext, string>(this.mTicketContext, (Expression<Func<NcTicketContext, string>>) (x => x.Betreff), value, true, "Betreff");
+        this.SetProperty<NcTicketContext, string>(this.mTicketContext, x => x.Betreff, value, true, "Betreff");
         (this.SendCmd as NcCommand).OnCanExecuteChanged();
       }
     }
@@ -117,7 +117,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.ViewModel.Ticket
       get => this.mTicketContext.Nachricht;
       set
       {
-        this.SetProperty<NcTicketContext, string>(this.mTicketContext, (Expression<Func<NcTicketContext, string>>) (x => x.Nachricht), value, true, "Nachricht");
+        this.SetProperty<NcTicketContext, string>(this.mTicketContext, x => x.Nachricht, value, true, "Nachricht");
         (this.SendCmd as NcCommand).OnCanExecuteChanged();
       }
     }
@@ -126,7 +126,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.ViewModel.Ticket
       get => this.mTicketContext.AnfragenderVorname;
       set
       {
-        this.SetProperty<NcTicketContext, string>(this.mTicketContext, (Expression<Func<NcTicketContext, string>>) (x => x.AnfragenderVorname), value, true, "Vorname");
+        this.SetProperty<NcTicketContext, string>(this.mTicketContext, x => x.AnfragenderVorname, value, true, "Vorname");
         (this.SendCmd as NcCommand).OnCanExecuteChanged();
       }
     }
@@ -135,7 +135,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.ViewModel.Ticket
       get => this.mTicketContext.AnfragenderNachname;
       set
       {
-        this.SetProperty<NcTicketContext, string>(this.mTicketContext, (Expression<Func<NcTicketContext, string>>) (x => x.AnfragenderNachname), value, true, "Nachname");
+        this.SetProperty<NcTicketContext, string>(this.mTicketContext, x => x.AnfragenderNachname, value, true, "Nachname");
         (this.SendCmd as NcCommand).OnCanExecuteChanged();
       }
     }
@@ -155,7 +155,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.ViewModel.Ticket
         }
         else
         {
-          this.SetProperty<NcTicketContext, string>(this.mTicketContext, (Expression<Func<NcTicketContext, string>>) (x => x.AnfragenderTelNummer), value, true, "Telefon");
+          this.SetProperty<NcTicketContext, string>(this.mTicketContext, x => x.AnfragenderTelNummer, value, true, "Telefon");
           (this.SendCmd as NcCommand).OnCanExecuteChanged();
         }
       }
@@ -165,7 +165,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.ViewModel.Ticket
       get => this.mTicketContext.AnfragenderEmail;
       set
       {
-        this.SetProperty<NcTicketContext, string>(this.mTicketContext, (Expression<Func<NcTicketContext, string>>) (x => x.AnfragenderEmail), value, true, "EMail");
+        this.SetProperty<NcTicketContext, string>(this.mTicketContext, x => x.AnfragenderEmail, value, true, "EMail");
         (this.SendCmd as NcCommand).OnCanExecuteChanged();
       }
     }
@@ -174,7 +174,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.ViewModel.Ticket
       get => this.mTicketContext.AnfragenderAnrede;
       set
       {
-        this.SetProperty<NcTicketContext, string>(this.mTicketContext, (Expression<Func<NcTicketContext, string>>) (x => x.AnfragenderAnrede), value, true, "Anrede");
+        this.SetProperty<NcTicketContext, string>(this.mTicketContext, x => x.AnfragenderAnrede, value, true, "Anrede");
         (this.SendCmd as NcCommand).OnCanExecuteChanged();
       }
     }
@@ -205,22 +205,22 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.ViewModel.Ticket
       // For "Timeout" the message becomes two blank lines, then "Meldung:", a line break and
       // "Timeout". This leaves room above it for the user's own text. Null or empty leaves
       // Nachricht unset.
-      this.Nachricht = string.Format("{0}{0}Meldung:{0}{1}", (object) Environment.NewLine, (object) pNachricht);
+      this.Nachricht = string.Format("{0}{0}Meldung:{0}{1}", Environment.NewLine, pNachricht);
     }
     /// <summary>
     /// The add command does nothing when the view passes a null parameter.
     /// </summary>
     private void SetCommands()
     {
-      this.SendCmd = (ICommand) new NcCommand(new Action<object>(this.Send), new Predicate<object>(this.SendCanExecute));
-      this.CancelCmd = (ICommand) new NcCommand((Action<object>) (parameter => this.Cancel()));
-      this.AddAttachmentCmd = (ICommand) new NcCommand((Action<object>) (parameter =>
+      this.SendCmd = new NcCommand(new Action<object>(this.Send), new Predicate<object>(this.SendCanExecute));
+      this.CancelCmd = new NcCommand(parameter => this.Cancel());
+      this.AddAttachmentCmd = new NcCommand(parameter =>
       {
         if (parameter == null)
           return;
         this.AddAttachment();
-      }), new Predicate<object>(this.AddAttachmentCanExcute));
-      this.RemoveAttachmentCmd = (ICommand) new NcCommand(new Action<object>(this.RemoveAnhang), new Predicate<object>(this.RemoveAnhangCanExcute));
+      }, new Predicate<object>(this.AddAttachmentCanExcute));
+      this.RemoveAttachmentCmd = new NcCommand(new Action<object>(this.RemoveAnhang), new Predicate<object>(this.RemoveAnhangCanExcute));
     }
     private bool AddAttachmentCanExcute(object pParameter) => true;
     /// <summary>
@@ -241,7 +241,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.ViewModel.Ticket
           fileFullNames.Add(fileFromBrowser);
         }
         else
-          fileFullNames.AddRange((IEnumerable<string>) NcFileHelper.GetFilesFromDialog());
+          fileFullNames.AddRange(NcFileHelper.GetFilesFromDialog());
       }
       catch (Exception ex)
       {
@@ -254,7 +254,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.ViewModel.Ticket
       }
       catch (Exception ex)
       {
-        NcEnvironment.MessageBox(string.Format("Fehler beim Hinzufügen des Anhanges: {0}", (object) ex.Message), NeMessageBoxType.Standard);
+        NcEnvironment.MessageBox(string.Format("Fehler beim Hinzufügen des Anhanges: {0}", ex.Message), NeMessageBoxType.Standard);
       }
       // Reached after a failed add as well, so the view is put into edit mode either way.
       this.ViewState.ChangeViewState(NeViewState.Edit);
@@ -272,7 +272,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.ViewModel.Ticket
         string tmpFileName = Path.GetFileName(file);
         // Duplicates are matched by file name only. A same-named file from another folder is
         // reported in the status bar and skipped.
-        if (this.TicketAttachments.FirstOrDefault<NcTicketAttachment>((Func<NcTicketAttachment, bool>) (f => f.Name == tmpFileName)) != null)
+        if (this.TicketAttachments.FirstOrDefault<NcTicketAttachment>(f => f.Name == tmpFileName) != null)
           NcEnvironment.SboApp.SetStatusBarMessage("[-9000] Anhang bereits vorhanden.");
         else
         {
@@ -296,7 +296,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.ViewModel.Ticket
       list.Remove(this.SelectedAttachment);
       this.AnhaengeSortieren(list);
       // Clearing the selection also refreshes the remove command through the setter.
-      this.SelectedAttachment = (NcTicketAttachment) null;
+      this.SelectedAttachment = null;
       this.ViewState.ChangeViewState(NeViewState.Edit);
     }
     private bool RemoveAnhangCanExcute(object pParameter) => true;
@@ -344,16 +344,16 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.ViewModel.Ticket
         // System details are appended to the context text itself, using "\n" separators, after
         // whatever the constructor and the user wrote.
         this.mTicketContext.Nachricht = this.mTicketContext.Nachricht + "\n\n----- Systeminformationen -----\n";
-        this.mTicketContext.Nachricht = this.mTicketContext.Nachricht + string.Format("ComSuite Version: {0}", (object) this.ComSuiteVersion);
+        this.mTicketContext.Nachricht = this.mTicketContext.Nachricht + string.Format("ComSuite Version: {0}", this.ComSuiteVersion);
         this.mTicketContext.Nachricht = this.mTicketContext.Nachricht + "\n";
-        this.mTicketContext.Nachricht = this.mTicketContext.Nachricht + string.Format("ComSuite Datenbankversion: {0}", (object) this.CurrentDbVersion);
+        this.mTicketContext.Nachricht = this.mTicketContext.Nachricht + string.Format("ComSuite Datenbankversion: {0}", this.CurrentDbVersion);
         this.mTicketContext.Nachricht = this.mTicketContext.Nachricht + "\n";
-        this.mTicketContext.Nachricht = this.mTicketContext.Nachricht + string.Format("SAP Version: {0}", (object) NcEnvironment.SAPVersion);
+        this.mTicketContext.Nachricht = this.mTicketContext.Nachricht + string.Format("SAP Version: {0}", NcEnvironment.SAPVersion);
         this.mTicketContext.Nachricht = this.mTicketContext.Nachricht + "\n";
-        this.mTicketContext.Nachricht = this.mTicketContext.Nachricht + string.Format("Betriebssystem: {0}", (object) this.OsVersion);
+        this.mTicketContext.Nachricht = this.mTicketContext.Nachricht + string.Format("Betriebssystem: {0}", this.OsVersion);
         // The attachments are passed as a new list taken at send time.
         ticketCreateResult = new NcTicketModel().TicketErstellen(this.mTicketContext, this.mLicenseKey, this.TicketAttachments.ToList<NcTicketAttachment>());
-        NcEnvironment.MessageBox(string.Format("Ihr Anliegen wird unter der TicketID: {0} in unserem System bearbeitet.", (object) ticketCreateResult), NeMessageBoxType.Standard);
+        NcEnvironment.MessageBox(string.Format("Ihr Anliegen wird unter der TicketID: {0} in unserem System bearbeitet.", ticketCreateResult), NeMessageBoxType.Standard);
         this.CloseView();
       }
       catch (Exception ex)
@@ -367,8 +367,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.ViewModel.Ticket
     private void AnhaengeSortieren(List<NcTicketAttachment> pAttachments)
     {
       this.Updating = true;
-      pAttachments = pAttachments.OrderBy<NcTicketAttachment, string>((Func<NcTicketAttachment, string>) (t => t.Name)).ToList<NcTicketAttachment>();
-      this.TicketAttachments.ReplaceRange((IEnumerable<NcTicketAttachment>) pAttachments);
+      pAttachments = pAttachments.OrderBy<NcTicketAttachment, string>(t => t.Name).ToList<NcTicketAttachment>();
+      this.TicketAttachments.ReplaceRange(pAttachments);
       this.Updating = false;
     }
   }

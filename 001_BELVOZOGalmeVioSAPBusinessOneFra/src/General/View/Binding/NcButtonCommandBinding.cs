@@ -61,7 +61,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
         private void SetCanExecute()
         {
             SAPbouiCOM.Button vControl = (SAPbouiCOM.Button)this.Control;
-            (this.Control as SAPbouiCOM.Button).Item.Enabled = this.Command.CanExecute(vControl.Item.Description);
+            vControl.Item.Enabled = this.Command.CanExecute(vControl.Item.Description);
         }
 
         private void RegisterCommand()

@@ -9,7 +9,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
     public class NcCheckBoxValueBinding : NcValueBinding
     {
         public NcCheckBoxValueBinding(NcUserFormBase pForm, SAPbouiCOM.CheckBox pControl, ViewModel.NcBaseVM pVM, string pVMPropertyName)
-            : base(pForm, pControl, ((SAPbouiCOM.CheckBox)(pControl)).DataBind, pVM, pVMPropertyName)
+            : base(pForm, pControl, pControl.DataBind, pVM, pVMPropertyName)
         {
         }
 

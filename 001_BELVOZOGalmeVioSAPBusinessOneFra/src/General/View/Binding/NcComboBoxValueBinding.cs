@@ -68,9 +68,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
                 base.SetVMPropertyValue(key);
                 return;
             }
-            object getValue = validValueBinding.ValidValuesMapping[key];
-            getValue = this.ConvertComboBoxToVMValue(getValue);
-            base.SetVMPropertyValue(getValue);
+            object tmpValue = validValueBinding.ValidValuesMapping[key];
+            tmpValue = this.ConvertComboBoxToVMValue(tmpValue);
+            base.SetVMPropertyValue(tmpValue);
         }
 
         protected void SetValue()

@@ -8,14 +8,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
         public NcFormCloseEventBinding(NcUserFormBase pForm, ViewModel.NcBaseVM pVM)
             : base(pForm, pVM)
         {
-            pVM.CloseViewEvent+= ((NcUserFormBase)pForm).CloseView;
+            pVM.CloseViewEvent+= pForm.CloseView;
         }
 
         public override void ReleaseBinding()
         {
             base.ReleaseBinding();
             // Detaches the handler so a released view model no longer holds or closes this form.
-            this.VM.CloseViewEvent -= ((NcUserFormBase)Form).CloseView;
+            this.VM.CloseViewEvent -= Form.CloseView;
         }
     }
 }

@@ -177,9 +177,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
                 return null;
             }
             // Binding zum Control
-            var tmpGridValueBinding = (NcGridValuesBinding)tmpForm.BindingItems.FirstOrDefault(b => b is NcGridValuesBinding
-                                                                                                 && (b as NcGridValuesBinding).Control == Control);
-            return tmpGridValueBinding;
+            return (NcGridValuesBinding)tmpForm.BindingItems.FirstOrDefault(b => b is NcGridValuesBinding
+                                                                              && (b as NcGridValuesBinding).Control == Control);
         }
 
         protected override void VMPropertyChanged()

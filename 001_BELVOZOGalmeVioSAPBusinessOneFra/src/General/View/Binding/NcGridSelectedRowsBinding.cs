@@ -20,7 +20,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
         /// <summary>
         ///   zuletzt empfangenes Event-Argument
         /// </summary>
-        private SBOItemEventArg tmpVal;
+        private SBOItemEventArg mLastItemEventArg;
 
         public NcGridSelectedRowsBinding(NcUserFormBase pForm, SAPbouiCOM.Grid pControl, ViewModel.NcBaseVM pVM, string pVMPropertyName)
             : base(pForm, pControl, pControl.Item, pVM, pVMPropertyName)
@@ -54,7 +54,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
             try
             {
                 // evtl zum Freigeben der Variablen bei ReleaseBinding
-                tmpVal = pVal;
+                mLastItemEventArg = pVal;
                 // pVal is stored first because SetVMPropertyValues reads its modifier keys.
                 SetVMPropertyValues(pVal.Row);
             }
@@ -74,7 +74,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
             try
             {
                 // evtl zum Freigeben der Variablen bei ReleaseBinding
-                tmpVal = pVal;
+                mLastItemEventArg = pVal;
                 SetVMPropertyValues(pVal.Row);
             }
             catch (Exception ex)
@@ -139,9 +139,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
         {
             SAPbouiCOM.Grid tmpControl = (SAPbouiCOM.Grid)Control;
             // Without Ctrl or Shift a click starts a new selection; with a modifier the clicked
-            // row is added to the ones already selected. tmpVal must be set before this method is
-            // called.
-            if (tmpVal.Modifiers == BoModifiersEnum.mt_None)
+            // row is added to the ones already selected. mLastItemEventArg must be set before this
+            // method is called.
+            if (mLastItemEventArg.Modifiers == BoModifiersEnum.mt_None)
             {
                 tmpControl.Rows.SelectedRows.Clear();
             }

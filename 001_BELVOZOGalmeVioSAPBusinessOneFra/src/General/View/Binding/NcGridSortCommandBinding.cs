@@ -74,7 +74,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
         private void SetCanExecute()
         {
             SAPbouiCOM.Grid vControl = (SAPbouiCOM.Grid)this.Control;
-            (this.Control as SAPbouiCOM.Grid).Item.Enabled = this.Command.CanExecute(vControl.Item.Description);
+            vControl.Item.Enabled = this.Command.CanExecute(vControl.Item.Description);
         }
         
         private void RegisterCommand()

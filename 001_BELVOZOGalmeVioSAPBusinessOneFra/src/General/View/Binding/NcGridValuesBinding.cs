@@ -223,7 +223,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
         internal NcBaseVM GetVMByRowIndex(int pRowIndex)
         {
             // ElementAt throws when the index is out of range instead of returning null.
-            return (NcBaseVM)ObservableCollection.Cast<NcBaseVM>().ElementAt(pRowIndex);
+            return ObservableCollection.Cast<NcBaseVM>().ElementAt(pRowIndex);
         }
     }
 }

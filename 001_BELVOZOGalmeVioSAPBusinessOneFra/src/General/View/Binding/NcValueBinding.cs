@@ -17,7 +17,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
         /// <summary>
         /// Boxed object used only as the lock target, one per binding instance.
         /// </summary>
-        object mDataSourceCreationAlias = 1;
+        object mDataSourceCreationLock = 1;
 
         public NcValueBinding(NcUserFormBase pForm, object pControl, SAPbouiCOM.DataBind pDataBind, NcBaseVM pVM, string pVMPropertyName) 
                              : base(pForm, pControl, null, pVM, pVMPropertyName) 
@@ -60,7 +60,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding
             // Wird außerhalb des Threads deklariert(!), da direkt danach mit async gearbeitet wird und evtl.
             // in mehreren Threads mit der tmpMD5HashPropertyName-Variable zugegriffen wird
             string tmpMD5HashPropertyName = string.Empty;
-            lock (mDataSourceCreationAlias)
+            lock (mDataSourceCreationLock)
             {
                 // UniqueID des UserDataSources ermitteln
                 // --> Viele Userdatasources sind zu Anfang nicht notwendig und es können nie mehr als 32767 im System vorhanden sein.

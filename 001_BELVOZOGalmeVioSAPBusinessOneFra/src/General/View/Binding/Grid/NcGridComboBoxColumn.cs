@@ -70,16 +70,16 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding.Grid
         {
             // Löschen und Wiederhinzufügen, damit die Values aktuell bleiben
             // Objektvariablen an dieser Stelle, damit bei InitialSetData die Werte korrekt ermittelt werden.
-            SAPbouiCOM.ComboBoxColumn tmpColumnType = (SAPbouiCOM.ComboBoxColumn)Grid.Columns.Item(ColumnName);
-            while (tmpColumnType.ValidValues.Count > 0)
+            SAPbouiCOM.ComboBoxColumn tmpComboBoxColumn = (SAPbouiCOM.ComboBoxColumn)Grid.Columns.Item(ColumnName);
+            while (tmpComboBoxColumn.ValidValues.Count > 0)
             {
                 // Always removes index 0 until the list is empty, because the remaining entries
                 // shift down after each removal.
-                tmpColumnType.ValidValues.Remove(0, SAPbouiCOM.BoSearchKey.psk_Index);
+                tmpComboBoxColumn.ValidValues.Remove(0, SAPbouiCOM.BoSearchKey.psk_Index);
             }
-            foreach (KeyValuePair<string, object> tmpChangeCFLValidValue in mValidValues)
+            foreach (KeyValuePair<string, object> tmpValidValue in mValidValues)
             {
-                tmpColumnType.ValidValues.Add(tmpChangeCFLValidValue.Key, tmpChangeCFLValidValue.Key);
+                tmpComboBoxColumn.ValidValues.Add(tmpValidValue.Key, tmpValidValue.Key);
             }
         }
 
@@ -112,7 +112,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.View.Binding.Grid
                 return string.Empty;
             }
             // ValidValue-Text ermitteln, an der Index liegt
-            return (string)mValidValues.FirstOrDefault(v => Equals(v.Value, pValue)).Key;
+            return mValidValues.FirstOrDefault(v => Equals(v.Value, pValue)).Key;
         }
     }
 }
