@@ -26,10 +26,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         public IList<NcDoColumnReader> GetColumnNames(string pTableName, string pColumnNameLike = "")
         {
             IList<NcDoColumnReader> mReturn;
-            string mStatement;
             // TOP 1 keeps the query cheap; only the column schema is used, and the columns come
             // back even when the table has no rows.
-            mSqlAnbieter.SQLAnweisung = mStatement = String.Format("SELECT TOP 1 * FROM {0}", pTableName);
+            mSqlAnbieter.SQLAnweisung = String.Format("SELECT TOP 1 * FROM {0}", pTableName);
             
             mReturn = new List<NcDoColumnReader>();
 

@@ -390,18 +390,18 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             String mWhere = " WHERE ";
 			IDictionary<String, object> mOrigParams = new Dictionary<string, object>();
 			
-			NcDoNCCATEGORYTRAN pOrigValues = null;
+			NcDoNCCATEGORYTRAN mOrigValues = null;
 			if(pDo.OriginalValues == null)
 			{
-				pOrigValues = pDo;
+				mOrigValues = pDo;
 			}
 			else
 			{
-				pOrigValues = (NcDoNCCATEGORYTRAN)pDo.OriginalValues;
+				mOrigValues = (NcDoNCCATEGORYTRAN)pDo.OriginalValues;
 			}
 			
 			mWhere = String.Format("{0} \"Code\"=@WhereCode AND ", mWhere);
-			mOrigParams.Add("@WhereCode", pOrigValues.Code);
+			mOrigParams.Add("@WhereCode", mOrigValues.Code);
 
 			// Removes the trailing "AND ", leaving " WHERE  \"Code\"=@WhereCode ".
 			mWhere = mWhere.Substring(0, mWhere.LastIndexOf("AND "));

@@ -20,11 +20,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             DeleteSetting(pKey);
             System.Threading.Thread.Sleep(100);
             SQLInterface.SQLAnweisung = string.Format("SELECT TOP 1 * FROM \"@NCCOMMONSETTINGS\"");
-            System.Data.DataTable mPropertiesType = SQLInterface.SQLAbfrageAusfuehren();
+            System.Data.DataTable mTable = SQLInterface.SQLAbfrageAusfuehren();
 
             // If the table has a U_Value column, the value goes there. Otherwise the value is
             // stored in Name.
-            if (mPropertiesType != null && mPropertiesType.Columns.Contains("U_Value"))
+            if (mTable != null && mTable.Columns.Contains("U_Value"))
             {
                 NcDoNCCOMMONSETTINGS mSetting = new NcDoNCCOMMONSETTINGS();
                 mSetting.Code = pKey;

@@ -99,8 +99,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
     /// </summary>
     internal IList<NcDoNCITEM> SelectSlaves(string pItemCode)
     {
-      string tmpSqlStatment = $"SELECT {ALLE_SPALTEN} FROM {TABLE_NAME} WHERE \"U_MasterItemCode\" = @MasterItemCode";
-      SQLInterface.SQLAnweisung = tmpSqlStatment;
+      string tmpSqlStatement = $"SELECT {ALLE_SPALTEN} FROM {TABLE_NAME} WHERE \"U_MasterItemCode\" = @MasterItemCode";
+      SQLInterface.SQLAnweisung = tmpSqlStatement;
       SQLInterface.ParameterHinzufuegen("@MasterItemCode", pItemCode);
       var tmpErgebnis = SQLInterface.SQLAbfrageAusfuehren();
       return FillDOs(tmpErgebnis, true, false, null);

@@ -276,19 +276,19 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
             string lWhereBedingung = " WHERE ";
             IDictionary<string, object> lParameter = new Dictionary<string, object>();
-            NcDoNCITEMBPGRPLIST lDo = null;
+            NcDoNCITEMBPGRPLIST lDOOriginal = null;
             // The row is located by the original Code when one exists, so changing Code updates
             // the old row rather than missing it.
             if (pDo.OriginalValues == null)
             {
-                lDo = pDo;
+                lDOOriginal = pDo;
             }
             else
             {
-                lDo = (NcDoNCITEMBPGRPLIST)pDo.OriginalValues;
+                lDOOriginal = (NcDoNCITEMBPGRPLIST)pDo.OriginalValues;
             }
             lWhereBedingung = string.Format("{0} \"Code\"=@Code AND ", lWhereBedingung);
-            lParameter.Add("@Code", lDo.Code);
+            lParameter.Add("@Code", lDOOriginal.Code);
             // Cuts the trailing "AND " left by the clause builder, leaving only the Code
             // condition.
             lWhereBedingung = lWhereBedingung.Substring(0, lWhereBedingung.LastIndexOf("AND "));

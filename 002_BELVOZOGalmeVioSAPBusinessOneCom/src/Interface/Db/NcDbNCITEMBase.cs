@@ -102,7 +102,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		
 		public virtual IList<BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEM> Select(string pSQLStatement, Dictionary<string, object> pParameter, IList<string> pCustomFields)
 		{
-			IList<BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEM> ncsel = new List<BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEM>();
+			IList<BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEM> result = new List<BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEM>();
 			// Statement and parameters are set on the shared SQL object, so this must not
 			// interleave with another call that uses the same instance.
 			this.mSQLInterface.SQLAnweisung = pSQLStatement;
@@ -117,11 +117,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			// A null table from the provider gives an empty list, never null.
 			if (table == null)
 			{
-				return ncsel;
+				return result;
 			}
 			// Mapping...
-			IList<BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEM> result = FillDOs(table, true, false, pCustomFields);
-			return result;
+			return FillDOs(table, true, false, pCustomFields);
 		}
 		
 		/// <summary>

@@ -65,9 +65,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         /// An empty Code marks a new row. It gets a generated code that also serves as Name, then
         /// is inserted; all other rows go through Update.
         /// </summary>
-        internal void SaveBatch(List<NcDoNCITEMCROSS> tmpCrossListe)
+        internal void SaveBatch(List<NcDoNCITEMCROSS> pCrossListe)
         {
-            foreach (var tmpItem in tmpCrossListe)
+            foreach (var tmpItem in pCrossListe)
             {
                 if (string.IsNullOrEmpty(tmpItem.Code))
                 {

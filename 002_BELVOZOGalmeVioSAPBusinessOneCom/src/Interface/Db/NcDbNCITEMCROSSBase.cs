@@ -290,37 +290,37 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             }
 
             // Without OriginalValues every non-null field counts as changed and is written.
-            BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS pDoOrig = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS)pDo.OriginalValues ?? new BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS(); // Originalwert aus der Datenbank
+            BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS tempDoOrig = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS)pDo.OriginalValues ?? new BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS(); // Originalwert aus der Datenbank
 
             string sql = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME);
 
             // Only fields that are non-null and differ from the original are written. A field
             // changed to null is never cleared by this method.
-            if (pDo.Code != null && !pDo.Code.Equals(pDoOrig.Code))
+            if (pDo.Code != null && !pDo.Code.Equals(tempDoOrig.Code))
             {
                 sql = string.Format("{0} \"Code\"=@Code, ", sql, pDo.Code);
                 mSQLInterface.ParameterHinzufuegen("@Code", pDo.Code);
             }
 
-            if (pDo.Name != null && !pDo.Name.Equals(pDoOrig.Name))
+            if (pDo.Name != null && !pDo.Name.Equals(tempDoOrig.Name))
             {
                 sql = string.Format("{0} \"Name\"=@Name, ", sql, pDo.Name);
                 mSQLInterface.ParameterHinzufuegen("@Name", pDo.Name);
             }
 
-            if (pDo.UItemPlatformCode != null && !pDo.UItemPlatformCode.Equals(pDoOrig.UItemPlatformCode))
+            if (pDo.UItemPlatformCode != null && !pDo.UItemPlatformCode.Equals(tempDoOrig.UItemPlatformCode))
             {
                 sql = string.Format("{0} \"U_ItemPlatformCode\"=@UItemPlatformCode, ", sql, pDo.UItemPlatformCode);
                 mSQLInterface.ParameterHinzufuegen("@UItemPlatformCode", pDo.UItemPlatformCode);
             }
 
-            if (pDo.UCrossItemCode != null && !pDo.UCrossItemCode.Equals(pDoOrig.UCrossItemCode))
+            if (pDo.UCrossItemCode != null && !pDo.UCrossItemCode.Equals(tempDoOrig.UCrossItemCode))
             {
                 sql = string.Format("{0} \"U_CrossItemCode\"=@UCrossItemCode, ", sql, pDo.UCrossItemCode);
                 mSQLInterface.ParameterHinzufuegen("@UCrossItemCode", pDo.UCrossItemCode);
             }
 
-            if (pDo.UCrossType != null && !pDo.UCrossType.Equals(pDoOrig.UCrossType))
+            if (pDo.UCrossType != null && !pDo.UCrossType.Equals(tempDoOrig.UCrossType))
             {
                 sql = string.Format("{0} \"U_CrossType\"=@UCrossType, ", sql, pDo.UCrossType);
                 mSQLInterface.ParameterHinzufuegen("@UCrossType", pDo.UCrossType);
@@ -370,22 +370,22 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
             string where = " WHERE ";
             Dictionary<string, object> param = new Dictionary<string, object>();
-            BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS tempDo = null;
+            BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS tempDoOrig = null;
             // The key is taken from the original values when they exist, so a record whose Code
             // was changed is still found by its stored Code.
             if (pDo.OriginalValues == null)
             {
-                tempDo = pDo;
+                tempDoOrig = pDo;
             }
             else
             {
-                tempDo = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS)pDo.OriginalValues;
+                tempDoOrig = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS)pDo.OriginalValues;
             }
 
             where = string.Format("{0} \"Code\"=@WhereCode AND ", where);
             // The original Code is registered as "@WhereCode", apart from the SET clause's "@Code"
             // that carries a changed Code.
-            param.Add("@WhereCode", tempDo.Code);
+            param.Add("@WhereCode", tempDoOrig.Code);
             where = where.Substring(0, where.LastIndexOf("AND "));
             return this.Update(pDo, where, param);
         }

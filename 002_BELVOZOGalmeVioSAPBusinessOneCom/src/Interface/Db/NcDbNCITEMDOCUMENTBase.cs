@@ -147,11 +147,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				// Custom fields are appended as raw column text after the standard columns, e.g.
 				// "U_X" gives ", NCITEMDOCUMENT.U_X"; the table comes from TABLE_NAME, as in the
 				// standard select.
-				String LSELECT = String.Format("SELECT {0} ", ALLE_SPALTEN);
+				String LSelect = String.Format("SELECT {0} ", ALLE_SPALTEN);
 				foreach (var LCustomField in pCustomFields)
-					LSELECT = String.Format("{0}, NCITEMDOCUMENT.{1} ", LSELECT, LCustomField); 
-				LSELECT = String.Format("{0} FROM {1}", LSELECT, TABLE_NAME);
-				return Select(LSELECT, null, pCustomFields);
+					LSelect = String.Format("{0}, NCITEMDOCUMENT.{1} ", LSelect, LCustomField); 
+				LSelect = String.Format("{0} FROM {1}", LSelect, TABLE_NAME);
+				return Select(LSelect, null, pCustomFields);
 			}
 			return Select(STANDARD_SELECT_STATEMENT, null, null);
 		}
@@ -175,54 +175,54 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				return pDo;
 			// Only fields that differ from OriginalValues are written; a null new value is never
 			// written, so a column cannot be cleared to NULL here.
-			NcDoNCITEMDOCUMENT LDataObject = (NcDoNCITEMDOCUMENT) pDo.OriginalValues ?? new NcDoNCITEMDOCUMENT();
-			String LUPDATE_STATEMENT = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME); 
-			if (pDo.Code != null && !pDo.Code.Equals(LDataObject.Code))
+			NcDoNCITEMDOCUMENT LOriginalValues = (NcDoNCITEMDOCUMENT) pDo.OriginalValues ?? new NcDoNCITEMDOCUMENT();
+			String LUpdateStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME); 
+			if (pDo.Code != null && !pDo.Code.Equals(LOriginalValues.Code))
 			{
-				LUPDATE_STATEMENT = String.Format("{0} \"Code\"=@SetCode, ", LUPDATE_STATEMENT); 
+				LUpdateStatement = String.Format("{0} \"Code\"=@SetCode, ", LUpdateStatement); 
 				mSQLInterface.ParameterHinzufuegen("@SetCode", pDo.Code);
 			}			
-			if (pDo.Name != null && !pDo.Name.Equals(LDataObject.Name))
+			if (pDo.Name != null && !pDo.Name.Equals(LOriginalValues.Name))
 			{
-				LUPDATE_STATEMENT = String.Format("{0} \"Name\"=@Name, ", LUPDATE_STATEMENT); 
+				LUpdateStatement = String.Format("{0} \"Name\"=@Name, ", LUpdateStatement); 
 				mSQLInterface.ParameterHinzufuegen("@Name", pDo.Name);
 			}			
-			if (pDo.UItemPlatformCode != null && !pDo.UItemPlatformCode.Equals(LDataObject.UItemPlatformCode))
+			if (pDo.UItemPlatformCode != null && !pDo.UItemPlatformCode.Equals(LOriginalValues.UItemPlatformCode))
 			{
-				LUPDATE_STATEMENT = String.Format("{0} \"U_ItemPlatformCode\"=@UItemPlatformCode, ", LUPDATE_STATEMENT); 
+				LUpdateStatement = String.Format("{0} \"U_ItemPlatformCode\"=@UItemPlatformCode, ", LUpdateStatement); 
 				mSQLInterface.ParameterHinzufuegen("@UItemPlatformCode", pDo.UItemPlatformCode);
 			}			
-			if (pDo.UFileName != null && !pDo.UFileName.Equals(LDataObject.UFileName))
+			if (pDo.UFileName != null && !pDo.UFileName.Equals(LOriginalValues.UFileName))
 			{
-				LUPDATE_STATEMENT = String.Format("{0} \"U_FileName\"=@UFileName, ", LUPDATE_STATEMENT); 
+				LUpdateStatement = String.Format("{0} \"U_FileName\"=@UFileName, ", LUpdateStatement); 
 				mSQLInterface.ParameterHinzufuegen("@UFileName", pDo.UFileName);
 			}			
-			if (pDo.USysLangCode != null && !pDo.USysLangCode.Equals(LDataObject.USysLangCode))
+			if (pDo.USysLangCode != null && !pDo.USysLangCode.Equals(LOriginalValues.USysLangCode))
 			{
-				LUPDATE_STATEMENT = String.Format("{0} \"U_SysLangCode\"=@USysLangCode, ", LUPDATE_STATEMENT); 
+				LUpdateStatement = String.Format("{0} \"U_SysLangCode\"=@USysLangCode, ", LUpdateStatement); 
 				mSQLInterface.ParameterHinzufuegen("@USysLangCode", pDo.USysLangCode);
 			}			
-			if (pDo.UDescription != null && !pDo.UDescription.Equals(LDataObject.UDescription))
+			if (pDo.UDescription != null && !pDo.UDescription.Equals(LOriginalValues.UDescription))
 			{
-				LUPDATE_STATEMENT = String.Format("{0} \"U_Description\"=@UDescription, ", LUPDATE_STATEMENT); 
+				LUpdateStatement = String.Format("{0} \"U_Description\"=@UDescription, ", LUpdateStatement); 
 				mSQLInterface.ParameterHinzufuegen("@UDescription", pDo.UDescription);
 			}			
 			if (pDo.CustomFields != null)
 				foreach (var LCustomField in pDo.CustomFields)
 				{
-					LUPDATE_STATEMENT = String.Format("{0} {1}=@{1}, ", LUPDATE_STATEMENT, LCustomField.Key);
+					LUpdateStatement = String.Format("{0} {1}=@{1}, ", LUpdateStatement, LCustomField.Key);
 					mSQLInterface.ParameterHinzufuegen("@" + LCustomField.Key, LCustomField.Value);
 				}
 				
 			// No ", " in the statement means no column changed, so nothing is run and Modified
 			// stays set.
-			if (LUPDATE_STATEMENT.LastIndexOf(", ") <= 0)
+			if (LUpdateStatement.LastIndexOf(", ") <= 0)
 				return pDo;
 			// Cuts the trailing ", " left by the last SET part before the WHERE clause is
 			// appended.
-			LUPDATE_STATEMENT = LUPDATE_STATEMENT.Substring(0, LUPDATE_STATEMENT.LastIndexOf(", "));
-			LUPDATE_STATEMENT = String.Format("{0} {1}", LUPDATE_STATEMENT, pWhereBedingung);
-			mSQLInterface.SQLAnweisung = LUPDATE_STATEMENT;
+			LUpdateStatement = LUpdateStatement.Substring(0, LUpdateStatement.LastIndexOf(", "));
+			LUpdateStatement = String.Format("{0} {1}", LUpdateStatement, pWhereBedingung);
+			mSQLInterface.SQLAnweisung = LUpdateStatement;
 			if(pParameter != null)
 				foreach (var LParameter in pParameter)
 					mSQLInterface.ParameterHinzufuegen(LParameter.Key, LParameter.Value);

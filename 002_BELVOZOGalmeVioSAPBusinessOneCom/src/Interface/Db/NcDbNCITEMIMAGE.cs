@@ -28,27 +28,27 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             SQLInterface.ParameterHinzufuegen("@SysLangCode", Convert.ToInt32(pSysLangCode));
 
             DataTable LDataTable = SQLInterface.SQLAbfrageAusfuehren();
-            return FillDOs(LDataTable, true, false, null); ;
+            return FillDOs(LDataTable, true, false, null);
         }
 
         /// <summary>
         /// Rows with no Code are inserted under a newly generated code, used also as Name; all
         /// other rows are updated.
         /// </summary>
-        public void SaveBatch(List<Do.NcDoNCITEMIMAGE> pArtikel)
+        public void SaveBatch(List<Do.NcDoNCITEMIMAGE> pBilderListe)
         {
-            foreach (Do.NcDoNCITEMIMAGE LArtikel in pArtikel)
+            foreach (Do.NcDoNCITEMIMAGE LBild in pBilderListe)
             {
-                if (string.IsNullOrEmpty(LArtikel.Code))
+                if (string.IsNullOrEmpty(LBild.Code))
                 {
                     string newCode = NcTableCodeGenerator.NewCode("NCITEMIMAGE");
-                    LArtikel.Code = newCode;
-                    LArtikel.Name = newCode;
-                    Insert(LArtikel);
+                    LBild.Code = newCode;
+                    LBild.Name = newCode;
+                    Insert(LBild);
                 }
                 else
                 {
-                    Update(LArtikel);
+                    Update(LBild);
                 }
             }
         }

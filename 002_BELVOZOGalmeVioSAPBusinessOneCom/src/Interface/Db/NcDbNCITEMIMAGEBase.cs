@@ -174,11 +174,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             public virtual IList<NcDoNCITEMIMAGE> FillDOs(DataTable pDataTable, bool pIsFromDB, bool pModified, IList<string> pCustomFields)
 			{
                 // RückgabeArray initialisieren
-                IList<NcDoNCITEMIMAGE> pNcDoNCITEMIMAGEList = new List<NcDoNCITEMIMAGE>();
+                IList<NcDoNCITEMIMAGE> tempNcDoNCITEMIMAGEList = new List<NcDoNCITEMIMAGE>();
 				// verify DataTable not null
 				if(pDataTable == null)
 				{
-					return pNcDoNCITEMIMAGEList;
+					return tempNcDoNCITEMIMAGEList;
 				}
 
 				foreach(DataRow tempRow in pDataTable.Rows)
@@ -266,12 +266,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                     }
 
                     // weitere Einstellungen
-                    tempNcDoNCITEMIMAGE.IsFromDB = pIsFromDB; ;
+                    tempNcDoNCITEMIMAGE.IsFromDB = pIsFromDB;
 					tempNcDoNCITEMIMAGE.Modified = pModified;
-					pNcDoNCITEMIMAGEList.Add(tempNcDoNCITEMIMAGE);
+					tempNcDoNCITEMIMAGEList.Add(tempNcDoNCITEMIMAGE);
 				}
 				// return values of table in array
-				return pNcDoNCITEMIMAGEList;
+				return tempNcDoNCITEMIMAGEList;
 
 			} 
 
@@ -388,12 +388,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 // Setze benutzerdefinierten Felder
                 if (pDo.CustomFields != null)
                 {
-                    foreach (KeyValuePair<string, object> tempValues in pDo.CustomFields)
+                    foreach (KeyValuePair<string, object> tempCustomField in pDo.CustomFields)
                     {
-                        tempStrSQL = string.Format("{0} {1}=@{1}, ", tempStrSQL, tempValues.Key);
+                        tempStrSQL = string.Format("{0} {1}=@{1}, ", tempStrSQL, tempCustomField.Key);
                         // The parameter is named with "@" to match the SET text for the same
                         // field.
-                        mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", tempValues.Key), tempValues.Value);
+                        mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", tempCustomField.Key), tempCustomField.Value);
                     }
                 }
 
@@ -471,10 +471,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 // setze userdefinierte Felder
                 if (pDo.CustomFields != null)
                 {
-                    foreach (KeyValuePair<string, object> tempValues in pDo.CustomFields)
+                    foreach (KeyValuePair<string, object> tempCustomField in pDo.CustomFields)
                     {
                         mSQLInterface.SQLAnweisung = string.Format("{0}, {1}", mSQLInterface.SQLAnweisung
-                            , tempValues.Key);
+                            , tempCustomField.Key);
                     }
                 }
 
@@ -485,9 +485,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
                 if (pDo.CustomFields != null)
                 {
-                    foreach (KeyValuePair<string, object> tempValues in pDo.CustomFields)
+                    foreach (KeyValuePair<string, object> tempCustomField in pDo.CustomFields)
                     {
-                        mSQLInterface.SQLAnweisung = string.Format("{0}, @{1}", mSQLInterface.SQLAnweisung, tempValues.Key);
+                        mSQLInterface.SQLAnweisung = string.Format("{0}, @{1}", mSQLInterface.SQLAnweisung, tempCustomField.Key);
                     }
                 }
 
@@ -505,9 +505,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
                 if (pDo.CustomFields != null)
                 {
-                    foreach (KeyValuePair<string, object> tempValues in pDo.CustomFields)
+                    foreach (KeyValuePair<string, object> tempCustomField in pDo.CustomFields)
                     {
-                        mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", tempValues.Key), tempValues.Value);
+                        mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", tempCustomField.Key), tempCustomField.Value);
                     }
                 }
 

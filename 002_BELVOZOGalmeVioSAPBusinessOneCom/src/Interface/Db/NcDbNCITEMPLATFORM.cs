@@ -22,15 +22,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // order.
             DataTable lDataTable = NcDBHelper.PaginatedSQLQuery(SQLInterface, STANDARD_SELECT_STATEMENT + " ORDER BY \"Code\"", null, 500);
 
-            var lDOs = FillDOs(lDataTable, true, false, null);
-
-            return lDOs;
+            return FillDOs(lDataTable, true, false, null);
         }
 
-        public NcDoNCITEMPLATFORM GetByPlatform(String ItemCode, String pPlattformCode)
+        public NcDoNCITEMPLATFORM GetByPlatform(String pItemCode, String pPlattformCode)
         {
             SQLInterface.SQLAnweisung = string.Format("SELECT {0} FROM {1} WHERE \"U_ItemCode\" = @ItemCode and \"U_PlatformCode\" = @PlatformCode", ALLE_SPALTEN, TABLE_NAME);
-            SQLInterface.ParameterHinzufuegen("@ItemCode", ItemCode);
+            SQLInterface.ParameterHinzufuegen("@ItemCode", pItemCode);
             SQLInterface.ParameterHinzufuegen("@PlatformCode", pPlattformCode);
             DataTable lTable = SQLInterface.SQLAbfrageAusfuehren();
             IList<NcDoNCITEMPLATFORM> lArticlePlattform = FillDOs(lTable, true, false, null);
@@ -43,10 +41,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             return lArticlePlattform[0];
         }
 
-        public IList<NcDoNCITEMPLATFORM> GetByItemCode(String ItemCode)
+        public IList<NcDoNCITEMPLATFORM> GetByItemCode(String pItemCode)
         {
             SQLInterface.SQLAnweisung = string.Format("SELECT {0} FROM {1} WHERE \"U_ItemCode\" = @ItemCode ", ALLE_SPALTEN, TABLE_NAME);
-            SQLInterface.ParameterHinzufuegen("@ItemCode", ItemCode);
+            SQLInterface.ParameterHinzufuegen("@ItemCode", pItemCode);
             DataTable lTable = SQLInterface.SQLAbfrageAusfuehren();
             return FillDOs(lTable, true, false, null);
         }

@@ -313,14 +313,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             {
                 // Custom fields are appended as NCITEMPLATFORM.<name>, so the result column is
                 // named <name> without the alias prefix, which is what FillDOs reads.
-                string vSQL_SELECT_STATEMENT = string.Format(@"SELECT {0} ", ALLE_SPALTEN);
+                string vSelectStatement = string.Format(@"SELECT {0} ", ALLE_SPALTEN);
                 foreach (string qFieldName in pCustomFields)
                 {
-                    vSQL_SELECT_STATEMENT = string.Format(@"{0}, NCITEMPLATFORM.{1} ", vSQL_SELECT_STATEMENT, qFieldName);
+                    vSelectStatement = string.Format(@"{0}, NCITEMPLATFORM.{1} ", vSelectStatement, qFieldName);
                 }
                 // Uses TABLE_NAME, like the standard select.
-                vSQL_SELECT_STATEMENT = string.Format(@"{0} FROM {1}", vSQL_SELECT_STATEMENT, TABLE_NAME);
-                return Select(vSQL_SELECT_STATEMENT, null, pCustomFields); ;
+                vSelectStatement = string.Format(@"{0} FROM {1}", vSelectStatement, TABLE_NAME);
+                return Select(vSelectStatement, null, pCustomFields);
             }
             else
             {

@@ -315,21 +315,21 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             }
             // Only columns whose value differs from the original snapshot go into the SET list. A
             // null new value is never written, so this method cannot clear a column to NULL.
-            BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE pOrgValuesDo = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE)pDo.OriginalValues ?? new BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE();
+            BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE vOrgValuesDo = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE)pDo.OriginalValues ?? new BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE();
 
             string sqlCommand = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
-            if (pDo.Code != null && !pDo.Code.Equals(pOrgValuesDo.Code))
+            if (pDo.Code != null && !pDo.Code.Equals(vOrgValuesDo.Code))
             {
                 // The extra format argument is not used. The value travels only as the parameter.
                 sqlCommand = string.Format("{0} \"Code\"=@Code, ", sqlCommand, pDo.Code);
                 mSQLInterface.ParameterHinzufuegen("@Code", pDo.Code);
             }
-            if (pDo.Name != null && !pDo.Name.Equals(pOrgValuesDo.Name))
+            if (pDo.Name != null && !pDo.Name.Equals(vOrgValuesDo.Name))
             {
                 sqlCommand = string.Format("{0} \"Name\"=@Name, ", sqlCommand, pDo.Name);
                 mSQLInterface.ParameterHinzufuegen("@Name", pDo.Name);
             }
-            if (pDo.UItemPlatformCode != null && !pDo.UItemPlatformCode.Equals(pOrgValuesDo.UItemPlatformCode))
+            if (pDo.UItemPlatformCode != null && !pDo.UItemPlatformCode.Equals(vOrgValuesDo.UItemPlatformCode))
             {
                 sqlCommand = string.Format("{0} \"U_ItemPlatformCode\"=@UItemPlatformCode, ", sqlCommand, pDo.UItemPlatformCode);
                 mSQLInterface.ParameterHinzufuegen("@UItemPlatformCode", pDo.UItemPlatformCode);
@@ -338,7 +338,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // different and the column is written.
             if (pDo.UCustomerGroupCode != null)
             {
-                if (!pDo.UCustomerGroupCode.Equals(pOrgValuesDo.UCustomerGroupCode))
+                if (!pDo.UCustomerGroupCode.Equals(vOrgValuesDo.UCustomerGroupCode))
                 {
                     sqlCommand = string.Format("{0} \"U_CustomerGroupCode\"=@UCustomerGroupCode, ", sqlCommand, pDo.UCustomerGroupCode);
                     mSQLInterface.ParameterHinzufuegen("@UCustomerGroupCode", pDo.UCustomerGroupCode);
@@ -346,7 +346,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             }
             if (pDo.UQuantityFrom != null)
             {
-                if (!pDo.UQuantityFrom.Equals(pOrgValuesDo.UQuantityFrom))
+                if (!pDo.UQuantityFrom.Equals(vOrgValuesDo.UQuantityFrom))
                 {
                     sqlCommand = string.Format("{0} \"U_QuantityFrom\"=@UQuantityFrom, ", sqlCommand, pDo.UQuantityFrom);
                     mSQLInterface.ParameterHinzufuegen("@UQuantityFrom", pDo.UQuantityFrom);
@@ -354,7 +354,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             }
             if (pDo.UPriceFromDate != null)
             {
-                if (!pDo.UPriceFromDate.Equals(pOrgValuesDo.UPriceFromDate))
+                if (!pDo.UPriceFromDate.Equals(vOrgValuesDo.UPriceFromDate))
                 {
                     sqlCommand = string.Format("{0} \"U_PriceFromDate\"=@UPriceFromDate, ", sqlCommand, pDo.UPriceFromDate);
                     mSQLInterface.ParameterHinzufuegen("@UPriceFromDate", pDo.UPriceFromDate);
@@ -362,7 +362,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             }
             if (pDo.UPriceToDate != null)
             {
-                if (!pDo.UPriceToDate.Equals(pOrgValuesDo.UPriceToDate))
+                if (!pDo.UPriceToDate.Equals(vOrgValuesDo.UPriceToDate))
                 {
                     sqlCommand = string.Format("{0} \"U_PriceToDate\"=@UPriceToDate, ", sqlCommand, pDo.UPriceToDate);
                     mSQLInterface.ParameterHinzufuegen("@UPriceToDate", pDo.UPriceToDate);
@@ -370,7 +370,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             }
             if (pDo.UPrice != null)
             {
-                if (!pDo.UPrice.Equals(pOrgValuesDo.UPrice))
+                if (!pDo.UPrice.Equals(vOrgValuesDo.UPrice))
                 {
                     sqlCommand = string.Format("{0} \"U_Price\"=@UPrice, ", sqlCommand, pDo.UPrice);
                     mSQLInterface.ParameterHinzufuegen("@UPrice", pDo.UPrice);
@@ -378,7 +378,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             }
             if (pDo.UOldPrice != null)
             {
-                if (!pDo.UOldPrice.Equals(pOrgValuesDo.UOldPrice))
+                if (!pDo.UOldPrice.Equals(vOrgValuesDo.UOldPrice))
                 {
                     sqlCommand = string.Format("{0} \"U_OldPrice\"=@UOldPrice, ", sqlCommand, pDo.UOldPrice);
                     mSQLInterface.ParameterHinzufuegen("@UOldPrice", pDo.UOldPrice);
@@ -435,27 +435,27 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
             // Builds "WHERE "Code"=@WhereCode" and matches on the original Code, so changing the
             // Code itself still finds the stored row.
-            string pWhereBedingung = " WHERE ";
-            System.Collections.Generic.IDictionary<string, object> pParameter = new System.Collections.Generic.Dictionary<string, object>();
+            string vWhereBedingung = " WHERE ";
+            System.Collections.Generic.IDictionary<string, object> vParameter = new System.Collections.Generic.Dictionary<string, object>();
 
-            BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE pOrgValuesDo = null;
+            BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE vOrgValuesDo = null;
             if (pDo.OriginalValues == null)
             {
                 // With no snapshot, the current values serve as both the key and the comparison
                 // base. The base Update still reads OriginalValues when it compares.
-                pOrgValuesDo = pDo;
+                vOrgValuesDo = pDo;
             }
             else
             {
-                pOrgValuesDo = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE)pDo.OriginalValues;
+                vOrgValuesDo = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE)pDo.OriginalValues;
             }
-            pWhereBedingung = string.Format("{0} \"Code\"=@WhereCode AND ", pWhereBedingung);
-            pParameter.Add("@WhereCode", pOrgValuesDo.Code);
+            vWhereBedingung = string.Format("{0} \"Code\"=@WhereCode AND ", vWhereBedingung);
+            vParameter.Add("@WhereCode", vOrgValuesDo.Code);
             // Cuts off the trailing "AND " left by the key loop, which supports more than one key
             // column.
-            pWhereBedingung = pWhereBedingung.Substring(0, pWhereBedingung.LastIndexOf("AND "));
+            vWhereBedingung = vWhereBedingung.Substring(0, vWhereBedingung.LastIndexOf("AND "));
 
-            return Update(pDo, pWhereBedingung, pParameter);
+            return Update(pDo, vWhereBedingung, vParameter);
         }
 
         /// <summary>

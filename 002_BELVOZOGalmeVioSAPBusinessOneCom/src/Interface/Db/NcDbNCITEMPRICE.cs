@@ -33,44 +33,44 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             return this.FillDOs(tempResult, true, false, null).Count;
         }
 
-        public void SaveBatch(string pItemBaseCode, List<NcDoNCITEMPRICE> pArtikel)
+        public void SaveBatch(string pItemBaseCode, List<NcDoNCITEMPRICE> pPreisListe)
         {
-            foreach (var artikel in pArtikel)
+            foreach (var preis in pPreisListe)
             {
                 // An empty Code marks a new row: a fresh code from the generator becomes both Code
                 // and Name before inserting.
-                if (string.IsNullOrEmpty(artikel.Code))
+                if (string.IsNullOrEmpty(preis.Code))
                 {
                     string tempNextCode = NcTableCodeGenerator.NewCode("NCITEMPRICE");
-                    artikel.Code = tempNextCode;
-                    artikel.Name = tempNextCode;
+                    preis.Code = tempNextCode;
+                    preis.Name = tempNextCode;
                     // Every row in the batch is tied to pItemBaseCode, overwriting any platform
                     // code it already had.
-                    artikel.UItemPlatformCode = pItemBaseCode;
-                    this.Insert(artikel);
+                    preis.UItemPlatformCode = pItemBaseCode;
+                    this.Insert(preis);
                 }
                 else
                 {
-                    artikel.UItemPlatformCode = pItemBaseCode;
+                    preis.UItemPlatformCode = pItemBaseCode;
                     // Update only writes when the object is flagged as modified and a column
                     // differs from its original values.
-                    this.Update(artikel);
+                    this.Update(preis);
                 }
             }
         }
 
-        public void Save(NcDoNCITEMPRICE pArtikel)
+        public void Save(NcDoNCITEMPRICE pPreis)
         {
-            if (string.IsNullOrEmpty(pArtikel.Code))
+            if (string.IsNullOrEmpty(pPreis.Code))
             {
                 string tempNextCode = NcTableCodeGenerator.NewCode("NCITEMPRICE");
-                pArtikel.Code = tempNextCode;
-                pArtikel.Name = tempNextCode;
-                this.Insert(pArtikel);
+                pPreis.Code = tempNextCode;
+                pPreis.Name = tempNextCode;
+                this.Insert(pPreis);
             }
             else
             {
-                this.Update(pArtikel);
+                this.Update(pPreis);
             }
         }
 
@@ -88,9 +88,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
             // Only rows whose quantity threshold starts at 1 or below count as the base price for
             // the group.
-            string myQuery = string.Format("SELECT {0} FROM {1} WHERE \"U_ItemPlatformCode\" = @PlatformCode AND \"U_CustomerGroupCode\" = @CustomerGroup  AND \"U_QuantityFrom\" <= 1 ", NcDbNCITEMPRICE.ALLE_SPALTEN, this.TABLE_NAME);
+            string tempSQL = string.Format("SELECT {0} FROM {1} WHERE \"U_ItemPlatformCode\" = @PlatformCode AND \"U_CustomerGroupCode\" = @CustomerGroup  AND \"U_QuantityFrom\" <= 1 ", NcDbNCITEMPRICE.ALLE_SPALTEN, this.TABLE_NAME);
 
-            this.SQLInterface.SQLAnweisung = myQuery;
+            this.SQLInterface.SQLAnweisung = tempSQL;
             this.SQLInterface.ParameterHinzufuegen("@PlatformCode", pItemPlatformCode);
             this.SQLInterface.ParameterHinzufuegen("@CustomerGroup", pGroupCode);
             DataTable tempResult = this.SQLInterface.SQLAbfrageAusfuehren();

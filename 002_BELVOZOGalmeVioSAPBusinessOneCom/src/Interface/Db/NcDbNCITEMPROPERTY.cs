@@ -34,7 +34,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 $"SELECT {NcDbNCITEMPROPERTYBase.ALLE_SPALTEN} FROM {base.TABLE_NAME} " +
                         "WHERE \"U_ItemPlatformCode\" = @ItemPlatformCode ";
 
-            this.SQLInterface.ParameterHinzufuegen("@ItemPlatformCode", (object)pItemPlatformCode);
+            this.SQLInterface.ParameterHinzufuegen("@ItemPlatformCode", pItemPlatformCode);
 
             DataTable dt = this.SQLInterface.SQLAbfrageAusfuehren();
             return this.FillDOs(dt, true, false, null);
@@ -57,7 +57,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                         "WHERE \"U_ItemPlatformCode\" = @ItemPlatformCode ";
             // The language enum is passed as its integer value.
             SQLInterface.ParameterHinzufuegen("@SysLangCode", Convert.ToInt32(pSysLangCode));
-            this.SQLInterface.ParameterHinzufuegen("@ItemPlatformCode", (object)pItemPlatformCode);
+            this.SQLInterface.ParameterHinzufuegen("@ItemPlatformCode", pItemPlatformCode);
 
             DataTable dt = this.SQLInterface.SQLAbfrageAusfuehren();
             if (dt != null && dt.Rows.Count > 0)
@@ -65,10 +65,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 IList<NcDoNCITEMPROPERTY> result = this.FillDOs(dt, true, false, null);
                 // Both lists are built from the same rows, so index i in one list matches index i
                 // in the other, one row each.
-                IList<NcDoNCITEMPROPERTYVALUE> pPropertyValue = vNcDbNCITEMPROPERTYVALUE.FillDOs(dt, true, false, null);
+                IList<NcDoNCITEMPROPERTYVALUE> vPropertyValues = vNcDbNCITEMPROPERTYVALUE.FillDOs(dt, true, false, null);
                 for (int i = 0; i < result.Count; i++)
                 {
-                    result[i].ItemPropertyValue = pPropertyValue[i];
+                    result[i].ItemPropertyValue = vPropertyValues[i];
                 }
                 return result;
             }
@@ -89,7 +89,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             this.SQLInterface.SQLAnweisung =
                 $"SELECT {NcDbNCITEMPROPERTYBase.ALLE_SPALTEN} FROM {base.TABLE_NAME} " +
                         "WHERE \"U_ItemPlatformCode\" = @ItemPlatformCode AND \"U_VarRelevant\" <>  'Y'";
-            this.SQLInterface.ParameterHinzufuegen("@ItemPlatformCode", (object)pItemPlatformCode);
+            this.SQLInterface.ParameterHinzufuegen("@ItemPlatformCode", pItemPlatformCode);
 
             DataTable dt = this.SQLInterface.SQLAbfrageAusfuehren();
             return this.FillDOs(dt, true, false, null);
@@ -100,7 +100,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             this.SQLInterface.SQLAnweisung =
                 $"SELECT {NcDbNCITEMPROPERTYBase.ALLE_SPALTEN} FROM {base.TABLE_NAME} " +
                         "WHERE \"U_ItemPlatformCode\" = @ItemPlatformCode AND \"U_VarRelevant\" =  'Y'";
-            this.SQLInterface.ParameterHinzufuegen("@ItemPlatformCode", (object)pItemPlatformCode);
+            this.SQLInterface.ParameterHinzufuegen("@ItemPlatformCode", pItemPlatformCode);
 
             DataTable dt = this.SQLInterface.SQLAbfrageAusfuehren();
             return this.FillDOs(dt, true, false, null);
@@ -112,18 +112,18 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         /// </summary>
         internal void SaveBatch(List<NcDoNCITEMPROPERTY> pEigenschaftenListe)
         {
-            foreach (NcDoNCITEMPROPERTY pItemProperty in pEigenschaftenListe)
+            foreach (NcDoNCITEMPROPERTY vItemProperty in pEigenschaftenListe)
             {
-                if (string.IsNullOrEmpty(pItemProperty.Code))
+                if (string.IsNullOrEmpty(vItemProperty.Code))
                 {
                     string code = NcTableCodeGenerator.NewCode("NCITEMPROPERTY");
-                    pItemProperty.Code = code;
-                    pItemProperty.Name = code;
-                    this.Insert(pItemProperty, false);
+                    vItemProperty.Code = code;
+                    vItemProperty.Name = code;
+                    this.Insert(vItemProperty, false);
                 }
                 else
                 {
-                    this.Update(pItemProperty, false);
+                    this.Update(vItemProperty, false);
                 }
             }
         }
@@ -217,8 +217,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 $"SELECT {NcDbNCITEMPROPERTYBase.ALLE_SPALTEN} FROM {base.TABLE_NAME} " +
                         "WHERE \"U_ItemPlatformCode\" = @ItemPlatformCode AND \"U_PropertyCode\" =  @PropertyCode";
 
-            this.SQLInterface.ParameterHinzufuegen("@ItemPlatformCode", (object)pItemPlatformCode);
-            this.SQLInterface.ParameterHinzufuegen("@PropertyCode", (object)pPropertyCode);
+            this.SQLInterface.ParameterHinzufuegen("@ItemPlatformCode", pItemPlatformCode);
+            this.SQLInterface.ParameterHinzufuegen("@PropertyCode", pPropertyCode);
             DataTable dt = this.SQLInterface.SQLAbfrageAusfuehren();
             IList<NcDoNCITEMPROPERTY> vList = this.FillDOs(dt, true, false, null);
             // Returns the first matching row, or null when there is none.
@@ -231,7 +231,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 $"SELECT {NcDbNCITEMPROPERTYBase.ALLE_SPALTEN} FROM {base.TABLE_NAME} " +
                         "WHERE \"U_PropertyCode\" =  @PropertyCode";
 
-            this.SQLInterface.ParameterHinzufuegen("@PropertyCode", (object)pPropertyCode);
+            this.SQLInterface.ParameterHinzufuegen("@PropertyCode", pPropertyCode);
             DataTable dt = this.SQLInterface.SQLAbfrageAusfuehren();
             IList<NcDoNCITEMPROPERTY> vList = this.FillDOs(dt, true, false, null);
             // Returns null, not an empty list, when nothing matches.

@@ -99,54 +99,54 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
 			if (pDataTable == null) {return erg;}
 			
 			foreach (DataRow myRowObj in pDataTable.Rows) {
-				NcDoNCITEMPROPERTY do_NCITEMPROPERTY = new NcDoNCITEMPROPERTY();
+				NcDoNCITEMPROPERTY myDo = new NcDoNCITEMPROPERTY();
 				// Both DBNull and empty strings become null here, so an empty column cannot be
 				// told apart from a missing value.
 				if (myRowObj["NCITEMPROPERTY.Code"] == null || string.IsNullOrEmpty(myRowObj["NCITEMPROPERTY.Code"].ToString())) {
-					do_NCITEMPROPERTY.Code = null;
+					myDo.Code = null;
 				} else {
-					do_NCITEMPROPERTY.Code = NcCastHelper.ConvertTo<String>(myRowObj["NCITEMPROPERTY.Code"], String.Empty);
+					myDo.Code = NcCastHelper.ConvertTo<String>(myRowObj["NCITEMPROPERTY.Code"], String.Empty);
 				}
 				if (myRowObj["NCITEMPROPERTY.Name"] == null || string.IsNullOrEmpty(myRowObj["NCITEMPROPERTY.Name"].ToString())) {
-					do_NCITEMPROPERTY.Name = null;
+					myDo.Name = null;
 				} else {
-					do_NCITEMPROPERTY.Name = NcCastHelper.ConvertTo<String>(myRowObj["NCITEMPROPERTY.Name"], String.Empty);
+					myDo.Name = NcCastHelper.ConvertTo<String>(myRowObj["NCITEMPROPERTY.Name"], String.Empty);
 				}
 				if (myRowObj["NCITEMPROPERTY.U_ItemPlatformCode"] == null || string.IsNullOrEmpty(myRowObj["NCITEMPROPERTY.U_ItemPlatformCode"].ToString())) {
-					do_NCITEMPROPERTY.UItemPlatformCode = null;
+					myDo.UItemPlatformCode = null;
 				} else {
-					do_NCITEMPROPERTY.UItemPlatformCode = NcCastHelper.ConvertTo<String>(myRowObj["NCITEMPROPERTY.U_ItemPlatformCode"], String.Empty);
+					myDo.UItemPlatformCode = NcCastHelper.ConvertTo<String>(myRowObj["NCITEMPROPERTY.U_ItemPlatformCode"], String.Empty);
 				}
 				if (myRowObj["NCITEMPROPERTY.U_PropertyCode"] == null || string.IsNullOrEmpty(myRowObj["NCITEMPROPERTY.U_PropertyCode"].ToString())) {
-					do_NCITEMPROPERTY.UPropertyCode = null;
+					myDo.UPropertyCode = null;
 				} else {
-					do_NCITEMPROPERTY.UPropertyCode = NcCastHelper.ConvertTo<String>(myRowObj["NCITEMPROPERTY.U_PropertyCode"], String.Empty);
+					myDo.UPropertyCode = NcCastHelper.ConvertTo<String>(myRowObj["NCITEMPROPERTY.U_PropertyCode"], String.Empty);
 				}
 				if (myRowObj["NCITEMPROPERTY.U_PropertyValueCode"] == null || string.IsNullOrEmpty(myRowObj["NCITEMPROPERTY.U_PropertyValueCode"].ToString())) {
-					do_NCITEMPROPERTY.UPropertyValueCode = null;
+					myDo.UPropertyValueCode = null;
 				} else {
-					do_NCITEMPROPERTY.UPropertyValueCode = NcCastHelper.ConvertTo<String>(myRowObj["NCITEMPROPERTY.U_PropertyValueCode"], String.Empty);
+					myDo.UPropertyValueCode = NcCastHelper.ConvertTo<String>(myRowObj["NCITEMPROPERTY.U_PropertyValueCode"], String.Empty);
 				}
 				if (myRowObj["NCITEMPROPERTY.U_VarRelevant"] == null || string.IsNullOrEmpty(myRowObj["NCITEMPROPERTY.U_VarRelevant"].ToString())) {
-					do_NCITEMPROPERTY.UVarRelevant = null;
+					myDo.UVarRelevant = null;
 				} else {
-					do_NCITEMPROPERTY.UVarRelevant = NcCastHelper.ConvertTo<String>(myRowObj["NCITEMPROPERTY.U_VarRelevant"], String.Empty);
+					myDo.UVarRelevant = NcCastHelper.ConvertTo<String>(myRowObj["NCITEMPROPERTY.U_VarRelevant"], String.Empty);
 				}
 
 				if (pCustomFields != null) {
-					foreach (string myProperty in pCustomFields) {
+					foreach (string myFieldName in pCustomFields) {
 						// Each custom field name must also be a column in the result. Otherwise
 						// the DataRow indexer throws.
-						do_NCITEMPROPERTY.CustomFields.Add(myProperty, myRowObj[myProperty]);
+						myDo.CustomFields.Add(myFieldName, myRowObj[myFieldName]);
 					}
 				}
 				
 				// Rows read here are marked as stored and unchanged, so a later Update skips them
 				// until they are modified.
-				do_NCITEMPROPERTY.IsFromDB = pIsFromDB;
-				do_NCITEMPROPERTY.Modified = pModified;
+				myDo.IsFromDB = pIsFromDB;
+				myDo.Modified = pModified;
 				
-				erg.Add(do_NCITEMPROPERTY);
+				erg.Add(myDo);
 			}
 			return erg;
 		}
@@ -171,10 +171,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
 		public virtual IList<NcDoNCITEMPROPERTY> Select(IList<string> pCustomFields) {
 			if (pCustomFields != null) {
 				string mySelect = String.Format("SELECT {0} ", ALLE_SPALTEN);
-				foreach (string myProperty in pCustomFields) {
+				foreach (string myFieldName in pCustomFields) {
 					// Custom fields are added unquoted and qualified by the NCITEMPROPERTY alias.
 					// FillDOs then reads them by the bare field name.
-					mySelect = String.Format("{0}, NCITEMPROPERTY.{1} ", mySelect, myProperty);
+					mySelect = String.Format("{0}, NCITEMPROPERTY.{1} ", mySelect, myFieldName);
 				}
 				mySelect = String.Format("{0} FROM {1}", mySelect, TABLE_NAME);
 				return Select(mySelect, null, pCustomFields);
@@ -213,58 +213,58 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
 
 			// If OriginalValues is not set, every non-null field is compared against an empty
 			// object and therefore written.
-			NcDoNCITEMPROPERTY myOriDO = (NcDoNCITEMPROPERTY)pDo.OriginalValues;
-			if (myOriDO == null) myOriDO = new NcDoNCITEMPROPERTY();
+			NcDoNCITEMPROPERTY myOriginalDO = (NcDoNCITEMPROPERTY)pDo.OriginalValues;
+			if (myOriginalDO == null) myOriginalDO = new NcDoNCITEMPROPERTY();
 
 			// UPDATE and INSERT use mTABLE_NAME without TABLE_NAME_PREFIX, unlike the select
 			// statements.
-			String Cmdstr = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+			String myUpdateStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 			// A field that was set back to null is never written, so this method cannot clear a
 			// column. It only writes non-null values that differ from the original.
-			if ((pDo.Code != null) && !pDo.Code.Equals(myOriDO.Code)) {
-				Cmdstr = String.Format("{0} \"Code\"=@NewCode, ", Cmdstr, pDo.Code);
+			if ((pDo.Code != null) && !pDo.Code.Equals(myOriginalDO.Code)) {
+				myUpdateStatement = String.Format("{0} \"Code\"=@NewCode, ", myUpdateStatement, pDo.Code);
 				mSQLInterface.ParameterHinzufuegen("@NewCode", pDo.Code);
 			}
-			if ((pDo.Name != null) && !pDo.Name.Equals(myOriDO.Name)) {
-				Cmdstr = String.Format("{0} \"Name\"=@Name, ", Cmdstr, pDo.Name);
+			if ((pDo.Name != null) && !pDo.Name.Equals(myOriginalDO.Name)) {
+				myUpdateStatement = String.Format("{0} \"Name\"=@Name, ", myUpdateStatement, pDo.Name);
 				mSQLInterface.ParameterHinzufuegen("@Name", pDo.Name);
 			}
-			if ((pDo.UItemPlatformCode != null) && !pDo.UItemPlatformCode.Equals(myOriDO.UItemPlatformCode)) {
-				Cmdstr = String.Format("{0} \"U_ItemPlatformCode\"=@UItemPlatformCode, ", Cmdstr, pDo.UItemPlatformCode);
+			if ((pDo.UItemPlatformCode != null) && !pDo.UItemPlatformCode.Equals(myOriginalDO.UItemPlatformCode)) {
+				myUpdateStatement = String.Format("{0} \"U_ItemPlatformCode\"=@UItemPlatformCode, ", myUpdateStatement, pDo.UItemPlatformCode);
 				mSQLInterface.ParameterHinzufuegen("@UItemPlatformCode", pDo.UItemPlatformCode);
 			}
-			if ((pDo.UPropertyCode != null) && !pDo.UPropertyCode.Equals(myOriDO.UPropertyCode)) {
-				Cmdstr = String.Format("{0} \"U_PropertyCode\"=@UPropertyCode, ", Cmdstr, pDo.UPropertyCode);
+			if ((pDo.UPropertyCode != null) && !pDo.UPropertyCode.Equals(myOriginalDO.UPropertyCode)) {
+				myUpdateStatement = String.Format("{0} \"U_PropertyCode\"=@UPropertyCode, ", myUpdateStatement, pDo.UPropertyCode);
 				mSQLInterface.ParameterHinzufuegen("@UPropertyCode", pDo.UPropertyCode);
 			}
-			if ((pDo.UPropertyValueCode != null) && !pDo.UPropertyValueCode.Equals(myOriDO.UPropertyValueCode)) {
-				Cmdstr = String.Format("{0} \"U_PropertyValueCode\"=@UPropertyValueCode, ", Cmdstr, pDo.UPropertyValueCode);
+			if ((pDo.UPropertyValueCode != null) && !pDo.UPropertyValueCode.Equals(myOriginalDO.UPropertyValueCode)) {
+				myUpdateStatement = String.Format("{0} \"U_PropertyValueCode\"=@UPropertyValueCode, ", myUpdateStatement, pDo.UPropertyValueCode);
 				mSQLInterface.ParameterHinzufuegen("@UPropertyValueCode", pDo.UPropertyValueCode);
 			}
-			if ((pDo.UVarRelevant != null) && !pDo.UVarRelevant.Equals(myOriDO.UVarRelevant)) {
-				Cmdstr = String.Format("{0} \"U_VarRelevant\"=@UVarRelevant, ", Cmdstr, pDo.UVarRelevant);
+			if ((pDo.UVarRelevant != null) && !pDo.UVarRelevant.Equals(myOriginalDO.UVarRelevant)) {
+				myUpdateStatement = String.Format("{0} \"U_VarRelevant\"=@UVarRelevant, ", myUpdateStatement, pDo.UVarRelevant);
 				mSQLInterface.ParameterHinzufuegen("@UVarRelevant", pDo.UVarRelevant);
 			}
 			if (pDo.CustomFields != null) {
 				foreach (KeyValuePair<string, object> myCustomFieldPair in pDo.CustomFields) {
 					// Custom field names are placed straight into the SQL and the parameter name.
 					// Each one must therefore be a valid column identifier.
-					Cmdstr = String.Format("{0} {1}=@{1}, ", Cmdstr, myCustomFieldPair.Key);
+					myUpdateStatement = String.Format("{0} {1}=@{1}, ", myUpdateStatement, myCustomFieldPair.Key);
 					mSQLInterface.ParameterHinzufuegen(String.Format("@{0}", myCustomFieldPair.Key), myCustomFieldPair.Value);
 				}
 			}
 			// When no column differs from the original values and there are no custom fields, no
 			// ", " is found after "SET ", so the method returns without any database call and
 			// leaves Modified set.
-			int lastIndexOf = Cmdstr.LastIndexOf(", ");
+			int lastIndexOf = myUpdateStatement.LastIndexOf(", ");
 			if (lastIndexOf <= 0) return pDo;
-			Cmdstr = Cmdstr.Substring(0, lastIndexOf);
+			myUpdateStatement = myUpdateStatement.Substring(0, lastIndexOf);
 
 			// pWhereBedingung is appended as it is, so it must contain its own WHERE keyword. An
 			// empty value updates every row.
-			Cmdstr = String.Format("{0} {1}", Cmdstr, pWhereBedingung);
+			myUpdateStatement = String.Format("{0} {1}", myUpdateStatement, pWhereBedingung);
 			
-			mSQLInterface.SQLAnweisung = Cmdstr;
+			mSQLInterface.SQLAnweisung = myUpdateStatement;
 			
 			// Parameter hinzufuegen.
 			if (pParameter != null) {
@@ -294,19 +294,19 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
 		public virtual NcDoNCITEMPROPERTY Update(NcDoNCITEMPROPERTY pDo, bool pIsBatching = false) {
 			String myWhere = " WHERE ";
 			IDictionary<string, object> myParameter = new Dictionary<string, object>();
-			NcDoNCITEMPROPERTY myOriDO = null;
+			NcDoNCITEMPROPERTY myOriginalDO = null;
 
 			if (pDo.OriginalValues == null) {
-				myOriDO = pDo;
+				myOriginalDO = pDo;
 			} else {
-				myOriDO = (NcDoNCITEMPROPERTY)pDo.OriginalValues;
+				myOriginalDO = (NcDoNCITEMPROPERTY)pDo.OriginalValues;
 			}
 
 			//Keys für Where-Bedingung hinzufuegen
 			myWhere = String.Format("{0} \"Code\"=@Code AND ", myWhere);
 			// The key comes from the original values, so a row whose Code was changed is still
 			// found under its old Code.
-			myParameter.Add("@Code", myOriDO.Code);
+			myParameter.Add("@Code", myOriginalDO.Code);
 		
 			// This cuts off the trailing "AND ". The result is " WHERE  \"Code\"=@Code " with a
 			// single key condition.

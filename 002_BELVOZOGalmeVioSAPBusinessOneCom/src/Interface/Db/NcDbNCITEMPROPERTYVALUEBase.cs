@@ -228,14 +228,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
             if (pCustomFields != null)
             {
-                String harcodedSelect = String.Format("SELECT {0} ", ALLE_SPALTEN);
+                String selectStatement = String.Format("SELECT {0} ", ALLE_SPALTEN);
                 foreach (String customField in pCustomFields)
                 {
-                    harcodedSelect = String.Format("{0}, NCITEMPROPERTYVALUE.{1} ", harcodedSelect, customField);
+                    selectStatement = String.Format("{0}, NCITEMPROPERTYVALUE.{1} ", selectStatement, customField);
                 }
 
-                harcodedSelect = String.Format("{0} FROM {1}", harcodedSelect, TABLE_NAME);
-                return Select(harcodedSelect, null, pCustomFields);
+                selectStatement = String.Format("{0} FROM {1}", selectStatement, TABLE_NAME);
+                return Select(selectStatement, null, pCustomFields);
             }
 
             return Select(STANDARD_SELECT_STATEMENT, null, null);
@@ -267,27 +267,27 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             }
 
             // Without OriginalValues every non-null field counts as changed and is written.
-            NcDoNCITEMPROPERTYVALUE doVals = (NcDoNCITEMPROPERTYVALUE)pDo.OriginalValues ?? new NcDoNCITEMPROPERTYVALUE();
+            NcDoNCITEMPROPERTYVALUE originalDo = (NcDoNCITEMPROPERTYVALUE)pDo.OriginalValues ?? new NcDoNCITEMPROPERTYVALUE();
 
             String sqlStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
-            if (pDo.Code != null && !pDo.Code.Equals(doVals.Code))
+            if (pDo.Code != null && !pDo.Code.Equals(originalDo.Code))
             {
                 sqlStatement = String.Format("{0} \"Code\"=@Code, ", sqlStatement, pDo.Code);
                 mSQLInterface.ParameterHinzufuegen("@Code", pDo.Code);
             }
-            if (pDo.Name != null && !pDo.Name.Equals(doVals.Name))
+            if (pDo.Name != null && !pDo.Name.Equals(originalDo.Name))
             {
                 sqlStatement = String.Format("{0} \"Name\"=@Name, ", sqlStatement, pDo.Name);
                 mSQLInterface.ParameterHinzufuegen("@Name", pDo.Name);
             }
-            if (pDo.UItemPropertyCode != null && !pDo.UItemPropertyCode.Equals(doVals.UItemPropertyCode))
+            if (pDo.UItemPropertyCode != null && !pDo.UItemPropertyCode.Equals(originalDo.UItemPropertyCode))
             {
                 sqlStatement = String.Format("{0} \"U_ItemPropertyCode\"=@UItemPropertyCode, ", sqlStatement, pDo.UItemPropertyCode);
                 mSQLInterface.ParameterHinzufuegen("@UItemPropertyCode", pDo.UItemPropertyCode);
             }
             if (pDo.UIntValue.HasValue)
             {
-                if (!pDo.UIntValue.Equals(doVals.UIntValue))
+                if (!pDo.UIntValue.Equals(originalDo.UIntValue))
                 {
                     sqlStatement = String.Format("{0} \"U_IntValue\"=@UIntValue, ", sqlStatement, pDo.UIntValue);
                     mSQLInterface.ParameterHinzufuegen("@UIntValue", pDo.UIntValue);
@@ -295,20 +295,20 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             }
             if (pDo.UDoubleValue.HasValue)
             {
-                if (!pDo.UDoubleValue.Equals(doVals.UDoubleValue))
+                if (!pDo.UDoubleValue.Equals(originalDo.UDoubleValue))
                 {
                     sqlStatement = String.Format("{0} \"U_DoubleValue\"=@UDoubleValue, ", sqlStatement, pDo.UDoubleValue);
                     mSQLInterface.ParameterHinzufuegen("@UDoubleValue", pDo.UDoubleValue);
                 }
             }
-            if (pDo.UTextValue != null && !pDo.UTextValue.Equals(doVals.UTextValue))
+            if (pDo.UTextValue != null && !pDo.UTextValue.Equals(originalDo.UTextValue))
             {
                 sqlStatement = String.Format("{0} \"U_TextValue\"=@UTextValue, ", sqlStatement, pDo.UTextValue);
                 mSQLInterface.ParameterHinzufuegen("@UTextValue", pDo.UTextValue);
             }
             if (pDo.USysLangCode.HasValue)
             {
-                if (!pDo.USysLangCode.Equals(doVals.USysLangCode))
+                if (!pDo.USysLangCode.Equals(originalDo.USysLangCode))
                 {
                     sqlStatement = String.Format("{0} \"U_SysLangCode\"=@USysLangCode, ", sqlStatement, pDo.USysLangCode);
                     mSQLInterface.ParameterHinzufuegen("@USysLangCode", pDo.USysLangCode);
@@ -362,18 +362,18 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
             String queryBedingung = " WHERE ";
             IDictionary<String, object> queryParameter = new Dictionary<string, object>();
-            NcDoNCITEMPROPERTYVALUE doVals = null;
+            NcDoNCITEMPROPERTYVALUE originalDo = null;
             if (pDo.OriginalValues == null)
             {
-                doVals = pDo;
+                originalDo = pDo;
             }
             else
             {
-                doVals = (NcDoNCITEMPROPERTYVALUE)pDo.OriginalValues;
+                originalDo = (NcDoNCITEMPROPERTYVALUE)pDo.OriginalValues;
             }
 
             queryBedingung = String.Format("{0} \"Code\"=@WhereCode AND ", queryBedingung);
-            queryParameter.Add("@WhereCode", doVals.Code);
+            queryParameter.Add("@WhereCode", originalDo.Code);
             // Cuts the trailing "AND ", leaving " WHERE  \"Code\"=@WhereCode ".
             queryBedingung = queryBedingung.Substring(0, queryBedingung.LastIndexOf("AND "));
 

@@ -264,18 +264,18 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			{
 				// The custom columns are appended with a NCMANUFACTURERTRAN. prefix, so they are
 				// read back under their bare names, which is what FillDOs looks up.
-				string sWhereZusatz = string.Format("SELECT {0} ", ALLE_SPALTEN);
+				string sSelectStatement = string.Format("SELECT {0} ", ALLE_SPALTEN);
 			
-				foreach (string CustomField in pCustomFields)
+				foreach (string sCustomField in pCustomFields)
 				{
-					sWhereZusatz = string.Format("{0}, NCMANUFACTURERTRAN.{1} ", sWhereZusatz, CustomField);
+					sSelectStatement = string.Format("{0}, NCMANUFACTURERTRAN.{1} ", sSelectStatement, sCustomField);
 				}
 				
 				// The table comes from TABLE_NAME, with TABLE_NAME_PREFIX and the alias
 				// NCMANUFACTURERTRAN that qualifies the columns.
-				sWhereZusatz = string.Format("{0} FROM {1}", sWhereZusatz, TABLE_NAME);
+				sSelectStatement = string.Format("{0} FROM {1}", sSelectStatement, TABLE_NAME);
 				
-				return Select(sWhereZusatz, null, pCustomFields);
+				return Select(sSelectStatement, null, pCustomFields);
 			}
 			else
 			{
@@ -369,16 +369,16 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
 			// Every SET clause ends with ", ". With no changed field there is no such separator
 			// and nothing is sent to the database.
-			int iNoOfIndex = (sSQLAnweisung.LastIndexOf(", "));
+			int iLastCommaIndex = (sSQLAnweisung.LastIndexOf(", "));
 
-			if (iNoOfIndex <= 0)
+			if (iLastCommaIndex <= 0)
 			{
 				//es gibt nichts zum updaten. Ist nicht schön, sollte aber ok sein
 				return pDo; 
 			}
 			
 			// Drops the trailing ", " of the last SET clause before the WHERE text is appended.
-			sSQLAnweisung = sSQLAnweisung.Substring(0, iNoOfIndex);
+			sSQLAnweisung = sSQLAnweisung.Substring(0, iLastCommaIndex);
 			sSQLAnweisung = string.Format("{0} {1}", sSQLAnweisung, pWhereBedingung);
 			
 			mSQLInterface.SQLAnweisung = sSQLAnweisung;

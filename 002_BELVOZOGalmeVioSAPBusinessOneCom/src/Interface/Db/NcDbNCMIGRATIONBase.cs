@@ -227,18 +227,18 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		{
 			if (pCustomFields != null)
 			{
-				string sWhereZusatz = string.Format("SELECT {0} ", ALLE_SPALTEN);
+				string sSelectStatement = string.Format("SELECT {0} ", ALLE_SPALTEN);
 			
-				foreach (string CustomField in pCustomFields)
+				foreach (string sCustomField in pCustomFields)
 				{
-					sWhereZusatz = string.Format("{0}, NCMIGRATION.{1} ", sWhereZusatz, CustomField);
+					sSelectStatement = string.Format("{0}, NCMIGRATION.{1} ", sSelectStatement, sCustomField);
 				}
 				
 				// Uses TABLE_NAME, with the prefix and the alias NCMIGRATION that qualifies the
 				// columns.
-				sWhereZusatz = string.Format("{0} FROM {1}", sWhereZusatz, TABLE_NAME);
+				sSelectStatement = string.Format("{0} FROM {1}", sSelectStatement, TABLE_NAME);
 				
-				return Select(sWhereZusatz, null, pCustomFields);
+				return Select(sSelectStatement, null, pCustomFields);
 			}
 			else
 			{
@@ -308,15 +308,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
 			// Without any ", " no column changed, and the method returns before executing
 			// anything.
-			int iNoOfIndex = (sSQLAnweisung.LastIndexOf(", "));
+			int iLastCommaIndex = (sSQLAnweisung.LastIndexOf(", "));
 
-			if (iNoOfIndex <= 0)
+			if (iLastCommaIndex <= 0)
 			{
 				//es gibt nichts zum updaten. Ist nicht schön, sollte aber ok sein
 				return pDo; 
 			}
 			
-			sSQLAnweisung = sSQLAnweisung.Substring(0, iNoOfIndex);
+			sSQLAnweisung = sSQLAnweisung.Substring(0, iLastCommaIndex);
 			sSQLAnweisung = string.Format("{0} {1}", sSQLAnweisung, pWhereBedingung);
 			
 			mSQLInterface.SQLAnweisung = sSQLAnweisung;

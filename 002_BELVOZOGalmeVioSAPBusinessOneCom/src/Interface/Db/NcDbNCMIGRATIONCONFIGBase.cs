@@ -141,7 +141,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 }
                 else
                 {
-                    entity.Code=(string)Framework.General.Helper.NcCastHelper.ConvertTo<string>(dr["NCMIGRATIONCONFIG.Code"], string.Empty);
+                    entity.Code=Framework.General.Helper.NcCastHelper.ConvertTo<string>(dr["NCMIGRATIONCONFIG.Code"], string.Empty);
                 }
                 if(dr["NCMIGRATIONCONFIG.Name"]==null || string.IsNullOrEmpty(dr["NCMIGRATIONCONFIG.Name"].ToString()))
                 {
@@ -149,7 +149,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 }
                 else
                 {
-                    entity.Name=(string)Framework.General.Helper.NcCastHelper.ConvertTo<string>(dr["NCMIGRATIONCONFIG.Name"], string.Empty);
+                    entity.Name=Framework.General.Helper.NcCastHelper.ConvertTo<string>(dr["NCMIGRATIONCONFIG.Name"], string.Empty);
                 }
                 if(dr["NCMIGRATIONCONFIG.U_MigrationCode"]==null || string.IsNullOrEmpty(dr["NCMIGRATIONCONFIG.U_MigrationCode"].ToString()))
                 {
@@ -157,7 +157,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 }
                 else
                 {
-                    entity.UMigrationCode=(string)Framework.General.Helper.NcCastHelper.ConvertTo<string>(dr["NCMIGRATIONCONFIG.U_MigrationCode"], string.Empty);
+                    entity.UMigrationCode=Framework.General.Helper.NcCastHelper.ConvertTo<string>(dr["NCMIGRATIONCONFIG.U_MigrationCode"], string.Empty);
                 }
                 if(dr["NCMIGRATIONCONFIG.U_DataType"]==null || string.IsNullOrEmpty(dr["NCMIGRATIONCONFIG.U_DataType"].ToString()))
                 {
@@ -165,7 +165,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 }
                 else
                 {
-                    entity.UDataType=(string)Framework.General.Helper.NcCastHelper.ConvertTo<string>(dr["NCMIGRATIONCONFIG.U_DataType"], string.Empty);
+                    entity.UDataType=Framework.General.Helper.NcCastHelper.ConvertTo<string>(dr["NCMIGRATIONCONFIG.U_DataType"], string.Empty);
                 }
                 if(dr["NCMIGRATIONCONFIG.U_Property"]==null || string.IsNullOrEmpty(dr["NCMIGRATIONCONFIG.U_Property"].ToString()))
                 {
@@ -173,7 +173,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 }
                 else
                 {
-                    entity.UProperty=(string)Framework.General.Helper.NcCastHelper.ConvertTo<string>(dr["NCMIGRATIONCONFIG.U_Property"], string.Empty);
+                    entity.UProperty=Framework.General.Helper.NcCastHelper.ConvertTo<string>(dr["NCMIGRATIONCONFIG.U_Property"], string.Empty);
                 }
                 if(dr["NCMIGRATIONCONFIG.U_Value"]==null || string.IsNullOrEmpty(dr["NCMIGRATIONCONFIG.U_Value"].ToString()))
                 {
@@ -181,7 +181,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 }
                 else
                 {
-                    entity.UValue=(string)Framework.General.Helper.NcCastHelper.ConvertTo<string>(dr["NCMIGRATIONCONFIG.U_Value"], string.Empty);
+                    entity.UValue=Framework.General.Helper.NcCastHelper.ConvertTo<string>(dr["NCMIGRATIONCONFIG.U_Value"], string.Empty);
                 }
                 if(pCustomFields!=null)
                 {
@@ -259,37 +259,37 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             
             // Without OriginalValues the entity itself acts as the original, so no column counts
             // as changed.
-            NcDoNCMIGRATIONCONFIG pOldDo = (NcDoNCMIGRATIONCONFIG)pDo.OriginalValues ?? pDo;
+            NcDoNCMIGRATIONCONFIG oldDo = (NcDoNCMIGRATIONCONFIG)pDo.OriginalValues ?? pDo;
             
             // Uses the raw table name without prefix or alias, unlike TABLE_NAME.
             string sSQLAnweisung = $"UPDATE \"{mTABLE_NAME}\" SET ";
             
-            if(pDo.Code!=null && !pDo.Code.Equals(pOldDo.Code))
+            if(pDo.Code!=null && !pDo.Code.Equals(oldDo.Code))
             {
                 sSQLAnweisung = $"{sSQLAnweisung} \"Code\"=@NewCode, ";
                 mSQLInterface.ParameterHinzufuegen("@NewCode", pDo.Code);
             }
-            if(pDo.Name!=null && !pDo.Name.Equals(pOldDo.Name))
+            if(pDo.Name!=null && !pDo.Name.Equals(oldDo.Name))
             {
                 sSQLAnweisung = $"{sSQLAnweisung} \"Name\"=@Name, ";
                 mSQLInterface.ParameterHinzufuegen("@Name", pDo.Name);
             }
-            if(pDo.UMigrationCode!=null && !pDo.UMigrationCode.Equals(pOldDo.UMigrationCode))
+            if(pDo.UMigrationCode!=null && !pDo.UMigrationCode.Equals(oldDo.UMigrationCode))
             {
                 sSQLAnweisung = $"{sSQLAnweisung} \"U_MigrationCode\"=@UMigrationCode, ";
                 mSQLInterface.ParameterHinzufuegen("@UMigrationCode", pDo.UMigrationCode);
             }
-            if(pDo.UDataType!=null && !pDo.UDataType.Equals(pOldDo.UDataType))
+            if(pDo.UDataType!=null && !pDo.UDataType.Equals(oldDo.UDataType))
             {
                 sSQLAnweisung = $"{sSQLAnweisung} \"U_DataType\"=@UDataType, ";
                 mSQLInterface.ParameterHinzufuegen("@UDataType", pDo.UDataType);
             }
-            if(pDo.UProperty!=null && !pDo.UProperty.Equals(pOldDo.UProperty))
+            if(pDo.UProperty!=null && !pDo.UProperty.Equals(oldDo.UProperty))
             {
                 sSQLAnweisung = $"{sSQLAnweisung} \"U_Property\"=@UProperty, ";
                 mSQLInterface.ParameterHinzufuegen("@UProperty", pDo.UProperty);
             }
-            if(pDo.UValue!=null && !pDo.UValue.Equals(pOldDo.UValue))
+            if(pDo.UValue!=null && !pDo.UValue.Equals(oldDo.UValue))
             {
                 sSQLAnweisung = $"{sSQLAnweisung} \"U_Value\"=@UValue, ";
                 mSQLInterface.ParameterHinzufuegen("@UValue", pDo.UValue);
@@ -338,18 +338,18 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             string sWhere = " WHERE ";
             IDictionary<string,object> parameter = new Dictionary<string,object>();
             
-            NcDoNCMIGRATIONCONFIG pOldDo = null;
+            NcDoNCMIGRATIONCONFIG oldDo = null;
             if(pDo.OriginalValues == null)
             {
-                pOldDo = pDo;            
+                oldDo = pDo;            
             } 
             else 
             {   
-                pOldDo = (NcDoNCMIGRATIONCONFIG)pDo.OriginalValues;
+                oldDo = (NcDoNCMIGRATIONCONFIG)pDo.OriginalValues;
             }
             
             sWhere = $"{sWhere} \"Code\"=@Code AND ";
-            parameter.Add("@Code",pOldDo.Code);
+            parameter.Add("@Code",oldDo.Code);
             
             // Cuts the trailing "AND ", leaving " WHERE  \"Code\"=@Code ".
             sWhere = sWhere.Substring(0, sWhere.LastIndexOf("AND "));

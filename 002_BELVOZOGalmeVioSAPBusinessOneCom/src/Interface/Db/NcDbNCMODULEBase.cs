@@ -113,12 +113,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                     mSQLInterface.ParameterHinzufuegen(pair.Key, pair.Value);
                 }
             }
-            System.Data.DataTable dummy = mSQLInterface.SQLAbfrageAusfuehren();
-            if (dummy == null)
+            System.Data.DataTable dataTable = mSQLInterface.SQLAbfrageAusfuehren();
+            if (dataTable == null)
             {
                 return ret;
             }
-            ret = FillDOs(dummy, true, false, pCustomFields);
+            ret = FillDOs(dataTable, true, false, pCustomFields);
             return ret;
         }
 
@@ -141,126 +141,126 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             }
             foreach (System.Data.DataRow row in pDataTable.Rows)
             {
-                BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCMODULE dummy =new BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCMODULE();
+                BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCMODULE moduleDo =new BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCMODULE();
                 if (((row["NCMODULE.Code"] == null) 
                             || string.IsNullOrEmpty(row["NCMODULE.Code"].ToString())))
                 {
-                    dummy.Code = null;
+                    moduleDo.Code = null;
                 }
                 else
                 {
-                    dummy.Code = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper.NcCastHelper.ConvertTo<string>(row["NCMODULE.Code"], string.Empty);
+                    moduleDo.Code = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper.NcCastHelper.ConvertTo<string>(row["NCMODULE.Code"], string.Empty);
                 }
                 if (((row["NCMODULE.Name"] == null) 
                             || string.IsNullOrEmpty(row["NCMODULE.Name"].ToString())))
                 {
-                    dummy.Name = null;
+                    moduleDo.Name = null;
                 }
                 else
                 {
-                    dummy.Name = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper.NcCastHelper.ConvertTo<string>(row["NCMODULE.Name"], string.Empty);
+                    moduleDo.Name = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper.NcCastHelper.ConvertTo<string>(row["NCMODULE.Name"], string.Empty);
                 }
                 if (((row["NCMODULE.DocEntry"] == null) 
                             || string.IsNullOrEmpty(row["NCMODULE.DocEntry"].ToString())))
                 {
-                    dummy.DocEntry = null;
+                    moduleDo.DocEntry = null;
                 }
                 else
                 {
                     // Parsed through double with en-GB number format, so a value such as "12.0"
                     // still converts regardless of the machine culture. Fractions are rounded by
                     // Convert.ToInt32, for example 12.5 becomes 12 and 13.5 becomes 14.
-                    dummy.DocEntry = System.Convert.ToInt32(System.Convert.ToDouble(row["NCMODULE.DocEntry"], System.Globalization.CultureInfo.GetCultureInfo("en-GB").NumberFormat));
+                    moduleDo.DocEntry = System.Convert.ToInt32(System.Convert.ToDouble(row["NCMODULE.DocEntry"], System.Globalization.CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 }
                 if (((row["NCMODULE.Canceled"] == null) 
                             || string.IsNullOrEmpty(row["NCMODULE.Canceled"].ToString())))
                 {
-                    dummy.Canceled = null;
+                    moduleDo.Canceled = null;
                 }
                 else
                 {
-                    dummy.Canceled = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper.NcCastHelper.ConvertTo<string>(row["NCMODULE.Canceled"], string.Empty);
+                    moduleDo.Canceled = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper.NcCastHelper.ConvertTo<string>(row["NCMODULE.Canceled"], string.Empty);
                 }
                 if (((row["NCMODULE.Object"] == null) 
                             || string.IsNullOrEmpty(row["NCMODULE.Object"].ToString())))
                 {
-                    dummy.Object = null;
+                    moduleDo.Object = null;
                 }
                 else
                 {
-                    dummy.Object = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper.NcCastHelper.ConvertTo<string>(row["NCMODULE.Object"], string.Empty);
+                    moduleDo.Object = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper.NcCastHelper.ConvertTo<string>(row["NCMODULE.Object"], string.Empty);
                 }
                 if (((row["NCMODULE.LogInst"] == null) 
                             || string.IsNullOrEmpty(row["NCMODULE.LogInst"].ToString())))
                 {
-                    dummy.LogInst = null;
+                    moduleDo.LogInst = null;
                 }
                 else
                 {
-                    dummy.LogInst = System.Convert.ToInt32(System.Convert.ToDouble(row["NCMODULE.LogInst"], System.Globalization.CultureInfo.GetCultureInfo("en-GB").NumberFormat));
+                    moduleDo.LogInst = System.Convert.ToInt32(System.Convert.ToDouble(row["NCMODULE.LogInst"], System.Globalization.CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 }
                 if (((row["NCMODULE.UserSign"] == null) 
                             || string.IsNullOrEmpty(row["NCMODULE.UserSign"].ToString())))
                 {
-                    dummy.UserSign = null;
+                    moduleDo.UserSign = null;
                 }
                 else
                 {
-                    dummy.UserSign = System.Convert.ToInt32(System.Convert.ToDouble(row["NCMODULE.UserSign"], System.Globalization.CultureInfo.GetCultureInfo("en-GB").NumberFormat));
+                    moduleDo.UserSign = System.Convert.ToInt32(System.Convert.ToDouble(row["NCMODULE.UserSign"], System.Globalization.CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 }
                 if (((row["NCMODULE.Transfered"] == null) 
                             || string.IsNullOrEmpty(row["NCMODULE.Transfered"].ToString())))
                 {
-                    dummy.Transfered = null;
+                    moduleDo.Transfered = null;
                 }
                 else
                 {
-                    dummy.Transfered = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper.NcCastHelper.ConvertTo<string>(row["NCMODULE.Transfered"], string.Empty);
+                    moduleDo.Transfered = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper.NcCastHelper.ConvertTo<string>(row["NCMODULE.Transfered"], string.Empty);
                 }
                 if (((row["NCMODULE.CreateDate"] == null) 
                             || string.IsNullOrEmpty(row["NCMODULE.CreateDate"].ToString())))
                 {
-                    dummy.CreateDate = null;
+                    moduleDo.CreateDate = null;
                 }
                 else
                 {
-                    dummy.CreateDate = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper.NcDateTimeHelper.ParseExtended((row["NCMODULE.CreateDate"].ToString()));
+                    moduleDo.CreateDate = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper.NcDateTimeHelper.ParseExtended((row["NCMODULE.CreateDate"].ToString()));
                 }
                 if (((row["NCMODULE.CreateTime"] == null) 
                             || string.IsNullOrEmpty(row["NCMODULE.CreateTime"].ToString())))
                 {
-                    dummy.CreateTime = null;
+                    moduleDo.CreateTime = null;
                 }
                 else
                 {
-                    dummy.CreateTime = System.Convert.ToInt32(System.Convert.ToDouble(row["NCMODULE.CreateTime"], System.Globalization.CultureInfo.GetCultureInfo("en-GB").NumberFormat));
+                    moduleDo.CreateTime = System.Convert.ToInt32(System.Convert.ToDouble(row["NCMODULE.CreateTime"], System.Globalization.CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 }
                 if (((row["NCMODULE.UpdateDate"] == null) 
                             || string.IsNullOrEmpty(row["NCMODULE.UpdateDate"].ToString())))
                 {
-                    dummy.UpdateDate = null;
+                    moduleDo.UpdateDate = null;
                 }
                 else
                 {
-                    dummy.UpdateDate = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper.NcDateTimeHelper.ParseExtended((row["NCMODULE.UpdateDate"].ToString()));
+                    moduleDo.UpdateDate = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper.NcDateTimeHelper.ParseExtended((row["NCMODULE.UpdateDate"].ToString()));
                 }
                 if (((row["NCMODULE.UpdateTime"] == null) 
                             || string.IsNullOrEmpty(row["NCMODULE.UpdateTime"].ToString())))
                 {
-                    dummy.UpdateTime = null;
+                    moduleDo.UpdateTime = null;
                 }
                 else
                 {
-                    dummy.UpdateTime = System.Convert.ToInt32(System.Convert.ToDouble(row["NCMODULE.UpdateTime"], System.Globalization.CultureInfo.GetCultureInfo("en-GB").NumberFormat));
+                    moduleDo.UpdateTime = System.Convert.ToInt32(System.Convert.ToDouble(row["NCMODULE.UpdateTime"], System.Globalization.CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 }
                 if (((row["NCMODULE.DataSource"] == null) 
                             || string.IsNullOrEmpty(row["NCMODULE.DataSource"].ToString())))
                 {
-                    dummy.DataSource = null;
+                    moduleDo.DataSource = null;
                 }
                 else
                 {
-                    dummy.DataSource = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper.NcCastHelper.ConvertTo<string>(row["NCMODULE.DataSource"], string.Empty);
+                    moduleDo.DataSource = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.Helper.NcCastHelper.ConvertTo<string>(row["NCMODULE.DataSource"], string.Empty);
                 }
                 // Custom fields are read by their bare name, so the statement must return them
                 // unaliased. The overload that takes custom fields does this.
@@ -268,12 +268,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 {
                     foreach (string field in pCustomFields)
                     {
-                        dummy.CustomFields.Add(field, row[field]);
+                        moduleDo.CustomFields.Add(field, row[field]);
                     }
                 }
-                dummy.IsFromDB = pIsFromDB;
-                dummy.Modified = pModified;
-                ret.Add(dummy);
+                moduleDo.IsFromDB = pIsFromDB;
+                moduleDo.Modified = pModified;
+                ret.Add(moduleDo);
             }
             return ret;
         }
@@ -307,13 +307,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         public virtual int SelectCount()
         {
             mSQLInterface.SQLAnweisung = string.Format("SELECT COUNT(*) AS Anzahl FROM {0} ", TABLE_NAME);
-            System.Data.DataTable dummy = mSQLInterface.SQLAbfrageAusfuehren();
-            if (dummy == null)
+            System.Data.DataTable dataTable = mSQLInterface.SQLAbfrageAusfuehren();
+            if (dataTable == null)
             {
                 return 0;
             }
             // COUNT(*) always returns one row, so row 0 is present whenever a table comes back.
-            return System.Convert.ToInt32(dummy.Rows[0][0]);
+            return System.Convert.ToInt32(dataTable.Rows[0][0]);
         }
 
         /// <summary>
@@ -453,9 +453,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             mSQLInterface.SQLAnweisung = sqlStatement;
             if (pParameter != null)
             {
-                foreach (System.Collections.Generic.KeyValuePair<string, object> pair1 in pParameter)
+                foreach (System.Collections.Generic.KeyValuePair<string, object> parameterPair in pParameter)
                 {
-                    mSQLInterface.ParameterHinzufuegen(pair1.Key, pair1.Value);
+                    mSQLInterface.ParameterHinzufuegen(parameterPair.Key, parameterPair.Value);
                 }
             }
             // Modified is reset only after the command returns. If the command throws, the object
@@ -467,7 +467,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
         public virtual BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCMODULE Update(BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCMODULE pDo)
         {
-            string extraWhereBedingung=" WHERE ";
+            string whereBedingung=" WHERE ";
             System.Collections.Generic.IDictionary<string, object> parameter=new System.Collections.Generic.Dictionary<string, object>();
             BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCMODULE originalDO =null;
             // Without OriginalValues the current Code is used as the key, and Update(pDo, ...)
@@ -480,11 +480,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             {
                 originalDO = ((BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCMODULE)(pDo.OriginalValues));
             }
-            extraWhereBedingung = string.Format(@"{0} ""Code""=@WhereCode AND ", extraWhereBedingung);
+            whereBedingung = string.Format(@"{0} ""Code""=@WhereCode AND ", whereBedingung);
             parameter.Add("@WhereCode", originalDO.Code);
             // Trims the final "AND " so the clause reads " WHERE  "Code"=@WhereCode ".
-            extraWhereBedingung = extraWhereBedingung.Substring(0, extraWhereBedingung.LastIndexOf("AND "));
-            return Update(pDo, extraWhereBedingung, parameter);
+            whereBedingung = whereBedingung.Substring(0, whereBedingung.LastIndexOf("AND "));
+            return Update(pDo, whereBedingung, parameter);
         }
 
         /// <summary>

@@ -53,11 +53,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // An empty or null code means the record is new. A null object throws here.
             if (string.IsNullOrEmpty(pManufacturer.Code))
             {
-                string mNewCode = NcTableCodeGenerator.NewCode("NCMANUFACTURER");
+                string newCode = NcTableCodeGenerator.NewCode("NCMANUFACTURER");
                 // The generated code is also used as the name. Both are set before Insert so that
                 // the inserted row carries them.
-                pManufacturer.Code = mNewCode;            
-                pManufacturer.Name = mNewCode;
+                pManufacturer.Code = newCode;            
+                pManufacturer.Name = newCode;
 
                 Insert(pManufacturer);
             }

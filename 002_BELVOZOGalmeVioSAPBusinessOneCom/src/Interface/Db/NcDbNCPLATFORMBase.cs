@@ -372,29 +372,29 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         public virtual NcDoNCPLATFORM Update(NcDoNCPLATFORM pDo)
         {
             String lWhereBedingung = " WHERE ";
-            IDictionary<string, Object> pParameter = new Dictionary<string, Object>();
-            NcDoNCPLATFORM lOrginalValue = null;
+            IDictionary<string, Object> lParameter = new Dictionary<string, Object>();
+            NcDoNCPLATFORM lOriginalValues = null;
 
             // Without stored originals the object's current Code is used as the key for the WHERE
             // clause.
             if (pDo.OriginalValues == null)
             {
-                lOrginalValue = pDo;
+                lOriginalValues = pDo;
             }
             else
             {
-                lOrginalValue = (NcDoNCPLATFORM)pDo.OriginalValues;
+                lOriginalValues = (NcDoNCPLATFORM)pDo.OriginalValues;
             }
 
             // The row is matched by its original Code, so changing Code updates the existing row
             // instead of missing it.
             lWhereBedingung = string.Format("{0} \"Code\"=@OriginalCode AND ", lWhereBedingung);
-            pParameter.Add("@OriginalCode", lOrginalValue.Code);
+            lParameter.Add("@OriginalCode", lOriginalValues.Code);
 
             // Cuts off the trailing "AND " and leaves " WHERE  \"Code\"=@OriginalCode ".
             lWhereBedingung = lWhereBedingung.Substring(0, lWhereBedingung.LastIndexOf("AND "));
 
-            return Update(pDo, lWhereBedingung, pParameter);
+            return Update(pDo, lWhereBedingung, lParameter);
         }
 
         /// <summary>

@@ -366,29 +366,29 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         public virtual NcDoNCPROPERTY Update(NcDoNCPROPERTY pDo)
         {
             String lWhereBedingung = " WHERE ";
-            IDictionary<string, Object> pParameter = new Dictionary<string, Object>();
-            NcDoNCPROPERTY lOrginalValue = null;
+            IDictionary<string, Object> lParameter = new Dictionary<string, Object>();
+            NcDoNCPROPERTY lOriginalValues = null;
 
             // Without stored originals the object's current Code is used as the key for the WHERE
             // clause.
             if (pDo.OriginalValues == null)
             {
-                lOrginalValue = pDo;
+                lOriginalValues = pDo;
             }
             else
             {
-                lOrginalValue = (NcDoNCPROPERTY)pDo.OriginalValues;
+                lOriginalValues = (NcDoNCPROPERTY)pDo.OriginalValues;
             }
 
             // The row is matched by its original Code, so changing Code updates the existing row
             // instead of missing it.
             lWhereBedingung = string.Format("{0} \"Code\"=@OrigCode AND ", lWhereBedingung);
-            pParameter.Add("@OrigCode", lOrginalValue.Code);
+            lParameter.Add("@OrigCode", lOriginalValues.Code);
 
             // Cuts off the trailing "AND " and leaves " WHERE  \"Code\"=@OrigCode ".
             lWhereBedingung = lWhereBedingung.Substring(0, lWhereBedingung.LastIndexOf("AND "));
 
-            return Update(pDo, lWhereBedingung, pParameter);
+            return Update(pDo, lWhereBedingung, lParameter);
         }
 
         /// <summary>

@@ -229,15 +229,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		/// </summary>
 		public virtual int SelectCount()
 		{
-			int vIntCount = 0;
 			mSQLInterface.SQLAnweisung = string.Format("SELECT COUNT(*) AS Anzahl FROM {0} ", TABLE_NAME);
 			DataTable vDTResult = mSQLInterface.SQLAbfrageAusfuehren();
 			if (vDTResult == null)
 			{
 				return 0;
 			}
-			vIntCount = Convert.ToInt32(vDTResult.Rows[0][0]);
-			return vIntCount;
+			return Convert.ToInt32(vDTResult.Rows[0][0]);
 		}
 
 		public virtual NcDoNCPROPERTYTRAN Update(NcDoNCPROPERTYTRAN pDo, string pWhereBedingung, IDictionary<string, object> pParameter)

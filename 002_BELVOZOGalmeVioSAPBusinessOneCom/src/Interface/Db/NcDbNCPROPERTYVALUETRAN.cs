@@ -20,8 +20,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
             // Reads in pages of 500, ordered by Code so that the pages follow a fixed order.
             var vDtResult = NcDBHelper.PaginatedSQLQuery(SQLInterface, STANDARD_SELECT_STATEMENT + " ORDER BY \"Code\"", null, 500);
-			var vResults = FillDOs(vDtResult, true, false, null);
-			return vResults;
+			return FillDOs(vDtResult, true, false, null);
         }
 
         internal void Delete(NcDoNCPROPERTYVALUETRAN pDoPropertyValueTran)
@@ -77,12 +76,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             var vDbPropertyValue = new NcDbNCPROPERTYVALUE(SQLInterface);
             // The standard language's code is put into the SQL as an integer literal; only the
             // property code is a parameter.
-            var vSS = new NcStatischeDatenVM();
+            var vStatischeDaten = new NcStatischeDatenVM();
 
             var vQuery = $"SELECT {ALLE_SPALTEN} " +
                 $"FROM {TABLE_NAME} INNER JOIN {vDbPropertyValue.TABLE_NAME} " +
                 $"ON NCPROPERTYVALUETRAN.\"U_PropertyValueCode\" = NCPROPERTYVALUE.\"Code\" " +
-                $" WHERE NCPROPERTYVALUE.\"U_PropertyCode\" = @PropertyCode AND NCPROPERTYVALUETRAN.\"U_SysLangCode\" = {(int)vSS.StandardSprache.SysLangCode}";
+                $" WHERE NCPROPERTYVALUE.\"U_PropertyCode\" = @PropertyCode AND NCPROPERTYVALUETRAN.\"U_SysLangCode\" = {(int)vStatischeDaten.StandardSprache.SysLangCode}";
             SQLInterface.SQLAnweisung = vQuery;
             SQLInterface.ParameterHinzufuegen("@PropertyCode", pCode);
             var vDtResult = SQLInterface.SQLAbfrageAusfuehren();

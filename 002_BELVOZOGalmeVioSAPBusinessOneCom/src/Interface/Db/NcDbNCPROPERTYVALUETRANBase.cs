@@ -107,7 +107,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         /// </summary>
         public virtual IList<NcDoNCPROPERTYVALUETRAN> Select(string pSQLStatement, Dictionary<string, object> pParameter, IList<string> pCustomFields)
         {
-            IList<NcDoNCPROPERTYVALUETRAN> weLSEntityList = new List<NcDoNCPROPERTYVALUETRAN>();
+            IList<NcDoNCPROPERTYVALUETRAN> entityList = new List<NcDoNCPROPERTYVALUETRAN>();
 
             this.mSQLInterface.SQLAnweisung = pSQLStatement;
 
@@ -119,15 +119,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 }
             }
 					
-            DataTable entities = this.mSQLInterface.SQLAbfrageAusfuehren();
+            DataTable dataTable = this.mSQLInterface.SQLAbfrageAusfuehren();
 
-            if (entities == null)
+            if (dataTable == null)
             {
-                return weLSEntityList;
+                return entityList;
             }
 
-            weLSEntityList = this.FillDOs(entities, true, false, pCustomFields);
-            return weLSEntityList;
+            entityList = this.FillDOs(dataTable, true, false, pCustomFields);
+            return entityList;
         }
 
         /// <summary>
@@ -136,85 +136,85 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         /// </summary>
         public virtual IList<NcDoNCPROPERTYVALUETRAN> FillDOs(DataTable pDataTable, bool pIsFromDB, bool pModified, IList<string> pCustomFields)
         {
-            IList<NcDoNCPROPERTYVALUETRAN> weLSEntityList = new List<NcDoNCPROPERTYVALUETRAN>();
+            IList<NcDoNCPROPERTYVALUETRAN> entityList = new List<NcDoNCPROPERTYVALUETRAN>();
         
             if (pDataTable == null)
             {
-                return weLSEntityList;
+                return entityList;
             }
             
-            foreach (DataRow entry in pDataTable.Rows)
+            foreach (DataRow row in pDataTable.Rows)
             {
-                NcDoNCPROPERTYVALUETRAN weLSEntity = new NcDoNCPROPERTYVALUETRAN();
+                NcDoNCPROPERTYVALUETRAN entity = new NcDoNCPROPERTYVALUETRAN();
 				// Null and empty values both become null, so an empty string read from the table
 				// comes back as null.
-				if(entry["NCPROPERTYVALUETRAN.Code"] == null || string.IsNullOrEmpty(entry["NCPROPERTYVALUETRAN.Code"].ToString()))
+				if(row["NCPROPERTYVALUETRAN.Code"] == null || string.IsNullOrEmpty(row["NCPROPERTYVALUETRAN.Code"].ToString()))
 				{
-					weLSEntity.Code =  null;
+					entity.Code =  null;
 				}
 				else
 				{
-					weLSEntity.Code = NcCastHelper.ConvertTo<String>(entry["NCPROPERTYVALUETRAN.Code"], string.Empty);
+					entity.Code = NcCastHelper.ConvertTo<String>(row["NCPROPERTYVALUETRAN.Code"], string.Empty);
 				}
-				if(entry["NCPROPERTYVALUETRAN.Name"] == null || string.IsNullOrEmpty(entry["NCPROPERTYVALUETRAN.Name"].ToString()))
+				if(row["NCPROPERTYVALUETRAN.Name"] == null || string.IsNullOrEmpty(row["NCPROPERTYVALUETRAN.Name"].ToString()))
 				{
-					weLSEntity.Name =  null;
-				}
-				else
-				{
-					weLSEntity.Name = NcCastHelper.ConvertTo<String>(entry["NCPROPERTYVALUETRAN.Name"], string.Empty);
-				}
-				if(entry["NCPROPERTYVALUETRAN.U_PropertyValueCode"] == null || string.IsNullOrEmpty(entry["NCPROPERTYVALUETRAN.U_PropertyValueCode"].ToString()))
-				{
-					weLSEntity.UPropertyValueCode =  null;
+					entity.Name =  null;
 				}
 				else
 				{
-					weLSEntity.UPropertyValueCode = NcCastHelper.ConvertTo<String>(entry["NCPROPERTYVALUETRAN.U_PropertyValueCode"], string.Empty);
+					entity.Name = NcCastHelper.ConvertTo<String>(row["NCPROPERTYVALUETRAN.Name"], string.Empty);
 				}
-				if(entry["NCPROPERTYVALUETRAN.U_SysLangCode"] == null || string.IsNullOrEmpty(entry["NCPROPERTYVALUETRAN.U_SysLangCode"].ToString()))
+				if(row["NCPROPERTYVALUETRAN.U_PropertyValueCode"] == null || string.IsNullOrEmpty(row["NCPROPERTYVALUETRAN.U_PropertyValueCode"].ToString()))
 				{
-					weLSEntity.USysLangCode =  null;
+					entity.UPropertyValueCode =  null;
+				}
+				else
+				{
+					entity.UPropertyValueCode = NcCastHelper.ConvertTo<String>(row["NCPROPERTYVALUETRAN.U_PropertyValueCode"], string.Empty);
+				}
+				if(row["NCPROPERTYVALUETRAN.U_SysLangCode"] == null || string.IsNullOrEmpty(row["NCPROPERTYVALUETRAN.U_SysLangCode"].ToString()))
+				{
+					entity.USysLangCode =  null;
 				}
 				else
 				{
 					// The value is parsed as a double with en-GB number format and then rounded to
 					// int, so a value such as "3.0" gives 3 whatever the current culture is.
-					weLSEntity.USysLangCode = Convert.ToInt32(Convert.ToDouble(entry["NCPROPERTYVALUETRAN.U_SysLangCode"], System.Globalization.CultureInfo.GetCultureInfo("en-GB").NumberFormat));
+					entity.USysLangCode = Convert.ToInt32(Convert.ToDouble(row["NCPROPERTYVALUETRAN.U_SysLangCode"], System.Globalization.CultureInfo.GetCultureInfo("en-GB").NumberFormat));
 				}
-				if(entry["NCPROPERTYVALUETRAN.U_Title"] == null || string.IsNullOrEmpty(entry["NCPROPERTYVALUETRAN.U_Title"].ToString()))
+				if(row["NCPROPERTYVALUETRAN.U_Title"] == null || string.IsNullOrEmpty(row["NCPROPERTYVALUETRAN.U_Title"].ToString()))
 				{
-					weLSEntity.UTitle =  null;
-				}
-				else
-				{
-					weLSEntity.UTitle = NcCastHelper.ConvertTo<String>(entry["NCPROPERTYVALUETRAN.U_Title"], string.Empty);
-				}
-				if(entry["NCPROPERTYVALUETRAN.U_ValueShortName"] == null || string.IsNullOrEmpty(entry["NCPROPERTYVALUETRAN.U_ValueShortName"].ToString()))
-				{
-					weLSEntity.UValueShortName =  null;
+					entity.UTitle =  null;
 				}
 				else
 				{
-					weLSEntity.UValueShortName = NcCastHelper.ConvertTo<String>(entry["NCPROPERTYVALUETRAN.U_ValueShortName"], string.Empty);
+					entity.UTitle = NcCastHelper.ConvertTo<String>(row["NCPROPERTYVALUETRAN.U_Title"], string.Empty);
+				}
+				if(row["NCPROPERTYVALUETRAN.U_ValueShortName"] == null || string.IsNullOrEmpty(row["NCPROPERTYVALUETRAN.U_ValueShortName"].ToString()))
+				{
+					entity.UValueShortName =  null;
+				}
+				else
+				{
+					entity.UValueShortName = NcCastHelper.ConvertTo<String>(row["NCPROPERTYVALUETRAN.U_ValueShortName"], string.Empty);
 				}
 					
                 // Every name in pCustomFields must be a column of the row, and a name that repeats
                 // makes the Add throw.
                 if (pCustomFields != null)
                 {
-                    foreach(string spalten in pCustomFields)
+                    foreach(string customField in pCustomFields)
                     {
-                        weLSEntity.CustomFields.Add(spalten, entry[spalten]);
+                        entity.CustomFields.Add(customField, row[customField]);
                     }
                 }
 
-                weLSEntity.IsFromDB = pIsFromDB;
-                weLSEntity.Modified = pModified;
+                entity.IsFromDB = pIsFromDB;
+                entity.Modified = pModified;
 
-                weLSEntityList.Add(weLSEntity);
+                entityList.Add(entity);
             }
-            return weLSEntityList;
+            return entityList;
         }
 
         public virtual IList<NcDoNCPROPERTYVALUETRAN> Select()
@@ -231,9 +231,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             if (pCustomFields != null)
             {
                 string customStatement = string.Format("SELECT {0} ", NcDbNCPROPERTYVALUETRANBase.ALLE_SPALTEN);
-                foreach(string spalten in pCustomFields)
+                foreach(string customField in pCustomFields)
                 {
-                    customStatement = string.Format("{0}, NCPROPERTYVALUETRAN.{1} ", customStatement, spalten);
+                    customStatement = string.Format("{0}, NCPROPERTYVALUETRAN.{1} ", customStatement, customField);
                 }
                 customStatement = string.Format("{0} FROM {1}", customStatement, TABLE_NAME);
                 return Select(customStatement, null, pCustomFields);
@@ -268,39 +268,39 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			}
 			
 			// Without OriginalValues every non-null field is compared against an empty object and so written.
-			NcDoNCPROPERTYVALUETRAN weLSEntityTemp = (NcDoNCPROPERTYVALUETRAN)pDo.OriginalValues ?? new NcDoNCPROPERTYVALUETRAN();
-			string weSQLUpdateCode = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME);
+			NcDoNCPROPERTYVALUETRAN originalEntity = (NcDoNCPROPERTYVALUETRAN)pDo.OriginalValues ?? new NcDoNCPROPERTYVALUETRAN();
+			string updateStatement = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME);
 
 			// A value set to null is never written, so this method cannot clear a column.
-			if (pDo.Code != null && !pDo.Code.Equals(weLSEntityTemp.Code))
+			if (pDo.Code != null && !pDo.Code.Equals(originalEntity.Code))
 			{
 				// The extra format argument is not used; the value is passed only as a parameter.
-				weSQLUpdateCode = string.Format("{0} \"Code\"=@Code, ", weSQLUpdateCode, pDo.Code);
+				updateStatement = string.Format("{0} \"Code\"=@Code, ", updateStatement, pDo.Code);
 				this.mSQLInterface.ParameterHinzufuegen("@Code", pDo.Code);
 			}
-			if (pDo.Name != null && !pDo.Name.Equals(weLSEntityTemp.Name))
+			if (pDo.Name != null && !pDo.Name.Equals(originalEntity.Name))
 			{
-				weSQLUpdateCode = string.Format("{0} \"Name\"=@Name, ", weSQLUpdateCode, pDo.Name);
+				updateStatement = string.Format("{0} \"Name\"=@Name, ", updateStatement, pDo.Name);
 				this.mSQLInterface.ParameterHinzufuegen("@Name", pDo.Name);
 			}
-			if (pDo.UPropertyValueCode != null && !pDo.UPropertyValueCode.Equals(weLSEntityTemp.UPropertyValueCode))
+			if (pDo.UPropertyValueCode != null && !pDo.UPropertyValueCode.Equals(originalEntity.UPropertyValueCode))
 			{
-				weSQLUpdateCode = string.Format("{0} \"U_PropertyValueCode\"=@UPropertyValueCode, ", weSQLUpdateCode, pDo.UPropertyValueCode);
+				updateStatement = string.Format("{0} \"U_PropertyValueCode\"=@UPropertyValueCode, ", updateStatement, pDo.UPropertyValueCode);
 				this.mSQLInterface.ParameterHinzufuegen("@UPropertyValueCode", pDo.UPropertyValueCode);
 			}
-			if (pDo.USysLangCode != null && !pDo.USysLangCode.Equals(weLSEntityTemp.USysLangCode))
+			if (pDo.USysLangCode != null && !pDo.USysLangCode.Equals(originalEntity.USysLangCode))
 			{
-				weSQLUpdateCode = string.Format("{0} \"U_SysLangCode\"=@USysLangCode, ", weSQLUpdateCode, pDo.USysLangCode);
+				updateStatement = string.Format("{0} \"U_SysLangCode\"=@USysLangCode, ", updateStatement, pDo.USysLangCode);
 				this.mSQLInterface.ParameterHinzufuegen("@USysLangCode", pDo.USysLangCode);
 			}
-			if (pDo.UTitle != null && !pDo.UTitle.Equals(weLSEntityTemp.UTitle))
+			if (pDo.UTitle != null && !pDo.UTitle.Equals(originalEntity.UTitle))
 			{
-				weSQLUpdateCode = string.Format("{0} \"U_Title\"=@UTitle, ", weSQLUpdateCode, pDo.UTitle);
+				updateStatement = string.Format("{0} \"U_Title\"=@UTitle, ", updateStatement, pDo.UTitle);
 				this.mSQLInterface.ParameterHinzufuegen("@UTitle", pDo.UTitle);
 			}
-			if (pDo.UValueShortName != null && !pDo.UValueShortName.Equals(weLSEntityTemp.UValueShortName))
+			if (pDo.UValueShortName != null && !pDo.UValueShortName.Equals(originalEntity.UValueShortName))
 			{
-				weSQLUpdateCode = string.Format("{0} \"U_ValueShortName\"=@UValueShortName, ", weSQLUpdateCode, pDo.UValueShortName);
+				updateStatement = string.Format("{0} \"U_ValueShortName\"=@UValueShortName, ", updateStatement, pDo.UValueShortName);
 				this.mSQLInterface.ParameterHinzufuegen("@UValueShortName", pDo.UValueShortName);
 			}
 			
@@ -308,21 +308,21 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             {
                 foreach (var customField in pDo.CustomFields)
                 {
-                    weSQLUpdateCode = string.Format("{0} {1}=@{1}, ", weSQLUpdateCode, customField.Key);
+                    updateStatement = string.Format("{0} {1}=@{1}, ", updateStatement, customField.Key);
                     this.mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", customField.Key), customField.Value);
                 }
             }
 
             // When nothing changed, the statement has no ", " and returns before running; Modified
             // stays true in that case.
-            if (weSQLUpdateCode.LastIndexOf(", ") <= 0) return pDo;
+            if (updateStatement.LastIndexOf(", ") <= 0) return pDo;
 			// Cuts off the last trailing separator, for example "SET  \"Name\"=@Name, " becomes
 			// "SET  \"Name\"=@Name".
-			weSQLUpdateCode = weSQLUpdateCode.Substring(0, weSQLUpdateCode.LastIndexOf(", "));
+			updateStatement = updateStatement.Substring(0, updateStatement.LastIndexOf(", "));
 			
-			weSQLUpdateCode = string.Format("{0} {1}", weSQLUpdateCode, pWhereBedingung);
+			updateStatement = string.Format("{0} {1}", updateStatement, pWhereBedingung);
 
-            this.mSQLInterface.SQLAnweisung = weSQLUpdateCode;
+            this.mSQLInterface.SQLAnweisung = updateStatement;
             if (pParameter != null)
             {
                 foreach (KeyValuePair<string, object> entry in pParameter)
@@ -343,26 +343,26 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		/// </summary>
 		public virtual NcDoNCPROPERTYVALUETRAN Update(NcDoNCPROPERTYVALUETRAN pDo)
 		{
-            string weSQLWhereCode = " WHERE ";
+            string whereBedingung = " WHERE ";
 			
-			IDictionary<string, object> key_parameter = new Dictionary<string, object>();
+			IDictionary<string, object> whereParameter = new Dictionary<string, object>();
 			
-			NcDoNCPROPERTYVALUETRAN weLSEntityTemp = null;
+			NcDoNCPROPERTYVALUETRAN originalEntity = null;
 			if (pDo.OriginalValues == null)
 			{
-				weLSEntityTemp = pDo;
+				originalEntity = pDo;
 			}
 			else
 			{
-				weLSEntityTemp = (NcDoNCPROPERTYVALUETRAN)pDo.OriginalValues;
+				originalEntity = (NcDoNCPROPERTYVALUETRAN)pDo.OriginalValues;
 			}
 			
-			weSQLWhereCode = string.Format("{0} \"Code\"=@OrigCode AND ", weSQLWhereCode);
-			key_parameter.Add("@OrigCode", weLSEntityTemp.Code);
+			whereBedingung = string.Format("{0} \"Code\"=@OrigCode AND ", whereBedingung);
+			whereParameter.Add("@OrigCode", originalEntity.Code);
 			// Leaves " WHERE  \"Code\"=@OrigCode " once the trailing AND is cut.
-			weSQLWhereCode = weSQLWhereCode.Substring(0, weSQLWhereCode.LastIndexOf("AND "));
+			whereBedingung = whereBedingung.Substring(0, whereBedingung.LastIndexOf("AND "));
 			
-			return this.Update(pDo, weSQLWhereCode, key_parameter);
+			return this.Update(pDo, whereBedingung, whereParameter);
 		}
 		/// <summary>
 		/// Column list and value list are built in the same order, so each custom field key is used

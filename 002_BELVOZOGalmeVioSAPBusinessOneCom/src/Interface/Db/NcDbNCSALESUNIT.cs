@@ -45,9 +45,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
             if (string.IsNullOrEmpty(pSalesUnit.Code))
             {
-                var weCode = NcTableCodeGenerator.NewCode("NCSALESUNIT");
-                pSalesUnit.Code = weCode;
-                pSalesUnit.Name = weCode;
+                var newCode = NcTableCodeGenerator.NewCode("NCSALESUNIT");
+                pSalesUnit.Code = newCode;
+                pSalesUnit.Name = newCode;
                 Insert(pSalesUnit);
             }
             else

@@ -103,7 +103,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         /// </summary>
         public virtual IList<NcDoNCSALESUNIT> Select(string pSQLStatement, Dictionary<string, object> pParameter, IList<string> pCustomFields)
         {
-            IList<NcDoNCSALESUNIT> weLSEntityList = new List<NcDoNCSALESUNIT>();
+            IList<NcDoNCSALESUNIT> entityList = new List<NcDoNCSALESUNIT>();
 
             this.mSQLInterface.SQLAnweisung = pSQLStatement;
 
@@ -115,15 +115,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 }
             }
 					
-            DataTable entities = this.mSQLInterface.SQLAbfrageAusfuehren();
+            DataTable dataTable = this.mSQLInterface.SQLAbfrageAusfuehren();
 
-            if (entities == null)
+            if (dataTable == null)
             {
-                return weLSEntityList;
+                return entityList;
             }
 
-            weLSEntityList = this.FillDOs(entities, true, false, pCustomFields);
-            return weLSEntityList;
+            entityList = this.FillDOs(dataTable, true, false, pCustomFields);
+            return entityList;
         }
 
         /// <summary>
@@ -132,50 +132,50 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         /// </summary>
         public virtual IList<NcDoNCSALESUNIT> FillDOs(DataTable pDataTable, bool pIsFromDB, bool pModified, IList<string> pCustomFields)
         {
-            IList<NcDoNCSALESUNIT> weLSEntityList = new List<NcDoNCSALESUNIT>();
+            IList<NcDoNCSALESUNIT> entityList = new List<NcDoNCSALESUNIT>();
         
             if (pDataTable == null)
             {
-                return weLSEntityList;
+                return entityList;
             }
             
-            foreach (DataRow entry in pDataTable.Rows)
+            foreach (DataRow row in pDataTable.Rows)
             {
-                NcDoNCSALESUNIT weLSEntity = new NcDoNCSALESUNIT();
+                NcDoNCSALESUNIT entity = new NcDoNCSALESUNIT();
 				// Null and empty values both become null.
-				if(entry["NCSALESUNIT.Code"] == null || string.IsNullOrEmpty(entry["NCSALESUNIT.Code"].ToString()))
+				if(row["NCSALESUNIT.Code"] == null || string.IsNullOrEmpty(row["NCSALESUNIT.Code"].ToString()))
 				{
-					weLSEntity.Code =  null;
+					entity.Code =  null;
 				}
 				else
 				{
-					weLSEntity.Code = NcCastHelper.ConvertTo<String>(entry["NCSALESUNIT.Code"], string.Empty);
+					entity.Code = NcCastHelper.ConvertTo<String>(row["NCSALESUNIT.Code"], string.Empty);
 				}
-				if(entry["NCSALESUNIT.Name"] == null || string.IsNullOrEmpty(entry["NCSALESUNIT.Name"].ToString()))
+				if(row["NCSALESUNIT.Name"] == null || string.IsNullOrEmpty(row["NCSALESUNIT.Name"].ToString()))
 				{
-					weLSEntity.Name =  null;
+					entity.Name =  null;
 				}
 				else
 				{
-					weLSEntity.Name = NcCastHelper.ConvertTo<String>(entry["NCSALESUNIT.Name"], string.Empty);
+					entity.Name = NcCastHelper.ConvertTo<String>(row["NCSALESUNIT.Name"], string.Empty);
 				}
 					
                 // Every name in pCustomFields must be a column of the row, and a name that repeats
                 // makes the Add throw.
                 if (pCustomFields != null)
                 {
-                    foreach(string spalten in pCustomFields)
+                    foreach(string customField in pCustomFields)
                     {
-                        weLSEntity.CustomFields.Add(spalten, entry[spalten]);
+                        entity.CustomFields.Add(customField, row[customField]);
                     }
                 }
 
-                weLSEntity.IsFromDB = pIsFromDB;
-                weLSEntity.Modified = pModified;
+                entity.IsFromDB = pIsFromDB;
+                entity.Modified = pModified;
 
-                weLSEntityList.Add(weLSEntity);
+                entityList.Add(entity);
             }
-            return weLSEntityList;
+            return entityList;
         }
 
         public virtual IList<NcDoNCSALESUNIT> Select()
@@ -192,9 +192,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             if (pCustomFields != null)
             {
                 string customStatement = string.Format("SELECT {0} ", NcDbNCSALESUNITBase.ALLE_SPALTEN);
-                foreach(string spalten in pCustomFields)
+                foreach(string customField in pCustomFields)
                 {
-                    customStatement = string.Format("{0}, NCSALESUNIT.{1} ", customStatement, spalten);
+                    customStatement = string.Format("{0}, NCSALESUNIT.{1} ", customStatement, customField);
                 }
                 customStatement = string.Format("{0} FROM {1}", customStatement, TABLE_NAME);
                 return Select(customStatement, null, pCustomFields);
@@ -228,18 +228,18 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				return pDo;
 			}
 			
-			NcDoNCSALESUNIT weLSEntityTemp = (NcDoNCSALESUNIT)pDo.OriginalValues;
-			string weSQLUpdateCode = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME);
+			NcDoNCSALESUNIT originalEntity = (NcDoNCSALESUNIT)pDo.OriginalValues;
+			string updateStatement = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME);
 
 			// A value set to null is never written, so this method cannot clear a column.
-			if (pDo.Code != null && !pDo.Code.Equals(weLSEntityTemp?.Code))
+			if (pDo.Code != null && !pDo.Code.Equals(originalEntity?.Code))
 			{
-				weSQLUpdateCode = string.Format("{0} \"Code\"=@CodeNew, ", weSQLUpdateCode, pDo.Code);
+				updateStatement = string.Format("{0} \"Code\"=@CodeNew, ", updateStatement, pDo.Code);
 				this.mSQLInterface.ParameterHinzufuegen("@CodeNew", pDo.Code);
 			}
-			if (pDo.Name != null && !pDo.Name.Equals(weLSEntityTemp?.Name))
+			if (pDo.Name != null && !pDo.Name.Equals(originalEntity?.Name))
 			{
-				weSQLUpdateCode = string.Format("{0} \"Name\"=@Name, ", weSQLUpdateCode, pDo.Name);
+				updateStatement = string.Format("{0} \"Name\"=@Name, ", updateStatement, pDo.Name);
 				this.mSQLInterface.ParameterHinzufuegen("@Name", pDo.Name);
 			}
 			
@@ -247,19 +247,19 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             {
                 foreach (var customField in pDo.CustomFields)
                 {
-                    weSQLUpdateCode = string.Format("{0} {1}=@{1}, ", weSQLUpdateCode, customField.Key);
+                    updateStatement = string.Format("{0} {1}=@{1}, ", updateStatement, customField.Key);
                     this.mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", customField.Key), customField.Value);
                 }
             }
 
             // When nothing changed, the statement has no ", " and returns before running, leaving
             // Modified true.
-            if (weSQLUpdateCode.LastIndexOf(", ") <= 0) return pDo;
-			weSQLUpdateCode = weSQLUpdateCode.Substring(0, weSQLUpdateCode.LastIndexOf(", "));
+            if (updateStatement.LastIndexOf(", ") <= 0) return pDo;
+			updateStatement = updateStatement.Substring(0, updateStatement.LastIndexOf(", "));
 			
-			weSQLUpdateCode = string.Format("{0} {1}", weSQLUpdateCode, pWhereBedingung);
+			updateStatement = string.Format("{0} {1}", updateStatement, pWhereBedingung);
 
-            this.mSQLInterface.SQLAnweisung = weSQLUpdateCode;
+            this.mSQLInterface.SQLAnweisung = updateStatement;
             if (pParameter != null)
             {
                 foreach (KeyValuePair<string, object> entry in pParameter)
@@ -280,25 +280,25 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		/// </summary>
 		public virtual NcDoNCSALESUNIT Update(NcDoNCSALESUNIT pDo)
 		{
-            string weSQLWhereCode = " WHERE ";
+            string whereBedingung = " WHERE ";
 			
-			IDictionary<string, object> key_parameter = new Dictionary<string, object>();
+			IDictionary<string, object> whereParameter = new Dictionary<string, object>();
 			
-			NcDoNCSALESUNIT weLSEntityTemp = null;
+			NcDoNCSALESUNIT originalEntity = null;
 			if (pDo.OriginalValues == null)
 			{
-				weLSEntityTemp = pDo;
+				originalEntity = pDo;
 			}
 			else
 			{
-				weLSEntityTemp = (NcDoNCSALESUNIT)pDo.OriginalValues;
+				originalEntity = (NcDoNCSALESUNIT)pDo.OriginalValues;
 			}
 			
-			weSQLWhereCode = $"{weSQLWhereCode} \"Code\"=@Code AND ";
-			key_parameter.Add("@Code", weLSEntityTemp.Code);
-			weSQLWhereCode = weSQLWhereCode.Substring(0, weSQLWhereCode.LastIndexOf("AND "));
+			whereBedingung = $"{whereBedingung} \"Code\"=@Code AND ";
+			whereParameter.Add("@Code", originalEntity.Code);
+			whereBedingung = whereBedingung.Substring(0, whereBedingung.LastIndexOf("AND "));
 			
-			return this.Update(pDo, weSQLWhereCode, key_parameter);
+			return this.Update(pDo, whereBedingung, whereParameter);
 		}
 		/// <summary>
 		/// Column and value lists are built in the same order; each custom field key is used both

@@ -50,9 +50,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		/// </summary>
 		public void Save(NcDoNCSALESUNITTRAN pSalesUnitTran) {
 			if (String.IsNullOrEmpty(pSalesUnitTran.Code)) {
-				var randomCode = NcTableCodeGenerator.NewCode("NCSALESUNITTRAN");
-				pSalesUnitTran.Code = randomCode;
-				pSalesUnitTran.Name = randomCode;
+				var newCode = NcTableCodeGenerator.NewCode("NCSALESUNITTRAN");
+				pSalesUnitTran.Code = newCode;
+				pSalesUnitTran.Name = newCode;
 				Insert(pSalesUnitTran);
 				return;
 			}

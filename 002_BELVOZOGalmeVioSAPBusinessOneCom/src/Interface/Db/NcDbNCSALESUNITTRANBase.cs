@@ -181,17 +181,17 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
 			if (pCustomFields != null) {
 
-				string customStandardSelectStatement;
-				customStandardSelectStatement = string.Format("SELECT {0} ", ALLE_SPALTEN);
+				string customSelectStatement;
+				customSelectStatement = string.Format("SELECT {0} ", ALLE_SPALTEN);
 
 				foreach (var customField in pCustomFields) {
-					customStandardSelectStatement = string.Format("{0}, NCSALESUNITTRAN.{1} ", customStandardSelectStatement,
+					customSelectStatement = string.Format("{0}, NCSALESUNITTRAN.{1} ", customSelectStatement,
 						customField);
 				}
 
-				customStandardSelectStatement = string.Format("{0} FROM {1}", customStandardSelectStatement, TABLE_NAME);
+				customSelectStatement = string.Format("{0} FROM {1}", customSelectStatement, TABLE_NAME);
 
-				return Select(customStandardSelectStatement, null, pCustomFields);
+				return Select(customSelectStatement, null, pCustomFields);
 			}
 
 			return Select(STANDARD_SELECT_STATEMENT, null, null);
@@ -316,7 +316,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
 			var whereCondition = " WHERE ";
 
-			IDictionary<string, object> clausePars = new Dictionary<string, object>();
+			IDictionary<string, object> whereParameters = new Dictionary<string, object>();
 
 			NcDoNCSALESUNITTRAN originalrecord = null;
 
@@ -327,11 +327,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			}
 
 			whereCondition = string.Format("{0} \"Code\"=@Code AND ", whereCondition);
-			clausePars.Add("@Code", originalrecord.Code);
+			whereParameters.Add("@Code", originalrecord.Code);
 			// Drops the trailing "AND " so only one condition remains.
 			whereCondition = whereCondition.Substring(0, whereCondition.LastIndexOf("AND "));
 
-			return Update(pDo, whereCondition, clausePars);
+			return Update(pDo, whereCondition, whereParameters);
 
 		}
 

@@ -42,9 +42,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		public void SaveBatch(List<NcDoNCSBOITEMINITCONFIG> pItemConfigs) {
 			foreach (var config in pItemConfigs) {
 				if (string.IsNullOrEmpty(config.Code)) {
-					var randomCode = NcTableCodeGenerator.NewCode("NCSBOITEMINITCONFIG");
-					config.Code = randomCode;
-					config.Name = randomCode;
+					var newCode = NcTableCodeGenerator.NewCode("NCSBOITEMINITCONFIG");
+					config.Code = newCode;
+					config.Name = newCode;
 					Insert(config);
 				} else {
 					Update(config);

@@ -29,15 +29,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			SQLInterface.ParameterHinzufuegen("@Code", pTableName);
 			DataTable mDataTable = SQLInterface.SQLAbfrageAusfuehren();
 
-			IList<Do.NcDoNCTABLECODES> ourDOs = this.FillDOs(mDataTable, true, false, null);
+			IList<Do.NcDoNCTABLECODES> mDOListe = this.FillDOs(mDataTable, true, false, null);
 
-			if (ourDOs.Count == 0)
+			if (mDOListe.Count == 0)
 			{
 				return null;
 			}
 			else
 			{
-				return ourDOs[0];
+				return mDOListe[0];
 			}
 		}
 	}

@@ -185,16 +185,16 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		{
 			if (pCustomFields != null)
 			{
-				string lTemp = string.Format("SELECT {0} ", NcDbNCUNITOFMEASUREMENT.ALLE_SPALTEN);
+				string lSelect = string.Format("SELECT {0} ", NcDbNCUNITOFMEASUREMENT.ALLE_SPALTEN);
 				foreach (string lCustomField in pCustomFields)
 				{
 					// Custom columns are qualified with the table alias and appended after the
 					// fixed columns, e.g. ", NCUNITOFMEASUREMENT.U_Foo".
-					lTemp = string.Format("{0}, {1}.{2} ", lTemp, mTABLE_NAME_CLEAN, lCustomField);
+					lSelect = string.Format("{0}, {1}.{2} ", lSelect, mTABLE_NAME_CLEAN, lCustomField);
 				}
 
-				lTemp = string.Format("{0} FROM {1}", lTemp, TABLE_NAME);
-				return this.Select(lTemp, null, pCustomFields);
+				lSelect = string.Format("{0} FROM {1}", lSelect, TABLE_NAME);
+				return this.Select(lSelect, null, pCustomFields);
 			}
 			else
 			{

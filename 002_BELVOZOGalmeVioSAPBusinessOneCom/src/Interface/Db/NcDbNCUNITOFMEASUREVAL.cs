@@ -20,9 +20,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
             SQLInterface.SQLBefehlAusfuehren(false);
         }
 
-        internal void Delete(NcDoNCUNITOFMEASUREVAL pUnitOfMeasurement) {
+        internal void Delete(NcDoNCUNITOFMEASUREVAL pUnitOfMeasureVal) {
             SQLInterface.SQLAnweisung = "DELETE FROM \"@NCUNITOFMEASUREVAL\" WHERE \"Code\" = @Code";
-            SQLInterface.ParameterHinzufuegen("@Code", pUnitOfMeasurement.Code);
+            SQLInterface.ParameterHinzufuegen("@Code", pUnitOfMeasureVal.Code);
             SQLInterface.SQLBefehlAusfuehren(false);
         }
 

@@ -282,30 +282,30 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // Without original values every non-null column counts as changed.
             NcDoNCUNITOFMEASUREVAL oldDo = (NcDoNCUNITOFMEASUREVAL)pDo.OriginalValues ?? new NcDoNCUNITOFMEASUREVAL();
 
-            string set = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            string updateStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
 
             // A column is only written when it is non-null and differs from the original, so
             // setting a value to null never clears it in the database.
             if (pDo.Code != null && !pDo.Code.Equals(oldDo.Code))
             {
-                set = string.Format("{0} \"Code\"=@NewCode, ", set, pDo.Code);
+                updateStatement = string.Format("{0} \"Code\"=@NewCode, ", updateStatement, pDo.Code);
                 mSQLInterface.ParameterHinzufuegen("@NewCode", pDo.Code);
             }
             if (pDo.Name != null && !pDo.Name.Equals(oldDo.Name))
             {
-                set = string.Format("{0} \"Name\"=@Name, ", set, pDo.Name);
+                updateStatement = string.Format("{0} \"Name\"=@Name, ", updateStatement, pDo.Name);
                 mSQLInterface.ParameterHinzufuegen("@Name", pDo.Name);
             }
             if (pDo.UUnitOfMeasureCode != null && !pDo.UUnitOfMeasureCode.Equals(oldDo.UUnitOfMeasureCode))
             {
-                set = string.Format("{0} \"U_UnitOfMeasureCode\"=@UUnitOfMeasureCode, ", set, pDo.UUnitOfMeasureCode);
+                updateStatement = string.Format("{0} \"U_UnitOfMeasureCode\"=@UUnitOfMeasureCode, ", updateStatement, pDo.UUnitOfMeasureCode);
                 mSQLInterface.ParameterHinzufuegen("@UUnitOfMeasureCode", pDo.UUnitOfMeasureCode);
             }
             if (pDo.UValue != null)
             {
                 if (!pDo.UValue.Equals(oldDo.UValue))
                 {
-                    set = string.Format("{0} \"U_Value\"=@UValue, ", set, pDo.UValue);
+                    updateStatement = string.Format("{0} \"U_Value\"=@UValue, ", updateStatement, pDo.UValue);
                     mSQLInterface.ParameterHinzufuegen("@UValue", pDo.UValue);
                 }
             }
@@ -316,24 +316,24 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 {
                     // Custom fields are always written, changed or not; the SET and the parameter
                     // both use @name.
-                    set = string.Format("{0} {1}=@{1}, ", set, keyValuePair.Key);
+                    updateStatement = string.Format("{0} {1}=@{1}, ", updateStatement, keyValuePair.Key);
                     mSQLInterface.ParameterHinzufuegen(string.Format("@{0}", keyValuePair.Key), keyValuePair.Value);
                 }
             }
 
             // Letztes Komma entfernen!
-            if (set.LastIndexOf(", ") <= 0)
+            if (updateStatement.LastIndexOf(", ") <= 0)
                 return pDo;
 
             // If nothing changed, no ", " remains and the method returns before executing
             // anything, leaving Modified set.
-            set = set.Substring(0, set.LastIndexOf(", "));
+            updateStatement = updateStatement.Substring(0, updateStatement.LastIndexOf(", "));
 
             // The caller's WHERE text is appended verbatim, so it must start with WHERE and use
             // only parameters passed in pParameter.
-            set = string.Format("{0} {1}", set, pWhereBedingung);
+            updateStatement = string.Format("{0} {1}", updateStatement, pWhereBedingung);
 
-            mSQLInterface.SQLAnweisung = set;
+            mSQLInterface.SQLAnweisung = updateStatement;
 
             // Einfügen der Parameter
             if (pParameter != null)

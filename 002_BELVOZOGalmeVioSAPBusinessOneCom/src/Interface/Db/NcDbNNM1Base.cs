@@ -761,7 +761,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
         /// <returns>Do Objekt nach dem Update</returns>
         public virtual NcDoNNM1 Update(NcDoNNM1 pDo) {
             string lWhereBedingung = @" WHERE ";
-            IDictionary<string, object> lParanameter = new Dictionary<string, object>();
+            IDictionary<string, object> lParameter = new Dictionary<string, object>();
 
             //Primärschlüssel
             NcDoNNM1 lDOOriginal = null;
@@ -777,13 +777,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
 
             // Series is the only key column. The condition becomes " WHERE  "Series"=@KeySeries ".
             lWhereBedingung = string.Format(@"{0} ""Series""=@KeySeries AND ", lWhereBedingung);
-            lParanameter.Add("@KeySeries", lDOOriginal.Series);
+            lParameter.Add("@KeySeries", lDOOriginal.Series);
 
             //Letzten And löschen
             lWhereBedingung = lWhereBedingung.Substring(0, lWhereBedingung.LastIndexOf("AND "));
 
             // The key parameter is handed on to Update and added after the SET parameters.
-            return Update(pDo, lWhereBedingung, lParanameter);
+            return Update(pDo, lWhereBedingung, lParameter);
         }
 
         /// <summary>

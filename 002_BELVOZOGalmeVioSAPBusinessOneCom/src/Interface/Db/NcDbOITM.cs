@@ -39,11 +39,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 base.STANDARD_SELECT_STATEMENT + " ORDER BY \"ItemCode\"",
                 null, 500);
 
-            IList<NcDoOITM> doList = new List<NcDoOITM>();
             //Ergebnis in Liste aufnehmen
-            doList = this.FillDOs(pagedItems, true, false, null);
-
-            return doList;
+            return this.FillDOs(pagedItems, true, false, null);
         }
 
         /// <summary>
@@ -177,15 +174,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             //Es ergibt aber noch zu viele Kollisionen. Aus diesem wird im zweiten Schritt anstelle des TableName ein Alias verwendet.
             List<string> columns = GetCustomFields();
 
-            List<string> TableAndColumnNames = new List<string>();
+            List<string> tableAndColumnNames = new List<string>();
 
             string customFieldsWithAlias = string.Empty;
-            foreach (string cFName in columns)
+            foreach (string customFieldName in columns)
             {
                 // The aliases drop underscores, so two fields that differ only by underscores end
                 // up with the same alias.
-                customFieldsWithAlias += $"OITM.\"{cFName}\" AS \"OITM.{cFName.Replace("_", "")}\", ";
-                TableAndColumnNames.Add($"OITM.{cFName.Replace("_", "")}");
+                customFieldsWithAlias += $"OITM.\"{customFieldName}\" AS \"OITM.{customFieldName.Replace("_", "")}\", ";
+                tableAndColumnNames.Add($"OITM.{customFieldName.Replace("_", "")}");
             }
 
             if (!string.IsNullOrEmpty(customFieldsWithAlias))
@@ -193,9 +190,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
             //Where-Condition für den SQL-String
             string whereCondition = " WHERE 0=0 ";
-            foreach (NcQryGroupsVM EigenschaftFilterVm in pEigenschaftFilter)
+            foreach (NcQryGroupsVM eigenschaftFilter in pEigenschaftFilter)
             {
-                whereCondition += $" AND \"{EigenschaftFilterVm.ColumnName}\" = 'Y' ";
+                whereCondition += $" AND \"{eigenschaftFilter.ColumnName}\" = 'Y' ";
             }
 
             // Both filter lists have to be non-null, since they are iterated without a check.
@@ -203,9 +200,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             {
                 whereCondition += " AND (0=1 ";
             }
-            foreach (NcItemGroupsVM ArtikelgruppeFilterVm in pArtikelgruppenFilter)
+            foreach (NcItemGroupsVM artikelgruppeFilter in pArtikelgruppenFilter)
             {
-                whereCondition += $" OR \"ItmsGrpCod\" = {ArtikelgruppeFilterVm.GroupCode} ";
+                whereCondition += $" OR \"ItmsGrpCod\" = {artikelgruppeFilter.GroupCode} ";
             }
             if (pArtikelgruppenFilter.Count > 0)
             {
@@ -224,7 +221,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             DataTable sqlResultTable = NcDBHelper.PaginatedSQLQuery(
                 this.SQLInterface, this.SQLInterface.SQLAnweisung, null, 200);
 
-            return this.FillDOs(sqlResultTable, true, false, TableAndColumnNames);
+            return this.FillDOs(sqlResultTable, true, false, tableAndColumnNames);
         }
 
 
@@ -232,9 +229,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         private List<string> GetCustomFields()
         {
             List<string> result = new List<string>();
-            NcDbColumnReader cfr = new NcDbColumnReader(this.SQLInterface);
+            NcDbColumnReader columnReader = new NcDbColumnReader(this.SQLInterface);
 
-            IList<NcDoColumnReader> columns = cfr.GetColumnNames("OITM", "U_");
+            IList<NcDoColumnReader> columns = columnReader.GetColumnNames("OITM", "U_");
             foreach (NcDoColumnReader column in columns)
             {
                 result.Add(column.ColumnName);

@@ -78,7 +78,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
 		public virtual IList<NcDoOLNG> Select(string pSQLStatement, Dictionary<string, object> pParameter, IList<string> pCustomFields)
 		{
-			IList<NcDoOLNG> doses = new List<NcDoOLNG>();
+			IList<NcDoOLNG> doList = new List<NcDoOLNG>();
 			// Statement and parameters are set on the shared provider just before executing, so
 			// nothing else may use it in between.
 			mSQLInterface.SQLAnweisung = pSQLStatement;
@@ -89,22 +89,22 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 					mSQLInterface.ParameterHinzufuegen(keyValuePair.Key, keyValuePair.Value);
 				}
 			}
-			DataTable pDataTable = mSQLInterface.SQLAbfrageAusfuehren();
+			DataTable dataTable = mSQLInterface.SQLAbfrageAusfuehren();
 			// A null result from the provider yields an empty list rather than null.
-			if (pDataTable == null)
+			if (dataTable == null)
 			{
-				return doses;
+				return doList;
 			}
-			doses = FillDOs(pDataTable, true, false, pCustomFields);
-			return doses;
+			doList = FillDOs(dataTable, true, false, pCustomFields);
+			return doList;
 		}
 
 		public virtual IList<NcDoOLNG> FillDOs(DataTable pDataTable, bool pIsFromDB, bool pModified, IList<string> pCustomFields)
 		{
-			IList<NcDoOLNG> doses = new List<NcDoOLNG>();
+			IList<NcDoOLNG> doList = new List<NcDoOLNG>();
 			if (pDataTable == null)
 			{
-				return doses;
+				return doList;
 			}
 			foreach (DataRow dataRow in pDataTable.Rows)
 			{
@@ -172,18 +172,18 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				}
 				if (pCustomFields != null)
 				{
-					foreach (string text in pCustomFields)
+					foreach (string customField in pCustomFields)
 					{
 						// Every custom field name must appear as a column in the result, or the
 						// DataRow indexer throws. The raw cell value is stored unconverted.
-						ncDoOLNG.CustomFields.Add(text, dataRow[text]);
+						ncDoOLNG.CustomFields.Add(customField, dataRow[customField]);
 					}
 				}
 				ncDoOLNG.IsFromDB = pIsFromDB;
 				ncDoOLNG.Modified = pModified;
-				doses.Add(ncDoOLNG);
+				doList.Add(ncDoOLNG);
 			}
-			return doses;
+			return doList;
 		}
 
 		public virtual IList<NcDoOLNG> Select()
@@ -197,13 +197,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			{
 				// Custom field names are placed into the SQL text as given and read from OLNG
 				// under their own names.
-				string pSQLStatement = $"SELECT {ALLE_SPALTEN} ";
-				foreach (string text in pCustomFields)
+				string sqlStatement = $"SELECT {ALLE_SPALTEN} ";
+				foreach (string customField in pCustomFields)
 				{
-					pSQLStatement = $"{pSQLStatement}, OLNG.{text} ";
+					sqlStatement = $"{sqlStatement}, OLNG.{customField} ";
 				}
-				pSQLStatement = $"{pSQLStatement} FROM {TABLE_NAME}";
-				return Select(pSQLStatement, null, pCustomFields);
+				sqlStatement = $"{sqlStatement} FROM {TABLE_NAME}";
+				return Select(sqlStatement, null, pCustomFields);
 			}
 			return Select(STANDARD_SELECT_STATEMENT, null, null);
 		}
@@ -229,67 +229,67 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			}
 			// Changes are detected against OriginalValues. Only non-null fields that differ are
 			// written, so setting a property to null never clears its column.
-			NcDoOLNG ncDoOLNG = (NcDoOLNG)pDo.OriginalValues ?? new NcDoOLNG();
-			string text = $"UPDATE \"{mTABLE_NAME}\" SET ";
-			if (pDo.Code != null && !pDo.Code.Equals(ncDoOLNG.Code))
+			NcDoOLNG originalDo = (NcDoOLNG)pDo.OriginalValues ?? new NcDoOLNG();
+			string updateStatement = $"UPDATE \"{mTABLE_NAME}\" SET ";
+			if (pDo.Code != null && !pDo.Code.Equals(originalDo.Code))
 			{
-				text = $"{text} \"Code\"=@Code, ";
+				updateStatement = $"{updateStatement} \"Code\"=@Code, ";
 				mSQLInterface.ParameterHinzufuegen("@Code", pDo.Code);
 			}
-			if (pDo.ShortName != null && !pDo.ShortName.Equals(ncDoOLNG.ShortName))
+			if (pDo.ShortName != null && !pDo.ShortName.Equals(originalDo.ShortName))
 			{
-				text = $"{text} \"ShortName\"=@ShortName, ";
+				updateStatement = $"{updateStatement} \"ShortName\"=@ShortName, ";
 				mSQLInterface.ParameterHinzufuegen("@ShortName", pDo.ShortName);
 			}
-			if (pDo.Name != null && !pDo.Name.Equals(ncDoOLNG.Name))
+			if (pDo.Name != null && !pDo.Name.Equals(originalDo.Name))
 			{
-				text = $"{text} \"Name\"=@Name, ";
+				updateStatement = $"{updateStatement} \"Name\"=@Name, ";
 				mSQLInterface.ParameterHinzufuegen("@Name", pDo.Name);
 			}
-			if (pDo.SysLang != null && !pDo.SysLang.Equals(ncDoOLNG.SysLang))
+			if (pDo.SysLang != null && !pDo.SysLang.Equals(originalDo.SysLang))
 			{
-				text = $"{text} \"SysLang\"=@SysLang, ";
+				updateStatement = $"{updateStatement} \"SysLang\"=@SysLang, ";
 				mSQLInterface.ParameterHinzufuegen("@SysLang", pDo.SysLang);
 			}
-			if (pDo.Locked != null && !pDo.Locked.Equals(ncDoOLNG.Locked))
+			if (pDo.Locked != null && !pDo.Locked.Equals(originalDo.Locked))
 			{
-				text = $"{text} \"Locked\"=@Locked, ";
+				updateStatement = $"{updateStatement} \"Locked\"=@Locked, ";
 				mSQLInterface.ParameterHinzufuegen("@Locked", pDo.Locked);
 			}
-			if (pDo.DataSource != null && !pDo.DataSource.Equals(ncDoOLNG.DataSource))
+			if (pDo.DataSource != null && !pDo.DataSource.Equals(originalDo.DataSource))
 			{
-				text = $"{text} \"DataSource\"=@DataSource, ";
+				updateStatement = $"{updateStatement} \"DataSource\"=@DataSource, ";
 				mSQLInterface.ParameterHinzufuegen("@DataSource", pDo.DataSource);
 			}
-			if (pDo.UserSign != null && !pDo.UserSign.Equals(ncDoOLNG.UserSign))
+			if (pDo.UserSign != null && !pDo.UserSign.Equals(originalDo.UserSign))
 			{
-				text = $"{text} \"UserSign\"=@UserSign, ";
+				updateStatement = $"{updateStatement} \"UserSign\"=@UserSign, ";
 				mSQLInterface.ParameterHinzufuegen("@UserSign", pDo.UserSign);
 			}
 			if (pDo.CustomFields != null)
 			{
 				foreach (KeyValuePair<string, object> keyValuePair in pDo.CustomFields)
 				{
-					text = $"{text} {keyValuePair.Key}=@{keyValuePair.Key}, ";
+					updateStatement = $"{updateStatement} {keyValuePair.Key}=@{keyValuePair.Key}, ";
 					mSQLInterface.ParameterHinzufuegen($"@{keyValuePair.Key}", keyValuePair.Value);
 				}
 			}
 			// If no column was appended, the text holds no ", " and LastIndexOf returns -1, so
 			// nothing is executed and pDo stays Modified.
-			if (text.LastIndexOf(", ") <= 0)
+			if (updateStatement.LastIndexOf(", ") <= 0)
 			{
 				return pDo;
 			}
 			// This cuts the trailing ", " after the last SET item before the WHERE clause is
 			// appended.
-			text = text.Substring(0, text.LastIndexOf(", "));
-			text = $"{text} {pWhereBedingung}";
-			mSQLInterface.SQLAnweisung = text;
+			updateStatement = updateStatement.Substring(0, updateStatement.LastIndexOf(", "));
+			updateStatement = $"{updateStatement} {pWhereBedingung}";
+			mSQLInterface.SQLAnweisung = updateStatement;
 			if (pParameter != null)
 			{
-				foreach (KeyValuePair<string, object> keyValuePair2 in pParameter)
+				foreach (KeyValuePair<string, object> keyValuePair in pParameter)
 				{
-					mSQLInterface.ParameterHinzufuegen(keyValuePair2.Key, keyValuePair2.Value);
+					mSQLInterface.ParameterHinzufuegen(keyValuePair.Key, keyValuePair.Value);
 				}
 			}
 			mSQLInterface.SQLBefehlAusfuehren(false);
@@ -299,24 +299,24 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
 		public virtual NcDoOLNG Update(NcDoOLNG pDo)
 		{
-			string text = " WHERE ";
-			IDictionary<string, object> dictionary = new Dictionary<string, object>();
-			NcDoOLNG ncDoOLNG = null;
+			string whereBedingung = " WHERE ";
+			IDictionary<string, object> parameter = new Dictionary<string, object>();
+			NcDoOLNG originalDo = null;
 			// The row is located by the original Code when one exists, so an update that changes
 			// Code still matches the stored row.
 			if (pDo.OriginalValues == null)
 			{
-				ncDoOLNG = pDo;
+				originalDo = pDo;
 			}
 			else
 			{
-				ncDoOLNG = (NcDoOLNG)pDo.OriginalValues;
+				originalDo = (NcDoOLNG)pDo.OriginalValues;
 			}
-			text = $"{text} \"Code\"=@OrigCode AND ";
-			dictionary.Add("@OrigCode", ncDoOLNG.Code);
+			whereBedingung = $"{whereBedingung} \"Code\"=@OrigCode AND ";
+			parameter.Add("@OrigCode", originalDo.Code);
 			// This strips the trailing "AND ", leaving " WHERE  \"Code\"=@OrigCode ".
-			text = text.Substring(0, text.LastIndexOf("AND "));
-			return Update(pDo, text, dictionary);
+			whereBedingung = whereBedingung.Substring(0, whereBedingung.LastIndexOf("AND "));
+			return Update(pDo, whereBedingung, parameter);
 		}
 
 		public virtual NcDoOLNG Insert(NcDoOLNG pDo)
@@ -335,9 +335,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			mSQLInterface.SQLAnweisung = $"{mSQLInterface.SQLAnweisung} {"Values ( @Code, @ShortName, @Name, @SysLang, @Locked, @DataSource, @UserSign"}";
 			if (pDo.CustomFields != null)
 			{
-				foreach (KeyValuePair<string, object> keyValuePair2 in pDo.CustomFields)
+				foreach (KeyValuePair<string, object> keyValuePair in pDo.CustomFields)
 				{
-					mSQLInterface.SQLAnweisung = $"{mSQLInterface.SQLAnweisung}, @{keyValuePair2.Key}";
+					mSQLInterface.SQLAnweisung = $"{mSQLInterface.SQLAnweisung}, @{keyValuePair.Key}";
 				}
 			}
 			mSQLInterface.SQLAnweisung = $"{mSQLInterface.SQLAnweisung}) ";

@@ -291,7 +291,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			}
 			
 			//Die originalen Werte des DO:
-			NcDoOSHP vOriginalKunuserInfoDO = (NcDoOSHP)pDo.OriginalValues ?? pDo;
+			NcDoOSHP vOriginalNcDoOSHP = (NcDoOSHP)pDo.OriginalValues ?? pDo;
 
 			// Uses the bare table name without prefix or alias.
 			string vSQL = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
@@ -299,35 +299,35 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			// A field set to null is never written, so an update cannot clear a column to NULL.
 			if (pDo.TrnspCode != null) {
 				// Only fields that differ from the original values are added to the SET list.
-				if (!pDo.TrnspCode.Equals(vOriginalKunuserInfoDO.TrnspCode)) {
+				if (!pDo.TrnspCode.Equals(vOriginalNcDoOSHP.TrnspCode)) {
 					vSQL = string.Format("{0} \"TrnspCode\"=@TrnspCode, ", vSQL, pDo.TrnspCode);
 					mSQLInterface.ParameterHinzufuegen("@TrnspCode", pDo.TrnspCode);
 				}
 			}
 			
 			if (pDo.TrnspName != null) {
-				if (!pDo.TrnspName.Equals(vOriginalKunuserInfoDO.TrnspName)) {
+				if (!pDo.TrnspName.Equals(vOriginalNcDoOSHP.TrnspName)) {
 					vSQL = string.Format("{0} \"TrnspName\"=@TrnspName, ", vSQL, pDo.TrnspName);
 					mSQLInterface.ParameterHinzufuegen("@TrnspName", pDo.TrnspName);
 				}
 			}
 			
 			if (pDo.DataSource != null) {
-				if (!pDo.DataSource.Equals(vOriginalKunuserInfoDO.DataSource)) {
+				if (!pDo.DataSource.Equals(vOriginalNcDoOSHP.DataSource)) {
 					vSQL = string.Format("{0} \"DataSource\"=@DataSource, ", vSQL, pDo.DataSource);
 					mSQLInterface.ParameterHinzufuegen("@DataSource", pDo.DataSource);
 				}
 			}
 			
 			if (pDo.UserSign != null) {
-				if (!pDo.UserSign.Equals(vOriginalKunuserInfoDO.UserSign)) {
+				if (!pDo.UserSign.Equals(vOriginalNcDoOSHP.UserSign)) {
 					vSQL = string.Format("{0} \"UserSign\"=@UserSign, ", vSQL, pDo.UserSign);
 					mSQLInterface.ParameterHinzufuegen("@UserSign", pDo.UserSign);
 				}
 			}
 			
 			if (pDo.WebSite != null) {
-				if (!pDo.WebSite.Equals(vOriginalKunuserInfoDO.WebSite)) {
+				if (!pDo.WebSite.Equals(vOriginalNcDoOSHP.WebSite)) {
 					vSQL = string.Format("{0} \"WebSite\"=@WebSite, ", vSQL, pDo.WebSite);
 					mSQLInterface.ParameterHinzufuegen("@WebSite", pDo.WebSite);
 				}

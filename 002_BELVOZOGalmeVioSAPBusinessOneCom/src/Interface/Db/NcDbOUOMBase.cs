@@ -98,23 +98,23 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                                                 Dictionary<string, object> pParameter,
                                                 IList<string> pCustomFields)
         {
-            IList<NcDoOUOM> objelist = new List<NcDoOUOM>();
+            IList<NcDoOUOM> objectList = new List<NcDoOUOM>();
             mSQLInterface.SQLAnweisung = pSQLStatement;
             if (pParameter != null)
             {
-                foreach (KeyValuePair<string, object> tmp_parameter in pParameter)
+                foreach (KeyValuePair<string, object> tmpParameter in pParameter)
                 {
-                    mSQLInterface.ParameterHinzufuegen(tmp_parameter.Key, tmp_parameter.Value);
+                    mSQLInterface.ParameterHinzufuegen(tmpParameter.Key, tmpParameter.Value);
                 }
             }
             // A null result, not an empty table, is treated as "no data" and gives an empty list.
             // Rows are always marked as coming from the database and as unmodified.
             DataTable dt = mSQLInterface.SQLAbfrageAusfuehren();
             if (dt == null)
-                return objelist;
+                return objectList;
 
-            objelist = this.FillDOs(dt, true, false, pCustomFields);
-            return objelist;
+            objectList = this.FillDOs(dt, true, false, pCustomFields);
+            return objectList;
         }
 
         /// <summary>
@@ -127,206 +127,206 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                                                      bool pModified,
                                                      IList<string> pCustomFields)
         {
-            IList<NcDoOUOM> objelist = new List<NcDoOUOM>();
+            IList<NcDoOUOM> objectList = new List<NcDoOUOM>();
             // Without this check, a null table would throw inside the foreach. The empty list
             // keeps callers free of null handling.
             if (pDataTable == null)
-                return objelist;
+                return objectList;
 
             // DBNull converts to an empty string via ToString. So the IsNullOrEmpty checks map
             // database NULL to null, and for string columns they also map an empty string to null.
             foreach (DataRow dr in pDataTable.Rows)
             {
-                NcDoOUOM tmp_obj = new NcDoOUOM();
+                NcDoOUOM tmpDo = new NcDoOUOM();
                 // UomEntry
                 if ((dr["OUOM.UomEntry"] == null) || string.IsNullOrEmpty(dr["OUOM.UomEntry"].ToString()))
-                    tmp_obj.UomEntry = null;
+                    tmpDo.UomEntry = null;
                 else
-                    tmp_obj.UomEntry = Convert.ToInt32(Convert.ToDouble(
+                    tmpDo.UomEntry = Convert.ToInt32(Convert.ToDouble(
                                                    dr["OUOM.UomEntry"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 // UomCode
                 if ((dr["OUOM.UomCode"] == null) || string.IsNullOrEmpty(dr["OUOM.UomCode"].ToString()))
-                    tmp_obj.UomCode = null;
+                    tmpDo.UomCode = null;
                 else
-                    tmp_obj.UomCode = NcCastHelper.ConvertTo<string>(dr["OUOM.UomCode"], string.Empty);
+                    tmpDo.UomCode = NcCastHelper.ConvertTo<string>(dr["OUOM.UomCode"], string.Empty);
                 // UomName
                 if ((dr["OUOM.UomName"] == null) || string.IsNullOrEmpty(dr["OUOM.UomName"].ToString()))
-                    tmp_obj.UomName = null;
+                    tmpDo.UomName = null;
                 else
-                    tmp_obj.UomName = NcCastHelper.ConvertTo<string>(dr["OUOM.UomName"], string.Empty);
+                    tmpDo.UomName = NcCastHelper.ConvertTo<string>(dr["OUOM.UomName"], string.Empty);
                 // Locked
                 if ((dr["OUOM.Locked"] == null) || string.IsNullOrEmpty(dr["OUOM.Locked"].ToString()))
-                    tmp_obj.Locked = null;
+                    tmpDo.Locked = null;
                 else
-                    tmp_obj.Locked = NcCastHelper.ConvertTo<string>(dr["OUOM.Locked"], string.Empty);
+                    tmpDo.Locked = NcCastHelper.ConvertTo<string>(dr["OUOM.Locked"], string.Empty);
                 // DataSource
                 if ((dr["OUOM.DataSource"] == null) || string.IsNullOrEmpty(dr["OUOM.DataSource"].ToString()))
-                    tmp_obj.DataSource = null;
+                    tmpDo.DataSource = null;
                 else
-                    tmp_obj.DataSource = NcCastHelper.ConvertTo<string>(dr["OUOM.DataSource"], string.Empty);
+                    tmpDo.DataSource = NcCastHelper.ConvertTo<string>(dr["OUOM.DataSource"], string.Empty);
                 // UserSign
                 if ((dr["OUOM.UserSign"] == null) || string.IsNullOrEmpty(dr["OUOM.UserSign"].ToString()))
-                    tmp_obj.UserSign = null;
+                    tmpDo.UserSign = null;
                 else
-                    tmp_obj.UserSign = Convert.ToInt32(Convert.ToDouble(
+                    tmpDo.UserSign = Convert.ToInt32(Convert.ToDouble(
                                                    dr["OUOM.UserSign"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 // LogInstanc
                 if ((dr["OUOM.LogInstanc"] == null) || string.IsNullOrEmpty(dr["OUOM.LogInstanc"].ToString()))
-                    tmp_obj.LogInstanc = null;
+                    tmpDo.LogInstanc = null;
                 else
-                    tmp_obj.LogInstanc = Convert.ToInt32(Convert.ToDouble(
+                    tmpDo.LogInstanc = Convert.ToInt32(Convert.ToDouble(
                                                    dr["OUOM.LogInstanc"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 // UserSign2
                 if ((dr["OUOM.UserSign2"] == null) || string.IsNullOrEmpty(dr["OUOM.UserSign2"].ToString()))
-                    tmp_obj.UserSign2 = null;
+                    tmpDo.UserSign2 = null;
                 else
-                    tmp_obj.UserSign2 = Convert.ToInt32(Convert.ToDouble(
+                    tmpDo.UserSign2 = Convert.ToInt32(Convert.ToDouble(
                                                    dr["OUOM.UserSign2"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 // UpdateDate
                 if ((dr["OUOM.UpdateDate"] == null) || string.IsNullOrEmpty(dr["OUOM.UpdateDate"].ToString()))
-                    tmp_obj.UpdateDate = null;
+                    tmpDo.UpdateDate = null;
                 else
-                    tmp_obj.UpdateDate = NcDateTimeHelper.ParseExtended(dr["OUOM.UpdateDate"].ToString());
+                    tmpDo.UpdateDate = NcDateTimeHelper.ParseExtended(dr["OUOM.UpdateDate"].ToString());
                 // CreateDate
                 if ((dr["OUOM.CreateDate"] == null) || string.IsNullOrEmpty(dr["OUOM.CreateDate"].ToString()))
-                    tmp_obj.CreateDate = null;
+                    tmpDo.CreateDate = null;
                 else
-                    tmp_obj.CreateDate = NcDateTimeHelper.ParseExtended(dr["OUOM.CreateDate"].ToString());
+                    tmpDo.CreateDate = NcDateTimeHelper.ParseExtended(dr["OUOM.CreateDate"].ToString());
                 // Length1
                 if ((dr["OUOM.Length1"] == null) || string.IsNullOrEmpty(dr["OUOM.Length1"].ToString()))
-                    tmp_obj.Length1 = null;
+                    tmpDo.Length1 = null;
                 else
-                    tmp_obj.Length1 = Convert.ToDouble(
+                    tmpDo.Length1 = Convert.ToDouble(
                                                    dr["OUOM.Length1"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat);
                 // Len1Unit
                 if ((dr["OUOM.Len1Unit"] == null) || string.IsNullOrEmpty(dr["OUOM.Len1Unit"].ToString()))
-                    tmp_obj.Len1Unit = null;
+                    tmpDo.Len1Unit = null;
                 else
-                    tmp_obj.Len1Unit = Convert.ToInt32(Convert.ToDouble(
+                    tmpDo.Len1Unit = Convert.ToInt32(Convert.ToDouble(
                                                    dr["OUOM.Len1Unit"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 // length2
                 if ((dr["OUOM.length2"] == null) || string.IsNullOrEmpty(dr["OUOM.length2"].ToString()))
-                    tmp_obj.Length2 = null;
+                    tmpDo.Length2 = null;
                 else
-                    tmp_obj.Length2 = Convert.ToDouble(
+                    tmpDo.Length2 = Convert.ToDouble(
                                                    dr["OUOM.length2"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat);
                 // Len2Unit
                 if ((dr["OUOM.Len2Unit"] == null) || string.IsNullOrEmpty(dr["OUOM.Len2Unit"].ToString()))
-                    tmp_obj.Len2Unit = null;
+                    tmpDo.Len2Unit = null;
                 else
-                    tmp_obj.Len2Unit = Convert.ToInt32(Convert.ToDouble(
+                    tmpDo.Len2Unit = Convert.ToInt32(Convert.ToDouble(
                                                    dr["OUOM.Len2Unit"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 // Width1
                 if ((dr["OUOM.Width1"] == null) || string.IsNullOrEmpty(dr["OUOM.Width1"].ToString()))
-                    tmp_obj.Width1 = null;
+                    tmpDo.Width1 = null;
                 else
-                    tmp_obj.Width1 = Convert.ToDouble(
+                    tmpDo.Width1 = Convert.ToDouble(
                                                    dr["OUOM.Width1"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat);
                 // Wdth1Unit
                 if ((dr["OUOM.Wdth1Unit"] == null) || string.IsNullOrEmpty(dr["OUOM.Wdth1Unit"].ToString()))
-                    tmp_obj.Wdth1Unit = null;
+                    tmpDo.Wdth1Unit = null;
                 else
-                    tmp_obj.Wdth1Unit = Convert.ToInt32(Convert.ToDouble(
+                    tmpDo.Wdth1Unit = Convert.ToInt32(Convert.ToDouble(
                                                    dr["OUOM.Wdth1Unit"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 // Width2
                 if ((dr["OUOM.Width2"] == null) || string.IsNullOrEmpty(dr["OUOM.Width2"].ToString()))
-                    tmp_obj.Width2 = null;
+                    tmpDo.Width2 = null;
                 else
-                    tmp_obj.Width2 = Convert.ToDouble(
+                    tmpDo.Width2 = Convert.ToDouble(
                                                    dr["OUOM.Width2"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat);
                 // Wdth2Unit
                 if ((dr["OUOM.Wdth2Unit"] == null) || string.IsNullOrEmpty(dr["OUOM.Wdth2Unit"].ToString()))
-                    tmp_obj.Wdth2Unit = null;
+                    tmpDo.Wdth2Unit = null;
                 else
-                    tmp_obj.Wdth2Unit = Convert.ToInt32(Convert.ToDouble(
+                    tmpDo.Wdth2Unit = Convert.ToInt32(Convert.ToDouble(
                                                    dr["OUOM.Wdth2Unit"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 // Height1
                 if ((dr["OUOM.Height1"] == null) || string.IsNullOrEmpty(dr["OUOM.Height1"].ToString()))
-                    tmp_obj.Height1 = null;
+                    tmpDo.Height1 = null;
                 else
-                    tmp_obj.Height1 = Convert.ToDouble(
+                    tmpDo.Height1 = Convert.ToDouble(
                                                    dr["OUOM.Height1"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat);
                 // Hght1Unit
                 if ((dr["OUOM.Hght1Unit"] == null) || string.IsNullOrEmpty(dr["OUOM.Hght1Unit"].ToString()))
-                    tmp_obj.Hght1Unit = null;
+                    tmpDo.Hght1Unit = null;
                 else
-                    tmp_obj.Hght1Unit = Convert.ToInt32(Convert.ToDouble(
+                    tmpDo.Hght1Unit = Convert.ToInt32(Convert.ToDouble(
                                                    dr["OUOM.Hght1Unit"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 // Height2
                 if ((dr["OUOM.Height2"] == null) || string.IsNullOrEmpty(dr["OUOM.Height2"].ToString()))
-                    tmp_obj.Height2 = null;
+                    tmpDo.Height2 = null;
                 else
-                    tmp_obj.Height2 = Convert.ToDouble(
+                    tmpDo.Height2 = Convert.ToDouble(
                                                    dr["OUOM.Height2"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat);
                 // Hght2Unit
                 if ((dr["OUOM.Hght2Unit"] == null) || string.IsNullOrEmpty(dr["OUOM.Hght2Unit"].ToString()))
-                    tmp_obj.Hght2Unit = null;
+                    tmpDo.Hght2Unit = null;
                 else
-                    tmp_obj.Hght2Unit = Convert.ToInt32(Convert.ToDouble(
+                    tmpDo.Hght2Unit = Convert.ToInt32(Convert.ToDouble(
                                                    dr["OUOM.Hght2Unit"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 // Volume
                 if ((dr["OUOM.Volume"] == null) || string.IsNullOrEmpty(dr["OUOM.Volume"].ToString()))
-                    tmp_obj.Volume = null;
+                    tmpDo.Volume = null;
                 else
-                    tmp_obj.Volume = Convert.ToDouble(
+                    tmpDo.Volume = Convert.ToDouble(
                                                    dr["OUOM.Volume"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat);
                 // VolUnit
                 if ((dr["OUOM.VolUnit"] == null) || string.IsNullOrEmpty(dr["OUOM.VolUnit"].ToString()))
-                    tmp_obj.VolUnit = null;
+                    tmpDo.VolUnit = null;
                 else
-                    tmp_obj.VolUnit = Convert.ToInt32(Convert.ToDouble(
+                    tmpDo.VolUnit = Convert.ToInt32(Convert.ToDouble(
                                                    dr["OUOM.VolUnit"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 // Weight1
                 if ((dr["OUOM.Weight1"] == null) || string.IsNullOrEmpty(dr["OUOM.Weight1"].ToString()))
-                    tmp_obj.Weight1 = null;
+                    tmpDo.Weight1 = null;
                 else
-                    tmp_obj.Weight1 = Convert.ToDouble(
+                    tmpDo.Weight1 = Convert.ToDouble(
                                                    dr["OUOM.Weight1"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat);
                 // WghtUnit
                 if ((dr["OUOM.WghtUnit"] == null) || string.IsNullOrEmpty(dr["OUOM.WghtUnit"].ToString()))
-                    tmp_obj.WghtUnit = null;
+                    tmpDo.WghtUnit = null;
                 else
-                    tmp_obj.WghtUnit = Convert.ToInt32(Convert.ToDouble(
+                    tmpDo.WghtUnit = Convert.ToInt32(Convert.ToDouble(
                                                    dr["OUOM.WghtUnit"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 // Weight2
                 if ((dr["OUOM.Weight2"] == null) || string.IsNullOrEmpty(dr["OUOM.Weight2"].ToString()))
-                    tmp_obj.Weight2 = null;
+                    tmpDo.Weight2 = null;
                 else
-                    tmp_obj.Weight2 = Convert.ToDouble(
+                    tmpDo.Weight2 = Convert.ToDouble(
                                                    dr["OUOM.Weight2"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat);
                 // Wght2Unit
                 if ((dr["OUOM.Wght2Unit"] == null) || string.IsNullOrEmpty(dr["OUOM.Wght2Unit"].ToString()))
-                    tmp_obj.Wght2Unit = null;
+                    tmpDo.Wght2Unit = null;
                 else
-                    tmp_obj.Wght2Unit = Convert.ToInt32(Convert.ToDouble(
+                    tmpDo.Wght2Unit = Convert.ToInt32(Convert.ToDouble(
                                                    dr["OUOM.Wght2Unit"],
                                                    CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 // IntSymbol
                 if ((dr["OUOM.IntSymbol"] == null) || string.IsNullOrEmpty(dr["OUOM.IntSymbol"].ToString()))
-                    tmp_obj.IntSymbol = null;
+                    tmpDo.IntSymbol = null;
                 else
-                    tmp_obj.IntSymbol = NcCastHelper.ConvertTo<string>(dr["OUOM.IntSymbol"], string.Empty);
+                    tmpDo.IntSymbol = NcCastHelper.ConvertTo<string>(dr["OUOM.IntSymbol"], string.Empty);
                 // CustomFields
                 if (pCustomFields != null)
                 {
@@ -334,19 +334,19 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                     // under that name. Select(IList<string>) does this by adding "OUOM.<name>"
                     // without an alias. A duplicate name throws in CustomFields.Add, if that is a
                     // standard dictionary.
-                    foreach (string tmp_customField in pCustomFields)
+                    foreach (string tmpCustomField in pCustomFields)
                     {
-                        tmp_obj.CustomFields.Add(tmp_customField, dr[tmp_customField]);
+                        tmpDo.CustomFields.Add(tmpCustomField, dr[tmpCustomField]);
                     }
                 }
                 // The flags are set after all fields are assigned. Any change tracking in the
                 // property setters therefore does not leave the object marked as modified when
                 // pModified is false.
-                tmp_obj.IsFromDB = pIsFromDB;
-                tmp_obj.Modified = pModified;
-                objelist.Add(tmp_obj);
+                tmpDo.IsFromDB = pIsFromDB;
+                tmpDo.Modified = pModified;
+                objectList.Add(tmpDo);
             }
-            return objelist;
+            return objectList;
         }
 
         public virtual IList<NcDoOUOM> Select()
@@ -364,9 +364,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             if (pCustomFields != null)
             {
                 string statement = string.Format(@"SELECT {0} ", ALLE_SPALTEN);
-                foreach (string tmp_customField in pCustomFields)
+                foreach (string tmpCustomField in pCustomFields)
                 {
-                    statement = string.Format(@"{0}, OUOM.{1} ", statement, tmp_customField);
+                    statement = string.Format(@"{0}, OUOM.{1} ", statement, tmpCustomField);
                 }
                 // Unlike STANDARD_SELECT_STATEMENT, this reads from the plain OUOM table and
                 // ignores TABLE_NAME_PREFIX and any changed TABLE_NAME.
@@ -701,10 +701,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                 // Every custom field is written on each update, whether or not it changed, and
                 // nothing compares it with the snapshot. The key is used unquoted both as the
                 // column name and as the parameter name. For example, key U_X gives "U_X=@U_X".
-                foreach(KeyValuePair<string, object> tmp_cf in pDo.CustomFields)
+                foreach(KeyValuePair<string, object> tmpCustomField in pDo.CustomFields)
                 {
-                    strSql = string.Format(@"{0} {1}=@{1}, ", strSql, tmp_cf.Key);
-                    mSQLInterface.ParameterHinzufuegen(string.Format(@"@{0}", tmp_cf.Key), tmp_cf.Value);
+                    strSql = string.Format(@"{0} {1}=@{1}, ", strSql, tmpCustomField.Key);
+                    mSQLInterface.ParameterHinzufuegen(string.Format(@"@{0}", tmpCustomField.Key), tmpCustomField.Value);
                 }
             }
             // Only runs the UPDATE when at least one column was added to the SET list. If nothing
@@ -778,11 +778,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                                         mTABLE_NAME);
             if (pDo.CustomFields != null)
             {
-                foreach (KeyValuePair<string, object> tmp_cf in pDo.CustomFields)
+                foreach (KeyValuePair<string, object> tmpCustomField in pDo.CustomFields)
                 {
                     mSQLInterface.SQLAnweisung = string.Format(
                                 @"{0}, {1}",
-                                mSQLInterface.SQLAnweisung, tmp_cf.Key);
+                                mSQLInterface.SQLAnweisung, tmpCustomField.Key);
                 }
             }
 
@@ -796,9 +796,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
             if (pDo.CustomFields != null)
             {
-                foreach (KeyValuePair<string, object> tmp_cf in pDo.CustomFields)
+                foreach (KeyValuePair<string, object> tmpCustomField in pDo.CustomFields)
                 {
-                    mSQLInterface.SQLAnweisung = string.Format(@"{0}, @{1}", mSQLInterface.SQLAnweisung, tmp_cf.Key);
+                    mSQLInterface.SQLAnweisung = string.Format(@"{0}, @{1}", mSQLInterface.SQLAnweisung, tmpCustomField.Key);
                 }
             }
             mSQLInterface.SQLAnweisung = string.Format(@"{0}) ", mSQLInterface.SQLAnweisung);
@@ -835,9 +835,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
             if (pDo.CustomFields != null)
             {
-                foreach (KeyValuePair<string, object> tmp_cf in pDo.CustomFields)
+                foreach (KeyValuePair<string, object> tmpCustomField in pDo.CustomFields)
                 {
-                    mSQLInterface.ParameterHinzufuegen(string.Format(@"@{0}", tmp_cf.Key), tmp_cf.Value);
+                    mSQLInterface.ParameterHinzufuegen(string.Format(@"@{0}", tmpCustomField.Key), tmpCustomField.Value);
                 }
             }
 

@@ -144,48 +144,48 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
             foreach (DataRow lRow in pDataTable.Rows)
             {
-                NcDoOMRC lDoO = new NcDoOMRC();
+                NcDoOMRC lDo = new NcDoOMRC();
                             if (lRow["OMRC.FirmCode"] == null
                                 || string.IsNullOrEmpty(lRow["OMRC.FirmCode"].ToString()))
 								{
-                    lDoO.FirmCode = null;
+                    lDo.FirmCode = null;
                 }
                 else
                 {
                     // The value goes through double first so a decimal-typed column such as 12.0
                     // still converts; en-GB formatting makes a string "12.0" parse with a dot
                     // separator.
-                    lDoO.FirmCode = Convert.ToInt32(Convert.ToDouble(lRow["OMRC.FirmCode"], CultureInfo.GetCultureInfo("en-GB").NumberFormat));
+                    lDo.FirmCode = Convert.ToInt32(Convert.ToDouble(lRow["OMRC.FirmCode"], CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 }
 
                 if (lRow["OMRC.FirmName"] == null
                     || string.IsNullOrEmpty(lRow["OMRC.FirmName"].ToString()))
                 {
-                    lDoO.FirmName = null;
+                    lDo.FirmName = null;
                 }
                 else
                 {
-                    lDoO.FirmName = NcCastHelper.ConvertTo<String>(lRow["OMRC.FirmName"], String.Empty);
+                    lDo.FirmName = NcCastHelper.ConvertTo<String>(lRow["OMRC.FirmName"], String.Empty);
                 }
 
                 if (lRow["OMRC.DataSource"] == null
                     || string.IsNullOrEmpty(lRow["OMRC.DataSource"].ToString()))
                 {
-                    lDoO.DataSource = null;
+                    lDo.DataSource = null;
                 }
                 else
                 {
-                    lDoO.DataSource = NcCastHelper.ConvertTo<String>(lRow["OMRC.DataSource"], String.Empty);
+                    lDo.DataSource = NcCastHelper.ConvertTo<String>(lRow["OMRC.DataSource"], String.Empty);
                 }
 
                             if (lRow["OMRC.UserSign"] == null
                                 || string.IsNullOrEmpty(lRow["OMRC.UserSign"].ToString()))
 								{
-                    lDoO.UserSign = null;
+                    lDo.UserSign = null;
                 }
                 else
                 {
-                    lDoO.UserSign = Convert.ToInt32(Convert.ToDouble(lRow["OMRC.UserSign"], CultureInfo.GetCultureInfo("en-GB").NumberFormat));
+                    lDo.UserSign = Convert.ToInt32(Convert.ToDouble(lRow["OMRC.UserSign"], CultureInfo.GetCultureInfo("en-GB").NumberFormat));
                 }
 
  				if (pCustomFields != null)
@@ -194,13 +194,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
                     {
                         // Every requested custom column must be present in the result table, or
                         // the row lookup throws.
-                        lDoO.CustomFields.Add(lCustomFieldName, lRow[lCustomFieldName]);
+                        lDo.CustomFields.Add(lCustomFieldName, lRow[lCustomFieldName]);
                     }
                 }
-                lDoO.IsFromDB = pIsFromDB;
-                lDoO.Modified = pModified;
+                lDo.IsFromDB = pIsFromDB;
+                lDo.Modified = pModified;
 
-                lList.Add(lDoO);
+                lList.Add(lDo);
             }
 
             return lList;
@@ -337,20 +337,20 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
             string lWhereString = " WHERE ";
             IDictionary<string, object> lParaMap = new Dictionary<string, object>();
-            NcDoOMRC lNcDoOMRC = null;
+            NcDoOMRC lOriginalDo = null;
             if (pDo.OriginalValues == null)
             {
-                lNcDoOMRC = pDo;
+                lOriginalDo = pDo;
             }
             else
             {
-                lNcDoOMRC = (NcDoOMRC)pDo.OriginalValues;
+                lOriginalDo = (NcDoOMRC)pDo.OriginalValues;
             }
 			
 			            // The key is taken from OriginalValues when present, so a changed FirmCode
 			            // still updates the row stored under its old code.
 			            lWhereString = string.Format("{0} \"FirmCode\"=@OrigFirmCode AND ", lWhereString);
-            lParaMap.Add("@OrigFirmCode", lNcDoOMRC.FirmCode);
+            lParaMap.Add("@OrigFirmCode", lOriginalDo.FirmCode);
             // Strips the trailing "AND " so the single condition stands alone.
             lWhereString = lWhereString.Substring(0, lWhereString.LastIndexOf("AND "));
             return Update(pDo, lWhereString, lParaMap);
