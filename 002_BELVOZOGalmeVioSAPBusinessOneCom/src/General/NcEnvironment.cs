@@ -282,12 +282,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General
         public static string OsVersion()
         {
             // The bitness is appended to every recognised name, for example "Windows 10/64-bit".
-            string sTmp = Environment.Is64BitOperatingSystem ? "64-bit" : "32-bit";
+            string sBitness = Environment.Is64BitOperatingSystem ? "64-bit" : "32-bit";
             try
             {
                 // Registry.GetValue returns null when the key does not exist, and ToString on null
                 // throws, which leads to the version-number fallback below.
-                return string.Concat(Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows NT\CurrentVersion", "productName", "").ToString(), "/", sTmp);
+                return string.Concat(Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows NT\CurrentVersion", "productName", "").ToString(), "/", sBitness);
             }
             catch (Exception)
             {
@@ -299,11 +299,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General
 
                 //Windows 95 Release 1 - 4.0.950
                 if (sWindowsMajorVersion == 4 && sWindowsMinorVersion == 0 && sWindowsDotVersion == 950)
-                    return "Windows 95 Release 1/" + sTmp;
+                    return "Windows 95 Release 1/" + sBitness;
 
                 //Windows 95 Release 2 - 4.0.1111
                 else if (sWindowsMajorVersion == 4 && sWindowsMinorVersion == 0 && sWindowsDotVersion == 1111)
-                    return "Windows 95 Release 2/" + sTmp;
+                    return "Windows 95 Release 2/" + sBitness;
 
                 //Windows 95 Release 2.1 - 4.03.1212, 4.03.1213, 4.03.1214
                 else if (sWindowsMajorVersion == 4 && sWindowsMinorVersion == 3)
@@ -311,52 +311,52 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General
                     // Version 4.3 with any other build number falls through to the fixed "not
                     // recognised" text.
                     if (sWindowsDotVersion == 1212 || sWindowsDotVersion == 1213 || sWindowsDotVersion == 1214)
-                        return "Windows 95 Release 2.1/" + sTmp;
+                        return "Windows 95 Release 2.1/" + sBitness;
                 }
 
                 //Windows 98 - 4.10.1998
                 else if (sWindowsMajorVersion == 4 && sWindowsMinorVersion == 10 && sWindowsDotVersion == 1998)
-                    return "Windows 98/" + sTmp;
+                    return "Windows 98/" + sBitness;
 
                 //Windows 98 Second Edition " - 4.10.2222
                 else if (sWindowsMajorVersion == 4 && sWindowsMinorVersion == 10 && sWindowsDotVersion == 2222)
-                    return "Windows 98 Second Edition/" + sTmp;
+                    return "Windows 98 Second Edition/" + sBitness;
 
                 //Windows Millenium - 4.90
                 else if (sWindowsMajorVersion == 4 && sWindowsMinorVersion == 90)
-                    return "Windows Me/" + sTmp;
+                    return "Windows Me/" + sBitness;
 
                 //Windows 2000 - 5.0
                 else if (sWindowsMajorVersion == 5 && sWindowsMinorVersion == 0)
-                    return "Windows 2000/" + sTmp;
+                    return "Windows 2000/" + sBitness;
 
                 //Windows XP - 5.1
                 else if (sWindowsMajorVersion == 5 && sWindowsMinorVersion == 1 && sWindowsDotVersion >= 2600 && sWindowsDotVersion <= 3790)
-                    return "Windows XP/" + sTmp;
+                    return "Windows XP/" + sBitness;
 
                 //Windows Vista
                 else if (sWindowsMajorVersion == 6 && sWindowsMinorVersion == 0)
-                    return "Windows Vista/" + sTmp;
+                    return "Windows Vista/" + sBitness;
 
                 //Windows 7 -  6.1
                 else if (sWindowsMajorVersion == 6 && sWindowsMinorVersion == 1)
-                    return "Windows 7/" + sTmp;
+                    return "Windows 7/" + sBitness;
 
                 //Windows 8 | Windows 8.1 -  6.2
                 else if (sWindowsMajorVersion == 6 && sWindowsMinorVersion == 2 && sWindowsDotVersion == 9200)
-                    return "Windows 8 | Windows 8.1/" + sTmp;
+                    return "Windows 8 | Windows 8.1/" + sBitness;
 
                 //Windows 8.1 Update 1-  6.2.9600
                 else if (sWindowsMajorVersion == 6 && sWindowsMinorVersion == 2 && sWindowsDotVersion == 9600)
-                    return "Windows 8.1 Update 1/" + sTmp;
+                    return "Windows 8.1 Update 1/" + sBitness;
 
                 //Windows 10  - 10.0.10240 - 10.0.19045
                 else if (sWindowsMajorVersion == 10 && sWindowsMinorVersion == 0 && sWindowsDotVersion >= 10240 && sWindowsDotVersion <= 19045 )
-                    return "Windows 10/" + sTmp;
+                    return "Windows 10/" + sBitness;
 
                 //Windows 11  - 10.0.22000
                 else if (sWindowsMajorVersion == 10 && sWindowsMinorVersion == 0 && sWindowsDotVersion >= 22000)
-                    return "Windows 11/" + sTmp;
+                    return "Windows 11/" + sBitness;
 
                 return "Betriebssystem Version nicht erkannt.";
             }

@@ -211,7 +211,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Programmsteuerung
 			HauptmenueEintragEntfernen("NcArtikelliste");
 		}
 
-		private static void HauptmenueEintragHinzufuegen(BoMenuType boMenuType, int Position, string String, string UID, string Parent)
+		private static void HauptmenueEintragHinzufuegen(BoMenuType boMenuType, int Position, string pCaption, string UID, string Parent)
 		{
 			// Adding an existing UID is skipped, so this call can be repeated safely.
 			if (Framework.General.NcEnvironment.SboApp.Menus.Exists(UID)) return;
@@ -221,7 +221,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Programmsteuerung
 			{
 				boMenuParams.Type = boMenuType;
 				boMenuParams.Position = Position;
-				boMenuParams.String = String;
+				boMenuParams.String = pCaption;
 				boMenuParams.UniqueID = UID;
 				// The icon path is relative to the application's startup folder.
 				boMenuParams.Image = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Resources\\Icon_ComSuite_20x20_grau.png");
@@ -230,7 +230,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Programmsteuerung
 			}
 			catch (Exception ex)
 			{
-				Framework.General.NcEnvironment.Log.Error(ex, "Hauptmenü \"{0}\" konnte nicht hinzugefügt werden: {1}", String, ex.Message);
+				Framework.General.NcEnvironment.Log.Error(ex, "Hauptmenü \"{0}\" konnte nicht hinzugefügt werden: {1}", pCaption, ex.Message);
 			}
 		}
 
@@ -345,19 +345,19 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Programmsteuerung
 			}
 		}
 
-		public static void MigrateWithShortcuts(string mMenuUId)
+		public static void MigrateWithShortcuts(string pMenuUID)
 		{
 			int keyShortcutIndex;
-			if (CheckKey(mMenuUId,out keyShortcutIndex))
+			if (CheckKey(pMenuUID,out keyShortcutIndex))
 			{
 				try {
 
 
-					NcMigrationLandingPageVM tmpLandingPageVM3 = new NcMigrationLandingPageVM(null);
+					NcMigrationLandingPageVM tmpLandingPageVM = new NcMigrationLandingPageVM(null);
 
 					
-					tmpLandingPageVM3.LoadData();
-					tmpLandingPageVM3.StartMigrationWithShortcuts(keyShortcutIndex);
+					tmpLandingPageVM.LoadData();
+					tmpLandingPageVM.StartMigrationWithShortcuts(keyShortcutIndex);
 				}
 
 				catch (Exception ex)
@@ -371,12 +371,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Programmsteuerung
 		/// Sets keyShortcutIndex to the list position, 0 to 3, and returns true only for a known
 		/// shortcut UID; for unknown UIDs the index stays 0.
 		/// </summary>
-		public static bool CheckKey(string mMenuUId,out int keyShortcutIndex)
+		public static bool CheckKey(string pMenuUID,out int keyShortcutIndex)
 		{
 			keyShortcutIndex = 0;
 			try
 			{
-				string tmpKeyShortcut = mkeyShortcuts.FirstOrDefault(key => key == mMenuUId);
+				string tmpKeyShortcut = mkeyShortcuts.FirstOrDefault(key => key == pMenuUID);
 				if (!string.IsNullOrEmpty(tmpKeyShortcut)) {
 
 					keyShortcutIndex = mkeyShortcuts.FindIndex(key => key == tmpKeyShortcut);

@@ -733,9 +733,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel
 			if (ViewState.State == NeViewState.Standard)
 				return;
 
-			var mReturnValue = NcEnvironment.MessageBox($"Sie haben Daten geändert, wollen Sie diese Daten speichern?", NeMessageBoxType.Question);
+			var tmpReturnValue = NcEnvironment.MessageBox($"Sie haben Daten geändert, wollen Sie diese Daten speichern?", NeMessageBoxType.Question);
 
-			if (mReturnValue == NeMessageBoxReturnValue.Yes)
+			if (tmpReturnValue == NeMessageBoxReturnValue.Yes)
 			{
 				ArtikelSpeichern();
 			}

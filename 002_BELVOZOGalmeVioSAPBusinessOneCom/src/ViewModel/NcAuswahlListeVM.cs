@@ -96,8 +96,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel
             // mEigenschaftsName must name a public property of mVM's runtime type; otherwise pi is
             // null and GetValue throws.
             var pi = mVM.GetType().GetProperty(mEigenschaftsName);
-            var wert = pi.GetValue(mVM);
-            SelektiertesElement = wert;
+            SelektiertesElement = pi.GetValue(mVM);
         }
 
         private void VMEigenschaftSchreiben(object pParameter)

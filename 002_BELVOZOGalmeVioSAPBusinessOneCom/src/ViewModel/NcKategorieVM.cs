@@ -21,10 +21,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel
         private string mBreadCrumbKurzUebersetzt = string.Empty;
         private List<NcKategorieVM> mUntergeordneteKategorien = new List<NcKategorieVM>();
 
-        public NcKategorieVM(NcDoNCCATEGORY pKategorien)
+        public NcKategorieVM(NcDoNCCATEGORY pKategorie)
             : base(null)
         {
-            this.mKategorieDo = pKategorien;
+            this.mKategorieDo = pKategorie;
         }
 
         /// <summary>

@@ -225,11 +225,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper
         /// <summary>
         /// Konvertiert bool-Wert in Y oder N
         /// </summary>
-        /// <param name="tmpValue">Boole'scher Wert</param>
+        /// <param name="pValue">Boole'scher Wert</param>
         /// <returns>Y oder N</returns>
-        public static string BoolToDBString(bool tmpValue)
+        public static string BoolToDBString(bool pValue)
         {
-            if (tmpValue == true)
+            if (pValue == true)
             {
                 return "Y";
             }

@@ -121,8 +121,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
 
         private void PaintForm()
         {
-            string llInfoPath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Resources", "HilfeButton_14x14.png");
-            string llUpdatePath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Resources", "Update.png");
+            string lInfoPath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Resources", "HilfeButton_14x14.png");
+            string lUpdatePath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Resources", "Update.png");
         }
 
         /// <summary>

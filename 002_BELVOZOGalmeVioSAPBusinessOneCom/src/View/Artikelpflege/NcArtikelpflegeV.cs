@@ -446,7 +446,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
                 mSpalteDokumentSprachenbezogen.Editable = this.mArtikelVM.StandardSpracheAusgewaehlt;
             }
 
-            if (mSpalteEigenschaftenVariantenReleveant != null)
+            if (mSpalteEigenschaftenVariantenRelevant != null)
             {
                 // Here "variant relevant" is editable only on the standard platform with the
                 // standard language, and only for an article that is not itself a variant. When
@@ -454,11 +454,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
                 // article already has variants. This handler applies the same check.
                 if (this.mArtikelVM.StandardPlattformUndSpracheAusgewaehlt == false || this.mArtikelVM.ArtikelIstVariante == true || (this.mArtikelVM.VariantenArtikelpflegeVM != null && this.mArtikelVM.VariantenArtikelpflegeVM.Varianten != null && this.mArtikelVM.VariantenArtikelpflegeVM.Varianten.Count > 0))
                 {
-                    mSpalteEigenschaftenVariantenReleveant.Editable = false;
+                    mSpalteEigenschaftenVariantenRelevant.Editable = false;
                 }
                 else
                 {
-                    mSpalteEigenschaftenVariantenReleveant.Editable = true;
+                    mSpalteEigenschaftenVariantenRelevant.Editable = true;
                 }
             }
 
@@ -522,8 +522,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
                     {
                         lWertClear = (pVM as NcEigenschaftVM).PropertyValue.ToString();
                     }
-                    string lPropertyClear = "";
-                    (pVM as NcEigenschaftVM).PropertyValue = lPropertyClear;
+                    (pVM as NcEigenschaftVM).PropertyValue = "";
                     return;
                 // The editor gets the view model and the property name. It writes the value back
                 // through them, parsed as the given CLR type.
@@ -627,14 +626,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
                     // round(365 / 2) = round(182.5) = 183, because AwayFromZero rounds the .5 up.
                     if (lBildHoehe > lBildBreite)
                     {
-                        double lSkale = System.Convert.ToDouble(lBildHoehe / lBildBreite);
-                        this.pbxPreviewImage.Item.Width = System.Convert.ToInt32(System.Math.Round(365 / lSkale, 0, MidpointRounding.AwayFromZero));
+                        double lSkalierung = System.Convert.ToDouble(lBildHoehe / lBildBreite);
+                        this.pbxPreviewImage.Item.Width = System.Convert.ToInt32(System.Math.Round(365 / lSkalierung, 0, MidpointRounding.AwayFromZero));
                     }
                     else if (lBildBreite > lBildHoehe)
                     {
-                        double lSkale = System.Convert.ToDouble(lBildBreite / lBildHoehe);
-                        this.pbxPreviewImage.Item.Height = System.Convert.ToInt32(System.Math.Round(365 / lSkale, 0, MidpointRounding.AwayFromZero));
-                        this.pbxPreviewImage.Item.Width = System.Convert.ToInt32(System.Math.Round(500 / lSkale, 0, MidpointRounding.AwayFromZero));
+                        double lSkalierung = System.Convert.ToDouble(lBildBreite / lBildHoehe);
+                        this.pbxPreviewImage.Item.Height = System.Convert.ToInt32(System.Math.Round(365 / lSkalierung, 0, MidpointRounding.AwayFromZero));
+                        this.pbxPreviewImage.Item.Width = System.Convert.ToInt32(System.Math.Round(500 / lSkalierung, 0, MidpointRounding.AwayFromZero));
                     }
                     else
                     {
@@ -692,14 +691,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
                     // height stays as it was.
                     if (lBildHoehe > lBildBreite)
                     {
-                        double lSkale = System.Convert.ToDouble(lBildHoehe / lBildBreite);
-                        this.pbxMainPicture.Item.Width = System.Convert.ToInt32(System.Math.Round(170 / lSkale, 0, MidpointRounding.AwayFromZero));
+                        double lSkalierung = System.Convert.ToDouble(lBildHoehe / lBildBreite);
+                        this.pbxMainPicture.Item.Width = System.Convert.ToInt32(System.Math.Round(170 / lSkalierung, 0, MidpointRounding.AwayFromZero));
                     }
                     else if (lBildBreite > lBildHoehe)
                     {
-                        double lSkale = System.Convert.ToDouble(lBildBreite / lBildHoehe);
-                        this.pbxMainPicture.Item.Height = System.Convert.ToInt32(System.Math.Round(170 / lSkale, 0, MidpointRounding.AwayFromZero));
-                        this.pbxMainPicture.Item.Width = System.Convert.ToInt32(System.Math.Round(300 / lSkale, 0, MidpointRounding.AwayFromZero));
+                        double lSkalierung = System.Convert.ToDouble(lBildBreite / lBildHoehe);
+                        this.pbxMainPicture.Item.Height = System.Convert.ToInt32(System.Math.Round(170 / lSkalierung, 0, MidpointRounding.AwayFromZero));
+                        this.pbxMainPicture.Item.Width = System.Convert.ToInt32(System.Math.Round(300 / lSkalierung, 0, MidpointRounding.AwayFromZero));
                     }
                     else
                     {
@@ -1115,7 +1114,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
     #endregion Varianten
 
     #region Eigenschaften
-    private NcGridCheckBoxColumn mSpalteEigenschaftenVariantenReleveant;
+    private NcGridCheckBoxColumn mSpalteEigenschaftenVariantenRelevant;
     private NcGridCheckBoxColumn mSpalteEigenschaftenAufPlattformSichtbar;
 
     /// <summary>
@@ -1148,16 +1147,16 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
         // variant view model and its list exist.
         if (this.mArtikelVM.StandardPlattformUndSpracheAusgewaehlt == false || this.mArtikelVM.ArtikelIstVariante == true || (this.mArtikelVM.ArtikelIstVariante == false && this.mArtikelVM.VariantenArtikelpflegeVM != null && this.mArtikelVM.VariantenArtikelpflegeVM.Varianten != null && this.mArtikelVM.VariantenArtikelpflegeVM.Varianten.Count > 0))
         {
-          mSpalteEigenschaftenVariantenReleveant = new NcGridCheckBoxColumn(nameof(NcEigenschaftVM.VariantenAttribut), "Variantenrelevant", false);
+          mSpalteEigenschaftenVariantenRelevant = new NcGridCheckBoxColumn(nameof(NcEigenschaftVM.VariantenAttribut), "Variantenrelevant", false);
         }
         else
         {
-          mSpalteEigenschaftenVariantenReleveant = new NcGridCheckBoxColumn(nameof(NcEigenschaftVM.VariantenAttribut), "Variantenrelevant", true);
+          mSpalteEigenschaftenVariantenRelevant = new NcGridCheckBoxColumn(nameof(NcEigenschaftVM.VariantenAttribut), "Variantenrelevant", true);
         }
 
         lGridColumns.Add(lSpaltePropertyName);
         lGridColumns.Add(lSpaltePropertyWert);
-        lGridColumns.Add(mSpalteEigenschaftenVariantenReleveant);
+        lGridColumns.Add(mSpalteEigenschaftenVariantenRelevant);
 
 
         await this.BindGridValuesAsync(this.grdEigenschaften, this.mEigenschaftenArtikelpflegeVM, nameof(NcEigenschaftenArtikelpflegeVM.ArtikelEigenschaften), lGridColumns);

@@ -219,21 +219,21 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Einstellungen
 
             new NcDoNCSALESUNIT();
 
-            List<NcGridBaseColumn> mgridColumns = new List<NcGridBaseColumn>();
+            List<NcGridBaseColumn> gridColumns = new List<NcGridBaseColumn>();
             var columnName = new NcGridEditTextColumn(nameof(NcDoNCSALESUNIT.StandardName), "Name");
             var columnShortName = new NcGridEditTextColumn(nameof(NcDoNCSALESUNIT.StandardShortName), "Kürzel");
             var columnTranslatedName = new NcGridEditTextColumn(nameof(NcDoNCSALESUNIT.TranslatedName), "Name (Übersetzung)");
             var columnTranslatedShortName = new NcGridEditTextColumn(nameof(NcDoNCSALESUNIT.TranslatedShortName), "Kürzel (Übersetzung)");
             var columnDefault = new NcGridCheckBoxColumn(nameof(NcDoNCSALESUNIT.Default), "Standard");
-            mgridColumns.Add(columnName);
-            mgridColumns.Add(columnShortName);
-            mgridColumns.Add(columnTranslatedName);
-            mgridColumns.Add(columnTranslatedShortName);
-            mgridColumns.Add(columnDefault);
+            gridColumns.Add(columnName);
+            gridColumns.Add(columnShortName);
+            gridColumns.Add(columnTranslatedName);
+            gridColumns.Add(columnTranslatedShortName);
+            gridColumns.Add(columnDefault);
 
             // The grid rows come from the shared static data, while the selection and the edit
             // fields belong to the sales unit view model.
-            await BindGridValuesAsync(grdSalesUnit, StatischeDatenVM, nameof(NcStatischeDatenVM.SalesUnits), mgridColumns);
+            await BindGridValuesAsync(grdSalesUnit, StatischeDatenVM, nameof(NcStatischeDatenVM.SalesUnits), gridColumns);
             BindGridSelectedRow(grdSalesUnit, SalesUnitSettingsVM, nameof(NcSalesUnitSettingsVM.SelectedSalesUnit));
 
             await BindEditTextValueAsync(etxtSalesUnitName, SalesUnitSettingsVM, nameof(NcSalesUnitSettingsVM.SalesUnitName));
@@ -278,15 +278,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Einstellungen
 
             new NcDoNCMANUFACTURER();
 
-            List<NcGridBaseColumn> mgridColumns = new List<NcGridBaseColumn>();
+            List<NcGridBaseColumn> gridColumns = new List<NcGridBaseColumn>();
             var columnStandardTitle = new NcGridEditTextColumn(nameof(NcDoNCMANUFACTURER.StandardTitle), "Name");
             var columnTitle = new NcGridEditTextColumn(nameof(NcDoNCMANUFACTURER.UebersetzterTitle), "Name (Übersetzung)");
             var columnStandard = new NcGridCheckBoxColumn(nameof(NcDoNCMANUFACTURER.Standard), "Standard");
-            mgridColumns.Add(columnStandardTitle);
-            mgridColumns.Add(columnTitle);
-            mgridColumns.Add(columnStandard);
+            gridColumns.Add(columnStandardTitle);
+            gridColumns.Add(columnTitle);
+            gridColumns.Add(columnStandard);
 
-            await BindGridValuesAsync(grdHersteller, StatischeDatenVM, nameof(NcStatischeDatenVM.Hersteller), mgridColumns);
+            await BindGridValuesAsync(grdHersteller, StatischeDatenVM, nameof(NcStatischeDatenVM.Hersteller), gridColumns);
             BindGridSelectedRow(grdHersteller, HerstellerEinstellungenVM, nameof(NcHerstellerEinstellungenVM.SelektierterHersteller));
 
 
@@ -327,11 +327,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Einstellungen
 
             new NcDoNCPLATFORM();
 
-            List<NcGridBaseColumn> mgridColumns = new List<NcGridBaseColumn>();
+            List<NcGridBaseColumn> gridColumns = new List<NcGridBaseColumn>();
             var columnName = new NcGridEditTextColumn(nameof(NcDoNCPLATFORM.Name), "Name");
-            mgridColumns.Add(columnName);
+            gridColumns.Add(columnName);
 
-            await BindGridValuesAsync(grdPlattformen, StatischeDatenVM, nameof(NcStatischeDatenVM.Plattformen), mgridColumns);
+            await BindGridValuesAsync(grdPlattformen, StatischeDatenVM, nameof(NcStatischeDatenVM.Plattformen), gridColumns);
             BindGridSelectedRow(grdPlattformen, PlattformenEinstellungenVM, nameof(NcPlattformenEinstellungenVM.SelektiertePlattform));
 
 
@@ -374,15 +374,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Einstellungen
             new NcDoNCPROPERTY();
             new NcDoNCPROPERTYVALUE();
 
-            List<NcGridBaseColumn> mgridColumns = new List<NcGridBaseColumn>();
+            List<NcGridBaseColumn> gridColumns = new List<NcGridBaseColumn>();
             var columnStandardTitle = new NcGridEditTextColumn(nameof(NcDoNCPROPERTY.StandardTitle), "Name");
             var columnEigenschaftenTyp = new NcGridEditTextColumn(nameof(NcDoNCPROPERTY.EigenschaftenTyp), "Typ");
             var columnTitle = new NcGridEditTextColumn(nameof(NcDoNCPROPERTY.UebersetzterTitle), "Name (Übersetzung)");
-            mgridColumns.Add(columnStandardTitle);
-            mgridColumns.Add(columnEigenschaftenTyp);
-            mgridColumns.Add(columnTitle);
+            gridColumns.Add(columnStandardTitle);
+            gridColumns.Add(columnEigenschaftenTyp);
+            gridColumns.Add(columnTitle);
 
-            await BindGridValuesAsync(grdEigenschaften, StatischeDatenVM, nameof(NcStatischeDatenVM.Eigenschaften), mgridColumns);
+            await BindGridValuesAsync(grdEigenschaften, StatischeDatenVM, nameof(NcStatischeDatenVM.Eigenschaften), gridColumns);
 
             BindGridSelectedRow(grdEigenschaften, EigenschaftenEinstellungenVM, nameof(NcEigenschaftenEinstellungenVM.SelektierteEigenschaft));
 
@@ -398,19 +398,19 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Einstellungen
             BindButtonCommand(btnEigenschaftLoeschen, EigenschaftenEinstellungenVM, nameof(NcEigenschaftenEinstellungenVM.EigenschaftLoeschenCommand));
             BindButtonCommand(btnAttributeTypeWechseln, EigenschaftenEinstellungenVM, nameof(NcEigenschaftenEinstellungenVM.EigenschaftAttributeTypeWechselnCommand));
 
-            List<NcGridBaseColumn> mgridPropertyValueColumns = new List<NcGridBaseColumn>();
+            List<NcGridBaseColumn> gridPropertyValueColumns = new List<NcGridBaseColumn>();
             var columnStandardTitleValue = new NcGridEditTextColumn(nameof(NcDoNCPROPERTYVALUE.StandardTitle), "Name");
             var columnStandardShortNameValue = new NcGridEditTextColumn(nameof(NcDoNCPROPERTYVALUE.StandardShortName), "Kuerzel");
             var columnTitleValue = new NcGridEditTextColumn(nameof(NcDoNCPROPERTYVALUE.UebersetzterTitle), "Name (Übersetzung)");
             var columnShortNameValue = new NcGridEditTextColumn(nameof(NcDoNCPROPERTYVALUE.UebersetzterShortName), "Kuerzel (Übersetzung)");
-            mgridPropertyValueColumns.Add(columnStandardTitleValue);
-            mgridPropertyValueColumns.Add(columnStandardShortNameValue);
-            mgridPropertyValueColumns.Add(columnTitleValue);
-            mgridPropertyValueColumns.Add(columnShortNameValue);
+            gridPropertyValueColumns.Add(columnStandardTitleValue);
+            gridPropertyValueColumns.Add(columnStandardShortNameValue);
+            gridPropertyValueColumns.Add(columnTitleValue);
+            gridPropertyValueColumns.Add(columnShortNameValue);
 
             // The values grid is bound to the values of the selected property, held in the
             // property view model, not to the static data.
-            await BindGridValuesAsync(grdEigenschaftsWerte, EigenschaftenEinstellungenVM, nameof(NcEigenschaftenEinstellungenVM.EigenschaftsWerte), mgridPropertyValueColumns);
+            await BindGridValuesAsync(grdEigenschaftsWerte, EigenschaftenEinstellungenVM, nameof(NcEigenschaftenEinstellungenVM.EigenschaftsWerte), gridPropertyValueColumns);
 
             BindGridSelectedRow(grdEigenschaftsWerte, EigenschaftenEinstellungenVM, nameof(NcEigenschaftenEinstellungenVM.SelektierterEigenschaftsWert));
 
@@ -476,15 +476,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Einstellungen
 
             new NcSprache(BoSuppLangs.ln_German, null, null);
 
-            List<NcGridBaseColumn> mgridColumns = new List<NcGridBaseColumn>();
+            List<NcGridBaseColumn> gridColumns = new List<NcGridBaseColumn>();
 
             var columnName = new NcGridEditTextColumn(nameof(NcSprache.Name), "Sprache");
             var columnKuerzel = new NcGridEditTextColumn(nameof(NcSprache.Kuerzel), "Kuerzel");
 
-            mgridColumns.Add(columnName);
-            mgridColumns.Add(columnKuerzel);
+            gridColumns.Add(columnName);
+            gridColumns.Add(columnKuerzel);
 
-            await BindGridValuesAsync(grdSprachen, StatischeDatenVM, nameof(NcStatischeDatenVM.PlattformSprachen), mgridColumns);
+            await BindGridValuesAsync(grdSprachen, StatischeDatenVM, nameof(NcStatischeDatenVM.PlattformSprachen), gridColumns);
 
             BindGridSelectedRow(grdSprachen, SprachenEinstellungenVM, nameof(NcSprachenEinstellungenVM.SelektiertePlattformSprache));
 
@@ -530,15 +530,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Einstellungen
             new NcKategorieVM(null);
 
 
-            List<NcGridBaseColumn> mgridColumns = new List<NcGridBaseColumn>();
+            List<NcGridBaseColumn> gridColumns = new List<NcGridBaseColumn>();
 
             var columnBreadCrumbKurz = new NcGridEditTextColumn(nameof(NcKategorieVM.BreadCrumbKurz), "Kategorie");
-            var colummBreadCrumbKurzUebersetzt = new NcGridEditTextColumn(nameof(NcKategorieVM.BreadCrumbKurzUebersetzt), "Kategorie (Übersetzung)");
+            var columnBreadCrumbKurzUebersetzt = new NcGridEditTextColumn(nameof(NcKategorieVM.BreadCrumbKurzUebersetzt), "Kategorie (Übersetzung)");
 
-            mgridColumns.Add(columnBreadCrumbKurz);
-            mgridColumns.Add(colummBreadCrumbKurzUebersetzt);
+            gridColumns.Add(columnBreadCrumbKurz);
+            gridColumns.Add(columnBreadCrumbKurzUebersetzt);
 
-            await BindGridValuesAsync(grdKategorien, KategorienEinstellungenVM, nameof(NcKategorienEinstellungenVM.Kategorien), mgridColumns);
+            await BindGridValuesAsync(grdKategorien, KategorienEinstellungenVM, nameof(NcKategorienEinstellungenVM.Kategorien), gridColumns);
 
             BindGridSelectedRow(grdKategorien, KategorienEinstellungenVM, nameof(NcKategorienEinstellungenVM.SelektierteKategorie));
 
@@ -687,32 +687,32 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Einstellungen
 
             new NcDoNCUNITOFMEASUREMENT();
             new NcDoNCUNITOFMEASUREVAL();
-            List<NcGridBaseColumn> mgridColumns = new List<NcGridBaseColumn>();
+            List<NcGridBaseColumn> gridColumns = new List<NcGridBaseColumn>();
             var columnName = new NcGridEditTextColumn(nameof(NcDoNCUNITOFMEASUREMENT.StandardName), "Name");
             var columnShortName = new NcGridEditTextColumn(nameof(NcDoNCUNITOFMEASUREMENT.StandardShortName), "Kürzel");
             var columnTranslatedName = new NcGridEditTextColumn(nameof(NcDoNCUNITOFMEASUREMENT.TranslatedName), "Name (Übersetzung)");
             var columnTranslatedShortName = new NcGridEditTextColumn(nameof(NcDoNCUNITOFMEASUREMENT.TranslatedShortName), "Kürzel (Übersetzung)");
-            mgridColumns.Add(columnName);
-            mgridColumns.Add(columnShortName);
-            mgridColumns.Add(columnTranslatedName);
-            mgridColumns.Add(columnTranslatedShortName);
+            gridColumns.Add(columnName);
+            gridColumns.Add(columnShortName);
+            gridColumns.Add(columnTranslatedName);
+            gridColumns.Add(columnTranslatedShortName);
 
-            await BindGridValuesAsync(grdUnitsOfMeasurement, StatischeDatenVM, nameof(NcStatischeDatenVM.UnitsOfMeasurement), mgridColumns);
+            await BindGridValuesAsync(grdUnitsOfMeasurement, StatischeDatenVM, nameof(NcStatischeDatenVM.UnitsOfMeasurement), gridColumns);
             BindGridSelectedRow(grdUnitsOfMeasurement, UnitOfMeasurementSettingsVM, nameof(NcUnitOfMeasurementSettingsVM.SelectedUnitOfMeasurement));
 
             await BindEditTextValueAsync(etxtUnitOfMeasurementName, UnitOfMeasurementSettingsVM, nameof(NcUnitOfMeasurementSettingsVM.UnitOfMeasurementName));
             await BindEditTextValueAsync(etxtUnitOfMeasurementShortName, UnitOfMeasurementSettingsVM, nameof(NcUnitOfMeasurementSettingsVM.UnitOfMeasurementShortName));
 
-            List<NcGridBaseColumn> mgridTableColumns = new List<NcGridBaseColumn>();
+            List<NcGridBaseColumn> gridTableColumns = new List<NcGridBaseColumn>();
             // The value column is typed as float so the grid shows and accepts the values as
             // numbers.
             var columnUnitFactor = new NcGridEditTextColumn(nameof(NcDoNCUNITOFMEASUREVAL.UValue), "Wert", BoFieldsType.ft_Float);
             var columnUnitFactorName = new NcGridEditTextColumn(nameof(NcDoNCUNITOFMEASUREVAL.UnitValueName), "Bezeichnung");
 
-            mgridTableColumns.Add(columnUnitFactor);
-            mgridTableColumns.Add(columnUnitFactorName);
+            gridTableColumns.Add(columnUnitFactor);
+            gridTableColumns.Add(columnUnitFactorName);
 
-            await BindGridValuesAsync(grdUnitOfMeasurementValues, UnitOfMeasurementSettingsVM, nameof(NcUnitOfMeasurementSettingsVM.UnitOfMeasurementValues), mgridTableColumns);
+            await BindGridValuesAsync(grdUnitOfMeasurementValues, UnitOfMeasurementSettingsVM, nameof(NcUnitOfMeasurementSettingsVM.UnitOfMeasurementValues), gridTableColumns);
             BindGridSelectedRow(grdUnitOfMeasurementValues, UnitOfMeasurementSettingsVM, nameof(NcUnitOfMeasurementSettingsVM.SelectedUnitOfMeasurementValue));
 
             await BindEditTextValueAsync(etxtUnitOfMeasurementName, UnitOfMeasurementSettingsVM, nameof(NcUnitOfMeasurementSettingsVM.UnitOfMeasurementName));

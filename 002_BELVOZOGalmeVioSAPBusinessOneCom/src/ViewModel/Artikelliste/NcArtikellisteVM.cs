@@ -191,15 +191,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelliste
 
                 IList<NcDoNCITEM> vItemsDo = vNcItems.AnhandSuchmusterSuchen(Suchtext, AnzahlSuchergebnisse, VariantenAnzeigen);
 
-                List<NcArtikelVM> vAdressen = new List<NcArtikelVM>();
+                List<NcArtikelVM> vArtikel = new List<NcArtikelVM>();
 
                 foreach (NcDoNCITEM tmpDo in vItemsDo)
                 {
-                    vAdressen.Add(new NcArtikelVM(tmpDo));
+                    vArtikel.Add(new NcArtikelVM(tmpDo));
 
                     // Stops once the count exceeds the limit, so up to one more than
                     // AnzahlSuchergebnisse entries can be kept, e.g. 26 for a limit of 25.
-                    if (vAdressen.Count > mAnzahlSuchergebnisse)
+                    if (vArtikel.Count > mAnzahlSuchergebnisse)
                     {
                         break;
                     }
@@ -207,7 +207,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelliste
 
                 // Sorting by item code happens after the search, so the order does not depend on
                 // the order the database returns.
-                ArtikelSortieren(vAdressen);
+                ArtikelSortieren(vArtikel);
             }
             finally
             {
@@ -337,9 +337,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelliste
         /// <summary>
         /// Ermittelt ob der ausgewährte Artikel gelöscht werden kann.
         /// </summary>
-        /// <param name="obj"></param>
+        /// <param name="pParameter"></param>
         /// <returns></returns>
-        private bool DeleteItemCanExecute(object obj)
+        private bool DeleteItemCanExecute(object pParameter)
         {
             if (SelectedArtikel == null)
             {
@@ -369,10 +369,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelliste
 
             if (NcGen.NcEnvironment.MessageBox(tmpNachricht, NcCom.Enumerations.NeMessageBoxType.YesNo) == NcCom.Enumerations.NeMessageBoxReturnValue.Yes)
             {
-                NcArtikelLoeschenVM tmpArtikelVM = new NcArtikelLoeschenVM(SelectedArtikel.ItemCode);
+                NcArtikelLoeschenVM tmpLoeschenVM = new NcArtikelLoeschenVM(SelectedArtikel.ItemCode);
 
                 // Only a main product passes its variants; a variant is deleted alone.
-                if (tmpArtikelVM.StartDelete(ArtikelIstVariante ? null : mVarianten))
+                if (tmpLoeschenVM.StartDelete(ArtikelIstVariante ? null : mVarianten))
                 {
                     // The list is reloaded only when the delete reports success.
                     ArtikelLaden();

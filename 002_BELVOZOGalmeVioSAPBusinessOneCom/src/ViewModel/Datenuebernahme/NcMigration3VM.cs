@@ -204,9 +204,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             {
                 // Materialized before ReplaceRange, because the query is lazy and reads Searchbox
                 // and mFieldsStatic during enumeration.
-                var tmpReadOnlyCollection = this.mFieldsStatic.Where(t => t.ColumnShowName.ToLower().Contains(this.Searchbox.ToLower())).ToList();
+                var tmpList = this.mFieldsStatic.Where(t => t.ColumnShowName.ToLower().Contains(this.Searchbox.ToLower())).ToList();
 
-                this.Fields.ReplaceRange(tmpReadOnlyCollection);
+                this.Fields.ReplaceRange(tmpList);
             }
             
             this.Updating = false;
@@ -359,10 +359,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             var tmpOPLNs = tmpDB.Select();
 
             var tmpPreislisten = new List<NcPreislisteVM>();
-            foreach (var tmPreisliste in tmpOPLNs)
+            foreach (var tmpPreisliste in tmpOPLNs)
             {
                 // ListNum is cast to int for the view model.
-                tmpPreislisten.Add(new NcPreislisteVM((int)tmPreisliste.ListNum, tmPreisliste.ListName));
+                tmpPreislisten.Add(new NcPreislisteVM((int)tmpPreisliste.ListNum, tmpPreisliste.ListName));
             }
 
             tmpPreislisten = tmpPreislisten.OrderBy(t => t.Name).ToList();

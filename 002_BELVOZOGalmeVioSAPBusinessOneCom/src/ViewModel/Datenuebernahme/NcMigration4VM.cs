@@ -177,7 +177,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             this.Updating = false;
         }
 
-        private bool ImageFieldMoveCanExecute(object arg)
+        private bool ImageFieldMoveCanExecute(object pParameter)
         {
             if (this.SelectedImageUserField != null)
             {
@@ -218,7 +218,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             this.Updating = false;
         }
 
-        private bool DocumentFieldMoveCanExecute(object arg)
+        private bool DocumentFieldMoveCanExecute(object pParameter)
         {
             return this.SelectedDocumentUserField != null;
         }

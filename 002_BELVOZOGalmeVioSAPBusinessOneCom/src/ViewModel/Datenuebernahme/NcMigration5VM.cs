@@ -523,7 +523,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 }
             }
 
-            foreach (var tmpField in mMigrationsDaten.PriceMapping)
+            foreach (var tmpKundengruppe in mMigrationsDaten.PriceMapping)
             {
                 NcDoNCMIGRATIONCONFIG tmpMigrationConfig = new NcDoNCMIGRATIONCONFIG();
 
@@ -531,8 +531,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 tmpMigrationConfig.UDataType = "PriceMapping";
                 // Both sides are stored as IDs converted with ToString, so they must be parsed
                 // back as numbers when loaded.
-                tmpMigrationConfig.UProperty = tmpField.ID.ToString();
-                tmpMigrationConfig.UValue = tmpField.Preisliste.ID.ToString();
+                tmpMigrationConfig.UProperty = tmpKundengruppe.ID.ToString();
+                tmpMigrationConfig.UValue = tmpKundengruppe.Preisliste.ID.ToString();
 
 
                 if (String.IsNullOrEmpty(tmpMigrationConfigDb.InsertSingleLine(tmpMigrationConfig)))
@@ -567,12 +567,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             // saving continues with the image rows.
             try
             {
-                NcDoNCMIGRATIONCONFIG tmpMigrationConfig2 = new NcDoNCMIGRATIONCONFIG();
-                tmpMigrationConfig2.UMigrationCode = mVMStore.Migration.Code;
-                tmpMigrationConfig2.UDataType = "FehlendeBilder";
-                tmpMigrationConfig2.UValue = NcDBCastHelper.BoolToDBString(mMigrationsDaten.FehlendeBilder);
+                NcDoNCMIGRATIONCONFIG tmpFehlendeBilderConfig = new NcDoNCMIGRATIONCONFIG();
+                tmpFehlendeBilderConfig.UMigrationCode = mVMStore.Migration.Code;
+                tmpFehlendeBilderConfig.UDataType = "FehlendeBilder";
+                tmpFehlendeBilderConfig.UValue = NcDBCastHelper.BoolToDBString(mMigrationsDaten.FehlendeBilder);
 
-                if (String.IsNullOrEmpty(tmpMigrationConfigDb.InsertSingleLine(tmpMigrationConfig2)))
+                if (String.IsNullOrEmpty(tmpMigrationConfigDb.InsertSingleLine(tmpFehlendeBilderConfig)))
                 {
                     tmpMigrationConfigDb.SQLInterface.TransaktionAbbrechen();
 
@@ -638,13 +638,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
 
             // Only the platforms contained in the collected data are written here, each as a true
             // flag.
-            foreach (var tmpField in mMigrationsDaten.PlatformMapping)
+            foreach (var tmpPlatform in mMigrationsDaten.PlatformMapping)
             {
                 NcDoNCMIGRATIONCONFIG tmpMigrationConfig = new NcDoNCMIGRATIONCONFIG();
 
                 tmpMigrationConfig.UMigrationCode = mVMStore.Migration.Code;
                 tmpMigrationConfig.UDataType = "PlatformMapping";
-                tmpMigrationConfig.UProperty = tmpField.Code;
+                tmpMigrationConfig.UProperty = tmpPlatform.Code;
                 tmpMigrationConfig.UValue = NcDBCastHelper.BoolToDBString(true);
 
                 if (String.IsNullOrEmpty(tmpMigrationConfigDb.InsertSingleLine(tmpMigrationConfig)))
@@ -656,14 +656,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 }
             }
 
-            foreach (var tmpField in mMigrationsDaten.LanguageMapping)
+            foreach (var tmpLanguage in mMigrationsDaten.LanguageMapping)
             {
                 NcDoNCMIGRATIONCONFIG tmpMigrationConfig = new NcDoNCMIGRATIONCONFIG();
 
                 tmpMigrationConfig.UMigrationCode = mVMStore.Migration.Code;
                 tmpMigrationConfig.UDataType = "LanguageMapping";
                 // Languages are stored by SysLangCode as text, not by name.
-                tmpMigrationConfig.UProperty = tmpField.SysLangCode.ToString();
+                tmpMigrationConfig.UProperty = tmpLanguage.SysLangCode.ToString();
                 tmpMigrationConfig.UValue = NcDBCastHelper.BoolToDBString(true);
 
                 if (String.IsNullOrEmpty(tmpMigrationConfigDb.InsertSingleLine(tmpMigrationConfig)))
@@ -677,14 +677,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
 
 
             // The Insert and Update flags are stored with UProperty equal to UDataType.
-            var tmpMigrationConfig1 = new NcDoNCMIGRATIONCONFIG();
+            var tmpInsertConfig = new NcDoNCMIGRATIONCONFIG();
 
-            tmpMigrationConfig1.UMigrationCode = mVMStore.Migration.Code;
-            tmpMigrationConfig1.UDataType = "Insert";
-            tmpMigrationConfig1.UProperty = "Insert";
-            tmpMigrationConfig1.UValue = NcDBCastHelper.BoolToDBString(mMigrationsDaten.Insert);
+            tmpInsertConfig.UMigrationCode = mVMStore.Migration.Code;
+            tmpInsertConfig.UDataType = "Insert";
+            tmpInsertConfig.UProperty = "Insert";
+            tmpInsertConfig.UValue = NcDBCastHelper.BoolToDBString(mMigrationsDaten.Insert);
 
-            if (String.IsNullOrEmpty(tmpMigrationConfigDb.InsertSingleLine(tmpMigrationConfig1)))
+            if (String.IsNullOrEmpty(tmpMigrationConfigDb.InsertSingleLine(tmpInsertConfig)))
             {
                 tmpMigrationConfigDb.SQLInterface.TransaktionAbbrechen();
 
@@ -693,14 +693,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             }
 
             {
-            var tmpMigrationConfig2 = new NcDoNCMIGRATIONCONFIG();
+            var tmpUpdateConfig = new NcDoNCMIGRATIONCONFIG();
 
-            tmpMigrationConfig2.UMigrationCode = mVMStore.Migration.Code;
-            tmpMigrationConfig2.UDataType = "Update";
-            tmpMigrationConfig2.UProperty = "Update";
-            tmpMigrationConfig2.UValue = NcDBCastHelper.BoolToDBString(mMigrationsDaten.Update);
+            tmpUpdateConfig.UMigrationCode = mVMStore.Migration.Code;
+            tmpUpdateConfig.UDataType = "Update";
+            tmpUpdateConfig.UProperty = "Update";
+            tmpUpdateConfig.UValue = NcDBCastHelper.BoolToDBString(mMigrationsDaten.Update);
 
-            if (String.IsNullOrEmpty(tmpMigrationConfigDb.InsertSingleLine(tmpMigrationConfig2)))
+            if (String.IsNullOrEmpty(tmpMigrationConfigDb.InsertSingleLine(tmpUpdateConfig)))
             {
                 tmpMigrationConfigDb.SQLInterface.TransaktionAbbrechen();
 

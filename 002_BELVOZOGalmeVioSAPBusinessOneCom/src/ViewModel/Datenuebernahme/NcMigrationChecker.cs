@@ -134,7 +134,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         /// Reports every mapped property whose code is missing from the static data and returns
         /// false if any is missing.
         /// </summary>
-        private bool CheckProperties(ref string rMessage, IList<NcDoOITM> tmpItems)
+        private bool CheckProperties(ref string rMessage, IList<NcDoOITM> pItems)
         {
             bool retval = true;
 
@@ -158,7 +158,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             return retval;
         }
 
-        private bool CheckVaraiantenEingenschaften(ref string rMessage, IList<NcDoOITM> tmpItems)
+        private bool CheckVaraiantenEingenschaften(ref string rMessage, IList<NcDoOITM> pItems)
         {
             bool retval = true;
 

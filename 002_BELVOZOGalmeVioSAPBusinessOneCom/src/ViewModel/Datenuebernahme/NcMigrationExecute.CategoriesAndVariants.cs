@@ -134,10 +134,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
 
                 // Existing item categories are filtered only by item platform code, so only
                 // categories of this item platform can be kept or deleted.
-                List<NcDoNCITEMCATEGORY> lCurrentITemCategories = this.AllItemCategoriesDict.Where(c => c.Value.UItemPlatformCode == pItemPlatform.Code).Select(c => c.Value).ToList();
+                List<NcDoNCITEMCATEGORY> lCurrentItemCategories = this.AllItemCategoriesDict.Where(c => c.Value.UItemPlatformCode == pItemPlatform.Code).Select(c => c.Value).ToList();
                 List<NcDoNCITEMCATEGORY> lNewCategories = new List<NcDoNCITEMCATEGORY>();
 
-                foreach (NcKategorie pCat in pCategories)
+                foreach (NcKategorie lKategorie in pCategories)
                 {
                     /*
                      * Erster Schritt:
@@ -151,16 +151,16 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                     //  U_Parentcode = for level 1 "" for level else: code of upper level
                     //  Code = Auto-generated
                     string tmpParentCode = null;
-                    NcKategorieVM lStaticKateogrie = new NcKategorieVM();
+                    NcKategorieVM lStaticKategorie = new NcKategorieVM();
 
                     // Es wird über die vorhandenen Ebenen iteriert. Beispiel: Ebene 1, 2 und 3 dann wird es dreimal iteriert (ein mal für jede Ebene)
-                    foreach (string tmpEbene in pCat.Ebenen)
+                    foreach (string tmpEbene in lKategorie.Ebenen)
                     {
                         pMigrationLogger.Info($"Es wird nach der Kategory mit dem Namen: \"{tmpEbene}\" und dem ParentCode \"{tmpParentCode}\" gesucht.", pItemCode);
                         pMigrationLogger.Info($"Die Liste StatischeDaten.Kategorien hat \"{pStatischeDaten.Kategorien.Count}\" Kategorien", pItemCode);
                         // Zuerst werden die NCCATEGORYEN von der geladenen statischen Daten geholt, also von der Klasse "NcStatischeDatenVM" und nicht aus der DB
-                        lStaticKateogrie = pStatischeDaten.Kategorien.FirstOrDefault(c => c.Name == tmpEbene && c.ParentCode == tmpParentCode);
-                        if (lStaticKateogrie == null)
+                        lStaticKategorie = pStatischeDaten.Kategorien.FirstOrDefault(c => c.Name == tmpEbene && c.ParentCode == tmpParentCode);
+                        if (lStaticKategorie == null)
                         {
                             // Eine NCCategory anlegen
                             NcDbNCCATEGORY lDbCategory = new NcDbNCCATEGORY(pSQLAnbieter);
@@ -185,11 +185,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                         }
                         else
                         {
-                            tmpParentCode = lStaticKateogrie.Code;
+                            tmpParentCode = lStaticKategorie.Code;
                         }
 
                         // Prüfe ob die NCITEMCATEGORY schon vorhanden ist
-                        lNcItemCategory = lCurrentITemCategories.FirstOrDefault(c => c.UCategoryCode == tmpParentCode);
+                        lNcItemCategory = lCurrentItemCategories.FirstOrDefault(c => c.UCategoryCode == tmpParentCode);
                         if (lNcItemCategory == null)
                         {
                             lNcItemCategory = new NcDoNCITEMCATEGORY();
@@ -204,21 +204,21 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 }
 
                 // Lösche alle Item Categories die es nicht mehr gibt
-                foreach (NcDoNCITEMCATEGORY lNcItemCategoryDelete in lCurrentITemCategories.Except(lNewCategories))
+                foreach (NcDoNCITEMCATEGORY lNcItemCategoryDelete in lCurrentItemCategories.Except(lNewCategories))
                 {
                     lDbNcItemCategory.Delete(lNcItemCategoryDelete);
                     this.AllItemCategoriesDict.Remove(lNcItemCategoryDelete.Code);
                 }
 
                 // Speicher alle neuen ITem Kategories
-                foreach (NcDoNCITEMCATEGORY lNCItemCategory in lNewCategories)
+                foreach (NcDoNCITEMCATEGORY lNewItemCategory in lNewCategories)
                 {
-                    lDbNcItemCategory.Save(lNCItemCategory);
+                    lDbNcItemCategory.Save(lNewItemCategory);
                     // New item categories get their Code from Save, so the dictionary is filled
                     // after saving. Existing ones are already present and are skipped.
-                    if (!this.AllItemCategoriesDict.ContainsKey(lNCItemCategory.Code))
+                    if (!this.AllItemCategoriesDict.ContainsKey(lNewItemCategory.Code))
                     {
-                        this.AllItemCategoriesDict.Add(lNCItemCategory.Code, lNCItemCategory);
+                        this.AllItemCategoriesDict.Add(lNewItemCategory.Code, lNewItemCategory);
                     }
                 }
             }
@@ -292,7 +292,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         {
             NcDoNCITEMPROPERTY tmpItemProperty = null;
 
-            Dictionary<string, string> tfieldnames = new Dictionary<string, string>()
+            Dictionary<string, string> lVariantPropertyMappingNames = new Dictionary<string, string>()
             {
                 { "1. Varianteneigenschaft: Name", "1. Varianteneigenschaft: Wert" }, { "2. Varianteneigenschaft: Name", "2. Varianteneigenschaft: Wert" }, { "3. Varianteneigenschaft: Name", "3. Varianteneigenschaft: Wert" }, { "4. Varianteneigenschaft: Name", "4. Varianteneigenschaft: Wert" }, { "5. Varianteneigenschaft: Name", "5. Varianteneigenschaft: Wert" },
                                                                            { "6. Varianteneigenschaft: Name", "6. Varianteneigenschaft: Wert" }, { "7. Varianteneigenschaft: Name", "7. Varianteneigenschaft: Wert" }, { "8. Varianteneigenschaft: Name", "8. Varianteneigenschaft: Wert" }, { "9. Varianteneigenschaft: Name", "9. Varianteneigenschaft: Wert" }, { "10. Varianteneigenschaft: Name", "10. Varianteneigenschaft: Wert" },
@@ -300,7 +300,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             };
             // Stops at the first property that fails. In the writing pass, properties saved before
             // that one stay stored.
-            foreach (KeyValuePair<string, string> field in tfieldnames)
+            foreach (KeyValuePair<string, string> field in lVariantPropertyMappingNames)
             {
                 if (!AddVariantProperty(field.Key, field.Value, pVariantPropertiesAlreadyExist, pVariantRelevantItemProperties, pItem, pItemPlattform, pMasterItemPlattform, pStatischeDaten, pSQLAnbieter, pMigrationLogger, pSimulate, out tmpItemProperty))
                 {

@@ -19,13 +19,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         {
             pValue = string.Empty;
             pValueID = string.Empty;
-            PropertyInfo tmpUdf = pType.GetProperty("CustomFields");
-            if (tmpUdf != null)
+            PropertyInfo tmpCustomFieldsProperty = pType.GetProperty("CustomFields");
+            if (tmpCustomFieldsProperty != null)
             {
                 string tmpFieldName = pFieldName.Replace("_", "");
                 // A missing key yields a default pair whose Key is null, which the next check
                 // treats as not found.
-                var tmpCustomField = (tmpUdf.GetValue(pItem) as Dictionary<string, object>).FirstOrDefault(t => t.Key == "OITM." + tmpFieldName);
+                var tmpCustomField = (tmpCustomFieldsProperty.GetValue(pItem) as Dictionary<string, object>).FirstOrDefault(t => t.Key == "OITM." + tmpFieldName);
                 if (string.IsNullOrEmpty(tmpCustomField.Key)) return false;
                 string tmpValue = tmpCustomField.Value.ToString();
 
@@ -79,17 +79,17 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         }
         private bool GetMappedSAPStandardFieldValue(Type pType, string pFieldName, object pItem, ref string pValue)
         {
-            PropertyInfo tmpUdf = pType.GetProperty(pFieldName);
-            if (tmpUdf != null)
+            PropertyInfo tmpProperty = pType.GetProperty(pFieldName);
+            if (tmpProperty != null)
             {
-                var tmpPv = tmpUdf.GetValue(pItem);
-                if (tmpPv == null)
+                var tmpPropertyValue = tmpProperty.GetValue(pItem);
+                if (tmpPropertyValue == null)
                 {
                     pValue = string.Empty;
                 }
                 else
                 {
-                    pValue = tmpPv.ToString();
+                    pValue = tmpPropertyValue.ToString();
                 }
                 return true;
             }
@@ -97,7 +97,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             return false;
         }
 
-        private bool ArtikelVorhanden(NcDoOITM pItem, NiSQLAnbieter pSQLAnbiete, out NcDoNCITEM pVorhandenesDoNCITEM)
+        private bool ArtikelVorhanden(NcDoOITM pItem, NiSQLAnbieter pSQLAnbieter, out NcDoNCITEM pVorhandenesDoNCITEM)
         {
             try
             {

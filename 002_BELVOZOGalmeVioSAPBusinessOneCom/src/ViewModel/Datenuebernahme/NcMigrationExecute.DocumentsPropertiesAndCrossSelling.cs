@@ -39,12 +39,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                     GetMappedSAPFieldValueBySAPFieldName(typeof(NcDoOITM), tmpUF.FieldName, pItem, out tmpSapFieldValue, out tmpSapFieldValueID);
                     if (!String.IsNullOrEmpty(tmpSapFieldValue))
                     {
-                        bool tmpFileExits = false;
-                        if (CheckExistAndCopyFile(tmpSapFieldValue, pAttachmentPath, pMigrationLogger, out tmpFileName, out tmpFileExits))
+                        bool tmpFileChanged = false;
+                        if (CheckExistAndCopyFile(tmpSapFieldValue, pAttachmentPath, pMigrationLogger, out tmpFileName, out tmpFileChanged))
                         {
-                            // A file that was already present in the attachment path still counts
-                            // as a change, so the document list is written again.
-                            if (tmpFileExits)
+                            // A file that was copied or downloaded anew counts as a change, so the
+                            // document list is written again.
+                            if (tmpFileChanged)
                             {
                                 tmpIsChanged = true;
                             }
@@ -420,14 +420,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             {
                 // The mapped field values depend only on the item, not on the platform; they are
                 // read again for each platform.
-                string tmpSapFieldValue_Cross_Selling_Acessory = GetMappedSAPFieldValueByMappingName(typeof(NcDoOITM), pItem, "Cross-Selling: Zubehör");
+                string tmpSapFieldValue_Cross_Selling_Accessory = GetMappedSAPFieldValueByMappingName(typeof(NcDoOITM), pItem, "Cross-Selling: Zubehör");
                 string tmpSapFieldValue_Cross_Selling_Similar = GetMappedSAPFieldValueByMappingName(typeof(NcDoOITM), pItem, "Cross-Selling: Ähnlich");
                 string tmpSapFieldValue_Cross_Selling_SpareParts = GetMappedSAPFieldValueByMappingName(typeof(NcDoOITM), pItem, "Cross-Selling: Ersatzteil");
 
                 List<NcDoNCITEMCROSS> tmpNewCrosses = new List<NcDoNCITEMCROSS>();
                 // The three kinds share one list, with the type codes "A" accessory, "S" similar
                 // and "P" spare part.
-                GetCrossSellingProducts(tmpSapFieldValue_Cross_Selling_Acessory, "A", tmpItemPlattform.Code, ref tmpNewCrosses, pSQLAnbieter);
+                GetCrossSellingProducts(tmpSapFieldValue_Cross_Selling_Accessory, "A", tmpItemPlattform.Code, ref tmpNewCrosses, pSQLAnbieter);
                 GetCrossSellingProducts(tmpSapFieldValue_Cross_Selling_Similar, "S", tmpItemPlattform.Code, ref tmpNewCrosses, pSQLAnbieter);
                 GetCrossSellingProducts(tmpSapFieldValue_Cross_Selling_SpareParts, "P", tmpItemPlattform.Code, ref tmpNewCrosses, pSQLAnbieter);
                 // When SAP supplies no cross-selling links, existing links of the platform are

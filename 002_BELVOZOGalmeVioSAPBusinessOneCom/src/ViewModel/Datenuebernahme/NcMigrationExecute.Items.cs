@@ -114,8 +114,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 DateTime tmpStart = DateTime.Now;
                 DateTime tmpEnd = DateTime.Now;
 
-                NcDbOITB tmpOITBDatasorce = new NcDbOITB(tmpSQLAnbieter);
-                mArtikelGruppen = tmpOITBDatasorce.Select();
+                NcDbOITB tmpOITBDatasource = new NcDbOITB(tmpSQLAnbieter);
+                mArtikelGruppen = tmpOITBDatasource.Select();
 
                 NcDbOUOM tmpOUOMDatasource = new NcDbOUOM(tmpSQLAnbieter);
                 mMEGruppen = tmpOUOMDatasource.Select();

@@ -55,31 +55,31 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 }
 
                 //Mengenabhaengige Preise
-                List<NcDoNCITEMPRICE> tmpNcDoNCITEMPRICE = new List<NcDoNCITEMPRICE>();
+                List<NcDoNCITEMPRICE> tmpNewPrices = new List<NcDoNCITEMPRICE>();
 
                 // Seven numbered price slots are read from the field mapping. Unset or invalid
                 // slots come back as null and are filtered out below.
-                tmpNcDoNCITEMPRICE.Add(GetPrice(1, pItem, tmpItemPlattform.Code, pStatischeDaten));
-                tmpNcDoNCITEMPRICE.Add(GetPrice(2, pItem, tmpItemPlattform.Code, pStatischeDaten));
-                tmpNcDoNCITEMPRICE.Add(GetPrice(3, pItem, tmpItemPlattform.Code, pStatischeDaten));
-                tmpNcDoNCITEMPRICE.Add(GetPrice(4, pItem, tmpItemPlattform.Code, pStatischeDaten));
-                tmpNcDoNCITEMPRICE.Add(GetPrice(5, pItem, tmpItemPlattform.Code, pStatischeDaten));
-                tmpNcDoNCITEMPRICE.Add(GetPrice(6, pItem, tmpItemPlattform.Code, pStatischeDaten));
-                tmpNcDoNCITEMPRICE.Add(GetPrice(7, pItem, tmpItemPlattform.Code, pStatischeDaten));
+                tmpNewPrices.Add(GetPrice(1, pItem, tmpItemPlattform.Code, pStatischeDaten));
+                tmpNewPrices.Add(GetPrice(2, pItem, tmpItemPlattform.Code, pStatischeDaten));
+                tmpNewPrices.Add(GetPrice(3, pItem, tmpItemPlattform.Code, pStatischeDaten));
+                tmpNewPrices.Add(GetPrice(4, pItem, tmpItemPlattform.Code, pStatischeDaten));
+                tmpNewPrices.Add(GetPrice(5, pItem, tmpItemPlattform.Code, pStatischeDaten));
+                tmpNewPrices.Add(GetPrice(6, pItem, tmpItemPlattform.Code, pStatischeDaten));
+                tmpNewPrices.Add(GetPrice(7, pItem, tmpItemPlattform.Code, pStatischeDaten));
 
-                tmpNcDoNCITEMPRICE = tmpNcDoNCITEMPRICE.Where(p => p != null).ToList();
-                if (tmpNcDoNCITEMPRICE.Count > 0)
+                tmpNewPrices = tmpNewPrices.Where(p => p != null).ToList();
+                if (tmpNewPrices.Count > 0)
                 {
                     // Both lists are sorted by the same keys, group then quantity then price, so
                     // the index-by-index comparison below matches rows in the same position.
                     // Without this ordering, identical sets in a different order would count as
                     // changed.
-                    tmpNcDoNCITEMPRICE = tmpNcDoNCITEMPRICE
+                    tmpNewPrices = tmpNewPrices
                         .OrderBy(p => p.UCustomerGroupCode)
                         .ThenBy(p => p.UQuantityFrom)
                         .ThenBy(p => p.UPrice).ToList();
 
-                    IList<NcDoNCITEMPRICE> tmpDoNCITEMPRICE = AllItemPricesDict
+                    IList<NcDoNCITEMPRICE> tmpOldPrices = AllItemPricesDict
                         ?.Where(p => p.Value.UItemPlatformCode == tmpItemPlattform.Code)
                         .Select(p => p.Value).ToList();
 
@@ -87,43 +87,42 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                     // group prices saved above. If the same group and quantity-1 price also comes
                     // from a mapped price, the counts still line up; otherwise the counts differ
                     // and the stored set is replaced.
-                    tmpDoNCITEMPRICE = tmpDoNCITEMPRICE
+                    tmpOldPrices = tmpOldPrices
                         .OrderBy(p => p.UCustomerGroupCode)
                         .ThenBy(p => p.UQuantityFrom)
                         .ThenBy(p => p.UPrice).ToList();
 
 
-                    // Despite its name, true means the stored set differs from the mapped set and
-                    // must be rewritten.
-                    bool tmpEqual = false;
+                    // True means the stored set differs from the mapped set and must be rewritten.
+                    bool tmpIsChanged = false;
 
                     // Different counts mean a difference, so the element-wise check is skipped.
-                    if (tmpNcDoNCITEMPRICE.Count != tmpDoNCITEMPRICE.Count)
+                    if (tmpNewPrices.Count != tmpOldPrices.Count)
                     {
-                        tmpEqual = true;
+                        tmpIsChanged = true;
                     }
                     else
                     {
-                        for (int i = 0; i < tmpNcDoNCITEMPRICE.Count; i++)
+                        for (int i = 0; i < tmpNewPrices.Count; i++)
                         {
-                            NcDoNCITEMPRICE Item1 = tmpDoNCITEMPRICE[i];
-                            NcDoNCITEMPRICE Item2 = tmpNcDoNCITEMPRICE[i];
+                            NcDoNCITEMPRICE tmpOldPrice = tmpOldPrices[i];
+                            NcDoNCITEMPRICE tmpNewPrice = tmpNewPrices[i];
                             // Prices are compared with exact double equality. Values that are
                             // parsed the same way on every run match, but any rounding difference
                             // counts as a change.
-                            if (Item1.UCustomerGroupCode == Item2.UCustomerGroupCode && Item1.UQuantityFrom == Item2.UQuantityFrom && Item1.UPrice == Item2.UPrice)
+                            if (tmpOldPrice.UCustomerGroupCode == tmpNewPrice.UCustomerGroupCode && tmpOldPrice.UQuantityFrom == tmpNewPrice.UQuantityFrom && tmpOldPrice.UPrice == tmpNewPrice.UPrice)
                             {
                                 continue;
                             }
                             else
                             {
-                                tmpEqual = true;
+                                tmpIsChanged = true;
                                 break;
                             }
                         }
                     }
                     //Wenn nicht gleich alle löschen und neu anlegen
-                    if (tmpEqual)
+                    if (tmpIsChanged)
                     {
                         //delete all with item platform code of tmpItemPlattform.Code
                         tmpDbEntityItemPrice.RemoveAllFromPlatformItem(tmpItemPlattform.Code);
@@ -132,7 +131,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                         // step with the table after the database delete.
                         AllItemPricesDict.Values.Where(p => p.UItemPlatformCode == tmpItemPlattform.Code).ToList().ForEach(p =>
                         AllItemPricesDict.Remove(p.Code));
-                        foreach (NcDoNCITEMPRICE item in tmpNcDoNCITEMPRICE)
+                        foreach (NcDoNCITEMPRICE item in tmpNewPrices)
                         {
                             tmpDbEntityItemPrice.Save(item);
                             if (item.Code != null && !AllItemPricesDict.ContainsKey(item.Code))
@@ -195,18 +194,18 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             {
                 return null;
             }
-            NcDoNCITEMPRICE tmpDbPriceGroupCustomer = new NcDoNCITEMPRICE();
-            tmpDbPriceGroupCustomer.InitializeDo(pItemPlatformCode);
-            tmpDbPriceGroupCustomer.UCustomerGroupCode = tmpGroup.GroupCode;
-            tmpDbPriceGroupCustomer.UPrice = tmpPriceDoubleValue;
-            tmpDbPriceGroupCustomer.UQuantityFrom = tmpQuantityDoubleValue;
-            return tmpDbPriceGroupCustomer;
+            NcDoNCITEMPRICE tmpDoPrice = new NcDoNCITEMPRICE();
+            tmpDoPrice.InitializeDo(pItemPlatformCode);
+            tmpDoPrice.UCustomerGroupCode = tmpGroup.GroupCode;
+            tmpDoPrice.UPrice = tmpPriceDoubleValue;
+            tmpDoPrice.UQuantityFrom = tmpQuantityDoubleValue;
+            return tmpDoPrice;
         }
         /// <summary>
         /// Returns 0 when the item is not found, when the price list is not on the item, or when
         /// the DI API call throws. A 0 price is still saved as the base price by the caller.
         /// </summary>
-        private Double GetItemPrice(NcDoOITM pItem, Int32 tmpPriceList)
+        private Double GetItemPrice(NcDoOITM pItem, Int32 pPriceList)
         {
             //Artikelpreise
             Double tmpPriceValue = 0;
@@ -220,7 +219,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                     for (int i = 0; i < tmpOItmObject.PriceList.Count; i++)
                     {
                         tmpOItmObject.PriceList.SetCurrentLine(i);
-                        if (tmpOItmObject.PriceList.PriceList == tmpPriceList)
+                        if (tmpOItmObject.PriceList.PriceList == pPriceList)
                         {
                             tmpPriceValue = tmpOItmObject.PriceList.Price;
                             break;
@@ -297,17 +296,17 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                     //Bild-Pfad ermitteln and ggf. kopieren
                     string tmpBildpfad = string.Empty;
 
-                    string pCopyFrom = string.Empty;
-                    string pCopyTo = String.Empty;
+                    string tmpCopyFrom = string.Empty;
+                    string tmpCopyTo = String.Empty;
 
                     GetMappedSAPFieldValueBySAPFieldName(
-                     typeof(NcDoOITM), tmpFieldName.FieldName, pItem, out tmpBildpfad, out pCopyTo);
+                     typeof(NcDoOITM), tmpFieldName.FieldName, pItem, out tmpBildpfad, out tmpCopyTo);
 
                     if (!String.IsNullOrEmpty(tmpBildpfad))
                     {
                         Boolean tmpBildKopiert = false;
 
-                        pCopyFrom = tmpBildpfad;
+                        tmpCopyFrom = tmpBildpfad;
 
                         // Field values other than "PicturName" fields are treated as relative to
                         // the bitmap path, unless they already contain it; a "PicturName" value
@@ -316,20 +315,20 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                         {
                             if (!tmpBildpfad.Contains(pBitmapPath))
                             {
-                                pCopyFrom = Path.Combine(pBitmapPath, tmpBildpfad);
+                                tmpCopyFrom = Path.Combine(pBitmapPath, tmpBildpfad);
                             }
 
                         }
                         else if (!Path.IsPathRooted(tmpBildpfad))
                         {
                             // The item's own picture field holds a file name in the bitmap folder.
-                            pCopyFrom = Path.Combine(pBitmapPath, tmpBildpfad);
+                            tmpCopyFrom = Path.Combine(pBitmapPath, tmpBildpfad);
                         }
                         // The target is always the item-code subfolder, so the stored file name is
                         // relative to the bitmap path, for example "A100\pic.jpg".
-                        pCopyTo = Path.Combine(pBitmapPath, pItem.ItemCode);
+                        tmpCopyTo = Path.Combine(pBitmapPath, pItem.ItemCode);
                         //Bild in das Bilderverzeichnis des Mandanten kopieren
-                        if (CheckExistAndCopyFile(pCopyFrom, pCopyTo, pMigrationLogger, out tmpFileName, out tmpBildKopiert))
+                        if (CheckExistAndCopyFile(tmpCopyFrom, tmpCopyTo, pMigrationLogger, out tmpFileName, out tmpBildKopiert))
                         {
                             tmpFileName = Path.Combine(pItem.ItemCode, tmpFileName);
                             if (tmpBildKopiert)
@@ -387,7 +386,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         /// the item code. pBildPfad returns the last path that was tried, even when nothing was
         /// found.
         /// </summary>
-        private bool ExistImage(string pBitmapPath, String pName, String PItemCode, out string pBildPfad)
+        private bool ExistImage(string pBitmapPath, String pName, String pItemCode, out string pBildPfad)
         {
             bool tmpreturn = false;
             pBildPfad = pName;
@@ -397,7 +396,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             }
             else
             {
-                if (!pBildPfad.Contains(PItemCode))
+                if (!pBildPfad.Contains(pItemCode))
                 {
                     pBildPfad = Path.Combine(pBitmapPath, pName);
                     if (File.Exists(pBildPfad))
@@ -407,7 +406,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                     else
                     {
                         // Prüfen, ob Bild im Itemcode-Ordner liegt
-                        pBildPfad = Path.Combine(pBitmapPath, Path.Combine(PItemCode, pName));
+                        pBildPfad = Path.Combine(pBitmapPath, Path.Combine(pItemCode, pName));
                         tmpreturn = File.Exists(pBildPfad);
                     }
                     return tmpreturn;
@@ -423,7 +422,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         /// Returns true only when the file exists both directly under the bitmap path and in the
         /// item-code subfolder, and FilesAreEqual reports the two as equal.
         /// </summary>
-        public static bool ExistDoubleImage(string pBitmapPath, string pBildName, string PItemCode)
+        public static bool ExistDoubleImage(string pBitmapPath, string pBildName, string pItemCode)
         {
             string imagepath1 = "";
             string imagepath2 = "";
@@ -435,9 +434,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             {
                 return false;
             }
-            if (File.Exists(Path.Combine(pBitmapPath, Path.Combine(PItemCode, pBildName))))
+            if (File.Exists(Path.Combine(pBitmapPath, Path.Combine(pItemCode, pBildName))))
             {
-                imagepath2 = Path.Combine(pBitmapPath, Path.Combine(PItemCode, pBildName));
+                imagepath2 = Path.Combine(pBitmapPath, Path.Combine(pItemCode, pBildName));
             }
             else
             {

@@ -26,16 +26,16 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             pDoNCITEMPROPERTY = null;
             // Both values come through the field mapping by display name. If either one is
             // missing, the article has no variant property and the call counts as a success.
-            string tmpFirstVariantPropertyName = GetMappedSAPFieldValueByMappingName(typeof(NcDoOITM), pItem, pVariantPropertyMappingName);
-            string tmpFirstVariantPropertyValue = GetMappedSAPFieldValueByMappingName(typeof(NcDoOITM), pItem, pVariantPropertyMappingValue);
+            string tmpVariantPropertyName = GetMappedSAPFieldValueByMappingName(typeof(NcDoOITM), pItem, pVariantPropertyMappingName);
+            string tmpVariantPropertyValue = GetMappedSAPFieldValueByMappingName(typeof(NcDoOITM), pItem, pVariantPropertyMappingValue);
 
-            if (string.IsNullOrWhiteSpace(tmpFirstVariantPropertyName) || string.IsNullOrWhiteSpace(tmpFirstVariantPropertyValue))
+            if (string.IsNullOrWhiteSpace(tmpVariantPropertyName) || string.IsNullOrWhiteSpace(tmpVariantPropertyValue))
                 return true;
 
             // The property is looked up by title without regard to case, among the German
             // translations and those of the standard language. New translations below are saved
             // under the standard language, so they are found here as well.
-            var tmpDoPropertyTran = AllPropertyTrans.FirstOrDefault(p => p.UTitle.ToUpper() == tmpFirstVariantPropertyName.ToUpper() && (p.USysLangCode == Convert.ToInt32(BoSuppLangs.ln_German) || p.USysLangCode == Convert.ToInt32(pStatischeDaten.StandardSprache.SysLangCode)));
+            var tmpDoPropertyTran = AllPropertyTrans.FirstOrDefault(p => p.UTitle.ToUpper() == tmpVariantPropertyName.ToUpper() && (p.USysLangCode == Convert.ToInt32(BoSuppLangs.ln_German) || p.USysLangCode == Convert.ToInt32(pStatischeDaten.StandardSprache.SysLangCode)));
             var tmpDbNCITEMPROPERTY = new NcDbNCITEMPROPERTY(pSQLAnbieter);
             string tmpPropertyCode = string.Empty;
             string tmpPropertyValueCode = string.Empty;
@@ -47,7 +47,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 // Wenn im Masterartikel bereits Varianten vorhanden sind, dann dürfen keine neuen variantenrelevanten Eigenschaften hinzugefügt werden.
                 if (pVariantPropertiesAlreadyExist)
                 {
-                    pMigrationLogger.Error(pItem.ItemCode, $"Einem bestehenden Masterartikel mit Varianten kann keine weitere variantenrelevante Eigenschaft: ({tmpFirstVariantPropertyName}) hinzugefügt werden!");
+                    pMigrationLogger.Error(pItem.ItemCode, $"Einem bestehenden Masterartikel mit Varianten kann keine weitere variantenrelevante Eigenschaft: ({tmpVariantPropertyName}) hinzugefügt werden!");
                     return false;
                 }
                 // In simulation mode nothing is written, but the check above still reports the
@@ -71,12 +71,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 tmpDoPropertyTran = new NcDoNCPROPERTYTRAN();
                 tmpDoPropertyTran.UPropertyCode = tmpDoNCPROPERTY.Code;
                 tmpDoPropertyTran.USysLangCode = Convert.ToInt32(pStatischeDaten.StandardSprache.SysLangCode);
-                tmpDoPropertyTran.UTitle = tmpFirstVariantPropertyName;
+                tmpDoPropertyTran.UTitle = tmpVariantPropertyName;
                 tmpDbNCPROPERTYTRAN.Save(tmpDoPropertyTran);
                 if (!AllPropertyTrans.Contains(tmpDoPropertyTran))
                     AllPropertyTrans.Add(tmpDoPropertyTran);
 
-                NcDoNCPROPERTYVALUETRAN tmpDoNCPROPERTYVALUETRAN = CreatePropertyValueAndTran(tmpFirstVariantPropertyValue, tmpDoNCPROPERTY.Code, pStatischeDaten, pSQLAnbieter);
+                NcDoNCPROPERTYVALUETRAN tmpDoNCPROPERTYVALUETRAN = CreatePropertyValueAndTran(tmpVariantPropertyValue, tmpDoNCPROPERTY.Code, pStatischeDaten, pSQLAnbieter);
                 tmpPropertyValueCode = tmpDoNCPROPERTYVALUETRAN.UPropertyValueCode;
 
                 // Variantenrelevante Eigenschaft im Masterartikel hinzufügen.
@@ -90,7 +90,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 {
                     if (pVariantPropertiesAlreadyExist)
                     {
-                        pMigrationLogger.Error(pItem.ItemCode, $"Einem bestehenden Masterartikel mit Varianten kann keine weitere variantenrelevante Eigenschaft: ({tmpFirstVariantPropertyName}) hinzugefügt werden!");
+                        pMigrationLogger.Error(pItem.ItemCode, $"Einem bestehenden Masterartikel mit Varianten kann keine weitere variantenrelevante Eigenschaft: ({tmpVariantPropertyName}) hinzugefügt werden!");
                         return false;
                     }
                     if (!pSimulate)
@@ -106,7 +106,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 // Values are matched by title, ignoring case, in the standard language. The same
                 // title may belong to several properties, so the match is narrowed to values of
                 // this property code.
-                var allPropertyValueTrans = AllPropertyValueTrans.Where(t => t.UTitle?.ToUpper() == tmpFirstVariantPropertyValue.ToUpper() && t.USysLangCode == (int)pStatischeDaten.StandardSprache.SysLangCode).ToList();
+                var allPropertyValueTrans = AllPropertyValueTrans.Where(t => t.UTitle?.ToUpper() == tmpVariantPropertyValue.ToUpper() && t.USysLangCode == (int)pStatischeDaten.StandardSprache.SysLangCode).ToList();
 
                 NcDoNCPROPERTYVALUETRAN tmpDoNCPROPERTYVALUETRAN = null;
                 if(allPropertyValueTrans.Count > 0)
@@ -115,7 +115,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 }
                 if( tmpDoNCPROPERTYVALUETRAN is null)
                 {
-                    NcDoNCPROPERTYVALUETRAN newValueTran = CreatePropertyValueAndTran(tmpFirstVariantPropertyValue, tmpDoPropertyTran.UPropertyCode, pStatischeDaten, pSQLAnbieter);
+                    NcDoNCPROPERTYVALUETRAN newValueTran = CreatePropertyValueAndTran(tmpVariantPropertyValue, tmpDoPropertyTran.UPropertyCode, pStatischeDaten, pSQLAnbieter);
                     tmpPropertyValueCode = newValueTran.UPropertyValueCode;
                 }
                 else
@@ -299,18 +299,18 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             // The read results are not checked, so the last block of each array still holds bytes
             // from the block before it. Both files have the same length at this point, so the two
             // buffers stay in step.
-            int iterations = (int)Math.Ceiling((double)first.Length / 8);
+            int iterations = (int)Math.Ceiling((double)first.Length / BYTES_TO_READ);
 
             using (FileStream fs1 = first.OpenRead())
             using (FileStream fs2 = second.OpenRead())
             {
-                byte[] one = new byte[8];
-                byte[] two = new byte[8];
+                byte[] one = new byte[BYTES_TO_READ];
+                byte[] two = new byte[BYTES_TO_READ];
 
                 for (int i = 0; i < iterations; i++)
                 {
-                    fs1.Read(one, 0, 8);
-                    fs2.Read(two, 0, 8);
+                    fs1.Read(one, 0, BYTES_TO_READ);
+                    fs2.Read(two, 0, BYTES_TO_READ);
 
                     if (BitConverter.ToInt64(one, 0) != BitConverter.ToInt64(two, 0))
                     {

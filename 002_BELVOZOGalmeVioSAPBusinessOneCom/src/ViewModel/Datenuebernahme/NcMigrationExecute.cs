@@ -56,7 +56,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         private Dictionary<string, NcDoNCPROPERTYVALUETRAN> mAllPropertyValueTransDict;
         private Dictionary<string, NcDoNCITEMPROPERTY> mAllItemPropertiesDict;
         private Dictionary<string, NcDoNCITEMPROPERTYVALUE> mAllItemPropertyValuesDict;
-        private Dictionary<string, NcDoNCITEMPLATFORM> mAllItemPlatformesDict;
+        private Dictionary<string, NcDoNCITEMPLATFORM> mAllItemPlatformsDict;
         private Dictionary<string, NcDoNCITEMTRAN> mAllItemTransDict;
         private Dictionary<string, NcDoNCITEMPRICE> mAllItemPricesDict;
         private Dictionary<string, NcDoNCITEMIMAGE> mAllItemImageDict;
@@ -80,15 +80,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 if (this.mAllSAPItemsDict == null)
                 {
                     this.mAllSAPItemsDict = new Dictionary<string, NcDoOITM>();
-                    foreach (NcDoOITM _ToAdd in AllSAPItems)
+                    foreach (NcDoOITM tmpDo in AllSAPItems)
                     {
 
                         // Rows with a null item code are left out of the lookup, and for duplicate
                         // codes only the first row wins, so the lookup can hold fewer entries than
                         // AllSAPItems; code that needs every row must iterate the list instead.
-                        if (_ToAdd.ItemCode != null && !this.mAllSAPItemsDict.ContainsKey(_ToAdd.ItemCode))
+                        if (tmpDo.ItemCode != null && !this.mAllSAPItemsDict.ContainsKey(tmpDo.ItemCode))
                         {
-                            this.mAllSAPItemsDict.Add(_ToAdd.ItemCode, _ToAdd);
+                            this.mAllSAPItemsDict.Add(tmpDo.ItemCode, tmpDo);
 
 
                         }
@@ -124,12 +124,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 if (this.mAllItemsDict == null)
                 {
                     this.mAllItemsDict = new Dictionary<string, NcDoNCITEM>();
-                    foreach (NcDoNCITEM _ToAdd in this.AllItems)
+                    foreach (NcDoNCITEM tmpDo in this.AllItems)
                     {
 
-                        if (_ToAdd.Code != null && !this.mAllItemsDict.ContainsKey(_ToAdd.Code))
+                        if (tmpDo.Code != null && !this.mAllItemsDict.ContainsKey(tmpDo.Code))
                         {
-                            this.mAllItemsDict.Add(_ToAdd.Code, _ToAdd);
+                            this.mAllItemsDict.Add(tmpDo.Code, tmpDo);
 
 
                         }
@@ -166,12 +166,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 if (this.mAllPropertiesDict == null)
                 {
                     this.mAllPropertiesDict = new Dictionary<string, NcDoNCPROPERTY>();
-                    foreach (NcDoNCPROPERTY _ToAdd in this.AllProperties)
+                    foreach (NcDoNCPROPERTY tmpDo in this.AllProperties)
                     {
 
-                        if (_ToAdd.Code != null && !this.mAllPropertiesDict.ContainsKey(_ToAdd.Code))
+                        if (tmpDo.Code != null && !this.mAllPropertiesDict.ContainsKey(tmpDo.Code))
                         {
-                            this.mAllPropertiesDict.Add(_ToAdd.Code, _ToAdd);
+                            this.mAllPropertiesDict.Add(tmpDo.Code, tmpDo);
 
 
                         }
@@ -205,12 +205,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 if (this.mAllPropertiesTransDict == null)
                 {
                     this.mAllPropertiesTransDict = new Dictionary<string, NcDoNCPROPERTYTRAN>();
-                    foreach (NcDoNCPROPERTYTRAN _ToAdd in this.AllPropertyTrans)
+                    foreach (NcDoNCPROPERTYTRAN tmpDo in this.AllPropertyTrans)
                     {
 
-                        if (_ToAdd.Code != null && !this.mAllPropertiesTransDict.ContainsKey(_ToAdd.Code))
+                        if (tmpDo.Code != null && !this.mAllPropertiesTransDict.ContainsKey(tmpDo.Code))
                         {
-                            this.mAllPropertiesTransDict.Add(_ToAdd.Code, _ToAdd);
+                            this.mAllPropertiesTransDict.Add(tmpDo.Code, tmpDo);
 
 
                         }
@@ -244,12 +244,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 if (this.mAllPropertyValuesDict == null)
                 {
                     this.mAllPropertyValuesDict = new Dictionary<string, NcDoNCPROPERTYVALUE>();
-                    foreach (NcDoNCPROPERTYVALUE _ToAdd in this.AllPropertyValues)
+                    foreach (NcDoNCPROPERTYVALUE tmpDo in this.AllPropertyValues)
                     {
 
-                        if (_ToAdd.Code != null && !this.mAllPropertyValuesDict.ContainsKey(_ToAdd.Code))
+                        if (tmpDo.Code != null && !this.mAllPropertyValuesDict.ContainsKey(tmpDo.Code))
                         {
-                            this.mAllPropertyValuesDict.Add(_ToAdd.Code, _ToAdd);
+                            this.mAllPropertyValuesDict.Add(tmpDo.Code, tmpDo);
 
 
                         }
@@ -283,12 +283,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 if (this.mAllPropertyValueTransDict == null)
                 {
                     this.mAllPropertyValueTransDict = new Dictionary<string, NcDoNCPROPERTYVALUETRAN>();
-                    foreach (NcDoNCPROPERTYVALUETRAN _ToAdd in this.AllPropertyValueTrans)
+                    foreach (NcDoNCPROPERTYVALUETRAN tmpDo in this.AllPropertyValueTrans)
                     {
 
-                        if (_ToAdd.Code != null && !this.mAllPropertyValueTransDict.ContainsKey(_ToAdd.Code))
+                        if (tmpDo.Code != null && !this.mAllPropertyValueTransDict.ContainsKey(tmpDo.Code))
                         {
-                            this.mAllPropertyValueTransDict.Add(_ToAdd.Code, _ToAdd);
+                            this.mAllPropertyValueTransDict.Add(tmpDo.Code, tmpDo);
 
 
                         }
@@ -322,12 +322,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 if (this.mAllItemPropertiesDict == null)
                 {
                     this.mAllItemPropertiesDict = new Dictionary<string, NcDoNCITEMPROPERTY>();
-                    foreach (NcDoNCITEMPROPERTY _ToAdd in this.AllItemProperties)
+                    foreach (NcDoNCITEMPROPERTY tmpDo in this.AllItemProperties)
                     {
 
-                        if (_ToAdd.Code != null && !this.mAllItemPropertiesDict.ContainsKey(_ToAdd.Code))
+                        if (tmpDo.Code != null && !this.mAllItemPropertiesDict.ContainsKey(tmpDo.Code))
                         {
-                            this.mAllItemPropertiesDict.Add(_ToAdd.Code, _ToAdd);
+                            this.mAllItemPropertiesDict.Add(tmpDo.Code, tmpDo);
 
 
                         }
@@ -359,16 +359,16 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 if (this.mAllItemPropertyValuesDict == null)
                 {
                     this.mAllItemPropertyValuesDict = new Dictionary<string, NcDoNCITEMPROPERTYVALUE>();
-                    foreach (NcDoNCITEMPROPERTYVALUE _ToAdd in this.AllItemPropertyValues)
+                    foreach (NcDoNCITEMPROPERTYVALUE tmpDo in this.AllItemPropertyValues)
                     {
 
                         // This lookup is keyed by UItemPropertyCode, not Code like the others, so
                         // it holds one value per item property: when several values share an item
                         // property code, only the first one in AllItemPropertyValues is kept and
                         // the rest are reachable only through the list.
-                        if (_ToAdd.UItemPropertyCode != null && !this.mAllItemPropertyValuesDict.ContainsKey(_ToAdd.UItemPropertyCode))
+                        if (tmpDo.UItemPropertyCode != null && !this.mAllItemPropertyValuesDict.ContainsKey(tmpDo.UItemPropertyCode))
                         {
-                            this.mAllItemPropertyValuesDict.Add(_ToAdd.UItemPropertyCode, _ToAdd);
+                            this.mAllItemPropertyValuesDict.Add(tmpDo.UItemPropertyCode, tmpDo);
 
 
                         }
@@ -399,21 +399,21 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
 
                 // Built once from AllItemPlatforms; null codes are skipped and the first row per
                 // code is kept.
-                if (this.mAllItemPlatformesDict == null)
+                if (this.mAllItemPlatformsDict == null)
                 {
-                    this.mAllItemPlatformesDict = new Dictionary<string, NcDoNCITEMPLATFORM>();
-                    foreach (NcDoNCITEMPLATFORM _ToAdd in this.AllItemPlatforms)
+                    this.mAllItemPlatformsDict = new Dictionary<string, NcDoNCITEMPLATFORM>();
+                    foreach (NcDoNCITEMPLATFORM tmpDo in this.AllItemPlatforms)
                     {
 
-                        if (_ToAdd.Code != null && !this.mAllItemPlatformesDict.ContainsKey(_ToAdd.Code))
+                        if (tmpDo.Code != null && !this.mAllItemPlatformsDict.ContainsKey(tmpDo.Code))
                         {
-                            this.mAllItemPlatformesDict.Add(_ToAdd.Code, _ToAdd);
+                            this.mAllItemPlatformsDict.Add(tmpDo.Code, tmpDo);
 
 
                         }
                     }
                 }
-                return this.mAllItemPlatformesDict;
+                return this.mAllItemPlatformsDict;
             }
         }
         public IList<NcDoNCITEMPLATFORM> AllItemPlatforms
@@ -440,12 +440,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 if (this.mAllItemTransDict == null)
                 {
                     this.mAllItemTransDict = new Dictionary<string, NcDoNCITEMTRAN>();
-                    foreach (NcDoNCITEMTRAN _ToAdd in this.AllItemTrans)
+                    foreach (NcDoNCITEMTRAN tmpDo in this.AllItemTrans)
                     {
 
-                        if (_ToAdd.Code != null && !this.mAllItemTransDict.ContainsKey(_ToAdd.Code))
+                        if (tmpDo.Code != null && !this.mAllItemTransDict.ContainsKey(tmpDo.Code))
                         {
-                            this.mAllItemTransDict.Add(_ToAdd.Code, _ToAdd);
+                            this.mAllItemTransDict.Add(tmpDo.Code, tmpDo);
 
 
                         }
@@ -478,12 +478,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 if (this.mAllItemPricesDict == null)
                 {
                     this.mAllItemPricesDict = new Dictionary<string, NcDoNCITEMPRICE>();
-                    foreach (NcDoNCITEMPRICE _ToAdd in this.AllItemPrices)
+                    foreach (NcDoNCITEMPRICE tmpDo in this.AllItemPrices)
                     {
 
-                        if (_ToAdd.Code != null && !this.mAllItemPricesDict.ContainsKey(_ToAdd.Code))
+                        if (tmpDo.Code != null && !this.mAllItemPricesDict.ContainsKey(tmpDo.Code))
                         {
-                            this.mAllItemPricesDict.Add(_ToAdd.Code, _ToAdd);
+                            this.mAllItemPricesDict.Add(tmpDo.Code, tmpDo);
 
 
                         }
@@ -520,12 +520,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 if (this.mAllItemImageDict == null)
                 {
                     this.mAllItemImageDict = new Dictionary<string, NcDoNCITEMIMAGE>();
-                    foreach (NcDoNCITEMIMAGE _ToAdd in this.AllItemImages)
+                    foreach (NcDoNCITEMIMAGE tmpDo in this.AllItemImages)
                     {
 
-                        if (_ToAdd.Code != null && !this.mAllItemImageDict.ContainsKey(_ToAdd.Code))
+                        if (tmpDo.Code != null && !this.mAllItemImageDict.ContainsKey(tmpDo.Code))
                         {
-                            this.mAllItemImageDict.Add(_ToAdd.Code, _ToAdd);
+                            this.mAllItemImageDict.Add(tmpDo.Code, tmpDo);
 
 
                         }
@@ -564,12 +564,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 if (this.mAllItemCrossDict == null)
                 {
                     this.mAllItemCrossDict = new Dictionary<string, NcDoNCITEMCROSS>();
-                    foreach (NcDoNCITEMCROSS _ToAdd in this.AllItemCross)
+                    foreach (NcDoNCITEMCROSS tmpDo in this.AllItemCross)
                     {
 
-                        if (_ToAdd.Code != null && !this.mAllItemCrossDict.ContainsKey(_ToAdd.Code))
+                        if (tmpDo.Code != null && !this.mAllItemCrossDict.ContainsKey(tmpDo.Code))
                         {
-                            this.mAllItemCrossDict.Add(_ToAdd.Code, _ToAdd);
+                            this.mAllItemCrossDict.Add(tmpDo.Code, tmpDo);
 
 
                         }
@@ -605,12 +605,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 if (this.mAllItemCategoriesDict == null)
                 {
                     this.mAllItemCategoriesDict = new Dictionary<string, NcDoNCITEMCATEGORY>();
-                    foreach (NcDoNCITEMCATEGORY _ToAdd in this.AllItemCategories)
+                    foreach (NcDoNCITEMCATEGORY tmpDo in this.AllItemCategories)
                     {
 
-                        if (_ToAdd.Code != null && !this.mAllItemCategoriesDict.ContainsKey(_ToAdd.Code))
+                        if (tmpDo.Code != null && !this.mAllItemCategoriesDict.ContainsKey(tmpDo.Code))
                         {
-                            this.mAllItemCategoriesDict.Add(_ToAdd.Code, _ToAdd);
+                            this.mAllItemCategoriesDict.Add(tmpDo.Code, tmpDo);
 
 
                         }
@@ -645,12 +645,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 if (this.mAllItemDocumentsDict == null)
                 {
                     this.mAllItemDocumentsDict = new Dictionary<string, NcDoNCITEMDOCUMENT>();
-                    foreach (NcDoNCITEMDOCUMENT _ToAdd in this.AllItemDocuments)
+                    foreach (NcDoNCITEMDOCUMENT tmpDo in this.AllItemDocuments)
                     {
 
-                        if (_ToAdd.Code != null && !this.mAllItemDocumentsDict.ContainsKey(_ToAdd.Code))
+                        if (tmpDo.Code != null && !this.mAllItemDocumentsDict.ContainsKey(tmpDo.Code))
                         {
-                            this.mAllItemDocumentsDict.Add(_ToAdd.Code, _ToAdd);
+                            this.mAllItemDocumentsDict.Add(tmpDo.Code, tmpDo);
 
 
                         }
@@ -684,19 +684,19 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 if (this.mAllManufacturesDict== null)
                 {
                     this.mAllManufacturesDict = new Dictionary<string, NcDoOMRC>();
-                    foreach (NcDoOMRC _ToAdd in this.AllManufacturers)
+                    foreach (NcDoOMRC tmpDo in this.AllManufacturers)
                     {
 
                         // FirmCode is turned into a string for the key, so callers must look
                         // manufacturers up by its ToString() form, not by the raw value.
-                        if (_ToAdd.FirmCode != null)
+                        if (tmpDo.FirmCode != null)
                         {
                             // Duplicate firm codes keep the first manufacturer in list order;
                             // later ones are silently dropped from the lookup but stay in
                             // AllManufacturers.
-                            if (!this.mAllManufacturesDict.ContainsKey(_ToAdd.FirmCode.ToString()))
+                            if (!this.mAllManufacturesDict.ContainsKey(tmpDo.FirmCode.ToString()))
                             {
-                                this.mAllManufacturesDict.Add(_ToAdd.FirmCode.ToString(), _ToAdd);
+                                this.mAllManufacturesDict.Add(tmpDo.FirmCode.ToString(), tmpDo);
                             }
 
                         }                        

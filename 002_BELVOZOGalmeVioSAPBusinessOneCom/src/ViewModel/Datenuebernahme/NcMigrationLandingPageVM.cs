@@ -42,7 +42,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         /// Static, like the message box timer, so it is shared by every instance of this view
         /// model.
         /// </summary>
-        private static NeMessageBoxReturnValue message;
+        private static NeMessageBoxReturnValue mMessageBoxResult;
         /// <summary>
         /// Static so the static Elapsed handler can stop it. Each shortcut start replaces it with a
         /// new timer.
@@ -612,9 +612,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         {
             foreach (var tmpDo in list)
             {
-                bool tmpBool =
+                this.mVMStore.Migration4VM.FehlendeBilder =
                         BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper.NcDBCastHelper.DBStringToBool(tmpDo.UValue);
-                this.mVMStore.Migration4VM.FehlendeBilder = tmpBool;
             }
         }
 
@@ -697,11 +696,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         {
             foreach (var tmpDo in list)
             {
-                NcItemGroupsVM tmpQryGroup =
+                NcItemGroupsVM tmpItemGroup =
                     this.mVMStore.Migration1VM.ItemGroups.FirstOrDefault((t) => { return t.GroupCode == Convert.ToInt32(tmpDo.UProperty); });
-                if (tmpQryGroup != null)
+                if (tmpItemGroup != null)
                 {
-                    tmpQryGroup.IsSelected =
+                    tmpItemGroup.IsSelected =
                         BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Helper.NcDBCastHelper.DBStringToBool(tmpDo.UValue);
                 }
             }

@@ -124,8 +124,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         {
             // SelectedConfiguration is non-null here only because LoadCanExecute blocks the
             // command without a selection.
-            string tmp = this.SelectedConfiguration.Code;
-            LoadConfigFromDatabase(tmp);
+            LoadConfigFromDatabase(this.SelectedConfiguration.Code);
             // The dialog closes straight after the values are applied.
             Abort(null);
         }
@@ -199,10 +198,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             foreach (NcDoNCMIGRATIONCONFIG tmpDo in list)
             {
                 // Codes are compared as exact strings, and unknown codes are skipped silently.
-                var tmpPlatfrom = this.mVMStore.Migration5VM.Platforms.FirstOrDefault(t => t.Code == tmpDo.UProperty);
-                if (tmpPlatfrom != null)
+                var tmpPlatform = this.mVMStore.Migration5VM.Platforms.FirstOrDefault(t => t.Code == tmpDo.UProperty);
+                if (tmpPlatform != null)
                 {
-                    tmpPlatfrom.IsSelected = Convert.ToBoolean(tmpDo.UValue);
+                    tmpPlatform.IsSelected = Convert.ToBoolean(tmpDo.UValue);
                 }
             }
         }

@@ -21,7 +21,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
     {
         #region Variablen
 
-        private NcEnvironment env;
+        private NcEnvironment mEnvironment;
         private NcObservableCollection<NcMigrationLogEntry> mLogItems = new NcObservableCollection<NcMigrationLogEntry>();
         private string mTextFilepath = "";
 
@@ -32,11 +32,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         public NcMigrationLoggerVM() : base(null)
         {
             AddCommands();
-            if (env == null)
+            if (mEnvironment == null)
             {
-                env = new NcEnvironment();
+                mEnvironment = new NcEnvironment();
             }
-            var tmpLogPath = env.LogVerzeichnis;
+            var tmpLogPath = mEnvironment.LogVerzeichnis;
             mTextFilepath = Path.Combine(tmpLogPath, $"MigrationLogFile {DateTime.Now.ToString("yyyy-M-dd HH-mm")}.txt");
             //Überprüfe auf alle Dateien die bearbeitet wurden, ob diese älter als 3 Tage sind, wenn ja löschen wir sie
             CheckOldMigrationFiles(tmpLogPath);

@@ -146,7 +146,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                 }
 
                 NcBusinessOneInterfaceItemModel tmpInterfaceItemModel = new NcBusinessOneInterfaceItemModel();
-                NcDbNCITEMPROPERTY tmpDbUDOITEMPROPERTY = new NcDbNCITEMPROPERTY(tmpInterfaceItemModel);
+                NcDbNCITEMPROPERTY tmpDbNCITEMPROPERTY = new NcDbNCITEMPROPERTY(tmpInterfaceItemModel);
                 NcDbNCITEMPROPERTYVALUE tmpDbNCITEMPROPERTYVALUE = new NcDbNCITEMPROPERTYVALUE(tmpInterfaceItemModel);
 
                 NcDbNCPROPERTY tmpDbNCPROPERTY = new NcDbNCPROPERTY(tmpInterfaceItemModel);
@@ -159,7 +159,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
 
                 // Item rows that use the property; with none, nothing is changed and the property
                 // type stays as it is.
-                var tmpArtikelEigenschaften = tmpDbUDOITEMPROPERTY.GetByPropertyCode(mEigenschaftenEinstellungenVM.SelektierteEigenschaft.Code);
+                var tmpArtikelEigenschaften = tmpDbNCITEMPROPERTY.GetByPropertyCode(mEigenschaftenEinstellungenVM.SelektierteEigenschaft.Code);
 
                 if (tmpArtikelEigenschaften == null || tmpArtikelEigenschaften.Count <= 0)
                 {
@@ -223,33 +223,33 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                                 {
                                     if (this.SelektierterEigenschaftsTyp.Kuerzel.ToLower() == "c")
                                     {
-                                        NcDoNCPROPERTYVALUE tmpSelektierterProperty = null;
+                                        NcDoNCPROPERTYVALUE tmpSelektierterPropertyValue = null;
                                         foreach (var tmpPropertyValue in tmpPropertyValuesDict)
                                         {
                                             // Matching is exact and case sensitive on the German
                                             // title, e.g. "Rot" and "rot" become two values.
                                             if (tmpPropertyValue.Value.FirstOrDefault(v => v.UTitle == tmpWert && v.USysLangCode == tmpDeutscheSprache.IntSysLangCode) != null)
                                             {
-                                                tmpSelektierterProperty = tmpPropertyValue.Key;
+                                                tmpSelektierterPropertyValue = tmpPropertyValue.Key;
                                                 break;
                                             }
                                         }
 
-                                        if (tmpSelektierterProperty == null)
+                                        if (tmpSelektierterPropertyValue == null)
                                         {
 
 
-                                            // The new value is stored before its translations so
-                                            // that value.Code can be used as their parent key.
-                                            NcDoNCPROPERTYVALUE value = new NcDoNCPROPERTYVALUE()
+                                            // The new value is stored before its translations so that
+                                            // tmpNeuerPropertyValue.Code can be used as their parent key.
+                                            NcDoNCPROPERTYVALUE tmpNeuerPropertyValue = new NcDoNCPROPERTYVALUE()
                                             {
                                                 UPropertyCode = tmpSelektierteEigenschaft.Code,
                                                 UOrder = 0
                                             };
-                                            tmpDbNCPROPERTYVALUE.Save(value);
-                                            tmpSelektierterProperty = value;
+                                            tmpDbNCPROPERTYVALUE.Save(tmpNeuerPropertyValue);
+                                            tmpSelektierterPropertyValue = tmpNeuerPropertyValue;
 
-                                            tmpPropertyValuesDict.Add(value, new List<NcDoNCPROPERTYVALUETRAN>());
+                                            tmpPropertyValuesDict.Add(tmpNeuerPropertyValue, new List<NcDoNCPROPERTYVALUETRAN>());
 
 
                                             // One translation per language the item had, each
@@ -263,23 +263,23 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                                                         tmpWert = tmpEigenschaftsValueForWert.UTextValue;
                                                         break;
                                                 }
-                                                NcDoNCPROPERTYVALUETRAN valuetrans = new NcDoNCPROPERTYVALUETRAN()
+                                                NcDoNCPROPERTYVALUETRAN tmpValueTran = new NcDoNCPROPERTYVALUETRAN()
                                                 {
-                                                    UPropertyValueCode = value.Code,
+                                                    UPropertyValueCode = tmpNeuerPropertyValue.Code,
                                                     USysLangCode = tmpEigenschaftsValueForWert.USysLangCode,
                                                     UTitle = tmpWert,
                                                     UValueShortName = tmpWert,
                                                 };
-                                                tmpDbNCPROPERTYVALUETRAN.Save(valuetrans);
-                                                tmpPropertyValuesDict[value].Add(valuetrans);
+                                                tmpDbNCPROPERTYVALUETRAN.Save(tmpValueTran);
+                                                tmpPropertyValuesDict[tmpNeuerPropertyValue].Add(tmpValueTran);
                                             }
                                         }
 
                                         // The item now points to the selectable value and its
                                         // free-text rows are deleted; it is saved first, so a
                                         // failure on delete leaves a pointer plus the old rows.
-                                        tmpArtikelEigenschaft.UPropertyValueCode = tmpSelektierterProperty.Code;
-                                        tmpDbUDOITEMPROPERTY.Save(tmpArtikelEigenschaft, false);
+                                        tmpArtikelEigenschaft.UPropertyValueCode = tmpSelektierterPropertyValue.Code;
+                                        tmpDbNCITEMPROPERTY.Save(tmpArtikelEigenschaft, false);
 
                                         tmpDbNCITEMPROPERTYVALUE.RemoveAllFromItemProperty(tmpArtikelEigenschaft.Code);
                                     }

@@ -108,8 +108,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
             // Duplicate check on the title across all loaded translations, skipping rows of the
             // manufacturer being edited, so renaming an entry to its own current title is allowed.
             // The comparison is case-sensitive and only covers rows loaded in StatischeDatenVM.
-            NcDoNCMANUFACTURERTRAN kleicheUebersetzung = mEinstellungenVM.StatischeDatenVM.HerstellerUebersetzungen.FirstOrDefault(e => (SelektierterHersteller == null || string.IsNullOrEmpty(SelektierterHersteller.Code) || e.UManufacturerCode != SelektierterHersteller.Code) && e.UTitle == HerstellerName);
-            if (kleicheUebersetzung != null)
+            NcDoNCMANUFACTURERTRAN gleicheUebersetzung = mEinstellungenVM.StatischeDatenVM.HerstellerUebersetzungen.FirstOrDefault(e => (SelektierterHersteller == null || string.IsNullOrEmpty(SelektierterHersteller.Code) || e.UManufacturerCode != SelektierterHersteller.Code) && e.UTitle == HerstellerName);
+            if (gleicheUebersetzung != null)
             {
                 base.ShowNotification("Ein Hersteller mit dem gleichen Namen existiert bereits!");
                 return;
@@ -131,34 +131,34 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
 
             // Uebersetzung is the translation for the current language. In the standard language,
             // StandardUebersetzung is used instead.
-            var hersteller = artikelHersteller.Uebersetzung;
+            var uebersetzung = artikelHersteller.Uebersetzung;
             
             if (mEinstellungenVM.StatischeDatenVM.Sprache != null && mEinstellungenVM.StatischeDatenVM.Sprache == mEinstellungenVM.StatischeDatenVM.StandardSprache)
             {
-                hersteller = artikelHersteller.StandardUebersetzung;
+                uebersetzung = artikelHersteller.StandardUebersetzung;
             }
             // A translation object without a code has not been stored yet, so it is inserted
             // rather than updated.
-            if (hersteller != null && !string.IsNullOrEmpty(hersteller.Code))
+            if (uebersetzung != null && !string.IsNullOrEmpty(uebersetzung.Code))
             {
-                hersteller.UTitle = HerstellerName;
-                herstellerUebersetzungDB.Update(hersteller);
+                uebersetzung.UTitle = HerstellerName;
+                herstellerUebersetzungDB.Update(uebersetzung);
             }
             else
             {
-                if (hersteller == null)
+                if (uebersetzung == null)
                 {
-                    hersteller = new NcDoNCMANUFACTURERTRAN();
+                    uebersetzung = new NcDoNCMANUFACTURERTRAN();
                 }
                 // The translation code is drawn under its own key, as NcDbNCMANUFACTURERTRAN does.
-                hersteller.Code = NcTableCodeGenerator.NewCode("NCMANUFACTURERTRAN");
-                hersteller.Name = hersteller.Code;
-                hersteller.UManufacturerCode = artikelHersteller.Code;
+                uebersetzung.Code = NcTableCodeGenerator.NewCode("NCMANUFACTURERTRAN");
+                uebersetzung.Name = uebersetzung.Code;
+                uebersetzung.UManufacturerCode = artikelHersteller.Code;
                 // SysLangCode is converted with Convert.ToInt32, which throws if the value is not
                 // numeric. Sprache cannot be null here because of the check at the top.
-                hersteller.USysLangCode = Convert.ToInt32(mEinstellungenVM.StatischeDatenVM.Sprache.SysLangCode);
-                hersteller.UTitle = HerstellerName;
-                herstellerUebersetzungDB.Insert(hersteller);
+                uebersetzung.USysLangCode = Convert.ToInt32(mEinstellungenVM.StatischeDatenVM.Sprache.SysLangCode);
+                uebersetzung.UTitle = HerstellerName;
+                herstellerUebersetzungDB.Insert(uebersetzung);
             }
 
             // The lists are reloaded so the new or changed rows appear. The selection is then
@@ -198,8 +198,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
             }
             else if (SelektierterHersteller.Uebersetzung != null)
             {
-                NcDbNCMANUFACTURERTRAN herstellerUebersetzenDB = new NcDbNCMANUFACTURERTRAN(sql);
-                herstellerUebersetzenDB.Delete(SelektierterHersteller.Uebersetzung);
+                NcDbNCMANUFACTURERTRAN herstellerUebersetzungenDB = new NcDbNCMANUFACTURERTRAN(sql);
+                herstellerUebersetzungenDB.Delete(SelektierterHersteller.Uebersetzung);
             }
 
             mEinstellungenVM.StatischeDatenVM.HerstellerLaden(true);

@@ -570,15 +570,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                 {
                     NcDbNCITEMCATEGORY tmpDbNcItemCategory = new NcDbNCITEMCATEGORY(tmpInterfaceItemModel);
 
-                    var tmpArtikelDoLST = tmpDbNcItemCategory.AnzahlKategorienVerwendet(SelektierteKategorie.KategorieDo.Code);
+                    var tmpVerwendungen = tmpDbNcItemCategory.AnzahlKategorienVerwendet(SelektierteKategorie.KategorieDo.Code);
 
                     // At most 10 item codes, in code order, are listed in the message. The count
                     // in the message is the full total.
-                    var tmpArtikelplattformenDoLSt = tmpArtikelDoLST.OrderBy(i => i.UItemCode).Take(10).ToList();
+                    var tmpArtikelplattformen = tmpVerwendungen.OrderBy(i => i.UItemCode).Take(10).ToList();
 
-                    if(tmpArtikelplattformenDoLSt != null && tmpArtikelplattformenDoLSt.Count > 0)
+                    if(tmpArtikelplattformen != null && tmpArtikelplattformen.Count > 0)
                     {
-                        ShowNotification($"Die Kategorie wird noch {tmpArtikelDoLST.Count}-mal in Artikeln verwendet. Entfernen Sie erst die Kategoriezuordnung aus den Artikeln, um die Kategorie löschen zu können. In folgenden Artikeln (max. 10) wird die Kategorie noch verwendet{Environment.NewLine}{Environment.NewLine}{string.Join(Environment.NewLine, tmpArtikelplattformenDoLSt.Select(k => k.UItemCode))}{Environment.NewLine}");
+                        ShowNotification($"Die Kategorie wird noch {tmpVerwendungen.Count}-mal in Artikeln verwendet. Entfernen Sie erst die Kategoriezuordnung aus den Artikeln, um die Kategorie löschen zu können. In folgenden Artikeln (max. 10) wird die Kategorie noch verwendet{Environment.NewLine}{Environment.NewLine}{string.Join(Environment.NewLine, tmpArtikelplattformen.Select(k => k.UItemCode))}{Environment.NewLine}");
                         return;
                     }
 

@@ -122,10 +122,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
             if (SelektiertePlattform == null)
             {
                 NcSprachauswahlVM tmpSprachauswahlVM = new NcSprachauswahlVM();
-                NcSprachauswahlV tmpNcDBSprachauswahlV = new NcSprachauswahlV(tmpSprachauswahlVM);
+                NcSprachauswahlV tmpSprachauswahlV = new NcSprachauswahlV(tmpSprachauswahlVM);
                 // Controls are bound synchronously before the modal dialog opens.
-                tmpNcDBSprachauswahlV.BindControlsAsync().Wait();
-                await tmpNcDBSprachauswahlV.ShowFormAsync(true);
+                tmpSprachauswahlV.BindControlsAsync().Wait();
+                await tmpSprachauswahlV.ShowFormAsync(true);
                 // If no language is chosen, the platform has already been inserted and stays
                 // without languages; the list is not reloaded on this return.
                 if (tmpSprachauswahlVM.Werte.Where(t => t.IsSelected).Count() == 0)

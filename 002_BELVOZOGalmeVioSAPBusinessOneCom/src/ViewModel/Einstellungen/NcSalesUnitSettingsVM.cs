@@ -22,19 +22,19 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
     {
         private NcEinstellungenVM mEinstellungenVM;
 
-        private NcDoNCSALESUNIT mSalesUnits;
+        private NcDoNCSALESUNIT mSelectedSalesUnit;
         public NcDoNCSALESUNIT SelectedSalesUnit
         {
-            get { return mSalesUnits; }
+            get { return mSelectedSalesUnit; }
             set
             {
                 // Selecting a unit loads its title and short name into the editor. Clearing the
                 // selection blanks both fields.
-                base.SetField(ref mSalesUnits, value, true);
-                if (mSalesUnits != null)
+                base.SetField(ref mSelectedSalesUnit, value, true);
+                if (mSelectedSalesUnit != null)
                 {
-                    this.SalesUnitName = mSalesUnits.Title;
-                    this.SalesUnitShortName = mSalesUnits.ShortName;
+                    this.SalesUnitName = mSelectedSalesUnit.Title;
+                    this.SalesUnitShortName = mSelectedSalesUnit.ShortName;
 
                 }
                 else
@@ -189,16 +189,16 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                     base.ShowNotification(string.Format("Die Verkaufseinheit wird noch {0}-mal in Artikeln verwendet. Entfernen Sie erst die Verkaufseinheit aus den Artikeln um diese löschen zu können.", anz));
                     return;
                 }
-                NcDbNCSALESUNITTRAN categoryTranslationDB = new NcDbNCSALESUNITTRAN(sql);
+                NcDbNCSALESUNITTRAN salesUnitTranslationDB = new NcDbNCSALESUNITTRAN(sql);
                 // Translations are removed first so none is left referring to a deleted unit.
-                categoryTranslationDB.DeleteAllFromUnit(this.SelectedSalesUnit);
-                NcDbNCSALESUNIT categoryDB = new NcDbNCSALESUNIT(sql);
-                categoryDB.Delete(this.SelectedSalesUnit);
+                salesUnitTranslationDB.DeleteAllFromUnit(this.SelectedSalesUnit);
+                NcDbNCSALESUNIT salesUnitDB = new NcDbNCSALESUNIT(sql);
+                salesUnitDB.Delete(this.SelectedSalesUnit);
             }
             else if (this.SelectedSalesUnit.Translation != null)
             {
-                NcDbNCSALESUNITTRAN categoryTranslationDB = new NcDbNCSALESUNITTRAN(sql);
-                categoryTranslationDB.Delete(this.SelectedSalesUnit.Translation);
+                NcDbNCSALESUNITTRAN salesUnitTranslationDB = new NcDbNCSALESUNITTRAN(sql);
+                salesUnitTranslationDB.Delete(this.SelectedSalesUnit.Translation);
             }
 
             this.mEinstellungenVM.StatischeDatenVM.LoadSalesUnits(true);

@@ -51,10 +51,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
             // A fresh NcStatischeDatenVM is created here only to read StandardPlattformSprachen.
             NcStatischeDatenVM lStatischeDatenVM = new NcStatischeDatenVM();
 
-            foreach (NcSprache lSprach in lStatischeDatenVM.StandardPlattformSprachen)
+            foreach (NcSprache lSprache in lStatischeDatenVM.StandardPlattformSprachen)
             {
                 // Every language starts unselected.
-                NcLanguageSelectionVM lLanguageSelectionVM = new NcLanguageSelectionVM((int)lSprach.SysLangCode, lSprach.Name, false);
+                NcLanguageSelectionVM lLanguageSelectionVM = new NcLanguageSelectionVM((int)lSprache.SysLangCode, lSprache.Name, false);
                 Werte.Add(lLanguageSelectionVM);
             }
         }

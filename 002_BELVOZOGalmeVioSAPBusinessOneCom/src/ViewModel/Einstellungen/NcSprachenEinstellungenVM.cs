@@ -84,13 +84,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
             // Languages of the standard platform are the allowed set for every other platform.
             if (mEinstellungenVM.StatischeDatenVM.Plattform.Code != mEinstellungenVM.StatischeDatenVM.StandardPlattform.Code)
             {
-                bool tmpStandardPlattformen = false;
+                bool tmpInStandardPlattformVorhanden = false;
                 foreach (var tmpStandardPlattformenSprache in mEinstellungenVM.StatischeDatenVM.StandardPlattformSprachen)
                 {
                     if (tmpStandardPlattformenSprache.SysLangCode == SprachenSprache.SysLangCode)
-                        tmpStandardPlattformen = true;
+                        tmpInStandardPlattformVorhanden = true;
                 }
-                if (tmpStandardPlattformen == false)
+                if (tmpInStandardPlattformVorhanden == false)
                 {
                     ShowNotification("Bitte diese Sprache zuerst in der Standardplattform hinzufügen!");
                     return;

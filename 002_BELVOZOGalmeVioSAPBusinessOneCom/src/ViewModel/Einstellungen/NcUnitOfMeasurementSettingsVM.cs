@@ -429,13 +429,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                 Updating = false;
                 return;
             }
-            NcDbNCUNITOFMEASUREVAL lNCUNITOFMEASUREVAL = new NcDbNCUNITOFMEASUREVAL(new BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.NcBusinessOneInterfaceItemModel());
+            NcDbNCUNITOFMEASUREVAL lNcDbNCUNITOFMEASUREVAL = new NcDbNCUNITOFMEASUREVAL(new BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.NcBusinessOneInterfaceItemModel());
 
 
             List<NcDoNCUNITOFMEASUREVAL> lList = new List<NcDoNCUNITOFMEASUREVAL>();
 
             // Select() loads every factor row, and the filter runs here in memory by unit code.
-            foreach (NcDoNCUNITOFMEASUREVAL lVal in lNCUNITOFMEASUREVAL.Select())
+            foreach (NcDoNCUNITOFMEASUREVAL lVal in lNcDbNCUNITOFMEASUREVAL.Select())
             {
                 if (lVal.UUnitOfMeasureCode == SelectedUnitOfMeasurement.Code)
                 {

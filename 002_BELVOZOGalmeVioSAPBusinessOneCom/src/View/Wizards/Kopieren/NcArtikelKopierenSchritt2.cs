@@ -91,7 +91,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Kopieren
             this.grdArtikelZuordnung = ((SAPbouiCOM.Grid)(this.GetItem("Item_16").Specific));
             this.btnArtikelAdd = ((SAPbouiCOM.Button)(this.GetItem("Item_1").Specific));
             this.etxSuche = ((SAPbouiCOM.EditText)(this.GetItem("Item_3").Specific));
-            ((SAPbouiCOM.EditText)(this.etxSuche)).KeyDownBefore += new SAPbouiCOM._IEditTextEvents_KeyDownBeforeEventHandler(this.etxSuche_KeyDownBefore);
+            this.etxSuche.KeyDownBefore += new SAPbouiCOM._IEditTextEvents_KeyDownBeforeEventHandler(this.etxSuche_KeyDownBefore);
             this.btnSuche = ((SAPbouiCOM.Button)(this.GetItem("Item_4").Specific));
             this.btnArtikelRemove = ((SAPbouiCOM.Button)(this.GetItem("Item_2").Specific));
             OnCustomInitialize();

@@ -172,15 +172,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 
 				try
 				{
-					var lWindowsCompany = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.NcEnvironment.CompanyErstellen();
+					var lBitmapCompany = BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.NcEnvironment.CompanyErstellen();
 					var lBildPfad = "";
 					// The value is resolved through ExistImage. If no candidate file exists, the
 					// path falls back to BitMapPath + value, so the stored name is always a
 					// combined path.
-					var lImageAlreadyExist = ExistImage(lWindowsCompany.BitMapPath, value, mArtikelpflegeVM.ItemCode, out lBildPfad);
+					var lImageAlreadyExist = ExistImage(lBitmapCompany.BitMapPath, value, mArtikelpflegeVM.ItemCode, out lBildPfad);
 					if (!lImageAlreadyExist)
 					{
-						lBildPfad = Path.Combine(lWindowsCompany.BitMapPath, value);
+						lBildPfad = Path.Combine(lBitmapCompany.BitMapPath, value);
 					}
 
 					SetField(ref mBildName, lBildPfad, false);
@@ -383,20 +383,20 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 				return;
 			}
 
-			var ItemPlatformCode = mArtikelpflegeVM.ItemPlatform.Code;
+			var lItemPlatformCode = mArtikelpflegeVM.ItemPlatform.Code;
 			// For a variant whose master platform inherits from its master, the platform code is
 			// resolved with the master platform passed as null.
 			if (mArtikelpflegeVM.ArtikelIstVariante && mArtikelpflegeVM.MasterItemPlatform != null && mArtikelpflegeVM.MasterItemPlatform.UImagesSource.DBStringToDataSource() == NeDataSource.MasterItem)
 			{
-				ItemPlatformCode = mArtikelpflegeVM.ItemPlatform.GetPropertyValue(mArtikelpflegeVM.ItemStandardPlatform, null, mArtikelpflegeVM.MasterItemStandardPlatform, NeDataSource.MasterItem, mArtikelpflegeVM.ItemStandardPlatform.DBStringToDataSource(_ => _.UImagesSource), null, _ => _.Code);
+				lItemPlatformCode = mArtikelpflegeVM.ItemPlatform.GetPropertyValue(mArtikelpflegeVM.ItemStandardPlatform, null, mArtikelpflegeVM.MasterItemStandardPlatform, NeDataSource.MasterItem, mArtikelpflegeVM.ItemStandardPlatform.DBStringToDataSource(_ => _.UImagesSource), null, _ => _.Code);
 			}
 			else
 			{
-				ItemPlatformCode = mArtikelpflegeVM.ItemPlatform.GetPropertyValue(mArtikelpflegeVM.ItemStandardPlatform, mArtikelpflegeVM.MasterItemPlatform, mArtikelpflegeVM.MasterItemStandardPlatform, mArtikelpflegeVM.ItemPlatform.UImagesSource.DBStringToDataSource(), mArtikelpflegeVM.ItemStandardPlatform.DBStringToDataSource(_ => _.UImagesSource), mArtikelpflegeVM.MasterItemPlatform.DBStringToDataSource(_ => _.UImagesSource), _ => _.Code);
+				lItemPlatformCode = mArtikelpflegeVM.ItemPlatform.GetPropertyValue(mArtikelpflegeVM.ItemStandardPlatform, mArtikelpflegeVM.MasterItemPlatform, mArtikelpflegeVM.MasterItemStandardPlatform, mArtikelpflegeVM.ItemPlatform.UImagesSource.DBStringToDataSource(), mArtikelpflegeVM.ItemStandardPlatform.DBStringToDataSource(_ => _.UImagesSource), mArtikelpflegeVM.MasterItemPlatform.DBStringToDataSource(_ => _.UImagesSource), _ => _.Code);
 			}
 
 			var lItemImageInterface = new NcDbNCITEMIMAGE(new Framework.Interface.NcBusinessOneInterfaceItemModel());
-			var lItemImages = lItemImageInterface.BilderAbrufen(ItemPlatformCode, mArtikelpflegeVM.StatischeDaten.Sprache.SysLangCode);
+			var lItemImages = lItemImageInterface.BilderAbrufen(lItemPlatformCode, mArtikelpflegeVM.StatischeDaten.Sprache.SysLangCode);
 
 			var lArtikelBilder = new List<NcBildVM>();
 			foreach (NcDoNCITEMIMAGE lItemImage in lItemImages)
@@ -415,10 +415,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 		/// </summary>
 		/// <param name="pBitmapPath"></param>
 		/// <param name="pName"></param>
-		/// <param name="PItemCode"></param>
+		/// <param name="pItemCode"></param>
 		/// <param name="pBildPfad"></param>
 		/// <returns></returns>
-		private bool ExistImage(string pBitmapPath, string pName, string PItemCode, out string pBildPfad)
+		private bool ExistImage(string pBitmapPath, string pName, string pItemCode, out string pBildPfad)
 		{
 			// This method tries candidates in order and stops at the first file that exists. For
 			// pName "front.jpg" and item "A100" it tries "front.jpg", then
@@ -431,7 +431,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 			if (File.Exists(pBildPfad))
 				return true;
 
-			if (!pBildPfad.Contains(PItemCode))
+			if (!pBildPfad.Contains(pItemCode))
 			{
 				pBildPfad = Path.Combine(pBitmapPath, pName);
 				if (File.Exists(pBildPfad))
@@ -440,7 +440,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 				}
 				else
 				{
-					pBildPfad = Path.Combine(pBitmapPath, Path.Combine(PItemCode, pName));
+					pBildPfad = Path.Combine(pBitmapPath, Path.Combine(pItemCode, pName));
 					lResult = File.Exists(pBildPfad);
 				}
 			}
@@ -625,10 +625,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 				return false;
 			}
 
-			var lIndexSlectedBild = ArtikelBilder.IndexOf(SelectedBild);
+			var lIndexSelectedBild = ArtikelBilder.IndexOf(SelectedBild);
 			// Moving past a neighbour that is not language-specific is blocked under a
 			// non-standard language too, so shared pictures keep their order.
-			if ((!ArtikelBilder[lIndexSlectedBild - 1].Sprachenbezogen) && (!mArtikelpflegeVM.StandardSpracheAusgewaehlt))
+			if ((!ArtikelBilder[lIndexSelectedBild - 1].Sprachenbezogen) && (!mArtikelpflegeVM.StandardSpracheAusgewaehlt))
 			{
 				return false;
 			}
@@ -654,8 +654,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 				return false;
 			}
 
-			var lIndexSlectedBild = ArtikelBilder.IndexOf(SelectedBild);
-			if ((!ArtikelBilder[lIndexSlectedBild + 1].Sprachenbezogen) && (!mArtikelpflegeVM.StandardSpracheAusgewaehlt))
+			var lIndexSelectedBild = ArtikelBilder.IndexOf(SelectedBild);
+			if ((!ArtikelBilder[lIndexSelectedBild + 1].Sprachenbezogen) && (!mArtikelpflegeVM.StandardSpracheAusgewaehlt))
 			{
 				return false;
 			}
@@ -677,14 +677,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 				return;
 			}
 
-			var lIndexSlectedBild = ArtikelBilder.IndexOf(SelectedBild);
+			var lIndexSelectedBild = ArtikelBilder.IndexOf(SelectedBild);
 
-			if (lIndexSlectedBild < 0)
+			if (lIndexSelectedBild < 0)
 			{
 				return;
 			}
 
-			var lBildNext = ArtikelBilder[lIndexSlectedBild + 1];
+			var lBildNext = ArtikelBilder[lIndexSelectedBild + 1];
 			if ((!lBildNext.Sprachenbezogen) && (!mArtikelpflegeVM.StandardSpracheAusgewaehlt))
 			{
 				return;
@@ -716,14 +716,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 				return;
 			}
 
-			var lIndexSlectedBild = ArtikelBilder.IndexOf(SelectedBild);
+			var lIndexSelectedBild = ArtikelBilder.IndexOf(SelectedBild);
 
-			if (lIndexSlectedBild < 0)
+			if (lIndexSelectedBild < 0)
 			{
 				return;
 			}
 
-			var lBildPrevious = ArtikelBilder[lIndexSlectedBild - 1];
+			var lBildPrevious = ArtikelBilder[lIndexSelectedBild - 1];
 			lBildPrevious.Reihenfolge = SelectedBild.Reihenfolge;
 			// This swaps with the previous picture. For example, with the selected picture at 4
 			// and the previous at 3, the previous gets 4 and the selected gets 3.

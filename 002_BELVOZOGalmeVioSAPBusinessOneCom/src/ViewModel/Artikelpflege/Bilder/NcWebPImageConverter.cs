@@ -9,15 +9,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 {
     public static class NcWebPImageConverter
     {
-        public static void ConvertToWebp(string imageSource)
+        public static void ConvertToWebp(string pImageSource)
         {
             // Output always goes next to the source under this fixed name, so each conversion in a
             // folder replaces the previous one.
-            string imgStName = "image123.webp";
+            string webpFileName = "image123.webp";
 
-            using (Bitmap standardBitmap = new Bitmap(imageSource))
+            using (Bitmap standardBitmap = new Bitmap(pImageSource))
             {
-                string  FilenameOut = Path.Combine(Path.GetDirectoryName(imageSource), imgStName);
+                string  FilenameOut = Path.Combine(Path.GetDirectoryName(pImageSource), webpFileName);
                 using (FileStream fsWebp = File.Open(FilenameOut, FileMode.Create))
                 {
                     // Quality 75 on a 0 to 100 scale.
@@ -31,12 +31,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
         {
             // The native WebP library has to be loaded before the decoder is used.
             LoadLibrary.LoadWebPOrFail();
-            SimpleDecoder webPLib = new SimpleDecoder();
+            SimpleDecoder webPDecoder = new SimpleDecoder();
 
             using (Stream tempWebP = System.IO.File.Open(pWebpImageSource, FileMode.Open))
             {
                 var webpBytes = ReadFully(tempWebP);
-                using (var nBitMap = webPLib.DecodeFromBytes(webpBytes, webpBytes.Length))
+                using (var nBitMap = webPDecoder.DecodeFromBytes(webpBytes, webpBytes.Length))
                 using (FileStream fso = new FileStream(pOutImageName, FileMode.Create))
                 {
                     nBitMap.Save(fso, pImageFormat);

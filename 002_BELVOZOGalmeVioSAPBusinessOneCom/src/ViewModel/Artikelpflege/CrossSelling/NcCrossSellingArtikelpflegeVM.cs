@@ -280,15 +280,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Cros
             if (mArtikelpflegeVM.ItemPlatform == null || mArtikelpflegeVM.StatischeDaten.Sprache == null)
                 return;
 
-            //Anhand der Datasource den consumed Artikel ermitteln (Cross Selling)
-            string consumedArtikelCode = NcDBCastHelper.GetPropertyValue(mArtikelpflegeVM.ItemPlatform, mArtikelpflegeVM.ItemStandardPlatform, mArtikelpflegeVM.MasterItemPlatform, mArtikelpflegeVM.MasterItemStandardPlatform, NcDBCastHelper.DBStringToDataSource(mArtikelpflegeVM.ItemPlatform.UCrossSellingSource), NcDBCastHelper.DBStringToDataSource(mArtikelpflegeVM.ItemStandardPlatform, x => x.UCrossSellingSource), NcDBCastHelper.DBStringToDataSource(mArtikelpflegeVM.MasterItemPlatform, x => x.UCrossSellingSource), x => x.Code, "CrossSellingArtikelLaden");
+            //Anhand der Datasource den Code der Artikelplattform ermitteln (Cross Selling)
+            string itemPlatformCode = NcDBCastHelper.GetPropertyValue(mArtikelpflegeVM.ItemPlatform, mArtikelpflegeVM.ItemStandardPlatform, mArtikelpflegeVM.MasterItemPlatform, mArtikelpflegeVM.MasterItemStandardPlatform, NcDBCastHelper.DBStringToDataSource(mArtikelpflegeVM.ItemPlatform.UCrossSellingSource), NcDBCastHelper.DBStringToDataSource(mArtikelpflegeVM.ItemStandardPlatform, x => x.UCrossSellingSource), NcDBCastHelper.DBStringToDataSource(mArtikelpflegeVM.MasterItemPlatform, x => x.UCrossSellingSource), x => x.Code, "CrossSellingArtikelLaden");
 
             //Alle Cross Selling Artikel ermitteln
             NcDbNCITEMCROSS crossDb = new NcDbNCITEMCROSS(new NcBusinessOneInterfaceItemModel());
             // Links are read for the code resolved from the chosen source, so with
             // Standardplattform or Variantenmaster the list shows another item's links, and the
             // commands stay disabled.
-            IList<NcDoNCITEMCROSS> crossArtikel = crossDb.ZugeordneteCrossellingArtikelLaden(consumedArtikelCode);
+            IList<NcDoNCITEMCROSS> crossArtikel = crossDb.ZugeordneteCrossellingArtikelLaden(itemPlatformCode);
 
             //Listen zwischenspeichern weil es nicht möglich ist innerhalb der NcObservableCollection wie gewünscht zu iterieren
             List<NcArtikelCrossVM> crossArtikelToAdd = new List<NcArtikelCrossVM>();

@@ -150,13 +150,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
 
         private void ArtikelEigenschaftenLaden()
         {
-            var tempTbModel = new NcBusinessOneInterfaceItemModel();
+            var interfaceItemModel = new NcBusinessOneInterfaceItemModel();
             // Pending deletions are discarded on every reload. A removal that has not been saved
             // yet is lost once the data are reloaded, for example after the source is switched.
             mGeloeschteArtikelEigenschaften.Clear();
 
-            var itemPropertyDB = new NcDbNCITEMPROPERTY(tempTbModel);
-            var itemPropertyValueDB = new NcDbNCITEMPROPERTYVALUE(tempTbModel);
+            var itemPropertyDB = new NcDbNCITEMPROPERTY(interfaceItemModel);
+            var itemPropertyValueDB = new NcDbNCITEMPROPERTYVALUE(interfaceItemModel);
 
             var properties = new List<NcDoNCITEMPROPERTY>();
 
@@ -297,9 +297,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
             string pItemPlatformCodeNotVariantRelevantProperties = null,
             string pItemPlatformCodeOnlyVariantRelevantProperties = null)
         {
-            var tempTbModel = new NcBusinessOneInterfaceItemModel();
-            var itemPropertyDB = new NcDbNCITEMPROPERTY(tempTbModel);
-            var itemPropertyValueDB = new NcDbNCITEMPROPERTYVALUE(tempTbModel);
+            var interfaceItemModel = new NcBusinessOneInterfaceItemModel();
+            var itemPropertyDB = new NcDbNCITEMPROPERTY(interfaceItemModel);
+            var itemPropertyValueDB = new NcDbNCITEMPROPERTYVALUE(interfaceItemModel);
 
             var properties = new List<NcDoNCITEMPROPERTY>();
 
@@ -331,10 +331,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
                 return;
             }
 
-            var tempTbModel = new NcBusinessOneInterfaceItemModel();
+            var interfaceItemModel = new NcBusinessOneInterfaceItemModel();
 
-            var itemPropertyDB = new NcDbNCITEMPROPERTY(tempTbModel);
-            var itemPropertyValueDB = new NcDbNCITEMPROPERTYVALUE(tempTbModel);
+            var itemPropertyDB = new NcDbNCITEMPROPERTY(interfaceItemModel);
+            var itemPropertyValueDB = new NcDbNCITEMPROPERTYVALUE(interfaceItemModel);
 
             var itemPropertiesToSave = new List<NcDoNCITEMPROPERTY>();
             var itemPropertyValuesToSave = new List<NcDoNCITEMPROPERTYVALUE>();
@@ -451,7 +451,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
         /// Adding needs a selected new property, the standard language and the own source. These
         /// are the same conditions under which the list is saved.
         /// </summary>
-        private bool EigenschaftCanExecute(object pParamter)
+        private bool EigenschaftCanExecute(object pParameter)
         {
             if (SelektierteNeueEigenschaft == null ||
                 !mArtikelpflegeVM.StandardSpracheAusgewaehlt ||

@@ -254,7 +254,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Kate
 			{
 				NcDbNCITEMCATEGORY tmpDbNCITEMCATEGORY = new NcDbNCITEMCATEGORY(new NcBusinessOneInterfaceItemModel());
 				IList<NcDoNCITEMCATEGORY> tmpZugeordneteArtikelkategorienDo = tmpDbNCITEMCATEGORY.ZugeordneteArtikelkategorienLaden(pItemPlattformCode);
-				List<NcArtikelKategorieVM> tmpArtikelKategorieVM = new List<NcArtikelKategorieVM>();
+				List<NcArtikelKategorieVM> tmpArtikelKategorieVMs = new List<NcArtikelKategorieVM>();
 				foreach (var tmpKategorieDo in tmpZugeordneteArtikelkategorienDo)
 				{
 					// Assignments whose category is not in pKategorien are skipped, so they are
@@ -263,10 +263,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Kate
 					if (tmpKategorie != null)
 					{
 						NcArtikelKategorieVM tmpVM = new NcArtikelKategorieVM(tmpKategorieDo, tmpKategorie, this);
-						tmpArtikelKategorieVM.Add(tmpVM);
+						tmpArtikelKategorieVMs.Add(tmpVM);
 					}
 				}
-				ZugeordneteArtikelkategorienSortieren(tmpArtikelKategorieVM);
+				ZugeordneteArtikelkategorienSortieren(tmpArtikelKategorieVMs);
 			}
 			catch (Exception)
 			{ }
@@ -281,14 +281,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Kate
 			try
 			{
 				NcDbNCITEMCATEGORY tmpArtikelKategorieDatenbank = new NcDbNCITEMCATEGORY(new NcBusinessOneInterfaceItemModel());
-				List<NcDoNCITEMCATEGORY> tmpZuSpeichernedeEntities = new List<NcDoNCITEMCATEGORY>();
+				List<NcDoNCITEMCATEGORY> tmpZuSpeicherndeEntities = new List<NcDoNCITEMCATEGORY>();
 				foreach (NcArtikelKategorieVM tmpArtikelKategorieVM in ZugeordneteArtikelKategorien)
 				{
 					// Reading ZugeordneteArtikelKategorien may trigger the lazy load if the list
 					// was never shown.
-					tmpZuSpeichernedeEntities.Add(tmpArtikelKategorieVM.KategorieDo);
+					tmpZuSpeicherndeEntities.Add(tmpArtikelKategorieVM.KategorieDo);
 				}
-				tmpArtikelKategorieDatenbank.SaveBatch(tmpZuSpeichernedeEntities);
+				tmpArtikelKategorieDatenbank.SaveBatch(tmpZuSpeicherndeEntities);
 				foreach (var tmpArtikelKategorie in mGeloeschteArtikelKategorien)
 				{
 					tmpArtikelKategorieDatenbank.Delete(tmpArtikelKategorie.KategorieDo);
@@ -358,15 +358,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Kate
 
 			// The new assignment is linked to the item's own platform record, even for variants
 			// whose list was loaded from the master platform.
-			NcArtikelKategorieVM tmpDoItemCategory = new NcArtikelKategorieVM(new NcDoNCITEMCATEGORY()
+			NcArtikelKategorieVM tmpArtikelKategorieVM = new NcArtikelKategorieVM(new NcDoNCITEMCATEGORY()
 			{
 				UItemPlatformCode = mArtikelpflegeVM.ItemPlatform.Code,
 				UCategoryCode = SelectedKategorie.KategorieDo.Code
 			}, SelectedKategorie, this);
-			List<NcArtikelKategorieVM> tmpArtikelList = ZugeordneteArtikelKategorien.ToList();
-			tmpArtikelList.Add(tmpDoItemCategory);
+			List<NcArtikelKategorieVM> tmpArtikelKategorien = ZugeordneteArtikelKategorien.ToList();
+			tmpArtikelKategorien.Add(tmpArtikelKategorieVM);
 
-			ZugeordneteArtikelkategorienSortieren(tmpArtikelList);
+			ZugeordneteArtikelkategorienSortieren(tmpArtikelKategorien);
 
 			ViewState.ChangeViewState(NeViewState.ButtonSpeichernEnabled);
 
@@ -383,10 +383,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Kate
 			// Remembered for deletion on save. If a just-added, never-saved entry is removed, it
 			// is still passed to Delete.
 			this.mGeloeschteArtikelKategorien.Add(SelectedZugeordneteArtikelKategorien);
-			List<NcArtikelKategorieVM> tmpArtikelList = ZugeordneteArtikelKategorien.ToList();
-			tmpArtikelList.Remove(SelectedZugeordneteArtikelKategorien);
+			List<NcArtikelKategorieVM> tmpArtikelKategorien = ZugeordneteArtikelKategorien.ToList();
+			tmpArtikelKategorien.Remove(SelectedZugeordneteArtikelKategorien);
 
-			ZugeordneteArtikelkategorienSortieren(tmpArtikelList);
+			ZugeordneteArtikelkategorienSortieren(tmpArtikelKategorien);
 
 			// Setting the selection to null re-evaluates the remove command through the property
 			// setter.

@@ -154,14 +154,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Prei
         internal async Task OpenCustomerGroupSelectionAsync ()
         {
             // Auswahlliste für Matchcodeauswahl
-            NcDbOCRG selDes = new NcDbOCRG(new NcBusinessOneInterfaceItemModel());
+            NcDbOCRG tmpDbKundengruppen = new NcDbOCRG(new NcBusinessOneInterfaceItemModel());
             Dictionary<string, string> tmpDicSpaltenNamen = new Dictionary<string, string>();
 
             tmpDicSpaltenNamen.Add("GroupName", "Kundengruppe");
 
             // The selected price is passed as the target, and the choice is written to its
             // property "KundengruppeDo".
-            NcAuswahlListeVM tmpAuswahlVM = new NcAuswahlListeVM(selDes.Select().Cast<object>().ToList(), tmpDicSpaltenNamen, mSelectedArtikelpreis, "KundengruppeDo");
+            NcAuswahlListeVM tmpAuswahlVM = new NcAuswahlListeVM(tmpDbKundengruppen.Select().Cast<object>().ToList(), tmpDicSpaltenNamen, mSelectedArtikelpreis, "KundengruppeDo");
             NcAuswahlListeV tmpAuswahlliste = new NcAuswahlListeV(tmpAuswahlVM);
 
             await tmpAuswahlliste.BindControlsAsync();

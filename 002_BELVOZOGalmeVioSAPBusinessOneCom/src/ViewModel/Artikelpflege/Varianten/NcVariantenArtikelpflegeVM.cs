@@ -181,13 +181,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Vari
         private async void VarianteLoeschen(object pParameter)
         {
             var tmpDbNCITEM = new NcDbNCITEM(new NcBusinessOneInterfaceItemModel());
-            var tmpArtikel4WeiteresVorgehen = tmpDbNCITEM.GetByCode(this.SelectedVariante.Artikelnummer);
+            var tmpVarianteDo = tmpDbNCITEM.GetByCode(this.SelectedVariante.Artikelnummer);
 
-            if(tmpArtikel4WeiteresVorgehen != null)
+            if(tmpVarianteDo != null)
             {
-                tmpArtikel4WeiteresVorgehen.UMasterItemCode = string.Empty;
-                tmpArtikel4WeiteresVorgehen.UUnitsSource = string.Empty;
-                tmpDbNCITEM.Update(tmpArtikel4WeiteresVorgehen);
+                tmpVarianteDo.UMasterItemCode = string.Empty;
+                tmpVarianteDo.UUnitsSource = string.Empty;
+                tmpDbNCITEM.Update(tmpVarianteDo);
 
                 Varianten.Remove(this.SelectedVariante);
                 if(Varianten.Count <= 0)

@@ -78,7 +78,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Init
         {
             get
             {
-                IFormatProvider mFrmt = CultureInfo.CreateSpecificCulture("en-GB");
+                IFormatProvider tmpFormat = CultureInfo.CreateSpecificCulture("en-GB");
 
                 switch (DataType)
                 {
@@ -102,14 +102,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Init
                         if (SBOItemInitConfigDo.UValue == null)
                             return 0;
 
-                        return Convert.ToDouble(SBOItemInitConfigDo.UValue, mFrmt);
+                        return Convert.ToDouble(SBOItemInitConfigDo.UValue, tmpFormat);
                     case BoFieldTypes.db_Memo:
                         return SBOItemInitConfigDo.UValue;
                     case BoFieldTypes.db_Numeric:
                         if (SBOItemInitConfigDo.UValue == null)
                             return 0;
 
-                        return Convert.ToInt32(SBOItemInitConfigDo.UValue, mFrmt);
+                        return Convert.ToInt32(SBOItemInitConfigDo.UValue, tmpFormat);
                     default:
                         return SBOItemInitConfigDo.UValue;
                 }
@@ -117,7 +117,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Init
             }
             set
             {
-                IFormatProvider mFrmt = CultureInfo.CreateSpecificCulture("en-GB");
+                IFormatProvider tmpFormat = CultureInfo.CreateSpecificCulture("en-GB");
 
                 switch (DataType)
                 {
@@ -131,13 +131,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Init
                         // The setter casts by DataType. A Float field needs a boxed Double and a
                         // Numeric field a boxed Int32; any other boxed type throws
                         // InvalidCastException.
-                        SetProperty(SBOItemInitConfigDo, x => x.UValue, ((Double)value).ToString(mFrmt));
+                        SetProperty(SBOItemInitConfigDo, x => x.UValue, ((Double)value).ToString(tmpFormat));
                         break;
                     case BoFieldTypes.db_Memo:
                         SetProperty(SBOItemInitConfigDo, x => x.UValue, value.ToString());
                         break;
                     case BoFieldTypes.db_Numeric:
-                        SetProperty(SBOItemInitConfigDo, x => x.UValue, ((Int32)value).ToString(mFrmt));
+                        SetProperty(SBOItemInitConfigDo, x => x.UValue, ((Int32)value).ToString(tmpFormat));
                         break;
                 } 
             }
@@ -241,108 +241,108 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Init
         /// </summary>
         internal void LoadData()
         {
-            NcDbNCSBOITEMINITCONFIG mDbSBOItemInitConfig = new NcDbNCSBOITEMINITCONFIG(mSQLAnbieter);
-            IList<NcDoNCSBOITEMINITCONFIG> mSBOItemInitConfigDOs = null;
-            List<NcInitializeSBOFieldVM> mUDFsList = new List<NcInitializeSBOFieldVM>();
+            NcDbNCSBOITEMINITCONFIG tmpDbSBOItemInitConfig = new NcDbNCSBOITEMINITCONFIG(mSQLAnbieter);
+            IList<NcDoNCSBOITEMINITCONFIG> tmpSBOItemInitConfigDOs = null;
+            List<NcInitializeSBOFieldVM> tmpUDFsList = new List<NcInitializeSBOFieldVM>();
             
-            Items mItem = null;
-            IList<NcDoNNM1> mItemDocumentNumberingList;
-            NcDoNNM1 mItemDocumentNumberingEmpty;
-            NcDbNCCOMMONSETTINGS mDbCommonSettings;
+            Items tmpItem = null;
+            IList<NcDoNNM1> tmpItemDocumentNumberingList;
+            NcDoNNM1 tmpItemDocumentNumberingEmpty;
+            NcDbNCCOMMONSETTINGS tmpDbCommonSettings;
 
             try
             {
                 // This item object is only used to read user field metadata. The finally block
                 // releases it together with the company handle.
-                mItem = (Items)((ICompany)NcEnvironment.CompanyErstellen()).GetBusinessObject(BoObjectTypes.oItems);
+                tmpItem = (Items)((ICompany)NcEnvironment.CompanyErstellen()).GetBusinessObject(BoObjectTypes.oItems);
 
-                if (mItem.UserFields == null || mItem.UserFields.Fields == null || mItem.UserFields.Fields.Count <= 0)
+                if (tmpItem.UserFields == null || tmpItem.UserFields.Fields == null || tmpItem.UserFields.Fields.Count <= 0)
                     return;
 
                 // The config rows are read once here. CreateSBOFieldVM then matches them to each
                 // field by UProperty.
-                mSBOItemInitConfigDOs = mDbSBOItemInitConfig.SelectByInitType(InitType);
+                tmpSBOItemInitConfigDOs = tmpDbSBOItemInitConfig.SelectByInitType(InitType);
 
                 #region UDFs
-                for (Int32 i = 0; i < mItem.UserFields.Fields.Count; i++)
+                for (Int32 i = 0; i < tmpItem.UserFields.Fields.Count; i++)
                 {
-                    Field mUdf = mItem.UserFields.Fields.Item(i);
+                    Field tmpUdf = tmpItem.UserFields.Fields.Item(i);
 
-                    NcInitializeSBOFieldVM mUDF = CreateSBOFieldVM(mSBOItemInitConfigDOs, mUdf.Name, mUdf.Description, mUdf.Type);
+                    NcInitializeSBOFieldVM tmpUdfVM = CreateSBOFieldVM(tmpSBOItemInitConfigDOs, tmpUdf.Name, tmpUdf.Description, tmpUdf.Type);
                     // The Mandatory flag is only displayed; SaveData does not use it.
-                    if (mUdf.Mandatory == BoYesNoEnum.tYES)
-                        mUDF.Mandatory = true;
+                    if (tmpUdf.Mandatory == BoYesNoEnum.tYES)
+                        tmpUdfVM.Mandatory = true;
                     else
-                        mUDF.Mandatory = false;
+                        tmpUdfVM.Mandatory = false;
 
-                    if (mUdf.ValidValues != null && mUdf.ValidValues.Count > 0)
+                    if (tmpUdf.ValidValues != null && tmpUdf.ValidValues.Count > 0)
                     {
-                        for (Int32 j = 0; j < mUdf.ValidValues.Count; j++)
+                        for (Int32 j = 0; j < tmpUdf.ValidValues.Count; j++)
                         {
-                            ValidValue mVV = mUdf.ValidValues.Item(j);
-                            mUDF.ValidValues.Add(new NcInitializeSBOValidValue(mVV.Value));
+                            ValidValue tmpValidValue = tmpUdf.ValidValues.Item(j);
+                            tmpUdfVM.ValidValues.Add(new NcInitializeSBOValidValue(tmpValidValue.Value));
                         }
                     }
 
-                    mUDFsList.Add(mUDF);
+                    tmpUDFsList.Add(tmpUdfVM);
                 }
                 #endregion
             }
             finally
             {
-                NcDIAPIHelper.ComObjektFreigeben(ref mItem);
+                NcDIAPIHelper.ComObjektFreigeben(ref tmpItem);
                 NcEnvironment.CompanyFreigebeDatumSetzen();
             }
 
             // Title starts with the description, so the list sorts by description first and only
             // falls back to the name.
-            mUDFsList = mUDFsList.OrderBy(u => u.Title).ToList();
+            tmpUDFsList = tmpUDFsList.OrderBy(u => u.Title).ToList();
 
-            UDFs.ReplaceRange(mUDFsList);
+            UDFs.ReplaceRange(tmpUDFsList);
 
             #region Felder
             //Artikelgrunddaten
-            SBOFields.Add(CreateSBOFieldVM(mSBOItemInitConfigDOs, "BWeight1", "Einkaufsdaten - Gewicht", BoFieldTypes.db_Float));
-            SBOFields.Add(CreateSBOFieldVM(mSBOItemInitConfigDOs, "SWeight1", "Verkaufsdaten - Gewicht", BoFieldTypes.db_Float));
-            SBOFields.Add(CreateSBOFieldVM(mSBOItemInitConfigDOs, "UserText", "Bemerkungen", BoFieldTypes.db_Memo));
+            SBOFields.Add(CreateSBOFieldVM(tmpSBOItemInitConfigDOs, "BWeight1", "Einkaufsdaten - Gewicht", BoFieldTypes.db_Float));
+            SBOFields.Add(CreateSBOFieldVM(tmpSBOItemInitConfigDOs, "SWeight1", "Verkaufsdaten - Gewicht", BoFieldTypes.db_Float));
+            SBOFields.Add(CreateSBOFieldVM(tmpSBOItemInitConfigDOs, "UserText", "Bemerkungen", BoFieldTypes.db_Memo));
             #endregion
 
             #region DocumentNumbering
             NcDbNNM1 dbDocumentNumbering = new NcDbNNM1(mSQLAnbieter);
-            mItemDocumentNumberingList = dbDocumentNumbering.SelectItemDocumentNumbering();
-            mItemDocumentNumberingList = mItemDocumentNumberingList.OrderBy(n => n.SeriesName).ToList();
+            tmpItemDocumentNumberingList = dbDocumentNumbering.SelectItemDocumentNumbering();
+            tmpItemDocumentNumberingList = tmpItemDocumentNumberingList.OrderBy(n => n.SeriesName).ToList();
 
             // Placeholder entry for manual numbering. It has Series = -1 and is inserted after
             // sorting so it always comes first.
-            mItemDocumentNumberingEmpty = new NcDoNNM1();
-            mItemDocumentNumberingEmpty.Series = -1;
-            mItemDocumentNumberingEmpty.SeriesName = "- Manuelle Vergabe -";
-            mItemDocumentNumberingList.Insert(0, mItemDocumentNumberingEmpty);
+            tmpItemDocumentNumberingEmpty = new NcDoNNM1();
+            tmpItemDocumentNumberingEmpty.Series = -1;
+            tmpItemDocumentNumberingEmpty.SeriesName = "- Manuelle Vergabe -";
+            tmpItemDocumentNumberingList.Insert(0, tmpItemDocumentNumberingEmpty);
             
-            this.mItemDocumentNumberingList.ReplaceRange(mItemDocumentNumberingList);
+            this.mItemDocumentNumberingList.ReplaceRange(tmpItemDocumentNumberingList);
 
-            mDbCommonSettings = new NcDbNCCOMMONSETTINGS(mSQLAnbieter);
+            tmpDbCommonSettings = new NcDbNCCOMMONSETTINGS(mSQLAnbieter);
             // The default "-1" selects the manual-entry placeholder when InitType is neither
             // Master nor Slave. A null or empty stored setting leaves ItemDocumentNumbering null.
-            String mItemDocumentNumberingSeries = "-1";
+            String tmpItemDocumentNumberingSeries = "-1";
             switch (InitType)
             { 
                 case NeInitType.Master:
-                     mItemDocumentNumberingSeries = mDbCommonSettings.GetSettingsValue("MasterItemNumberingSeries");
+                     tmpItemDocumentNumberingSeries = tmpDbCommonSettings.GetSettingsValue("MasterItemNumberingSeries");
                     break;
                 case NeInitType.Slave:
-                     mItemDocumentNumberingSeries = mDbCommonSettings.GetSettingsValue("SlaveItemNumberingSeries");
+                     tmpItemDocumentNumberingSeries = tmpDbCommonSettings.GetSettingsValue("SlaveItemNumberingSeries");
                     break;
                 default:
                     break;
             }
             
 
-            if (!String.IsNullOrEmpty(mItemDocumentNumberingSeries))
+            if (!String.IsNullOrEmpty(tmpItemDocumentNumberingSeries))
             {
                 // The nullable Series is compared as a string with the stored setting text, e.g.
                 // 23 matches "23".
-                ItemDocumentNumbering = this.mItemDocumentNumberingList.FirstOrDefault(b => b.Series.HasValue && b.Series.ToString() == mItemDocumentNumberingSeries);
+                ItemDocumentNumbering = this.mItemDocumentNumberingList.FirstOrDefault(b => b.Series.HasValue && b.Series.ToString() == tmpItemDocumentNumberingSeries);
             }
             #endregion
         }
@@ -353,30 +353,30 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Init
         /// </summary>
         private NcInitializeSBOFieldVM CreateSBOFieldVM(IList<NcDoNCSBOITEMINITCONFIG> pSBOItemInitConfigDOs, String pName, String pTitle, BoFieldTypes pDataType)
         {
-            NcInitializeSBOFieldVM mSBOField = new NcInitializeSBOFieldVM();
-            mSBOField.DataType = pDataType;
-            mSBOField.Title = pTitle;
+            NcInitializeSBOFieldVM tmpSBOField = new NcInitializeSBOFieldVM();
+            tmpSBOField.DataType = pDataType;
+            tmpSBOField.Title = pTitle;
 
             // If several rows share a UProperty, the first one wins.
-            NcDoNCSBOITEMINITCONFIG mSBOItemInitConfigDO = pSBOItemInitConfigDOs.FirstOrDefault(c => c.UProperty == pName);
-            if (mSBOItemInitConfigDO != null)
+            NcDoNCSBOITEMINITCONFIG tmpSBOItemInitConfigDO = pSBOItemInitConfigDOs.FirstOrDefault(c => c.UProperty == pName);
+            if (tmpSBOItemInitConfigDO != null)
             {
-                mSBOField.SBOItemInitConfigDo = mSBOItemInitConfigDO;
-                mSBOField.Activ = true;
+                tmpSBOField.SBOItemInitConfigDo = tmpSBOItemInitConfigDO;
+                tmpSBOField.Activ = true;
             }
             else
             {
-                mSBOField.SBOItemInitConfigDo = new NcDoNCSBOITEMINITCONFIG()
+                tmpSBOField.SBOItemInitConfigDo = new NcDoNCSBOITEMINITCONFIG()
                 {
                     UProperty = pName,
                     UInitType = InitType.ToString()
                 };
-                mSBOField.Activ = false;
+                tmpSBOField.Activ = false;
             }
             // Name writes into the config row, so it is set once the row exists.
-            mSBOField.Name = pName;
+            tmpSBOField.Name = pName;
 
-            return mSBOField;
+            return tmpSBOField;
         }
 
         /// <summary>
@@ -385,14 +385,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Init
         /// </summary>
         internal void SaveData()
         {
-            var mAllFields = UDFs.Concat(SBOFields).ToList();
-            NcDbNCSBOITEMINITCONFIG mDbSBOItemInitConfig = new NcDbNCSBOITEMINITCONFIG(mSQLAnbieter);
-            mDbSBOItemInitConfig.DeleteByInitType(InitType);
+            var tmpAllFields = UDFs.Concat(SBOFields).ToList();
+            NcDbNCSBOITEMINITCONFIG tmpDbSBOItemInitConfig = new NcDbNCSBOITEMINITCONFIG(mSQLAnbieter);
+            tmpDbSBOItemInitConfig.DeleteByInitType(InitType);
 
-            mAllFields = mAllFields.Where(i => i.Activ).ToList();
+            tmpAllFields = tmpAllFields.Where(i => i.Activ).ToList();
             // The stored rows are gone now, so every active field is inserted with a new code.
-            mAllFields.ForEach(i => i.SBOItemInitConfigDo.Code = null);
-            mDbSBOItemInitConfig.SaveBatch(mAllFields.Select(i => i.SBOItemInitConfigDo).ToList());
+            tmpAllFields.ForEach(i => i.SBOItemInitConfigDo.Code = null);
+            tmpDbSBOItemInitConfig.SaveBatch(tmpAllFields.Select(i => i.SBOItemInitConfigDo).ToList());
                 
             
 
@@ -402,14 +402,14 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Init
             {
                 if (ItemDocumentNumbering.Series.HasValue)
                 {
-                    NcDbNCCOMMONSETTINGS mDbCommonSettings = new NcDbNCCOMMONSETTINGS(mSQLAnbieter);
+                    NcDbNCCOMMONSETTINGS tmpDbCommonSettings = new NcDbNCCOMMONSETTINGS(mSQLAnbieter);
                     switch (InitType)
                     { 
                         case NeInitType.Master:
-                            mDbCommonSettings.SaveSetting("MasterItemNumberingSeries", ItemDocumentNumbering.Series.ToString());
+                            tmpDbCommonSettings.SaveSetting("MasterItemNumberingSeries", ItemDocumentNumbering.Series.ToString());
                             break;
                         case NeInitType.Slave:
-                            mDbCommonSettings.SaveSetting("SlaveItemNumberingSeries", ItemDocumentNumbering.Series.ToString());
+                            tmpDbCommonSettings.SaveSetting("SlaveItemNumberingSeries", ItemDocumentNumbering.Series.ToString());
                             break;
                         default:
                             break;
@@ -443,49 +443,49 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen.Init
         /// </summary>
         public static void InitializeSBOFields(NiSQLAnbieter pSQLAnbieter, NeInitType pInitType, ref Items pItem, Items pCopyFromItem)
         {
-            NcInitializeSBOFieldsVM mInitializeSBOFieldsVM = new NcInitializeSBOFieldsVM(pSQLAnbieter, pInitType);
-            mInitializeSBOFieldsVM.LoadData();
+            NcInitializeSBOFieldsVM tmpInitializeSBOFieldsVM = new NcInitializeSBOFieldsVM(pSQLAnbieter, pInitType);
+            tmpInitializeSBOFieldsVM.LoadData();
 
-            var mAllFields = mInitializeSBOFieldsVM.UDFs.Concat(mInitializeSBOFieldsVM.SBOFields).ToList();
-            mAllFields = mAllFields.Where(f => f.Activ).ToList();
+            var tmpAllFields = tmpInitializeSBOFieldsVM.UDFs.Concat(tmpInitializeSBOFieldsVM.SBOFields).ToList();
+            tmpAllFields = tmpAllFields.Where(f => f.Activ).ToList();
 
-            foreach (NcInitializeSBOFieldVM mField in mAllFields)
+            foreach (NcInitializeSBOFieldVM tmpField in tmpAllFields)
             {
                 // A name starting with "u_" in any case is treated as a user field and is read and
                 // written through UserFields by that name.
-                if (mField.Name.ToLower().StartsWith("u_"))
+                if (tmpField.Name.ToLower().StartsWith("u_"))
                 {
-                    if (mField.Copy)
-                        pItem.UserFields.Fields.Item(mField.Name).Value = pCopyFromItem.UserFields.Fields.Item(mField.Name).Value;
+                    if (tmpField.Copy)
+                        pItem.UserFields.Fields.Item(tmpField.Name).Value = pCopyFromItem.UserFields.Fields.Item(tmpField.Name).Value;
                     else
-                        pItem.UserFields.Fields.Item(mField.Name).Value = mField.Value;
+                        pItem.UserFields.Fields.Item(tmpField.Name).Value = tmpField.Value;
                 }
                 else
                 {
                     // Only these three standard names are applied. Any other non-"u_" name is
                     // ignored.
-                    switch (mField.Name)
+                    switch (tmpField.Name)
                     {
                         case "BWeight1":
-                            if (mField.Copy)
+                            if (tmpField.Copy)
                                 pItem.PurchaseUnitWeight = pCopyFromItem.PurchaseUnitWeight;
                             else
-                                pItem.PurchaseUnitWeight = Convert.ToDouble(mField.Value);
+                                pItem.PurchaseUnitWeight = Convert.ToDouble(tmpField.Value);
                             break;
                         case "SWeight1":
-                            if (mField.Copy)
+                            if (tmpField.Copy)
                                 pItem.SalesUnitWeight = pCopyFromItem.SalesUnitWeight;
                             else
-                                pItem.SalesUnitWeight = Convert.ToDouble(mField.Value);
+                                pItem.SalesUnitWeight = Convert.ToDouble(tmpField.Value);
                             break;
                         case "UserText":
-                            if (mField.Copy)
+                            if (tmpField.Copy)
                                 pItem.User_Text = pCopyFromItem.User_Text;
                             else
                             {
                                 // A null default leaves the item's existing remark text unchanged.
-                                if (mField.Value != null)
-                                    pItem.User_Text = mField.Value.ToString();
+                                if (tmpField.Value != null)
+                                    pItem.User_Text = tmpField.Value.ToString();
                             }
                             break;
                         default:

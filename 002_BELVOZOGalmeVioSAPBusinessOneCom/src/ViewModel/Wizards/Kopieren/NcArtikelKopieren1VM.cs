@@ -340,10 +340,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Kopieren
       AddCommands();
       // GetByCode is read for its UMasterItemCode. A whitespace-only code counts as no master, so
       // the options stay allowed.
-      NcDbNCITEM lItems = new NcDbNCITEM(new NcBusinessOneInterfaceItemModel());
+      NcDbNCITEM lDbItem = new NcDbNCITEM(new NcBusinessOneInterfaceItemModel());
 
       //Hat der Artikel einen Masterartikel, koennen Hersteller, Verkaufseinheit und Kategorien nicht uebernommen werden
-      if (!string.IsNullOrWhiteSpace(lItems.GetByCode(mVM.mZuKopierenderItemCode).UMasterItemCode))
+      if (!string.IsNullOrWhiteSpace(lDbItem.GetByCode(mVM.mZuKopierenderItemCode).UMasterItemCode))
       {
         HerstellerUebernehmen = false;
         HerstellerUebernehmenErlaubt = false;

@@ -325,13 +325,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Kopieren
         private void Previous(object pParameter)
         {
             // Step 1 receives the same store VM, so the data entered earlier survives going back.
-            var tmp = new NcArtikelKopierenSchritt1(this.mVM);
+            var tmpView = new NcArtikelKopierenSchritt1(this.mVM);
             // Step 1 must finish binding before it is shown, so this blocks the UI thread until
             // BindControlsAsync completes. This view closes only after the previous step is
             // visible.
-            tmp.BindControlsAsync().Wait();
+            tmpView.BindControlsAsync().Wait();
 
-            tmp.Show();
+            tmpView.Show();
             this.CloseView();
         }
 

@@ -65,8 +65,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Kopieren
                 NcDbNCITEMCATEGORY tmpDbNcItemCategory = new NcDbNCITEMCATEGORY(tmpInterface);
                 NcDbNCITEMCROSS tmpDbNcItemCrossSelling = new NcDbNCITEMCROSS(tmpInterface);
                 NcDbNCITEMDOCUMENT tmpDbNcItemDocument = new NcDbNCITEMDOCUMENT(tmpInterface);
-                NcDbNCITEMPROPERTY tmpDbNcItemPropertyGruppe = new NcDbNCITEMPROPERTY(tmpInterface);
-                NcDbNCITEMPROPERTYVALUE tmpDbNcitemPropertyValue = new NcDbNCITEMPROPERTYVALUE(tmpInterface);
+                NcDbNCITEMPROPERTY tmpDbNcItemProperty = new NcDbNCITEMPROPERTY(tmpInterface);
+                NcDbNCITEMPROPERTYVALUE tmpDbNcItemPropertyValue = new NcDbNCITEMPROPERTYVALUE(tmpInterface);
 
                 // --> Quell-Artikel laden
 
@@ -100,7 +100,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Kopieren
 
                 IList<NcDoNCITEMDOCUMENT> tmpQuellItemDocuments = tmpDbNcItemDocument.ZugeordneteArtikelDokumenteLaden(tmpDoNcItemPlatformQuell.Code, BoSuppLangs.ln_German);
 
-                IList<NcDoNCITEMPROPERTY> tmpQuellItemProperties = tmpDbNcItemPropertyGruppe.GetByItemPlatformCodeWithPropertyValue(tmpDoNcItemPlatformQuell.Code, BoSuppLangs.ln_German);
+                IList<NcDoNCITEMPROPERTY> tmpQuellItemProperties = tmpDbNcItemProperty.GetByItemPlatformCodeWithPropertyValue(tmpDoNcItemPlatformQuell.Code, BoSuppLangs.ln_German);
 
                 // --> Quell-Artikel auf Ziel-Artikel übertragen
 
@@ -116,7 +116,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Kopieren
                     ItemCategoriesKopieren(tmpDbNcItemCategory, tmpDoNcItemPlatformZiel, tmpQuellItemCategories);
                     ItemCrossSellingsKopieren(tmpDbNcItemCrossSelling, tmpDoNcItemPlatformZiel, tmpQuellItemCrossSellings);
                     ItemDocumentsKopieren(tmpDbNcItemDocument, tmpDoNcItemPlatformZiel, tmpQuellItemDocuments);
-                    ItemPropertiesKopieren(tmpDbNcItemPropertyGruppe, tmpDbNcitemPropertyValue, tmpDoNcItemPlatformZiel, tmpQuellItemProperties);
+                    ItemPropertiesKopieren(tmpDbNcItemProperty, tmpDbNcItemPropertyValue, tmpDoNcItemPlatformZiel, tmpQuellItemProperties);
                 }
 
                 NcEnvironment.MessageBox("Der Kopiervorgang wurde erfolgreich abgeschlossen!", NeMessageBoxType.Message);

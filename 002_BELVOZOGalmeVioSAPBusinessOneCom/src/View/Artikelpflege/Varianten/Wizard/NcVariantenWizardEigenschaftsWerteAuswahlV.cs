@@ -33,7 +33,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege.Varianten
 
         public override async Task BindControlsAsync()
         {
-            NcVariantenEigenschaftsWertVM Lvar = new NcVariantenEigenschaftsWertVM(null, null);
+            NcVariantenEigenschaftsWertVM lEigenschaftsWertVM = new NcVariantenEigenschaftsWertVM(null, null);
             // The form freeze follows the view model's Updating flag, so the grid does not redraw
             // row by row while the value list is refreshed.
             await this.BindFormFreezeValueAsync(this.VariantenEigenschaftVM, nameof(VariantenEigenschaftVM.Updating));

@@ -19,11 +19,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege.Varianten
     class NcVariantenWizardV : NcUserFormBase
     {
 
-        private NcVariantenWizardVM mArtikelVM;
+        private NcVariantenWizardVM mVariantenWizardVM;
 
-        public NcVariantenWizardV(NcVariantenWizardVM pArtikelVM)
+        public NcVariantenWizardV(NcVariantenWizardVM pVariantenWizardVM)
         {
-            mArtikelVM = pArtikelVM;
+            mVariantenWizardVM = pVariantenWizardVM;
         }
 
         private void btnAbbrechen_ClickBefore(object sboObject, SAPbouiCOM.SBOItemEventArg pVal, out bool BubbleEvent)
@@ -39,11 +39,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege.Varianten
             // Freezing the form stops it from redrawing while each control is bound. It has to be
             // thawed at the end; if any await throws, the form stays frozen.
             this.UIAPIRawForm.Freeze(true);
-            NcVariantenEigenschaftVM LVVm = new NcVariantenEigenschaftVM(null, null);
-            await this.BindEditTextValueAsync(etxtArtikelNr, this.mArtikelVM, nameof(this.mArtikelVM.Artikelnummer));
-            await this.BindEditTextValueAsync(etxtArtikelname, this.mArtikelVM, nameof(this.mArtikelVM.Artikelname));
+            NcVariantenEigenschaftVM lVariantenEigenschaftVM = new NcVariantenEigenschaftVM(null, null);
+            await this.BindEditTextValueAsync(etxtArtikelNr, this.mVariantenWizardVM, nameof(this.mVariantenWizardVM.Artikelnummer));
+            await this.BindEditTextValueAsync(etxtArtikelname, this.mVariantenWizardVM, nameof(this.mVariantenWizardVM.Artikelname));
             // After the initial binding, the view model's Updating flag drives the freeze state.
-            await this.BindFormFreezeValueAsync(this.mArtikelVM, nameof(this.mArtikelVM.Updating));
+            await this.BindFormFreezeValueAsync(this.mVariantenWizardVM, nameof(this.mVariantenWizardVM.Updating));
 
             List<NcGridBaseColumn> lColumns = new List<NcGridBaseColumn>();
             NcGridEditTextColumn lEigenschaftSpalte = new NcGridEditTextColumn("Name", "Eigenschaft", SAPbouiCOM.BoFieldsType.ft_AlphaNumeric, 254, editable: false);
@@ -56,13 +56,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege.Varianten
             lColumns.Add(lEigenschaftSpalte);
             lColumns.Add(lWertSpalte);
 
-            await this.BindGridValuesAsync(grdArtikelEigenschaften, this.mArtikelVM, nameof(this.mArtikelVM.VariantenEigenschaften), lColumns);
+            await this.BindGridValuesAsync(grdArtikelEigenschaften, this.mVariantenWizardVM, nameof(this.mVariantenWizardVM.VariantenEigenschaften), lColumns);
             // The selected grid row is kept in SelectedVariantenEigenschaft. The up and down
             // commands presumably act on this row.
-            this.BindGridSelectedRow(this.grdArtikelEigenschaften, this.mArtikelVM, nameof(mArtikelVM.SelectedVariantenEigenschaft));
-            this.BindButtonCommand(this.btnGenerateVariantsCmd, this.mArtikelVM, nameof(this.mArtikelVM.GenerateVariantsCommand));
-            this.BindButtonCommand(this.btnEigenschaftNachOben, this.mArtikelVM, nameof(this.mArtikelVM.EigenschaftNachObenCommand));
-            this.BindButtonCommand(this.btnEigenschaftNachUnten, this.mArtikelVM, nameof(this.mArtikelVM.EigenschaftNachUntenCommand));
+            this.BindGridSelectedRow(this.grdArtikelEigenschaften, this.mVariantenWizardVM, nameof(mVariantenWizardVM.SelectedVariantenEigenschaft));
+            this.BindButtonCommand(this.btnGenerateVariantsCmd, this.mVariantenWizardVM, nameof(this.mVariantenWizardVM.GenerateVariantsCommand));
+            this.BindButtonCommand(this.btnEigenschaftNachOben, this.mVariantenWizardVM, nameof(this.mVariantenWizardVM.EigenschaftNachObenCommand));
+            this.BindButtonCommand(this.btnEigenschaftNachUnten, this.mVariantenWizardVM, nameof(this.mVariantenWizardVM.EigenschaftNachUntenCommand));
 
             this.UIAPIRawForm.Freeze(false);
         }
@@ -81,7 +81,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege.Varianten
 
         private void tmpAuswahlListe_CloseAfter(SAPbouiCOM.SBOItemEventArg pVal)
         {
-            (this.mArtikelVM.GenerateVariantsCommand as NcCommand).OnCanExecuteChanged();
+            (this.mVariantenWizardVM.GenerateVariantsCommand as NcCommand).OnCanExecuteChanged();
         }
 
         /// <summary>

@@ -18,20 +18,20 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege.Varianten
         "View/Artikelpflege/Varianten/Wizard/NcVariantenWizardVorschau.b1f")]
     class NcVariantenWizardVorschau : NcUserFormBase
     {
-        private NcVariantenWizardVorschauVM mArtikelVM;
+        private NcVariantenWizardVorschauVM mVariantenVorschauVM;
 
         public NcVariantenWizardVorschau(NcVariantenWizardVorschauVM pVariantenVorschauVM)
         {
-            mArtikelVM = pVariantenVorschauVM;
+            mVariantenVorschauVM = pVariantenVorschauVM;
         }
 
         public override async Task BindControlsAsync()
         {
             // Wires the form's close event to the view model before the grid and buttons are
             // bound.
-            base.BindFormCloseEventAsync(mArtikelVM);
+            base.BindFormCloseEventAsync(mVariantenVorschauVM);
 
-            NcVariantenVorschlagVM lVarchenVorschlag = new NcVariantenVorschlagVM();
+            NcVariantenVorschlagVM lVariantenVorschlag = new NcVariantenVorschlagVM();
             List<NcGridBaseColumn> lColumns = new List<NcGridBaseColumn>();
             NcGridCheckBoxColumn lCheckBoxColumn = new NcGridCheckBoxColumn("Checked", "Auswahl", true);
             NcGridEditTextColumn lArtNrSpalte = new NcGridEditTextColumn("Artikelnummer", "Artikelnummer", SAPbouiCOM.BoFieldsType.ft_AlphaNumeric, 254, true);
@@ -44,10 +44,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege.Varianten
             // The column list order sets the grid's column order, so the checkbox comes first,
             // followed by item number and name; each column binds by property name on the rows of
             // Varianten.
-            await BindGridValuesAsync(grdVarianten, mArtikelVM, nameof(mArtikelVM.Varianten), lColumns);
-            BindButtonCommand(btnGenerierenCmd, mArtikelVM, nameof(mArtikelVM.GenerierenCmd));
-            BindButtonCommand(btnCancel, mArtikelVM, nameof(mArtikelVM.CancelCmd));
-            BindButtonCommand(btnPrevious, mArtikelVM, nameof(mArtikelVM.PreviousCmd));
+            await BindGridValuesAsync(grdVarianten, mVariantenVorschauVM, nameof(mVariantenVorschauVM.Varianten), lColumns);
+            BindButtonCommand(btnGenerierenCmd, mVariantenVorschauVM, nameof(mVariantenVorschauVM.GenerierenCmd));
+            BindButtonCommand(btnCancel, mVariantenVorschauVM, nameof(mVariantenVorschauVM.CancelCmd));
+            BindButtonCommand(btnPrevious, mVariantenVorschauVM, nameof(mVariantenVorschauVM.PreviousCmd));
         }
 
         public override void OnInitializeComponent()

@@ -33,9 +33,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zuord
             await this.BindFormFreezeValueAsync(this.mVM, "Updating");
 
             //Varianten
-            NcVarianteFinalVM VarRetailPlusAdd = new NcVarianteFinalVM(null);
+            NcVarianteFinalVM VarianteFinalVM = new NcVarianteFinalVM(null);
 
-            List<NcGridBaseColumn> VarRetailPlusColumns = new List<NcGridBaseColumn>();
+            List<NcGridBaseColumn> VariantenColumns = new List<NcGridBaseColumn>();
             // Item code and name columns are limited to 50 alphanumeric characters in the grid.
             NcGridEditTextColumn Artikelnummer = new NcGridEditTextColumn("ItemCode", "Artikelnr.", SAPbouiCOM.BoFieldsType.ft_AlphaNumeric, 50);
             NcGridEditTextColumn Bezeichnung = new NcGridEditTextColumn("ItemName", "Bezeichnung", SAPbouiCOM.BoFieldsType.ft_AlphaNumeric, 50);
@@ -43,12 +43,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zuord
             // stops the mapping from opening.
             NcGridEditTextColumn WerteOk = new NcGridEditTextColumn("WerteOk", "Werte Ok?", SAPbouiCOM.BoFieldsType.ft_AlphaNumeric, 50, true);
 
-            VarRetailPlusColumns.Add(Artikelnummer);
-            VarRetailPlusColumns.Add(Bezeichnung);
-            VarRetailPlusColumns.Add(WerteOk);
+            VariantenColumns.Add(Artikelnummer);
+            VariantenColumns.Add(Bezeichnung);
+            VariantenColumns.Add(WerteOk);
 
             // The grid is bound to "Varianten", and the selected row goes to "SelectedVariante".
-            await this.BindGridValuesAsync(this.grdVarianten, this.mVM, "Varianten", VarRetailPlusColumns);
+            await this.BindGridValuesAsync(this.grdVarianten, this.mVM, "Varianten", VariantenColumns);
             base.BindGridSelectedRow(this.grdVarianten, this.mVM, "SelectedVariante");
 
             base.BindButtonCommand(this.btnPrevious, this.mVM, "PreviousCmd");
@@ -118,7 +118,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zuord
             {
                 // The visible row is mapped to its data table row before reading "Artikelnr.", so
                 // the right item is found even after the user sorts the grid.
-                String lArtikelnr = ((SAPbouiCOM.Grid)this.grdVarianten).DataTable.GetValue("Artikelnr.", ((SAPbouiCOM.Grid)this.grdVarianten).GetDataTableRowIndex(pVal.Row)).ToString();
+                String lArtikelnr = this.grdVarianten.DataTable.GetValue("Artikelnr.", this.grdVarianten.GetDataTableRowIndex(pVal.Row)).ToString();
                 this.mVM.OpenPropertyMapping(lArtikelnr);
 
             }

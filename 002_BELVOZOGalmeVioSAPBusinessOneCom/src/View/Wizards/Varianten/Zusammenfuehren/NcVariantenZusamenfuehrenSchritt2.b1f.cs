@@ -42,7 +42,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zusam
             this.BindFormCloseEventAsync(this.mVM);
             await this.BindFormFreezeValueAsync(this.mVM, "Updating");
 
-            NcDoNCPROPERTYTRAN pd = new NcDoNCPROPERTYTRAN();
+            NcDoNCPROPERTYTRAN lPropertyTran = new NcDoNCPROPERTYTRAN();
 
             List<NcGridBaseColumn> EigenschaftColumns = new List<NcGridBaseColumn>();
             // Both grids show the same "UTitle" field under the same caption: the left grid lists

@@ -54,7 +54,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zusam
                 // GetDataTableRowIndex translates the visible grid row into the data table row,
                 // which keeps the lookup correct when the grid is sorted. The column is read by
                 // its caption "Artikelnr.", which must match the caption given below.
-                String lArtikelnr = ((SAPbouiCOM.Grid)this.grdVarianten).DataTable.GetValue("Artikelnr.", ((SAPbouiCOM.Grid)this.grdVarianten).GetDataTableRowIndex(pVal.Row)).ToString();
+                String lArtikelnr = this.grdVarianten.DataTable.GetValue("Artikelnr.", this.grdVarianten.GetDataTableRowIndex(pVal.Row)).ToString();
                 this.mVM.OpenPropertyMapping(lArtikelnr);
 
             }
@@ -82,22 +82,22 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Wizards.Varianten.Zusam
 
           //Varianten
 
-            NcVarianteFinalVM VarRetailPlusAdd = new NcVarianteFinalVM(null);
+            NcVarianteFinalVM VarianteFinalVM = new NcVarianteFinalVM(null);
 
-            List<NcGridBaseColumn> VarRetailPlusColumns = new List<NcGridBaseColumn>();
+            List<NcGridBaseColumn> VariantenColumns = new List<NcGridBaseColumn>();
             NcGridEditTextColumn Artikelnummer = new NcGridEditTextColumn("ItemCode", "Artikelnr.");
             NcGridEditTextColumn Bezeichnung = new NcGridEditTextColumn("ItemName", "Bezeichnung");
             // This caption must stay "Werte Ok?", because the click handler identifies the column
             // by that exact text.
             NcGridEditTextColumn WerteOk = new NcGridEditTextColumn("WerteOk", "Werte Ok?", SAPbouiCOM.BoFieldsType.ft_AlphaNumeric, 50, true);
 
-            VarRetailPlusColumns.Add(Artikelnummer);
-            VarRetailPlusColumns.Add(Bezeichnung);
-            VarRetailPlusColumns.Add(WerteOk);
+            VariantenColumns.Add(Artikelnummer);
+            VariantenColumns.Add(Bezeichnung);
+            VariantenColumns.Add(WerteOk);
 
             // The variant grid is filled from "Varianten", and the row the user picks is pushed to
             // "SelectedVariante".
-            await this.BindGridValuesAsync(this.grdVarianten, this.mVM, "Varianten", VarRetailPlusColumns);
+            await this.BindGridValuesAsync(this.grdVarianten, this.mVM, "Varianten", VariantenColumns);
             base.BindGridSelectedRow(this.grdVarianten, this.mVM, "SelectedVariante");
 
             // The check button validates the chosen master item code through the view model before

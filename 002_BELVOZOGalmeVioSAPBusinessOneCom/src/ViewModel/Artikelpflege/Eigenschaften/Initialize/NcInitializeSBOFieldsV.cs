@@ -62,17 +62,17 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
 
             // A VM of another type yields null here, and the ValidValues access below would then
             // throw; only NcInitializeSBOFieldVM rows are expected from these grids.
-            NcInitializeSBOFieldVM pInitializeSBOFieldVM = pVM as NcInitializeSBOFieldVM;
+            NcInitializeSBOFieldVM tmpInitializeSBOFieldVM = pVM as NcInitializeSBOFieldVM;
 
 
             //Auswahlliste anzeigen, wenn validValues initialisiert ist.
-            if (pInitializeSBOFieldVM.ValidValues != null && pInitializeSBOFieldVM.ValidValues.Count > 0)
+            if (tmpInitializeSBOFieldVM.ValidValues != null && tmpInitializeSBOFieldVM.ValidValues.Count > 0)
             {
                 // This instance is created but never passed on, so the picker does not depend on
                 // it.
-                NcInitializeSBOValidValue pInitializeSBOValidValue = new NcInitializeSBOValidValue(null);
+                NcInitializeSBOValidValue tmpInitializeSBOValidValue = new NcInitializeSBOValidValue(null);
 
-                List<object> tmpValidValuesVMs = pInitializeSBOFieldVM.ValidValues.Select(e => (object)e).ToList();
+                List<object> tmpValidValuesVMs = tmpInitializeSBOFieldVM.ValidValues.Select(e => (object)e).ToList();
 
                 Dictionary<string, string> tmpContentProperties = new Dictionary<string, string>();
                 tmpContentProperties.Add("Value", "Wert");
@@ -149,7 +149,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
             await this.BindComboBoxValueAsync(this.cbxItemDocumentNumbering, mInitializeSBOFieldsVM, "ItemDocumentNumbering");
 
             // This instance is not used further; the grid rows come from the VM collections.
-            NcInitializeSBOFieldVM pInitializeSBOFieldVM = new NcInitializeSBOFieldVM();
+            NcInitializeSBOFieldVM tmpInitializeSBOFieldVM = new NcInitializeSBOFieldVM();
 
 
             //UDFs-Grid.

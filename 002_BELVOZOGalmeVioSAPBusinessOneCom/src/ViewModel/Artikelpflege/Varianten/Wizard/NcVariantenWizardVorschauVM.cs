@@ -40,7 +40,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Vari
         public ICommand PreviousCmd { get; set; }
         private NcArtikelpflegeVM mArtikelPflegeVM;
         private NcVariantenWizardVM mVariantenWizardVM;
-        private SAPbouiCOM.ProgressBar mStatusBar;
+        private SAPbouiCOM.ProgressBar mProgressBar;
         public NcVariantenWizardVorschauVM(List<NcVariantenVorschlagVM> pVarianten, NcVariantenWizardVM pVariantenWizardVM)
             : base(pVariantenWizardVM.ArtikelpflegeVM.ViewState)
         {
@@ -113,7 +113,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Vari
 
             string tmpOut = string.Empty;
 
-            mStatusBar = NcEnvironment.SboApp.StatusBar.CreateProgressBar(
+            mProgressBar = NcEnvironment.SboApp.StatusBar.CreateProgressBar(
                 "Generieren ",
                 tmpGewählteVarianten.Count,
                 false);
@@ -126,8 +126,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Vari
             foreach (NcVariantenVorschlagVM tmpVariante in tmpGewählteVarianten)
             {
                 tmpIndex++;
-                mStatusBar.Text = string.Format("Generieren ({0} / {1})", tmpIndex, tmpMaxRow);
-                mStatusBar.Value = tmpIndex;
+                mProgressBar.Text = string.Format("Generieren ({0} / {1})", tmpIndex, tmpMaxRow);
+                mProgressBar.Value = tmpIndex;
 
                 if (SAPArtikelErstellen(tmpVariante, ref tmpOut))
                 {
@@ -140,7 +140,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Vari
             {
                 NcEnvironment.MessageBox(tmpOut, NeMessageBoxType.Info);
             }
-            mStatusBar.Stop();
+            mProgressBar.Stop();
 
             // Reloads the master item's variant list with Updating set, so the new items appear
             // before the wizard closes.
@@ -196,8 +196,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Vari
         /// </summary>
         private NcDoNCITEMPLATFORM PlattformAbhängigeDatenSpeichern(NcVariantenVorschlagVM pVariante, NcDoNCPLATFORM pPlatform, NcStatischeDatenVM pStatischeDaten)
         {
-            NcBusinessOneInterfaceItemModel tmpWebShopItemModel = new NcBusinessOneInterfaceItemModel();
-            NcDbNCITEMPLATFORM tmpNcItemPlatform = new NcDbNCITEMPLATFORM(tmpWebShopItemModel);
+            NcBusinessOneInterfaceItemModel tmpBusinessOneInterfaceItemModel = new NcBusinessOneInterfaceItemModel();
+            NcDbNCITEMPLATFORM tmpNcItemPlatform = new NcDbNCITEMPLATFORM(tmpBusinessOneInterfaceItemModel);
             NcDoNCITEMPLATFORM tmpItemPlatform = new NcDoNCITEMPLATFORM();
 
 
@@ -231,7 +231,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Vari
             }
             tmpNcItemPlatform.Save(tmpItemPlatform);
 
-            NcDbNCITEMPROPERTY tmpNcItemPropery = new NcDbNCITEMPROPERTY(tmpWebShopItemModel);
+            NcDbNCITEMPROPERTY tmpNcItemProperty = new NcDbNCITEMPROPERTY(tmpBusinessOneInterfaceItemModel);
 
             List<NcDoNCITEMPROPERTY> tmpItemPropertyListe = new List<NcDoNCITEMPROPERTY>();
             foreach (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eigenschaften.NcEigenschaftVM tmpEigenschaftVM in mArtikelPflegeVM.EigenschaftenArtikelpflegeVM.ArtikelEigenschaften)
@@ -251,7 +251,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Vari
                     tmpItemPropertyListe.Add(tmpItemProperty);
                 }
             }
-            tmpNcItemPropery.SaveBatch(tmpItemPropertyListe);
+            tmpNcItemProperty.SaveBatch(tmpItemPropertyListe);
 
             return tmpItemPlatform;
         }
@@ -295,7 +295,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Vari
             try
             {
                 SAPbobsCOM.Company tmpCompany = (SAPbobsCOM.Company)NcEnvironment.CompanyErstellen();
-                NcBusinessOneInterfaceItemModel tmpBusinessOneInterFaceItemModel = new NcBusinessOneInterfaceItemModel();
+                NcBusinessOneInterfaceItemModel tmpBusinessOneInterfaceItemModel = new NcBusinessOneInterfaceItemModel();
 
                 tmpMasterItem = (SAPbobsCOM.Items)tmpCompany.GetBusinessObject(BoObjectTypes.oItems);
                 tmpAddItem = (SAPbobsCOM.Items)tmpCompany.GetBusinessObject(BoObjectTypes.oItems);
@@ -305,7 +305,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Vari
                 // If the master item cannot be loaded, GetByKey returns false and the copy
                 // proceeds from an unloaded object.
                 tmpMasterItem.GetByKey(mArtikelPflegeVM.ItemCode);
-                ViewModel.Einstellungen.Initialize.NcInitializeSBOFieldsVM.InitializeSBOFields(tmpBusinessOneInterFaceItemModel, NeInitType.Slave, ref tmpAddItem, tmpMasterItem);
+                ViewModel.Einstellungen.Initialize.NcInitializeSBOFieldsVM.InitializeSBOFields(tmpBusinessOneInterfaceItemModel, NeInitType.Slave, ref tmpAddItem, tmpMasterItem);
                 
 
                 tmpSBOItem = (SAPbobsCOM.Items)tmpCompany.GetBusinessObject(BoObjectTypes.oItems);

@@ -142,9 +142,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
             // properties up to 6 lookups run before step two opens.
             foreach (NcVarianteFinalVM variante in mVM.mVarianten)
             {
-                foreach (NcEigenschaftVM table in mVM.mArtikelEigenschaften)
+                foreach (NcEigenschaftVM eigenschaft in mVM.mArtikelEigenschaften)
                 {
-                    var tmpDo = cNcPropertyTran.SelectSingle(table.PropertyCode);
+                    var tmpDo = cNcPropertyTran.SelectSingle(eigenschaft.PropertyCode);
                     // An item property is added only when no property with the same title exists,
                     // so properties already on the variant are kept.
                     if (variante.ItemProperties.FirstOrDefault(t => t.PropertyName == tmpDo.UTitle) == null)
@@ -228,10 +228,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
 
             // The variant is matched by reference to the removed item, not by item code, so only
             // the instance added in Hinzufuegen is found.
-            NcVarianteFinalVM tmpVarient = mVM.mVarianten.FirstOrDefault(t => (object)t.Item == (object)tmpItem);
-            if (tmpVarient != null)
+            NcVarianteFinalVM tmpVariante = mVM.mVarianten.FirstOrDefault(t => (object)t.Item == (object)tmpItem);
+            if (tmpVariante != null)
             {
-                mVM.mVarianten.Remove(tmpVarient);
+                mVM.mVarianten.Remove(tmpVariante);
             }
             (NextCmd as NcCommand).OnCanExecuteChanged();
 

@@ -245,17 +245,17 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
                 // Keyed by property code; a variant with the same property twice throws on Add.
                 lBaseVariantenValues.Add(ivm.Property.Code, ivm.Value.Code);
             }
-            foreach(NcVarianteFinalVM var in this.Varianten)
+            foreach(NcVarianteFinalVM lVariante in this.Varianten)
             {
                 // Variants are skipped by item code, so two entries with the same code are never
                 // compared with each other.
-                if (var.ItemCode == lBaseVariante.ItemCode)
+                if (lVariante.ItemCode == lBaseVariante.ItemCode)
                     continue;
 
                 Dictionary<string, string> lValues = new Dictionary<string, string>();
-                foreach (NcItemPropertyValueVM cVar in var.ItemProperties)
+                foreach (NcItemPropertyValueVM lItemProperty in lVariante.ItemProperties)
                 {
-                    lValues.Add(cVar.Property.Code, cVar.Value.Code);
+                    lValues.Add(lItemProperty.Property.Code, lItemProperty.Value.Code);
                 }
                 if(DictEquals(lBaseVariantenValues, lValues))
                 {
@@ -279,10 +279,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
             if (lDoNCITEMPLATFORM == null)
                 return null;
             NcDbNCITEMPROPERTY lDbNCITEMPROPERTY = new NcDbNCITEMPROPERTY(lSqlAnbieter);
-            NcDoNCITEMPROPERTY lDoNCITEMPROPERTY = lDbNCITEMPROPERTY.GetByPropertyCode(lDoNCITEMPLATFORM.Code, pPropertyCode);
-            if (lDoNCITEMPROPERTY == null)
-                return null;
-            return lDoNCITEMPROPERTY;
+            return lDbNCITEMPROPERTY.GetByPropertyCode(lDoNCITEMPLATFORM.Code, pPropertyCode);
         }
 
         /// <summary>

@@ -130,11 +130,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
                         {
                             // A value is only taken when a German translation exists; it becomes
                             // the standard translation.
-                            NcDoNCPROPERTYVALUETRAN propertyvaluetan = DbPropValueTran.GetByLanguageCode(propertyvalue.Code, Convert.ToInt32(BoSuppLangs.ln_German));
+                            NcDoNCPROPERTYVALUETRAN propertyvaluetran = DbPropValueTran.GetByLanguageCode(propertyvalue.Code, Convert.ToInt32(BoSuppLangs.ln_German));
                             
-                            if (propertyvaluetan != null)
+                            if (propertyvaluetran != null)
                             {
-                                propertyvalue.StandardUebersetzung = propertyvaluetan;
+                                propertyvalue.StandardUebersetzung = propertyvaluetran;
                                 // Setting Value raises PropertyValueChanged, so WerteOk is updated
                                 // per loaded value.
                                 itemprop.Value = propertyvalue;

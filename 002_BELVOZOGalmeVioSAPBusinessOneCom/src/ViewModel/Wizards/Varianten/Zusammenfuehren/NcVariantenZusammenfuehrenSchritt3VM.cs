@@ -598,18 +598,18 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
             // only into a new record.
             if (doItem == null)
             {
-                var pStdVM = new NcStatischeDatenVM();
+                var vStatischeDaten = new NcStatischeDatenVM();
                 doItem = new NcDoNCITEM();
-                doItem.InitializeDo(NeDataSource.Keine, pStdVM.StandardHersteller, pStdVM.DefaultSalesUnit);
+                doItem.InitializeDo(NeDataSource.Keine, vStatischeDaten.StandardHersteller, vStatischeDaten.DefaultSalesUnit);
 
                 //Artikel anhand Suchmuster suchen (Gesucht wird nach Variantennummer ohne Eigenschaften zu betrachten (Attribut infoDisregardProperties
 
-                IList<NcDoNCITEM> aDBItemStandart = dbItem.AnhandSuchmusterSuchen(
+                IList<NcDoNCITEM> aDBItemStandard = dbItem.AnhandSuchmusterSuchen(
                     this.mVarianten[0].ItemCode, 1, true);
 
-                if (aDBItemStandart != null && aDBItemStandart.Count > 0)
+                if (aDBItemStandard != null && aDBItemStandard.Count > 0)
                 {
-                    doItemEmptyStandard = aDBItemStandart.First();
+                    doItemEmptyStandard = aDBItemStandard.First();
                 }
                 if (doItemEmptyStandard != null)
                 {
@@ -798,19 +798,19 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
             }
 
 
-            NcDbNCITEM dbItemMater = new NcDbNCITEM(nSQLAnbieter);
+            NcDbNCITEM dbVarItem = new NcDbNCITEM(nSQLAnbieter);
             // Variants already in the channel get the new master code here. This is the reason
             // VariantenVorbereiten accepts a matching master code later.
-            foreach (var pVar in mVarianten)
+            foreach (var vVariant in mVarianten)
             {
                 //Variantenartikel im NC holen
-                NcDoNCITEM doVarItemNC = dbItem.GetByCode(pVar.ItemCode);
+                NcDoNCITEM doVarItemNC = dbItem.GetByCode(vVariant.ItemCode);
 
                 if (doVarItemNC != null)
                 {
                     doVarItemNC.UMasterItemCode = MasterItemCode;
 
-                    if (dbItemMater.Update(doVarItemNC) == null)
+                    if (dbVarItem.Update(doVarItemNC) == null)
                         return false;
                 }
             }
