@@ -123,7 +123,7 @@ namespace ComSuite.Tests
         private static string TicketFromErrorBox(string pText)
         {
             Client.Execute("answer 2");
-            return Client.Execute(() => FrameworkEnvironment.MessageBox(pText, NeMessageBoxType.Error));
+            return Client.Execute(() => FrameworkEnvironment.MessageBox(pText, NeMessageBoxType.OkTicket));
         }
 
         /// <summary>Fills the required fields of the open ticket form as the user does.</summary>

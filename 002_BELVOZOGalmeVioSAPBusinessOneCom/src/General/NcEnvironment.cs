@@ -222,7 +222,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General
                 {
                     // The refused status is kept, so the start goes on without the licensed menus.
                     LicenseStatus = sLicenseStatus;
-                    MessageBox("Fehler bei der Lizenzprüfung der ComSuite:\n" + sLicenseStatus.Message, Framework.Common.Enumerations.NeMessageBoxType.OkButton);
+                    MessageBox("Fehler bei der Lizenzprüfung der ComSuite:\n" + sLicenseStatus.Message, Framework.Common.Enumerations.NeMessageBoxType.Standard);
                     // Codes from 10 up end the whole client process after the user confirms the
                     // message; codes from 1 to 9 only show the message and keep running.
                     if(sLicenseStatus.MessageCode >= 10 ) // Ein Wert zwischen 10 und 19 zeigt das Ende an. Es hat also keinen Zweck, die ComSuite weiter laufen zu lassen. 

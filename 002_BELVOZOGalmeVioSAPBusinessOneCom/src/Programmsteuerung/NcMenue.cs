@@ -73,7 +73,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Programmsteuerung
 					HauptmenueEintraegeEntfernen();
 					RegisterMenuErstellen();
 					AnwendungsEventsRegistrieren();
-					Framework.General.NcEnvironment.MessageBox("Bitte registrieren Sie Ihre Lizenz im Menüpunkt:\nAdministration -> Definition -> GalmeVio ComSuite.", NeMessageBoxType.INFO);
+					Framework.General.NcEnvironment.MessageBox("Bitte registrieren Sie Ihre Lizenz im Menüpunkt:\nAdministration -> Definition -> GalmeVio ComSuite.", NeMessageBoxType.Standard);
 					return;
 				}
 
@@ -137,7 +137,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Programmsteuerung
 			}
 			catch
 			{
-				Framework.General.NcEnvironment.MessageBox(string.Format("Fehler beim Auslesen der lizenzierten Benutzer für Modul {0}", pModule.ToString()), NeMessageBoxType.ERROR);
+				Framework.General.NcEnvironment.MessageBox(string.Format("Fehler beim Auslesen der lizenzierten Benutzer für Modul {0}", pModule.ToString()), NeMessageBoxType.OkTicket);
 			}
 
 			return -1;
@@ -297,7 +297,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Programmsteuerung
 						if (!tmpArtikelpflege.ArtikelInComSuite())
 						{
 							// Answering anything other than YES cancels opening the item view.
-							if (Framework.General.NcEnvironment.MessageBox("Der Artikel wurde in der ComSuite noch nicht angelegt. Soll der Artikel jetzt in der ComSuite angelegt werden?", NeMessageBoxType.YESNO) != NeMessageBoxReturnValue.YES)
+							if (Framework.General.NcEnvironment.MessageBox("Der Artikel wurde in der ComSuite noch nicht angelegt. Soll der Artikel jetzt in der ComSuite angelegt werden?", NeMessageBoxType.YesNo) != NeMessageBoxReturnValue.Yes)
 								return;
 						}
 
@@ -312,7 +312,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Programmsteuerung
 						}
 						catch (Exception ex)
 						{
-							Framework.General.NcEnvironment.MessageBox(string.Format("{0}{1}{1}{1}{2}", ex.Message, Environment.NewLine, ex.StackTrace), NeMessageBoxType.ERROR);
+							Framework.General.NcEnvironment.MessageBox(string.Format("{0}{1}{1}{1}{2}", ex.Message, Environment.NewLine, ex.StackTrace), NeMessageBoxType.OkTicket);
 						}
 						break;
 
@@ -325,7 +325,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Programmsteuerung
 						}
 						catch (Exception ex)
 						{
-							Framework.General.NcEnvironment.MessageBox(string.Format("{0}{1}{1}{1}{2}", ex.Message, Environment.NewLine, ex.StackTrace), NeMessageBoxType.ERROR);
+							Framework.General.NcEnvironment.MessageBox(string.Format("{0}{1}{1}{1}{2}", ex.Message, Environment.NewLine, ex.StackTrace), NeMessageBoxType.OkTicket);
 						}
 						break;
 
@@ -362,7 +362,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Programmsteuerung
 
 				catch (Exception ex)
 				{
-					Framework.General.NcEnvironment.MessageBox(string.Format("{0}{1}{1}{1}{2}", ex.Message, Environment.NewLine, ex.StackTrace), NeMessageBoxType.ERROR);
+					Framework.General.NcEnvironment.MessageBox(string.Format("{0}{1}{1}{1}{2}", ex.Message, Environment.NewLine, ex.StackTrace), NeMessageBoxType.OkTicket);
 				}
 			}
 		}
@@ -387,7 +387,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Programmsteuerung
 			catch (Exception ex)
 			{
 				Framework.General.NcEnvironment.MessageBox("Shortcut könnte nicht überprüft werden! " + Environment.NewLine + ex.Message,
-										 NeMessageBoxType.INFO);
+										 NeMessageBoxType.Standard);
 			}
 			return false;
 		}

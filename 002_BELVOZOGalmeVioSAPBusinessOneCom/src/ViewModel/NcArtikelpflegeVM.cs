@@ -425,7 +425,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel
 			}
 			catch (Exception ex)
 			{
-				NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.Error);
+				NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.OkTicket);
 			}
 		}
 
@@ -501,7 +501,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel
 				// EanCode, whose fields were written directly. Resetting to Standard afterwards
 				// means freshly loaded values do not count as unsaved changes.
 				ThrowAllOnPropertyChangedEvents();
-				ViewState.ChangeViewState(NeViewState.Standard);
+				ViewState.ChangeViewState(NeViewState.Unchanged);
 			}
 			finally
 			{
@@ -656,7 +656,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel
 			{
 				NiSQLAnbieter Anbieter = new NcBusinessOneInterfaceItemModel();
 
-				if (ViewState.State == NeViewState.Standard)
+				if (ViewState.State == NeViewState.Unchanged)
 				{
 					CloseView();
 					return;
@@ -677,11 +677,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel
 				mEigenschaftenArtikelpflegeVM.ArtikelEigenschaftenSpeichern();
 				mArtikelSperreVM.Speichern();
 
-				ViewState.ChangeViewState(NeViewState.Standard);
+				ViewState.ChangeViewState(NeViewState.Unchanged);
 			}
 			catch (Exception ex)
 			{
-				NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.Error);
+				NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.OkTicket);
 			}
 			finally
 			{
@@ -710,7 +710,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel
 			}
 			catch (Exception ex)
 			{
-				NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.Error);
+				NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.OkTicket);
 			}
 		}
 
@@ -730,16 +730,16 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel
 		/// </summary>
 		internal void SaveUnsavedData()
 		{
-			if (ViewState.State == NeViewState.Standard)
+			if (ViewState.State == NeViewState.Unchanged)
 				return;
 
-			var tmpReturnValue = NcEnvironment.MessageBox($"Sie haben Daten geändert, wollen Sie diese Daten speichern?", NeMessageBoxType.Question);
+			var tmpReturnValue = NcEnvironment.MessageBox($"Sie haben Daten geändert, wollen Sie diese Daten speichern?", NeMessageBoxType.YesNo);
 
 			if (tmpReturnValue == NeMessageBoxReturnValue.Yes)
 			{
 				ArtikelSpeichern();
 			}
-			ViewState.ChangeViewState(NeViewState.Standard);
+			ViewState.ChangeViewState(NeViewState.Unchanged);
 		}
 
 		/// <summary>
@@ -809,7 +809,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel
 			// Only masters get the warning that variants are deleted too.
 			if (!ArtikelIstVariante) tmpMeldung += $"{Environment.NewLine} Achtung: Alle zugehörigen Varianten werden ebenfalls gelöscht!";
 
-			var tmpMsgBox = NcEnvironment.MessageBox(tmpMeldung, NeMessageBoxType.Question);
+			var tmpMsgBox = NcEnvironment.MessageBox(tmpMeldung, NeMessageBoxType.YesNo);
 			if (tmpMsgBox == NeMessageBoxReturnValue.Yes)
 			{
 				NcArtikelLoeschenVM tmpLoeschenVM = new NcArtikelLoeschenVM(mItemCode);

@@ -9,12 +9,6 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations
         Yes = 1,
         No = 2,
         Cancel = 3,
-        Ticket = 4,
-
-        // Names used for the same answers.
-        Ok = OK,
-        YES = Yes,
-        Primary_Yes = Yes,
-        Abort = Cancel
+        Ticket = 4
     }
 }

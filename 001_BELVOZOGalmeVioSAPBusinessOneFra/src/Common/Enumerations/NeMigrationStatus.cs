@@ -8,10 +8,6 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations
         NotStarted = 0,
         InProgress = 1,
         Successful = 2,
-        Failed = 3,
-
-        // Names used for the same states.
-        Ende = Successful,
-        Fehler = Failed
+        Failed = 3
     }
 }

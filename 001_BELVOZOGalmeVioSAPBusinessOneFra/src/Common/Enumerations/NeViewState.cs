@@ -11,17 +11,6 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations
         Unchanged = 10,             // Auf Wert in der Datenbank zurücksetzen
         Add = 20,                   // Bearbeitungsmodus zum Hinzufügen von Stammdaten
         Edit = 30,                  // Bearbeitungsmodus zum Bearbeiten von Stammdaten
-        Find = 40,                  // Suchmodus um Stammdaten zu selektieren
-
-        // Names used for the same modes.
-        Standard = Unchanged,
-        ReadOnly = Unchanged,
-        eCategoriesSettings = Unchanged,
-        Editing = Edit,
-        VsChanged = Edit,
-        UPDATED = Edit,
-        ViewStateUpdating = Edit,
-        ButtonSpeichernEnabled = Edit,
-        eRefreshCategorieTreeView = Edit
+        Find = 40                   // Suchmodus um Stammdaten zu selektieren
     }
 }

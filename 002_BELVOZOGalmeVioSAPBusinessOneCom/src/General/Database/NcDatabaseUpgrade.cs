@@ -117,7 +117,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.General.Database
 				// Step errors do not stop the upgrade. They are only reported to the user after
 				// all steps have run.
 				if (errMsg.ToString().Trim().Length > 0)
-					NcEnvironment.MessageBox(errMsg.ToString(), NeMessageBoxType.SAPGUI);									
+					NcEnvironment.MessageBox(errMsg.ToString(), NeMessageBoxType.Standard);									
 
 				oProgressBar.Stop();
 			}

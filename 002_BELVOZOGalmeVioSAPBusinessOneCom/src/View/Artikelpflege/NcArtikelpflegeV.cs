@@ -785,7 +785,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
       }
       catch (Exception e)
       {
-        NcEnvironment.MessageBox($"{e.Message}{System.Environment.NewLine}{System.Environment.NewLine}{System.Environment.NewLine}{e.StackTrace}", NeMessageBoxType.Error);
+        NcEnvironment.MessageBox($"{e.Message}{System.Environment.NewLine}{System.Environment.NewLine}{System.Environment.NewLine}{e.StackTrace}", NeMessageBoxType.OkTicket);
       }
     }
 
@@ -859,7 +859,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
       }
       catch (Exception e)
       {
-        NcEnvironment.MessageBox($"{e.Message}{System.Environment.NewLine}{System.Environment.NewLine}{System.Environment.NewLine}{e.StackTrace}", NeMessageBoxType.Error);
+        NcEnvironment.MessageBox($"{e.Message}{System.Environment.NewLine}{System.Environment.NewLine}{System.Environment.NewLine}{e.StackTrace}", NeMessageBoxType.OkTicket);
       }
     }
 
@@ -900,7 +900,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
       }
       catch (Exception e)
       {
-        NcEnvironment.MessageBox($"{e.Message}{System.Environment.NewLine}{System.Environment.NewLine}{System.Environment.NewLine}{e.StackTrace}", NeMessageBoxType.Error);
+        NcEnvironment.MessageBox($"{e.Message}{System.Environment.NewLine}{System.Environment.NewLine}{System.Environment.NewLine}{e.StackTrace}", NeMessageBoxType.OkTicket);
       }
     }
 
@@ -968,7 +968,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
       }
       catch (Exception e)
       {
-        NcEnvironment.MessageBox($"{e.Message}{System.Environment.NewLine}{System.Environment.NewLine}{System.Environment.NewLine}{e.StackTrace}", NeMessageBoxType.Error);
+        NcEnvironment.MessageBox($"{e.Message}{System.Environment.NewLine}{System.Environment.NewLine}{System.Environment.NewLine}{e.StackTrace}", NeMessageBoxType.OkTicket);
       }
     }
 
@@ -1060,7 +1060,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
       }
       catch (Exception e)
       {
-        NcEnvironment.MessageBox($"{e.Message}{System.Environment.NewLine}{System.Environment.NewLine}{System.Environment.NewLine}{e.StackTrace}", NeMessageBoxType.Error);
+        NcEnvironment.MessageBox($"{e.Message}{System.Environment.NewLine}{System.Environment.NewLine}{System.Environment.NewLine}{e.StackTrace}", NeMessageBoxType.OkTicket);
       }
     }
     #endregion CrossSelling
@@ -1107,7 +1107,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
       }
       catch (Exception e)
       {
-        NcEnvironment.MessageBox($"{e.Message}{System.Environment.NewLine}{System.Environment.NewLine}{System.Environment.NewLine}{e.StackTrace}", NeMessageBoxType.Error);
+        NcEnvironment.MessageBox($"{e.Message}{System.Environment.NewLine}{System.Environment.NewLine}{System.Environment.NewLine}{e.StackTrace}", NeMessageBoxType.OkTicket);
       }
     }
 
@@ -1175,7 +1175,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Artikelpflege
       }
       catch (Exception e)
       {
-        NcEnvironment.MessageBox($"{e.Message}{System.Environment.NewLine}{System.Environment.NewLine}{System.Environment.NewLine}{e.StackTrace}", NeMessageBoxType.Error);
+        NcEnvironment.MessageBox($"{e.Message}{System.Environment.NewLine}{System.Environment.NewLine}{System.Environment.NewLine}{e.StackTrace}", NeMessageBoxType.OkTicket);
       }
     }
 

@@ -100,7 +100,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.View.Datenuebernahme
             {
                 // Any binding failure ends up here. Binding stops at the failing call, so the form
                 // stays open with only the earlier controls bound.
-                BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.NcEnvironment.MessageBox(string.Format("Fehler beim erstellen der Migrationsansicht Schritt 5: {0}", ex.ToString()), BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations.NeMessageBoxType.Error);
+                BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.NcEnvironment.MessageBox(string.Format("Fehler beim erstellen der Migrationsansicht Schritt 5: {0}", ex.ToString()), BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Common.Enumerations.NeMessageBoxType.OkTicket);
             }
         }
 

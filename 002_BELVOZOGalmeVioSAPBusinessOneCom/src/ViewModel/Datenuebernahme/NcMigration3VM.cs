@@ -218,7 +218,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         /// </summary>
         private void PreislisteAddAll(object pParameter)
         {
-            var tmpResult = NcEnvironment.MessageBox("Wollen Sie die gewählte Preisliste auf alle Kundengruppen übernehmen?", NeMessageBoxType.Question);
+            var tmpResult = NcEnvironment.MessageBox("Wollen Sie die gewählte Preisliste auf alle Kundengruppen übernehmen?", NeMessageBoxType.YesNo);
 
             if (tmpResult == NeMessageBoxReturnValue.Yes)
             {

@@ -249,7 +249,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         /// </summary>
         private async void Migrate(object pParameter)
         {
-            if (NcEnvironment.MessageBox("Wollen Sie die Migration wirklich starten?", NeMessageBoxType.OkCancel) != NeMessageBoxReturnValue.Yes)
+            if (NcEnvironment.MessageBox("Wollen Sie die Migration wirklich starten?", NeMessageBoxType.YesNo) != NeMessageBoxReturnValue.Yes)
                 return;
 
             if (NcEnvironment.MessageBox("Haben Sie Backups durchgeführt?" + Environment.NewLine + "Wenn nein, dann wird die Migration nicht gestartet!", NeMessageBoxType.YesNo) != NeMessageBoxReturnValue.Yes)
@@ -269,15 +269,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
 
                 var tmpStatus = tmpMigration.Migrate(this.mMigrationLogger);
 
-                // On status Fehler the method returns before CloseView, so the page stays open and
+                // On status Failed the method returns before CloseView, so the page stays open and
                 // the user can retry or change settings.
-                if (tmpStatus == NeMigrationStatus.Fehler)
+                if (tmpStatus == NeMigrationStatus.Failed)
                 {
-                    NcEnvironment.MessageBox("Migration fehlgeschlagen!", NeMessageBoxType.Ok);
+                    NcEnvironment.MessageBox("Migration fehlgeschlagen!", NeMessageBoxType.Standard);
                     return;
                 }
 
-                // The log view opens only after a run without Fehler status; the page then closes
+                // The log view opens only after a run without Failed status; the page then closes
                 // below.
                 await NcEnvironment.ViewService.ViewErstellenUndAnzeigenAsync(this.mMigrationLogger, null, false);
             }
@@ -285,7 +285,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             {
                 // Any exception from the check, the run or the log view ends here with message and
                 // stack trace. The page is closed afterwards either way.
-                NcEnvironment.MessageBox("Fehler bei der Migration der Daten: " + ex.Message + Environment.NewLine + Environment.NewLine + ex.StackTrace, NeMessageBoxType.Ok);
+                NcEnvironment.MessageBox("Fehler bei der Migration der Daten: " + ex.Message + Environment.NewLine + Environment.NewLine + ex.StackTrace, NeMessageBoxType.Standard);
             }
 
             this.CloseView();
@@ -407,7 +407,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
 
                 if (tmpChecker.CheckStatus != MigrationCheckStatus.OK)
                 {
-                    NcEnvironment.MessageBox(tmpPlausiString, NeMessageBoxType.Ok);
+                    NcEnvironment.MessageBox(tmpPlausiString, NeMessageBoxType.Standard);
                     return;
                 }
 
@@ -421,7 +421,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             catch (Exception ex)
             {
                 // Shown as Critical, with three line breaks between message and stack trace.
-                NcEnvironment.MessageBox(String.Format("{0}{1}{1}{1}{2}", ex.Message, Environment.NewLine, ex.StackTrace), NeMessageBoxType.Critical);
+                NcEnvironment.MessageBox(String.Format("{0}{1}{1}{1}{2}", ex.Message, Environment.NewLine, ex.StackTrace), NeMessageBoxType.OkTicket);
             }
         }
 
@@ -481,7 +481,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 {
                     tmpMigrationConfigDb.SQLInterface.TransaktionAbbrechen();
 
-                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Ok);
+                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Standard);
                     return;
                 }
             }
@@ -499,7 +499,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 {
                     tmpMigrationConfigDb.SQLInterface.TransaktionAbbrechen();
 
-                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Ok);
+                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Standard);
                     return;
                 }
             }
@@ -518,7 +518,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 {
                     tmpMigrationConfigDb.SQLInterface.TransaktionAbbrechen();
 
-                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Ok);
+                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Standard);
                     return;
                 }
             }
@@ -539,7 +539,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 {
                     tmpMigrationConfigDb.SQLInterface.TransaktionAbbrechen();
 
-                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Ok);
+                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Standard);
                     return;
                 }
             }
@@ -558,7 +558,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 {
                     tmpMigrationConfigDb.SQLInterface.TransaktionAbbrechen();
 
-                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Ok);
+                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Standard);
                     return;
                 }
             }
@@ -576,7 +576,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 {
                     tmpMigrationConfigDb.SQLInterface.TransaktionAbbrechen();
 
-                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Ok);
+                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Standard);
                     return;
                 }
             }
@@ -612,7 +612,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 {
                     tmpMigrationConfigDb.SQLInterface.TransaktionAbbrechen();
 
-                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Ok);
+                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Standard);
 
                     return;
                 }
@@ -631,7 +631,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 {
                     tmpMigrationConfigDb.SQLInterface.TransaktionAbbrechen();
 
-                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Ok);
+                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Standard);
                     return;
                 }
             }
@@ -651,7 +651,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 {
                     tmpMigrationConfigDb.SQLInterface.TransaktionAbbrechen();
 
-                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Ok);
+                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Standard);
                     return;
                 }
             }
@@ -670,7 +670,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 {
                     tmpMigrationConfigDb.SQLInterface.TransaktionAbbrechen();
 
-                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Ok);
+                    NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Standard);
                     return;
                 }
             }
@@ -688,7 +688,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             {
                 tmpMigrationConfigDb.SQLInterface.TransaktionAbbrechen();
 
-                NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Ok);
+                NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Standard);
                 return;
             }
 
@@ -704,7 +704,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             {
                 tmpMigrationConfigDb.SQLInterface.TransaktionAbbrechen();
 
-                NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Ok);
+                NcEnvironment.MessageBox("Profil konnte nicht gespeichert werden.", NeMessageBoxType.Standard);
                 return;
             }
             }
@@ -713,7 +713,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             // Commit happens only after every checked insert has succeeded.
             tmpMigrationConfigDb.SQLInterface.TransaktionBestaetigen();
 
-            NcEnvironment.MessageBox("Profil wurde erfolgreich gespeichert!", NeMessageBoxType.Ok);
+            NcEnvironment.MessageBox("Profil wurde erfolgreich gespeichert!", NeMessageBoxType.Standard);
         }
 
         /// <summary>

@@ -107,7 +107,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 // null.
                 if (mMigrationsdaten == null)
                 {
-                    return NeMigrationStatus.Fehler;
+                    return NeMigrationStatus.Failed;
                 }
 
                 int tmpZaehler = 1;
@@ -164,15 +164,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
 
                 // Close the zähler
                 tmpProgressBar.UIAPIRawForm.Close();
-                mStatus = NeMigrationStatus.Ende;
+                mStatus = NeMigrationStatus.Successful;
 
                 return mStatus;
             }
             catch (Exception ex)
             {
-                NcEnvironment.MessageBox("Migration Excute Fehler: " + ex.Message, NeMessageBoxType.Error);
+                NcEnvironment.MessageBox("Migration Excute Fehler: " + ex.Message, NeMessageBoxType.OkTicket);
 
-                return NeMigrationStatus.Fehler;
+                return NeMigrationStatus.Failed;
             }
         }
         

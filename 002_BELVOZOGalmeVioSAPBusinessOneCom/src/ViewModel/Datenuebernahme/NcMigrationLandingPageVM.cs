@@ -162,7 +162,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 if (await CheckPassword() == false)
                     return;
             }
-            if (NcEnvironment.MessageBox("Wollen Sie das gewählte Profil wirklich l\xf6schen?", NeMessageBoxType.Warning_Cancel) != NeMessageBoxReturnValue.Primary_Yes)
+            if (NcEnvironment.MessageBox("Wollen Sie das gewählte Profil wirklich l\xf6schen?", NeMessageBoxType.YesNo) != NeMessageBoxReturnValue.Yes)
                 return;
 
             // The detail rows of the profile are removed first, then the profile row itself, both
@@ -198,10 +198,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             {
                 autostart = value;
             }
-            if (autostart == false && NcEnvironment.MessageBox("Wollen Sie die Migration wirklich starten?", NeMessageBoxType.Warning_Cancel) != NeMessageBoxReturnValue.Primary_Yes)
+            if (autostart == false && NcEnvironment.MessageBox("Wollen Sie die Migration wirklich starten?", NeMessageBoxType.YesNo) != NeMessageBoxReturnValue.Yes)
                 return;
 
-            if (NcEnvironment.MessageBox("Haben Sie Backups durchgef\xfchrt?" + Environment.NewLine + "Wenn nein, dann wird die Migration nicht gestartet!", NeMessageBoxType.Question_No_Yes) != NeMessageBoxReturnValue.Primary_Yes)
+            if (NcEnvironment.MessageBox("Haben Sie Backups durchgef\xfchrt?" + Environment.NewLine + "Wenn nein, dann wird die Migration nicht gestartet!", NeMessageBoxType.YesNo) != NeMessageBoxReturnValue.Yes)
                 return;
             try
             {
@@ -218,7 +218,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 // Only the Failed status stops here. Any other status shows the log window.
                 if (status == NeMigrationStatus.Failed)
                 {
-                    NcEnvironment.MessageBox("Migration fehlgeschlagen!", NeMessageBoxType.Ok);
+                    NcEnvironment.MessageBox("Migration fehlgeschlagen!", NeMessageBoxType.Standard);
                     return;
                 }
                 // After an autostart, the log window and this view close by themselves after 30
@@ -231,7 +231,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             }
             catch (Exception err)
             {
-                NcEnvironment.MessageBox($"Fehler bei der Migration der Daten: {err.Message}{Environment.NewLine}{Environment.NewLine}{err.StackTrace}", NeMessageBoxType.Ok);
+                NcEnvironment.MessageBox($"Fehler bei der Migration der Daten: {err.Message}{Environment.NewLine}{Environment.NewLine}{err.StackTrace}", NeMessageBoxType.Standard);
             }
         }
 
@@ -268,7 +268,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             }
             catch (Exception ex)
             {
-                NcEnvironment.MessageBox($"Shortcut nicht g\xfcltig! Fheler: {ex}", NeMessageBoxType.Ok);
+                NcEnvironment.MessageBox($"Shortcut nicht g\xfcltig! Fheler: {ex}", NeMessageBoxType.Standard);
             }
         }
 
@@ -363,7 +363,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             }
             catch (Exception ex)
             {
-                NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.Ok);
+                NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.Standard);
             }
         }
 
@@ -394,7 +394,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 tmpChecker.CheckPlausi(out tmpResult);
                 if (tmpChecker.CheckStatus != MigrationCheckStatus.Succesfull)
                 {
-                    NcEnvironment.MessageBox(tmpResult, NeMessageBoxType.Ok);
+                    NcEnvironment.MessageBox(tmpResult, NeMessageBoxType.Standard);
                 }
                 else
                 {
@@ -405,7 +405,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             }
             catch (Exception ex)
             {
-                NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.Fehler_Ok);
+                NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.Standard);
             }
         }
 
@@ -426,7 +426,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             }
             catch (Exception ex)
             {
-                NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.Fehler_Ok);
+                NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.Standard);
                 return null;
             }
         }

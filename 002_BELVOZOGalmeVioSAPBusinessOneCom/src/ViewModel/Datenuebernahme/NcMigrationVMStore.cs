@@ -127,7 +127,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             }
             catch (System.Exception ex)
             {
-                NcEnvironment.MessageBox(string.Format("{0}{1}{1}{1}{2}", ex.Message, Environment.NewLine, ex.StackTrace), NeMessageBoxType.Error);
+                NcEnvironment.MessageBox(string.Format("{0}{1}{1}{1}{2}", ex.Message, Environment.NewLine, ex.StackTrace), NeMessageBoxType.OkTicket);
             }
         }
 

@@ -91,7 +91,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
 				}
 				catch (Exception ex)
 				{
-					NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.Error);
+					NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.OkTicket);
 				}
 			});
 			VariantenartikelInitialisierungCommand = new NcCommand(async parameter =>
@@ -102,7 +102,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
 				}
 				catch (Exception ex)
 				{
-					NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.Error);
+					NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.OkTicket);
 				}
 			});
 			MigrationWizardCommand = new NcCommand(OpenMigrationWizard);
@@ -125,7 +125,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
 			}
 			catch (Exception ex)
 			{
-				NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.Error);
+				NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.OkTicket);
 			}
 		}
 
@@ -139,7 +139,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
             }
 			catch (Exception ex)
 			{
-				NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.Error);
+				NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.OkTicket);
 			}
 		}
 
@@ -196,8 +196,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
 				{
 					// The question is asked again for every table, so a Yes never carries over to
 					// the next one.
-					NeMessageBoxReturnValue tmpPurgeReturnValue = NcEnvironment.MessageBox($"Wollen Sie wirklich die Tabelle {tmpTableItem} leeren?", NeMessageBoxType.YesNoAbort);
-					if (tmpPurgeReturnValue == NeMessageBoxReturnValue.Abort)
+					NeMessageBoxReturnValue tmpPurgeReturnValue = NcEnvironment.MessageBox($"Wollen Sie wirklich die Tabelle {tmpTableItem} leeren?", NeMessageBoxType.YesNoCancel);
+					if (tmpPurgeReturnValue == NeMessageBoxReturnValue.Cancel)
 					{
 						break;
 					}

@@ -324,7 +324,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
 
         private void UnitRemove(object pParameter)
         {
-            NeMessageBoxReturnValue lButtonClickedResult = NcEnvironment.MessageBox("Wollen Sie die gewählte Basiseinheit löschen?", NeMessageBoxType.QuestionYesNo);
+            NeMessageBoxReturnValue lButtonClickedResult = NcEnvironment.MessageBox("Wollen Sie die gewählte Basiseinheit löschen?", NeMessageBoxType.YesNo);
 
             if (lButtonClickedResult == NeMessageBoxReturnValue.Yes)
             {
@@ -375,7 +375,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
 
         private void UnitValueRemove(object pParameter)
         {
-            NeMessageBoxReturnValue lButtonClickedResult = NcEnvironment.MessageBox("Wollen Sie die gewählte Maßeinheit löschen?", NeMessageBoxType.QuestionYesNo);
+            NeMessageBoxReturnValue lButtonClickedResult = NcEnvironment.MessageBox("Wollen Sie die gewählte Maßeinheit löschen?", NeMessageBoxType.YesNo);
 
             if (lButtonClickedResult == NeMessageBoxReturnValue.Yes)
             {

@@ -141,7 +141,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
             {
                 if (mEigenschaftenEinstellungenVM.SelektierteEigenschaft == null)
                 {
-                    NcEnvironment.MessageBox("Umwandlung fehlgeschlagen!" + Environment.NewLine + Environment.NewLine + "Keine Eigenschaften gefunden!", NeMessageBoxType.Error);
+                    NcEnvironment.MessageBox("Umwandlung fehlgeschlagen!" + Environment.NewLine + Environment.NewLine + "Keine Eigenschaften gefunden!", NeMessageBoxType.OkTicket);
                     return;
                 }
 
@@ -163,7 +163,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
 
                 if (tmpArtikelEigenschaften == null || tmpArtikelEigenschaften.Count <= 0)
                 {
-                    NcEnvironment.MessageBox("Umwandlung abgebrochen!" + Environment.NewLine + Environment.NewLine + "Keine Artikel-Eigenschaften gefunden!", NeMessageBoxType.Error);
+                    NcEnvironment.MessageBox("Umwandlung abgebrochen!" + Environment.NewLine + Environment.NewLine + "Keine Artikel-Eigenschaften gefunden!", NeMessageBoxType.OkTicket);
                     return;
                 }
 
@@ -173,7 +173,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                 NcSprache tmpDeutscheSprache = mEigenschaftenEinstellungenVM.EinstellungenVM.StatischeDatenVM.Sprachen.FirstOrDefault(s => s.SysLangCode == BoSuppLangs.ln_German);
                 if (tmpDeutscheSprache == null)
                 {
-                    NcEnvironment.MessageBox("Umwandlung fehlgeschlagen!" + Environment.NewLine + Environment.NewLine + "Deutsche Sprache konnte nicht gefunden werden!", NeMessageBoxType.Error);
+                    NcEnvironment.MessageBox("Umwandlung fehlgeschlagen!" + Environment.NewLine + Environment.NewLine + "Deutsche Sprache konnte nicht gefunden werden!", NeMessageBoxType.OkTicket);
                     return;
                 }
                 // Existing selectable values of the property with their translations; values
@@ -295,11 +295,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                 // their free text from view.
                 tmpDbNCPROPERTY.Save(tmpSelektierteEigenschaft);
 
-                NcEnvironment.MessageBox("Umwandlung erfolgreich!" + Environment.NewLine + Environment.NewLine + "Bitte schließen Sie alle ComSuite-Fenster und öffnen diese anschließend erneut!", NeMessageBoxType.Error);
+                NcEnvironment.MessageBox("Umwandlung erfolgreich!" + Environment.NewLine + Environment.NewLine + "Bitte schließen Sie alle ComSuite-Fenster und öffnen diese anschließend erneut!", NeMessageBoxType.OkTicket);
             }
             catch (Exception ex)
             {
-                NcEnvironment.MessageBox($"Umwandlung fehlgeschlagen!{Environment.NewLine}{Environment.NewLine}{ex.Message}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.Error_LOG);
+                NcEnvironment.MessageBox($"Umwandlung fehlgeschlagen!{Environment.NewLine}{Environment.NewLine}{ex.Message}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.OkTicket);
             }
             finally
             {

@@ -108,7 +108,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
 		/// </summary>
 		internal void SaveUnsavedData()
         {
-            if (base.ViewState.State == NeViewState.ReadOnly)
+            if (base.ViewState.State == NeViewState.Unchanged)
             {
                 this.KategorienEinstellungenVM.KategorienUebernahmeGeaendert = false;
                 return;
@@ -120,7 +120,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
             }
             // The screen returns to read-only whatever the user answered, so a "No" discards the
             // changes.
-            base.ViewState.ChangeViewState(NeViewState.ReadOnly);
+            base.ViewState.ChangeViewState(NeViewState.Unchanged);
         }        
     }
 }

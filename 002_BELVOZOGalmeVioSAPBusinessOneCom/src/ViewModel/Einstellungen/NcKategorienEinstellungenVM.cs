@@ -280,7 +280,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                 // does not.
                 if(mKategorienUebernahmeGeaendert == true)
                 {
-                    mEinstellungenVM.ViewState.ChangeViewState(NeViewState.eRefreshCategorieTreeView);
+                    mEinstellungenVM.ViewState.ChangeViewState(NeViewState.Edit);
                 }
             }
         }
@@ -762,7 +762,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
             KategorienAktualisieren();
             // Clearing the flag disables the save command until the next change.
             KategorienUebernahmeGeaendert = false;
-            mEinstellungenVM.ViewState.ChangeViewState(NeViewState.eCategoriesSettings);
+            mEinstellungenVM.ViewState.ChangeViewState(NeViewState.Unchanged);
         }
 
         public void SetCommonSetting(string pSettingCode, string pValue)

@@ -176,7 +176,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                     // while 3 platforms exist and refused from 4 on.
                     if (pStatischeDaten.Plattformen.Count > tmpFoundCount)
                     {
-                        NcEnvironment.MessageBox("Sie haben bereits alle Inklusiv-Plattformen angelegt.\nUm weitere Plattformen zu bestellen kontaktieren Sie bitte unseren Support.\n+49 (0) 1234 56 78 900", NeMessageBoxType.Error_Large);
+                        NcEnvironment.MessageBox("Sie haben bereits alle Inklusiv-Plattformen angelegt.\nUm weitere Plattformen zu bestellen kontaktieren Sie bitte unseren Support.\n+49 (0) 1234 56 78 900", NeMessageBoxType.OkTicket);
 
                         return false;
                     }
@@ -185,12 +185,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                 }
                 else
                 {
-                    NcEnvironment.MessageBox("Keine Verbindung zum Lizenzserver möglich oder Modul nicht freigeschaltet.\nBitte kontaktieren Sie unseren Support.\nTel: +49 (0) 1234 56 78 900\nMail: support@vendor.example", NeMessageBoxType.Error_Large);
+                    NcEnvironment.MessageBox("Keine Verbindung zum Lizenzserver möglich oder Modul nicht freigeschaltet.\nBitte kontaktieren Sie unseren Support.\nTel: +49 (0) 1234 56 78 900\nMail: support@vendor.example", NeMessageBoxType.OkTicket);
                 }
             }
             else
             {
-                NcEnvironment.MessageBox("Keine Verbindung zum Lizenzserver möglich oder Modul nicht freigeschaltet.\nBitte kontaktieren Sie unseren Support.\nTel: +49 (0) 1234 56 78 900\nMail: support@vendor.example", NeMessageBoxType.Error_Large);
+                NcEnvironment.MessageBox("Keine Verbindung zum Lizenzserver möglich oder Modul nicht freigeschaltet.\nBitte kontaktieren Sie unseren Support.\nTel: +49 (0) 1234 56 78 900\nMail: support@vendor.example", NeMessageBoxType.OkTicket);
             }
 
             return false;
@@ -228,19 +228,19 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
                     }
                     else
                     {
-                        NcEnvironment.MessageBox("Plattform kann nicht gelöscht werden.\nBitte lassen Sie dies von unserem Support freischalten.\n+49 (0) 1234 56 78 900", NeMessageBoxType.Error_Large);
+                        NcEnvironment.MessageBox("Plattform kann nicht gelöscht werden.\nBitte lassen Sie dies von unserem Support freischalten.\n+49 (0) 1234 56 78 900", NeMessageBoxType.OkTicket);
                         return;
                     }
                 }
                 else
                 {
-                    NcEnvironment.MessageBox("Plattform kann nicht gelöscht werden.\nBitte lassen Sie dies von unserem Support freischalten.\n+49 (0) 1234 56 78 900", NeMessageBoxType.Error_Large);
+                    NcEnvironment.MessageBox("Plattform kann nicht gelöscht werden.\nBitte lassen Sie dies von unserem Support freischalten.\n+49 (0) 1234 56 78 900", NeMessageBoxType.OkTicket);
                     return;
                 }
             }
             else
             {
-                NcEnvironment.MessageBox("Plattform kann nicht gelöscht werden.\nBitte lassen Sie dies von unserem Support freischalten.\n+49 (0) 1234 56 78 900", NeMessageBoxType.Error_Large);
+                NcEnvironment.MessageBox("Plattform kann nicht gelöscht werden.\nBitte lassen Sie dies von unserem Support freischalten.\n+49 (0) 1234 56 78 900", NeMessageBoxType.OkTicket);
                 return;
             }
 

@@ -258,7 +258,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
 
         void RemoveUnitOfMeasurement(object pParameter)
         {
-            if (NcEnvironment.MessageBox("Wollen Sie die gewählte Mengeneinheit löschen?", NeMessageBoxType.YES_NO_CANCEL) == NeMessageBoxReturnValue.YES)
+            if (NcEnvironment.MessageBox("Wollen Sie die gewählte Mengeneinheit löschen?", NeMessageBoxType.YesNoCancel) == NeMessageBoxReturnValue.Yes)
             {
                 BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.NcBusinessOneInterfaceItemModel lItemModel = new BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.NcBusinessOneInterfaceItemModel();
                 NcDbNCUNITOFMEASUREVAL lNcDbNCUNITOFMEASUREVAL = new NcDbNCUNITOFMEASUREVAL(lItemModel);
@@ -311,7 +311,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Einstellungen
         void RemoveUnitOfMeasurementValue(object pParameter)
         {
             // Only an explicit YES deletes; NO and CANCEL both do nothing.
-            if (NcEnvironment.MessageBox("Wollen Sie den gewählten Faktor löschen?", NeMessageBoxType.YES_NO_CANCEL) == NeMessageBoxReturnValue.YES)
+            if (NcEnvironment.MessageBox("Wollen Sie den gewählten Faktor löschen?", NeMessageBoxType.YesNoCancel) == NeMessageBoxReturnValue.Yes)
             {
                 try
                 {

@@ -92,7 +92,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Registrierung
             {
                 // A failed save is only reported; startup below still runs and the view still
                 // closes.
-                Framework.General.NcEnvironment.MessageBox(ex.ToString(), NeMessageBoxType.Error_LOG);
+                Framework.General.NcEnvironment.MessageBox(ex.ToString(), NeMessageBoxType.OkTicket);
             }
 
             // Starts the add-on after the key is stored, so startup can read the saved setting.

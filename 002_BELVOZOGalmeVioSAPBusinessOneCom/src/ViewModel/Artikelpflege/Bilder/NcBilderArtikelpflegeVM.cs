@@ -699,7 +699,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 			// the bound collection.
 			BilderSortieren(ArtikelBilder.ToList());
 
-			ViewState.ChangeViewState(NeViewState.VsChanged);
+			ViewState.ChangeViewState(NeViewState.Edit);
 		}
 
 		/// <summary>
@@ -731,7 +731,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 
 			BilderSortieren(ArtikelBilder.ToList());
 
-			ViewState.ChangeViewState(NeViewState.VsChanged);
+			ViewState.ChangeViewState(NeViewState.Edit);
 		}
 
 		/// <summary>
@@ -756,7 +756,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 					// accepted here.
 					if (!lFileExt.ToLower().Equals(".jpeg") && !lFileExt.ToLower().Equals(".png") && !lFileExt.ToLower().Equals(".jpg") && !lFileExt.ToLower().Equals(".gif"))
 					{
-						BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.NcEnvironment.MessageBox($"Die Datei hat das falsche Format.", NeMessageBoxType.Error);
+						BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.NcEnvironment.MessageBox($"Die Datei hat das falsche Format.", NeMessageBoxType.OkTicket);
 						return;
 					}
 
@@ -842,7 +842,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 			}
 			catch (Exception e)
 			{
-				BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.NcEnvironment.MessageBox($"Fehler beim Hinzufügen des Bildes: {e.Message}", NeMessageBoxType.Error);
+				BELVOZO.GalmeVio.SAP.BusinessOne.Framework.General.NcEnvironment.MessageBox($"Fehler beim Hinzufügen des Bildes: {e.Message}", NeMessageBoxType.OkTicket);
 			}
 
 			finally
@@ -854,7 +854,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 			// before an exception stay in the list.
 			if (lPathGefunden.Count >= 1)
 			{
-				ViewState.ChangeViewState(NeViewState.VsChanged);
+				ViewState.ChangeViewState(NeViewState.Edit);
 			}
 			
 		}
@@ -880,7 +880,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Bild
 			// states.
 			SelectedBild = null;
 
-			ViewState.ChangeViewState(NeViewState.VsChanged);
+			ViewState.ChangeViewState(NeViewState.Edit);
 		}
 
 		/// <summary>

@@ -434,7 +434,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Cros
             CrossSellingArtikelSortieren(crossVMs);
 
             //changeViewState Aufruf (z.B. Save-Button wird gelb)
-            ViewState.ChangeViewState(NeViewState.ViewStateUpdating);
+            ViewState.ChangeViewState(NeViewState.Edit);
         }
 
         /// <summary>
@@ -461,7 +461,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Cros
             SelectedCrossItem = null;
 
             //SingleView trigger
-            ViewState.ChangeViewState(NeViewState.ViewStateUpdating);
+            ViewState.ChangeViewState(NeViewState.Edit);
         }
 
         /// <summary>

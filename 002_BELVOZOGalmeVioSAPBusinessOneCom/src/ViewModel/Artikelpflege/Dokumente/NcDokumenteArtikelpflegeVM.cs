@@ -242,7 +242,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Doku
 
             if (tmpPfad == null)
             {
-                FrameworkEnvironment.MessageBox($"Das Dokument {SelectedDokument.Dokument} wurde nicht gefunden.", NeMessageBoxType.Error);
+                FrameworkEnvironment.MessageBox($"Das Dokument {SelectedDokument.Dokument} wurde nicht gefunden.", NeMessageBoxType.OkTicket);
                 return;
             }
 
@@ -260,7 +260,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Doku
             }
             catch (Exception e)
             {
-                FrameworkEnvironment.MessageBox($"Fehler beim Öffnen des Dokuments: {e.Message}", NeMessageBoxType.Error);
+                FrameworkEnvironment.MessageBox($"Fehler beim Öffnen des Dokuments: {e.Message}", NeMessageBoxType.OkTicket);
             }
         }
 
@@ -432,7 +432,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Doku
             }
             catch (Exception e)
             {
-                FrameworkEnvironment.MessageBox($"Fehler beim Hinzufügen des Dokuments: {e.Message}", NeMessageBoxType.Error);
+                FrameworkEnvironment.MessageBox($"Fehler beim Hinzufügen des Dokuments: {e.Message}", NeMessageBoxType.OkTicket);
             }
             finally
             {
@@ -441,7 +441,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Doku
 
             if (tmpHinzugefuegt > 0)
             {
-                ViewState.ChangeViewState(NeViewState.VsChanged);
+                ViewState.ChangeViewState(NeViewState.Edit);
             }
         }
 
@@ -463,7 +463,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Doku
 
             SelectedDokument = null;
 
-            ViewState.ChangeViewState(NeViewState.VsChanged);
+            ViewState.ChangeViewState(NeViewState.Edit);
         }
 
         /// <summary>

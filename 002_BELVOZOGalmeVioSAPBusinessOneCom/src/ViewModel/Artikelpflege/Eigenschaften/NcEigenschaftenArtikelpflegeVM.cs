@@ -516,7 +516,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
             itemProperties.Add(itemPropertyNew);
             EigenschaftenSortieren(itemProperties);
 
-            ViewState.ChangeViewState(NeViewState.UPDATED);
+            ViewState.ChangeViewState(NeViewState.Edit);
         }
 
         private void EigenschaftEntfernen(object pParameter)
@@ -531,7 +531,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Eige
             EigenschaftenSortieren(itemProperties);
             SelectedEigenschaft = null;
 
-            ViewState.ChangeViewState(NeViewState.UPDATED);
+            ViewState.ChangeViewState(NeViewState.Edit);
         }
 
         private void EigenschaftenSortieren(List<NcEigenschaftVM> pArtikelEigenschaften)

@@ -368,7 +368,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Kate
 
 			ZugeordneteArtikelkategorienSortieren(tmpArtikelKategorien);
 
-			ViewState.ChangeViewState(NeViewState.ButtonSpeichernEnabled);
+			ViewState.ChangeViewState(NeViewState.Edit);
 
 			Updating = false;
 		}
@@ -391,7 +391,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Kate
 			// Setting the selection to null re-evaluates the remove command through the property
 			// setter.
 			SelectedZugeordneteArtikelKategorien = null;
-			ViewState.ChangeViewState(NeViewState.ButtonSpeichernEnabled);
+			ViewState.ChangeViewState(NeViewState.Edit);
 			Updating = false;
 		}
 

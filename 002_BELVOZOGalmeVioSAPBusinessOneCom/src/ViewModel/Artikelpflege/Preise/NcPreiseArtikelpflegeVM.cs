@@ -358,7 +358,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Prei
 
 
             Updating = false;
-            ViewState.ChangeViewState(NeViewState.Editing);
+            ViewState.ChangeViewState(NeViewState.Edit);
         }
 
         /// <summary>
@@ -409,7 +409,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Prei
             PreiseSortieren(tmpArtikelpreise);
 
             Updating = false;
-            ViewState.ChangeViewState(NeViewState.Editing);
+            ViewState.ChangeViewState(NeViewState.Edit);
         }
 
         /// <summary>

@@ -119,13 +119,13 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Kopieren
                     ItemPropertiesKopieren(tmpDbNcItemProperty, tmpDbNcItemPropertyValue, tmpDoNcItemPlatformZiel, tmpQuellItemProperties);
                 }
 
-                NcEnvironment.MessageBox("Der Kopiervorgang wurde erfolgreich abgeschlossen!", NeMessageBoxType.Message);
+                NcEnvironment.MessageBox("Der Kopiervorgang wurde erfolgreich abgeschlossen!", NeMessageBoxType.Standard);
             }
             catch (Exception ex)
             {
                 // All failures end here with message and stack trace; no success message appears
                 // then.
-                NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.Error);
+                NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.OkTicket);
             }
         }
 
@@ -348,7 +348,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Kopieren
             {
                 // Errors here are shown as a plain message and not rethrown, so Start continues
                 // with categories and later targets.
-                NcEnvironment.MessageBox($@"Fehler beim Hinzufügen des Bildes: {ex.Message}", NeMessageBoxType.Message);
+                NcEnvironment.MessageBox($@"Fehler beim Hinzufügen des Bildes: {ex.Message}", NeMessageBoxType.Standard);
             }
             finally
             {

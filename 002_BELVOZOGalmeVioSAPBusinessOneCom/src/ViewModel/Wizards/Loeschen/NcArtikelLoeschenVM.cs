@@ -58,7 +58,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Loeschen
                 // through and returns false without a message.
                 if (cNCItem_Item.Delete(mZuLoeschenderItemCode))
                 {
-                    NcEnvironment.MessageBox("Der Löschvorgang wurde erfolgreich abgeschlossen!", NeMessageBoxType.Information);
+                    NcEnvironment.MessageBox("Der Löschvorgang wurde erfolgreich abgeschlossen!", NeMessageBoxType.Standard);
                     return true;
                 }
             }
@@ -66,7 +66,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Loeschen
             {
                 // Any failed step lands here, but steps that already ran stay deleted, as nothing
                 // is rolled back.
-                NcEnvironment.MessageBox("Der Löschvorgang wurde leider nicht erfolgreich abgeschlossen!" + Environment.NewLine + " " + exc.Message + Environment.NewLine + " " + exc.StackTrace, NeMessageBoxType.Information);
+                NcEnvironment.MessageBox("Der Löschvorgang wurde leider nicht erfolgreich abgeschlossen!" + Environment.NewLine + " " + exc.Message + Environment.NewLine + " " + exc.StackTrace, NeMessageBoxType.Standard);
                 return false;
             }
 

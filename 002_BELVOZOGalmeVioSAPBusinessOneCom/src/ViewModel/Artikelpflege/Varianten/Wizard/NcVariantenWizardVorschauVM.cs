@@ -107,7 +107,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Vari
                 // separator left after the last item number.
                 tmpErrMsg = tmpErrMsg.TrimEnd(", ".ToCharArray());
                 tmpErrMsg += " bereits vorhanden.\nBitte anpassen.";
-                NcEnvironment.MessageBox(tmpErrMsg, NeMessageBoxType.Info);
+                NcEnvironment.MessageBox(tmpErrMsg, NeMessageBoxType.Standard);
                 return;
             }
 
@@ -138,7 +138,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Vari
 
             if (!string.IsNullOrEmpty(tmpOut))
             {
-                NcEnvironment.MessageBox(tmpOut, NeMessageBoxType.Info);
+                NcEnvironment.MessageBox(tmpOut, NeMessageBoxType.Standard);
             }
             mProgressBar.Stop();
 

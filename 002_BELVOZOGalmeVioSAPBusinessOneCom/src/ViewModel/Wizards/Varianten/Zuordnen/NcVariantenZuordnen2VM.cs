@@ -191,7 +191,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
             CheckConstellation();
             if(mDuplicates > 0)
             {
-                NcEnvironment.MessageBox("Variantenkonflikt. Bitte überprüfen Sie Ihre Auswahl..", NeMessageBoxType.mbt_Warning);
+                NcEnvironment.MessageBox("Variantenkonflikt. Bitte überprüfen Sie Ihre Auswahl..", NeMessageBoxType.Standard);
                 return false;
             }
             NcDbNCITEM dbNcItem = new NcDbNCITEM(new NcBusinessOneInterfaceItemModel());
@@ -214,7 +214,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
                         // stop rather than a skipped entry.
                         if (existingProperty == null || string.IsNullOrEmpty(existingProperty.UPropertyValueCode))
                         {
-                            NcEnvironment.MessageBox($"Vorhandene Variante {eVar.Code} besitzt nicht die Eigenschaft \"{iVM.PropertyName}\".", NeMessageBoxType.mbt_Warning);
+                            NcEnvironment.MessageBox($"Vorhandene Variante {eVar.Code} besitzt nicht die Eigenschaft \"{iVM.PropertyName}\".", NeMessageBoxType.Standard);
                             return false;
                         }
                         eVarValues.Add(iVM.Value.UPropertyCode, existingProperty.UPropertyValueCode);
@@ -223,7 +223,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
                     // properties are ignored.
                     if (DictEquals(varValues, eVarValues))
                     {
-                        NcEnvironment.MessageBox($"Vorhandene Variante {eVar.Code} besitzt die selben Werte der Eigenschaften.", NeMessageBoxType.mbt_Warning);
+                        NcEnvironment.MessageBox($"Vorhandene Variante {eVar.Code} besitzt die selben Werte der Eigenschaften.", NeMessageBoxType.Standard);
                         return false;
                     }
                 }

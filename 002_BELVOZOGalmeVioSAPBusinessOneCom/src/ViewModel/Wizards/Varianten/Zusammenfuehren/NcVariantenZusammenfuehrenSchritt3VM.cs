@@ -203,7 +203,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
             //aWerteOk check
             if (this.Varianten.Count != this.Varianten.Where(t => t.WerteOk.ToUpper() == "OK").ToList().Count)
             {
-                NcEnvironment.MessageBox("Varianten enthalten Fehler!", NeMessageBoxType.ErrorMessageBox);
+                NcEnvironment.MessageBox("Varianten enthalten Fehler!", NeMessageBoxType.OkTicket);
                 return;
             }
 
@@ -213,21 +213,21 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
             if (mDuplicates > 0)
             {
                 mDuplicates = 0;
-                NcEnvironment.MessageBox("Eigenschaftskonstellation mehrfach vorhanden.\n", NeMessageBoxType.ErrorMessageBox);
+                NcEnvironment.MessageBox("Eigenschaftskonstellation mehrfach vorhanden.\n", NeMessageBoxType.OkTicket);
                 return;
             }
 
             //ErstelleMaster
             if (!ErstelleNeuenMaster(aItemDocumentNumberingSeries))
             {
-                NcEnvironment.MessageBox("SAP Masterartikel konnte nicht erstellt werden.\n", NeMessageBoxType.ErrorMessageBox);
+                NcEnvironment.MessageBox("SAP Masterartikel konnte nicht erstellt werden.\n", NeMessageBoxType.OkTicket);
                 return;
             }
 
             //ErstelleVarianten
             if (!ErstelleVarianten())
             {
-                NcEnvironment.MessageBox("Varianten konnten nicht erstellt/zugewiesen werden.\n", NeMessageBoxType.ErrorMessageBox);
+                NcEnvironment.MessageBox("Varianten konnten nicht erstellt/zugewiesen werden.\n", NeMessageBoxType.OkTicket);
                 return;
             }
 
@@ -244,7 +244,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Varianten.
                 }
                 catch (Exception ex)
                 {
-                    NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.ErrorMessageBox);
+                    NcEnvironment.MessageBox($"{ex.Message}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}{ex.StackTrace}", NeMessageBoxType.OkTicket);
                 }
             }
 
