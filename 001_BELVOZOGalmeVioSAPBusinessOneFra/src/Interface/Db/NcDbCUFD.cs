@@ -5,6 +5,9 @@ using BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do;
 
 namespace  BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
 {
+    /// <summary>
+    /// Concrete CUFD data access class on NcDbCUFDBase.
+    /// </summary>
     public class NcDbCUFD: NcDbCUFDBase
     {
         /// <summary>

@@ -4,7 +4,8 @@ using System.Runtime.CompilerServices;
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do
 {
     /// <summary>
-    /// Field definition together with its list of allowed values.
+    /// Field definition together with its list of allowed values; the data access layer creates
+    /// and returns this type for CUFD rows.
     /// </summary>
     public class NcDoCUFD : NcDoCUFDBase
     {
