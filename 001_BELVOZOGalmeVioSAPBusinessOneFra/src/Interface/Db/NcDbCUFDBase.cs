@@ -44,7 +44,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
             // CUFD.column qualifiers in ALLE_SPALTEN keep working whatever prefix is set.
             get { return String.Format("\"{0}{1}\" AS {2}", mTABLE_NAME_PREFIX, mTABLE_NAME, mTABLE_NAME_CLEAN); }
             // The setter changes only the raw table name; the alias stays CUFD, and Update and
-            // Insert use this raw name without the prefix.
+            // Insert use this raw name behind the prefix.
             set { mTABLE_NAME = value; }
         }
 
@@ -442,7 +442,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
             NcDoCUFD oldValues = ((NcDoCUFD)pDo.OriginalValues) ?? new NcDoCUFD();
 
             // Each changed field appends '"Col"=@Col, '; the trailing comma is trimmed below.
-            string sqlStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            string sqlStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             //Feld TableID
 
@@ -704,7 +704,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
         {
             // Every standard column is always inserted; null properties are passed as parameters
             // unchanged.
-            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"TableID\", \"FieldID\", \"AliasID\", \"Descr\", \"TypeID\", \"EditType\", \"SizeID\", \"EditSize\", \"Dflt\", \"NotNull\", \"IndexID\", \"RTable\", \"RField\", \"Action\", \"Sys\", \"DfltDate\", \"RelUDO\", \"ValidRule\" ", this.mTABLE_NAME);
+            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"TableID\", \"FieldID\", \"AliasID\", \"Descr\", \"TypeID\", \"EditType\", \"SizeID\", \"EditSize\", \"Dflt\", \"NotNull\", \"IndexID\", \"RTable\", \"RField\", \"Action\", \"Sys\", \"DfltDate\", \"RelUDO\", \"ValidRule\" ", this.mTABLE_NAME_PREFIX + this.mTABLE_NAME);
 
             //Spaltennamen für die Custom Fields einfügen
 

@@ -252,7 +252,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
 
 			// Without OriginalValues every non-null field counts as changed and is written.
 			NcDoNCLOG lOriginalDO = (NcDoNCLOG)pDo.OriginalValues ?? new NcDoNCLOG();
-			string lStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+			string lStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 			// A property set to null is never written, so an update cannot clear a column; null
 			// values are treated as "unchanged".
 			if (pDo.Code != null && (!pDo.Code.Equals(lOriginalDO.Code)))
@@ -363,7 +363,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
 
 		public virtual NcDoNCLOG Insert(NcDoNCLOG pDo)
 		{
-			mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_Date\", \"U_Time\", \"U_UserName\", \"U_LogLevel\", \"U_Message\", \"U_StackTrace\" ", mTABLE_NAME);
+			mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_Date\", \"U_Time\", \"U_UserName\", \"U_LogLevel\", \"U_Message\", \"U_StackTrace\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 			if (pDo.CustomFields != null)
 			{
 				foreach (KeyValuePair<string, object> kvp in pDo.CustomFields)

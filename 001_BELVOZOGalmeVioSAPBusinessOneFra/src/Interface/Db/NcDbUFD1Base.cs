@@ -246,7 +246,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
                 return pDo;
             }
             NcDoUFD1 lUfd1OriginalValues = (NcDoUFD1)pDo.OriginalValues ?? new NcDoUFD1();
-            string lSQLStatement = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME);
+            string lSQLStatement = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME_PREFIX + this.mTABLE_NAME);
             if (pDo.TableID != null && !pDo.TableID.Equals(lUfd1OriginalValues.TableID))
             {
                 lSQLStatement = string.Format("{0} \"TableID\"=@TableID, ", lSQLStatement, pDo.TableID);
@@ -358,7 +358,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Db
         /// <returns> Gibt das übergebene Do zurück mit gesetztem Flag "IsFromDB"</returns>
         public virtual NcDoUFD1 Insert(NcDoUFD1 pDo)
         {
-            this.mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"TableID\", \"FieldID\", \"IndexID\", \"FldValue\", \"Descr\", \"FldDate\" ", mTABLE_NAME);
+            this.mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"TableID\", \"FieldID\", \"IndexID\", \"FldValue\", \"Descr\", \"FldDate\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             if (pDo.CustomFields != null)
             {

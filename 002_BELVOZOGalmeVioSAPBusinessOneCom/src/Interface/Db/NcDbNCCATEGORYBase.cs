@@ -189,7 +189,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
       }
       // Without OriginalValues every non-null field counts as changed and is written.
       NcDoNCCATEGORY tmpOriginalValue = (NcDoNCCATEGORY)pDo.OriginalValues ?? new NcDoNCCATEGORY();
-      string tmpSQLStatement = $"UPDATE \"{mTABLE_NAME}\" SET ";
+      string tmpSQLStatement = $"UPDATE \"{mTABLE_NAME_PREFIX}{mTABLE_NAME}\" SET ";
       if (pDo.Code != null && !pDo.Code.Equals(tmpOriginalValue.Code))
       {
         tmpSQLStatement = $"{tmpSQLStatement} \"Code\"=@Code, ";
@@ -270,7 +270,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
     /// </summary>
     public virtual NcDoNCCATEGORY Insert(NcDoNCCATEGORY pDo)
     {
-      mSQLInterface.SQLAnweisung = $"INSERT INTO \"{mTABLE_NAME}\" (  \"Code\", \"Name\", \"U_ParentCode\", \"U_PlatformCode\" ";
+      mSQLInterface.SQLAnweisung = $"INSERT INTO \"{mTABLE_NAME_PREFIX}{mTABLE_NAME}\" (  \"Code\", \"Name\", \"U_ParentCode\", \"U_PlatformCode\" ";
       if (pDo.CustomFields != null)
       {
         foreach (var tmpCustomField in pDo.CustomFields)

@@ -292,7 +292,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			}
 			// Without OriginalValues every non-null field counts as changed and is written.
 			NcDoNCCATEGORYTRAN mOrig = (NcDoNCCATEGORYTRAN)pDo.OriginalValues ?? new NcDoNCCATEGORYTRAN();
-			String mSQLStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+			String mSQLStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 			if (pDo.Code != null && pDo.Code.Equals(mOrig.Code) == false)
 			{
 				mSQLStatement = String.Format("{0} \"Code\"=@Code, ", mSQLStatement, pDo.Code);
@@ -416,7 +416,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		/// </summary>
 		virtual public NcDoNCCATEGORYTRAN Insert(NcDoNCCATEGORYTRAN pDo)
 		{
-			mSQLInterface.SQLAnweisung = String.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_CategoryCode\", \"U_SysLangCode\", \"U_Title\", \"U_MetaTitle\", \"U_MetaDescription\", \"U_Keywords\", \"U_Image\", \"U_Description\" ", mTABLE_NAME);
+			mSQLInterface.SQLAnweisung = String.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_CategoryCode\", \"U_SysLangCode\", \"U_Title\", \"U_MetaTitle\", \"U_MetaDescription\", \"U_Keywords\", \"U_Image\", \"U_Description\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 			#region *** Insert CustomFields ***
 			if (pDo.CustomFields != null)
 			{

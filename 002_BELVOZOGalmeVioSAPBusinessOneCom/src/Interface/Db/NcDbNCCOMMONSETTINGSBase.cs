@@ -310,7 +310,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
             NcDoNCCOMMONSETTINGS loAlt = (NcDoNCCOMMONSETTINGS)pDo.OriginalValues ?? new NcDoNCCOMMONSETTINGS();
 
-            string lsUpdateStatement = string.Format(@"UPDATE ""{0}{1}"" SET ", mTABLE_NAME_PREFIX, mTABLE_NAME);
+            string lsUpdateStatement = string.Format(@"UPDATE ""{0}{1}"" SET ", mTABLE_NAME_PREFIX, mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             //--- Code ---
             if (pDo.Code != null && !pDo.Code.Equals(loAlt.Code))
@@ -431,7 +431,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         /// </returns>
         public virtual NcDoNCCOMMONSETTINGS Insert(NcDoNCCOMMONSETTINGS pDo)
         {
-            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}{1}\" (  \"Code\", \"Name\", \"U_Value\" ", mTABLE_NAME_PREFIX, mTABLE_NAME);
+            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}{1}\" (  \"Code\", \"Name\", \"U_Value\" ", mTABLE_NAME_PREFIX, mTABLE_NAME_PREFIX + mTABLE_NAME);
             if (pDo.CustomFields != null)
             {
                 foreach (KeyValuePair<string, object> loItem in pDo.CustomFields)

@@ -217,7 +217,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // Changes are detected against OriginalValues; without OriginalValues every non-null
             // field counts as changed and is written.
             NcDoNCITEMBPGRPLIST lDOOriginal = (NcDoNCITEMBPGRPLIST)pDo.OriginalValues ?? new NcDoNCITEMBPGRPLIST();
-            string lSQL = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            string lSQL = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
             // A property set to null is never written, so this update cannot clear a column.
             if (pDo.Code != null && pDo.Code.Equals(lDOOriginal.Code) == false)
             {
@@ -299,7 +299,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
             // Fixed columns first, then extra fields in dictionary order; the VALUES list below is
             // built in the same order and must stay aligned.
-            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ItemPlatformCode\", \"U_CustomerGroupCode\" ", mTABLE_NAME);
+            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ItemPlatformCode\", \"U_CustomerGroupCode\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
             if (pDo.CustomFields != null)
             {
                 foreach (var lField in pDo.CustomFields)

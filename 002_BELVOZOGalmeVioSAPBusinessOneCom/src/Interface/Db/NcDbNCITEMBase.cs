@@ -287,7 +287,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			{
 				// Without OriginalValues every non-null field counts as changed and is written.
 				BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEM originValues = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEM)pDo.OriginalValues ?? new BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEM();
-				string updateSql = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+				string updateSql = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 				
 				// For these string fields a null new value is never written, so they cannot be
 				// cleared to null through this path.
@@ -424,7 +424,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		{
 			// Column list and VALUES list must stay in the same order, including custom fields,
 			// which are appended to both in dictionary order.
-			this.mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_MasterItemCode\", \"U_ManufacturerCode\", \"U_UnitOfMeasValCode\", \"U_UnitOfMeasFactor\", \"U_SalesUnitCode\", \"U_CreateDate\", \"U_UpdateDate\", \"U_UnitsSource\" ", mTABLE_NAME);
+			this.mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_MasterItemCode\", \"U_ManufacturerCode\", \"U_UnitOfMeasValCode\", \"U_UnitOfMeasFactor\", \"U_SalesUnitCode\", \"U_CreateDate\", \"U_UpdateDate\", \"U_UnitsSource\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 			if (pDo.CustomFields != null)
 			{
 				foreach (KeyValuePair<string, object> pair in pDo.CustomFields)

@@ -247,7 +247,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
             NcDoNCITEMCATEGORY tmpOriginalValues = (NcDoNCITEMCATEGORY) pDo.OriginalValues ?? new NcDoNCITEMCATEGORY();
 
-            string tmpSqlAnweisung = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            string tmpSqlAnweisung = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             if (pDo.Code != null && !pDo.Code.Equals(tmpOriginalValues.Code))
             {
@@ -352,7 +352,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         /// </summary>
         public virtual NcDoNCITEMCATEGORY Insert(NcDoNCITEMCATEGORY pDo)
         {
-            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ItemPlatformCode\", \"U_CategoryCode\" ", mTABLE_NAME);
+            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ItemPlatformCode\", \"U_CategoryCode\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             if (pDo.CustomFields != null)
             {

@@ -292,7 +292,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // Without OriginalValues every non-null field counts as changed and is written.
             BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS tempDoOrig = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS)pDo.OriginalValues ?? new BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS(); // Originalwert aus der Datenbank
 
-            string sql = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME);
+            string sql = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME_PREFIX + this.mTABLE_NAME);
 
             // Only fields that are non-null and differ from the original are written. A field
             // changed to null is never cleared by this method.
@@ -397,9 +397,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         /// <returns></returns>
         public virtual BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS Insert(BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMCROSS pDo)
         {
-            // Inserts use the bare table name without the prefix. Custom field names are appended
+            // Inserts use the prefixed table name without alias. Custom field names are appended
             // unquoted, in dictionary order.
-            this.mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ItemPlatformCode\", \"U_CrossItemCode\", \"U_CrossType\" ", this.mTABLE_NAME);
+            this.mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ItemPlatformCode\", \"U_CrossItemCode\", \"U_CrossType\" ", this.mTABLE_NAME_PREFIX + this.mTABLE_NAME);
 
             if (pDo.CustomFields != null)
             {

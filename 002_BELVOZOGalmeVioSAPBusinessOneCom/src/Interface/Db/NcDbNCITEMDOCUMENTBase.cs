@@ -176,7 +176,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			// Only fields that differ from OriginalValues are written; a null new value is never
 			// written, so a column cannot be cleared to NULL here.
 			NcDoNCITEMDOCUMENT LOriginalValues = (NcDoNCITEMDOCUMENT) pDo.OriginalValues ?? new NcDoNCITEMDOCUMENT();
-			String LUpdateStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME); 
+			String LUpdateStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME); 
 			if (pDo.Code != null && !pDo.Code.Equals(LOriginalValues.Code))
 			{
 				LUpdateStatement = String.Format("{0} \"Code\"=@SetCode, ", LUpdateStatement); 
@@ -254,7 +254,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		{
 			// Columns and the VALUES list are built in the same order; custom fields are added to
 			// both in the same dictionary order so positions match.
-			mSQLInterface.SQLAnweisung = String.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ItemPlatformCode\", \"U_FileName\", \"U_SysLangCode\", \"U_Description\" ", mTABLE_NAME); 
+			mSQLInterface.SQLAnweisung = String.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ItemPlatformCode\", \"U_FileName\", \"U_SysLangCode\", \"U_Description\" ", mTABLE_NAME_PREFIX + mTABLE_NAME); 
 			if (pDo.CustomFields != null)
 				foreach (var LCustomField in pDo.CustomFields)
 					mSQLInterface.SQLAnweisung = String.Format("{0}, {1}", mSQLInterface.SQLAnweisung, LCustomField.Key);

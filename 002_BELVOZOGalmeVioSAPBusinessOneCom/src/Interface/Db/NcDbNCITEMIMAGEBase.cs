@@ -347,7 +347,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 				// setting a value to null never changes the column.
 				NcDoNCITEMIMAGE tempOldDo = (NcDoNCITEMIMAGE)pDo.OriginalValues ?? new NcDoNCITEMIMAGE();
 
-				string tempStrSQL = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME);
+				string tempStrSQL = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME_PREFIX + this.mTABLE_NAME);
 
 				if(pDo.Code != null && !pDo.Code.Equals(tempOldDo.Code))
 				{
@@ -465,9 +465,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			///<returns>Eingetragener Do</returns>
 			public virtual NcDoNCITEMIMAGE Insert(NcDoNCITEMIMAGE pDo)
 			{
-				// Uses the bare table name without TABLE_NAME_PREFIX, unlike the select
-				// statements.
-				mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ItemPlatformCode\", \"U_SysLangCode\", \"U_FileName\", \"U_Description\", \"U_Order\" ", this.mTABLE_NAME);
+				// Uses the prefixed table name without the alias of the select statements.
+				mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ItemPlatformCode\", \"U_SysLangCode\", \"U_FileName\", \"U_Description\", \"U_Order\" ", this.mTABLE_NAME_PREFIX + this.mTABLE_NAME);
                 // setze userdefinierte Felder
                 if (pDo.CustomFields != null)
                 {

@@ -31,8 +31,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         //Standardfelder der Tabelle
         private string mTABLE_NAME_PREFIX = "";
         /// <summary>
-        /// Bare table name without quotes; UPDATE and INSERT quote it themselves and ignore
-        /// TABLE_NAME_PREFIX, so a prefix only affects the SELECT and COUNT statements.
+        /// Bare table name without quotes; UPDATE and INSERT quote it themselves behind
+        /// TABLE_NAME_PREFIX, so a prefix affects them as it does the SELECT and COUNT statements.
         /// </summary>
         private string mTABLE_NAME = "@NCITEMPLATFORM";
         /// <summary>
@@ -361,7 +361,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // Without OriginalValues an empty object is compared against, so every non-null field is written.
             NcDoNCITEMPLATFORM vOriginalDoNCITEMPLATFORM = (NcDoNCITEMPLATFORM)pDo.OriginalValues ?? new NcDoNCITEMPLATFORM();
 
-            string vSQLStatement = string.Format(@"UPDATE ""{0}"" SET ", mTABLE_NAME);
+            string vSQLStatement = string.Format(@"UPDATE ""{0}"" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             // Only fields that are non-null and differ from the original are written, so a field
             // cannot be cleared to null through this method.
@@ -522,7 +522,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         public virtual NcDoNCITEMPLATFORM Insert(NcDoNCITEMPLATFORM pDo)
         {
 
-            mSQLInterface.SQLAnweisung = string.Format(@"INSERT INTO ""{0}"" (  ""Code"", ""Name"", ""U_ItemCode"", ""U_PlatformCode"", ""U_EAN"", ""U_EANSource"", ""U_Active"", ""U_PricesSource"", ""U_CrossSellingSource"", ""U_PropertiesSource"", ""U_ImagesSource"", ""U_DocumentsSource"", ""U_ActiveSource"", ""U_ListType"" ", mTABLE_NAME);
+            mSQLInterface.SQLAnweisung = string.Format(@"INSERT INTO ""{0}"" (  ""Code"", ""Name"", ""U_ItemCode"", ""U_PlatformCode"", ""U_EAN"", ""U_EANSource"", ""U_Active"", ""U_PricesSource"", ""U_CrossSellingSource"", ""U_PropertiesSource"", ""U_ImagesSource"", ""U_DocumentsSource"", ""U_ActiveSource"", ""U_ListType"" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             if (pDo.CustomFields != null)
             {

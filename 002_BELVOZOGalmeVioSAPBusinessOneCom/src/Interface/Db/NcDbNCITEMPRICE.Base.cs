@@ -41,7 +41,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
             // Gives the quoted, prefixed table name with its alias, for example "@NCITEMPRICE" AS
             // NCITEMPRICE when the prefix is empty. Only SELECT statements use this form. Update
-            // and Insert use the bare mTABLE_NAME.
+            // and Insert use the prefix and mTABLE_NAME without alias.
             get { return string.Format("\"{0}{1}\" AS {2}", mTABLE_NAME_PREFIX, mTABLE_NAME, mTABLE_NAME_CLEAN); }
             set { mTABLE_NAME = value; }
         }
@@ -317,7 +317,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // null new value is never written, so this method cannot clear a column to NULL.
             BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE vOrgValuesDo = (BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE)pDo.OriginalValues ?? new BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do.NcDoNCITEMPRICE();
 
-            string sqlCommand = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            string sqlCommand = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
             if (pDo.Code != null && !pDo.Code.Equals(vOrgValuesDo.Code))
             {
                 // The extra format argument is not used. The value travels only as the parameter.
@@ -467,7 +467,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
             // The fixed column list must stay in the same order as the Values list below.
             mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ItemPlatformCode\", \"U_CustomerGroupCode\", \"U_QuantityFrom\", \"U_PriceFromDate\", \"U_PriceToDate\", \"U_Price\", \"U_OldPrice\" "
-                                                   , mTABLE_NAME);
+                                                   , mTABLE_NAME_PREFIX + mTABLE_NAME);
             if (pDo.CustomFields != null)
             {
                 foreach (System.Collections.Generic.KeyValuePair<string, object> vItem in pDo.CustomFields)

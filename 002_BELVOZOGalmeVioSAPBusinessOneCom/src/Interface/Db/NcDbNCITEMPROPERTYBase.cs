@@ -216,9 +216,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
 			NcDoNCITEMPROPERTY myOriginalDO = (NcDoNCITEMPROPERTY)pDo.OriginalValues;
 			if (myOriginalDO == null) myOriginalDO = new NcDoNCITEMPROPERTY();
 
-			// UPDATE and INSERT use mTABLE_NAME without TABLE_NAME_PREFIX, unlike the select
-			// statements.
-			String myUpdateStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+			// UPDATE and INSERT use TABLE_NAME_PREFIX and mTABLE_NAME without the alias of the
+			// select statements.
+			String myUpdateStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 			// A field that was set back to null is never written, so this method cannot clear a
 			// column. It only writes non-null values that differ from the original.
 			if ((pDo.Code != null) && !pDo.Code.Equals(myOriginalDO.Code)) {
@@ -326,7 +326,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
 		public virtual NcDoNCITEMPROPERTY Insert(NcDoNCITEMPROPERTY pDo, bool pIsBatching = false) {
 			// The custom columns must follow in the same order in both the column list and the
 			// VALUES list. Both loops walk pDo.CustomFields in the same enumeration order.
-			mSQLInterface.SQLAnweisung = String.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ItemPlatformCode\", \"U_PropertyCode\", \"U_PropertyValueCode\", \"U_VarRelevant\" ", mTABLE_NAME);
+			mSQLInterface.SQLAnweisung = String.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ItemPlatformCode\", \"U_PropertyCode\", \"U_PropertyValueCode\", \"U_VarRelevant\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 			if (pDo.CustomFields != null) {
 				foreach (KeyValuePair<string, object> myCustomFieldPair in pDo.CustomFields) {
 					mSQLInterface.SQLAnweisung = String.Format("{0}, {1}", mSQLInterface.SQLAnweisung, myCustomFieldPair.Key);

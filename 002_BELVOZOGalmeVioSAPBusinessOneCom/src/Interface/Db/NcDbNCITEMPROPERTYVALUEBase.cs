@@ -269,7 +269,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // Without OriginalValues every non-null field counts as changed and is written.
             NcDoNCITEMPROPERTYVALUE originalDo = (NcDoNCITEMPROPERTYVALUE)pDo.OriginalValues ?? new NcDoNCITEMPROPERTYVALUE();
 
-            String sqlStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            String sqlStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
             if (pDo.Code != null && !pDo.Code.Equals(originalDo.Code))
             {
                 sqlStatement = String.Format("{0} \"Code\"=@Code, ", sqlStatement, pDo.Code);
@@ -387,7 +387,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         /// </summary>
         public virtual NcDoNCITEMPROPERTYVALUE Insert(NcDoNCITEMPROPERTYVALUE pDo, bool pIsBatching = false)
         {
-            mSQLInterface.SQLAnweisung = String.Format("INSERT INTO \"{0}\" ( ", mTABLE_NAME);
+            mSQLInterface.SQLAnweisung = String.Format("INSERT INTO \"{0}\" ( ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             mSQLInterface.SQLAnweisung = String.Format("{0} \"Code\", \"Name\", \"U_ItemPropertyCode\", \"U_IntValue\", \"U_DoubleValue\", \"U_TextValue\", \"U_SysLangCode\" ", mSQLInterface.SQLAnweisung);
 

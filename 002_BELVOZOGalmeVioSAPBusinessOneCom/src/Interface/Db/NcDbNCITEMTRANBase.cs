@@ -21,8 +21,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         /// </summary>
         private NiSQLAnbieter mSQLInterface;
         /// <summary>
-        /// Written in front of the quoted table name in TABLE_NAME only; UPDATE and INSERT use
-        /// mTABLE_NAME without it.
+        /// Written in front of the table name in TABLE_NAME, UPDATE and INSERT.
         /// </summary>
         private string mTABLE_NAME_PREFIX = "";
         private string mTABLE_NAME = "@NCITEMTRAN";
@@ -345,7 +344,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // Without OriginalValues the object is compared with itself, since each column check reads from it.
             NcDoNCITEMTRAN lOriginalValues = (NcDoNCITEMTRAN)pDo.OriginalValues ?? pDo;
 
-            string lSQLStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            string lSQLStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             if (pDo.Code != null && !pDo.Code.Equals(lOriginalValues.Code))
             {
@@ -519,7 +518,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
             // Column order here must match the order of the value placeholders below, since values
             // are bound by position in the VALUES list.
-            mSQLInterface.SQLAnweisung = String.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ItemPlatformCode\", \"U_SysLangCode\", \"U_Title\", \"U_Description\", \"U_ShortDescription\", \"U_MetaTitle\", \"U_MetaDescription\", \"U_Keywords\", \"U_DescriptionSource\", \"U_ShortDescSource\", \"U_MetaTitleSource\", \"U_MetaDescSource\", \"U_KeyWordsSource\", \"U_TitleSource\" ", mTABLE_NAME);
+            mSQLInterface.SQLAnweisung = String.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ItemPlatformCode\", \"U_SysLangCode\", \"U_Title\", \"U_Description\", \"U_ShortDescription\", \"U_MetaTitle\", \"U_MetaDescription\", \"U_Keywords\", \"U_DescriptionSource\", \"U_ShortDescSource\", \"U_MetaTitleSource\", \"U_MetaDescSource\", \"U_KeyWordsSource\", \"U_TitleSource\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
             
             if (pDo.CustomFields != null)
             {

@@ -231,7 +231,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // the changed, non-null ones; a field set to null is never written, so it cannot clear
             // a column.
             NcDoNCLANGUAGE lDoOriginalValues = (NcDoNCLANGUAGE)pDo.OriginalValues ?? new NcDoNCLANGUAGE();
-            string lSQLAnweisung = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            string lSQLAnweisung = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             if (pDo.Code != null && !pDo.Code.Equals(lDoOriginalValues.Code))
             {
@@ -324,9 +324,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
         public virtual NcDoNCLANGUAGE Insert(NcDoNCLANGUAGE pDo)
         {
-            // The insert uses the raw table name with prefix omitted and without the alias, while
-            // reads use TABLE_NAME with prefix and alias.
-            mSQLInterface.SQLAnweisung = string.Format(@"INSERT INTO ""{0}"" (  ""Code"", ""Name"", ""U_PlatformCode"", ""U_SysLangCode"" ", mTABLE_NAME);
+            // The insert uses the prefixed table name without the alias, while reads use
+            // TABLE_NAME with prefix and alias.
+            mSQLInterface.SQLAnweisung = string.Format(@"INSERT INTO ""{0}"" (  ""Code"", ""Name"", ""U_PlatformCode"", ""U_SysLangCode"" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
             if (pDo.CustomFields != null)
             {
                 foreach (KeyValuePair<string, object> lCustomField in pDo.CustomFields)

@@ -210,7 +210,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // Only fields that differ from the original snapshot are written; without
             // OriginalValues every non-null field counts as changed and is written.
             NcDoNCMANUFACTURER DoOriginal = (NcDoNCMANUFACTURER)pDo.OriginalValues ?? new NcDoNCMANUFACTURER();
-            string SQLStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            string SQLStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
             if (pDo.Code != null && !pDo.Code.Equals(DoOriginal.Code))
             {
                 SQLStatement = string.Format("{0} \"Code\"=@Code, ", SQLStatement, pDo.Code);
@@ -281,7 +281,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
             // Columns and value placeholders are built in two passes over the same dictionary, so
             // their order matches.
-            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" ", mTABLE_NAME);
+            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
             mSQLInterface.SQLAnweisung = string.Format("{0} ( {1}, {2} ", mSQLInterface.SQLAnweisung, "\"Code\"", "\"Name\"");
             if (pDo.CustomFields != null)
             {

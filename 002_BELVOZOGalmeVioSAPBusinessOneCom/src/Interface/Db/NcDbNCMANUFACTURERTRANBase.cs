@@ -318,7 +318,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			// Without OriginalValues every non-null field counts as changed and is written.
 			NcDoNCMANUFACTURERTRAN oNcDoNCMANUFACTURERTRANOriginal = (NcDoNCMANUFACTURERTRAN)pDo.OriginalValues ?? new NcDoNCMANUFACTURERTRAN();
 
-			string sSQLAnweisung = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+			string sSQLAnweisung = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
 			// A null value never produces a SET clause, so a field cannot be cleared to null
 			// through this method. Only values that differ from the original are written.
@@ -439,7 +439,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			// Every fixed column is always inserted, with null values passed as they are. Custom
 			// fields follow in the dictionary's enumeration order, which is the same for the
 			// column list and the values list.
-			mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ManufacturerCode\", \"U_SysLangCode\", \"U_Title\" ", mTABLE_NAME);
+			mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ManufacturerCode\", \"U_SysLangCode\", \"U_Title\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
 			if (pDo.CustomFields != null)
 			{

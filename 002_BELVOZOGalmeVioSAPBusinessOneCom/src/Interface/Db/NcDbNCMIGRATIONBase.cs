@@ -280,7 +280,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
 			NcDoNCMIGRATION oNcDoNCMIGRATIONOriginal = (NcDoNCMIGRATION)pDo.OriginalValues ?? new NcDoNCMIGRATION();
 
-			string sSQLAnweisung = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+			string sSQLAnweisung = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
 			// Only non-null values that differ from OriginalValues are written. A null value is
 			// never written back.
@@ -372,7 +372,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		public virtual NcDoNCMIGRATION Insert(NcDoNCMIGRATION pDo)
 		{
 			// Custom columns and their @ parameters follow the dictionary order in both lists.
-			mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\" ", mTABLE_NAME);
+			mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
 			if (pDo.CustomFields != null)
 			{

@@ -261,8 +261,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // as changed.
             NcDoNCMIGRATIONCONFIG oldDo = (NcDoNCMIGRATIONCONFIG)pDo.OriginalValues ?? pDo;
             
-            // Uses the raw table name without prefix or alias, unlike TABLE_NAME.
-            string sSQLAnweisung = $"UPDATE \"{mTABLE_NAME}\" SET ";
+            // Uses the prefixed table name without alias, unlike TABLE_NAME.
+            string sSQLAnweisung = $"UPDATE \"{mTABLE_NAME_PREFIX}{mTABLE_NAME}\" SET ";
             
             if(pDo.Code!=null && !pDo.Code.Equals(oldDo.Code))
             {
@@ -359,7 +359,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
         public virtual NcDoNCMIGRATIONCONFIG Insert(NcDoNCMIGRATIONCONFIG pDo)
         {
-            mSQLInterface.SQLAnweisung = $"INSERT INTO \"{mTABLE_NAME}\" (  \"Code\", \"Name\", \"U_MigrationCode\", \"U_DataType\", \"U_Property\", \"U_Value\" ";
+            mSQLInterface.SQLAnweisung = $"INSERT INTO \"{mTABLE_NAME_PREFIX}{mTABLE_NAME}\" (  \"Code\", \"Name\", \"U_MigrationCode\", \"U_DataType\", \"U_Property\", \"U_Value\" ";
             if(pDo.CustomFields!=null)
             {
                 foreach(var customField in pDo.CustomFields)

@@ -32,8 +32,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
         private String mTABLE_NAME_PREFIX = "";
         /// <summary>
-        /// Only the bare name is used by Update and Insert, which ignore TABLE_NAME_PREFIX; only
-        /// the SELECT paths apply the prefix.
+        /// Update and Insert use the bare name behind TABLE_NAME_PREFIX; the SELECT paths add
+        /// the alias as well.
         /// </summary>
         private String mTABLE_NAME = "@NCPROPERTY";
         /// <summary>
@@ -298,7 +298,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // Cast to the table's own type; without stored OriginalValues every non-null field is
             // treated as changed.
             NcDoNCPROPERTY lOriginalValues = (NcDoNCPROPERTY)pDo.OriginalValues ?? new NcDoNCPROPERTY();
-            String lSQL = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            String lSQL = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
             // A null value is never written, so a field cannot be cleared to NULL through Update;
             // only changed, non-null fields enter the SET list.
             if (pDo.Code != null && !pDo.Code.Equals(lOriginalValues.Code))
@@ -398,7 +398,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
             // Column order here must match the VALUES order built below, including the custom
             // fields, which are added in the same order in both loops.
-            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ValueType\" ", mTABLE_NAME);
+            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_ValueType\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
             if (pDo.CustomFields != null)
             {
                 foreach (KeyValuePair<string, Object> customField in pDo.CustomFields)

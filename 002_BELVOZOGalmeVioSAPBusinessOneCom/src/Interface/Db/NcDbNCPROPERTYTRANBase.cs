@@ -249,7 +249,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			// Only columns whose value differs from OriginalValues are put in the SET list; a null
 			// new value is skipped, so a column cannot be set to null this way.
 			NcDoNCPROPERTYTRAN vDOOriginal = (NcDoNCPROPERTYTRAN) pDo.OriginalValues ?? new NcDoNCPROPERTYTRAN();
-			string vUpdateStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+			string vUpdateStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
 			if ((pDo.Code != null) && ((!pDo.Code.Equals(vDOOriginal.Code))))
 			{
@@ -360,7 +360,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			// keeps names and parameters aligned.
 			mSQLInterface.SQLAnweisung
 				= string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_PropertyCode\", \"U_SysLangCode\", \"U_Title\" ",
-								mTABLE_NAME);
+								mTABLE_NAME_PREFIX + mTABLE_NAME);
 
 			if (pDo.CustomFields != null)
 			{

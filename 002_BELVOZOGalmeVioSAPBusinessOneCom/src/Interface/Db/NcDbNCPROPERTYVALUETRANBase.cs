@@ -62,7 +62,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		{
 		    set { this.mTABLE_NAME = value; }
             // The getter returns a quoted name with the alias NCPROPERTYVALUETRAN, so it fits only
-            // a FROM clause; Update and Insert use mTABLE_NAME directly and ignore the prefix.
+            // a FROM clause; Update and Insert use the prefix and mTABLE_NAME directly.
             get { return string.Format("\"{0}{1}\" AS {2}", this.mTABLE_NAME_PREFIX, this.mTABLE_NAME, mTABLE_NAME_CLEAN); }
 		}
 		/// <summary>
@@ -269,7 +269,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			
 			// Without OriginalValues every non-null field is compared against an empty object and so written.
 			NcDoNCPROPERTYVALUETRAN originalEntity = (NcDoNCPROPERTYVALUETRAN)pDo.OriginalValues ?? new NcDoNCPROPERTYVALUETRAN();
-			string updateStatement = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME);
+			string updateStatement = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME_PREFIX + this.mTABLE_NAME);
 
 			// A value set to null is never written, so this method cannot clear a column.
 			if (pDo.Code != null && !pDo.Code.Equals(originalEntity.Code))
@@ -370,7 +370,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		/// </summary>
 		public virtual NcDoNCPROPERTYVALUETRAN Insert(NcDoNCPROPERTYVALUETRAN pDo)
 		{
-			this.mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_PropertyValueCode\", \"U_SysLangCode\", \"U_Title\", \"U_ValueShortName\" ", this.mTABLE_NAME);
+			this.mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_PropertyValueCode\", \"U_SysLangCode\", \"U_Title\", \"U_ValueShortName\" ", this.mTABLE_NAME_PREFIX + this.mTABLE_NAME);
 			
 			if(pDo.CustomFields != null)
             {

@@ -58,7 +58,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		{
 		    set { this.mTABLE_NAME = value; }
             // The getter returns a quoted name with the alias NCSALESUNIT, which fits only a FROM
-            // clause; Update and Insert use mTABLE_NAME directly and ignore the prefix.
+            // clause; Update and Insert use the prefix and mTABLE_NAME directly.
             get { return string.Format("\"{0}{1}\" AS {2}", this.mTABLE_NAME_PREFIX, this.mTABLE_NAME, mTABLE_NAME_CLEAN); }
 		}
 		/// <summary>
@@ -229,7 +229,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			}
 			
 			NcDoNCSALESUNIT originalEntity = (NcDoNCSALESUNIT)pDo.OriginalValues;
-			string updateStatement = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME);
+			string updateStatement = string.Format("UPDATE \"{0}\" SET ", this.mTABLE_NAME_PREFIX + this.mTABLE_NAME);
 
 			// A value set to null is never written, so this method cannot clear a column.
 			if (pDo.Code != null && !pDo.Code.Equals(originalEntity?.Code))
@@ -306,7 +306,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		/// </summary>
 		public virtual NcDoNCSALESUNIT Insert(NcDoNCSALESUNIT pDo)
 		{
-			this.mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\" ", this.mTABLE_NAME);
+			this.mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\" ", this.mTABLE_NAME_PREFIX + this.mTABLE_NAME);
 			
 			if(pDo.CustomFields != null)
             {

@@ -225,7 +225,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
 			var originalrecord = (NcDoNCSALESUNITTRAN)pDo.OriginalValues ?? new NcDoNCSALESUNITTRAN();
 
-			var updateStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+			var updateStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
 			if (pDo.Code != null
 				&& !pDo.Code.Equals(originalrecord.Code)) {
@@ -343,7 +343,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		public virtual NcDoNCSALESUNITTRAN Insert(NcDoNCSALESUNITTRAN pDo) {
 
 			mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", "
-				+ "\"U_SalesUnitCode\", \"U_SysLangCode\", \"U_Title\", \"U_ShortName\" ", mTABLE_NAME);
+				+ "\"U_SalesUnitCode\", \"U_SysLangCode\", \"U_Title\", \"U_ShortName\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
 			if (pDo.CustomFields != null) {
 				foreach (var customField in pDo.CustomFields) {

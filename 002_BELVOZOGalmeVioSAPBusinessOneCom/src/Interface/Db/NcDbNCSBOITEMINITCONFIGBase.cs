@@ -291,7 +291,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			// original. A field set back to null therefore leaves the stored value unchanged.
 			Do.NcDoNCSBOITEMINITCONFIG mOriginalValues = (Do.NcDoNCSBOITEMINITCONFIG) pDo.OriginalValues ?? new Do.NcDoNCSBOITEMINITCONFIG();
 			string mSQLStatement;
-			mSQLStatement = string.Format("UPDATE \"{0}{1}\" SET ", mTABLE_NAME_PREFIX, mTABLE_NAME);
+			mSQLStatement = string.Format("UPDATE \"{0}{1}\" SET ", mTABLE_NAME_PREFIX, mTABLE_NAME_PREFIX + mTABLE_NAME);
 
 			if (pDo.Code != null && !pDo.Code.Equals(mOriginalValues.Code))
 			{
@@ -396,7 +396,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		/// </summary>
 		public virtual Do.NcDoNCSBOITEMINITCONFIG Insert(Do.NcDoNCSBOITEMINITCONFIG pDo)
 		{
-			mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}{1}\" (  \"Code\", \"Name\", \"U_InitType\", \"U_Property\", \"U_Value\", \"U_Copy\" ", mTABLE_NAME_PREFIX, mTABLE_NAME);
+			mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}{1}\" (  \"Code\", \"Name\", \"U_InitType\", \"U_Property\", \"U_Value\", \"U_Copy\" ", mTABLE_NAME_PREFIX, mTABLE_NAME_PREFIX + mTABLE_NAME);
 			// Neue CustomFields
 			if (pDo.CustomFields != null)
 			{

@@ -261,7 +261,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			// U_NextNum is compared with Equals, so values such as 5 and 5 count as unchanged.
 			Do.NcDoNCTABLECODES mOriginalValues = (Do.NcDoNCTABLECODES) pDo.OriginalValues ?? new Do.NcDoNCTABLECODES();
 			string mSQLStatement;
-			mSQLStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+			mSQLStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
 			if (pDo.Code != null && !pDo.Code.Equals(mOriginalValues.Code))
 			{
@@ -343,7 +343,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			// All three standard columns are always inserted, with null values included. The
 			// custom-field columns and values are built from the same dictionary, in matching
 			// order.
-			mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_NextNum\" ", mTABLE_NAME);
+			mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_NextNum\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 			// Neue CustomFields
 			if (pDo.CustomFields != null)
 			{

@@ -230,7 +230,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // The original values must be set here; only columns differing from them are written.
             NcDoNCUNITOFMEASUREMENT lOriginalDo = (NcDoNCUNITOFMEASUREMENT)pDo.OriginalValues;
 
-            string lSQL = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            string lSQL = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
 		    // Code
             if ( pDo.Code != null && (lOriginalDo == null || !pDo.Code.Equals(lOriginalDo.Code)))
@@ -318,7 +318,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
             // Column list and value list are built in the same CustomFields order, which keeps
             // each value aligned with its column.
-            this.mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\" ", mTABLE_NAME);
+            this.mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             if (pDo.CustomFields != null)
             {

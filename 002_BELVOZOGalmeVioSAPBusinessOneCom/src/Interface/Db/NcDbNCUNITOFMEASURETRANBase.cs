@@ -200,8 +200,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
 
             // Without OriginalValues every non-null field counts as changed and is written.
             NcDoNCUNITOFMEASURETRAN uOldDO = (NcDoNCUNITOFMEASURETRAN)pDo.OriginalValues ?? new NcDoNCUNITOFMEASURETRAN();
-            // Uses the bare table name without prefix, unlike the select statements.
-            string uUpdateStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            // Uses the prefixed table name without the alias of the select statements.
+            string uUpdateStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             if (pDo.Code != null && !pDo.Code.Equals(uOldDO.Code)) {
                 uUpdateStatement = String.Format("{0} \"Code\"=@Code, ", uUpdateStatement, pDo.Code);
@@ -286,7 +286,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
         public virtual NcDoNCUNITOFMEASURETRAN Insert(NcDoNCUNITOFMEASURETRAN pDo){
             // Column order here must match the value list built below; custom fields are appended
             // to both in the same enumeration order.
-            mSQLInterface.SQLAnweisung = String.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_UnitOfMeasureCode\", \"U_SysLangCode\", \"U_Title\", \"U_ShortName\" ", mTABLE_NAME);
+            mSQLInterface.SQLAnweisung = String.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_UnitOfMeasureCode\", \"U_SysLangCode\", \"U_Title\", \"U_ShortName\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
             if (pDo.CustomFields != null) {
                 foreach (KeyValuePair<String, object> uCustomField in pDo.CustomFields) {
                     mSQLInterface.SQLAnweisung = String.Format("{0}, {1}", mSQLInterface.SQLAnweisung, uCustomField.Key);

@@ -282,7 +282,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // Without original values every non-null column counts as changed.
             NcDoNCUNITOFMEASUREVAL oldDo = (NcDoNCUNITOFMEASUREVAL)pDo.OriginalValues ?? new NcDoNCUNITOFMEASUREVAL();
 
-            string updateStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            string updateStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             // A column is only written when it is non-null and differs from the original, so
             // setting a value to null never clears it in the database.
@@ -385,7 +385,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
             // Column order here must match the Values list below, including the custom fields
             // appended in the same dictionary order.
-            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_UnitOfMeasureCode\", \"U_Value\" ", mTABLE_NAME);
+            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_UnitOfMeasureCode\", \"U_Value\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             // Angabe der Custom Felder beim einfügen erforderlich.
             if (pDo.CustomFields != null)

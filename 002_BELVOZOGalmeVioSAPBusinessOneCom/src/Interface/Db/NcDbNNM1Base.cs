@@ -516,7 +516,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
 
             // The table is named with its base name only. TABLE_NAME_PREFIX is not applied to
             // updates.
-            String lUpdateStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            String lUpdateStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             //ObjectCode
             if (pDo.ObjectCode != null
@@ -793,11 +793,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db {
         /// <returns>Do Objekt der eingefügten Daten</returns>
         public virtual NcDoNNM1 Insert(NcDoNNM1 pDo) {
             // The column list and the VALUES list must stay in the same order, one placeholder per
-            // column. The table uses its base name without TABLE_NAME_PREFIX.
+            // column. The table uses its base name behind TABLE_NAME_PREFIX.
             mSQLInterface.SQLAnweisung = string.Format(@"INSERT INTO ""{0}"" (  ""ObjectCode"", ""Series"", ""SeriesName"","
  + @" ""InitialNum"", ""NextNumber"", ""LastNum"", ""BeginStr"", ""EndStr"", ""Remark"", ""GroupCode"", ""Locked"", ""YearTransf"", ""Indicator"","
  + @" ""Template"", ""NumSize"", ""FolioPref"", ""NextFolio"", ""DocSubType"", ""DefESeries"", ""IsDigSerie"", ""SeriesType"","
- + @" ""IsManual"", ""BPLId"", ""IsForCncl"", ""AtDocType"", ""IsElAuth"" ", mTABLE_NAME);
+ + @" ""IsManual"", ""BPLId"", ""IsForCncl"", ""AtDocType"", ""IsElAuth"" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             #region CustomFields
 

@@ -267,9 +267,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             StringBuilder sb = new StringBuilder();
             NcDoOCRG originalValues = (NcDoOCRG)pDo.OriginalValues ?? new NcDoOCRG();
 
-            // Uses the bare table name without prefix or quotes, unlike TABLE_NAME, which Select
-            // and SelectCount use.
-            sb.AppendFormat(@"UPDATE {0} SET ", mTABLE_NAME); 		
+            // Uses the prefixed table name without quotes or alias, unlike TABLE_NAME, which
+            // Select and SelectCount use.
+            sb.AppendFormat(@"UPDATE {0} SET ", mTABLE_NAME_PREFIX + mTABLE_NAME); 		
             if(pDo.GroupCode.HasValue)
             {
                 if (!pDo.GroupCode.Equals(originalValues.GroupCode))
@@ -421,7 +421,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         public virtual NcDoOCRG Insert(NcDoOCRG pDo)
         {
             //Sql-Statement vorbereiten
-            this.mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" ( ", mTABLE_NAME);
+            this.mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" ( ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             //Feldnamen hinzufügen
             this.mSQLInterface.SQLAnweisung = string.Format("{0} GroupCode, GroupName, GroupType, Locked, DataSource, UserSign, PriceList, DiscRel ", this.mSQLInterface.SQLAnweisung); 	

@@ -60,8 +60,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		    {
                 // This yields a quoted name with the alias OITB, for example prefix "X_" gives
                 // "\"X_OITB\" AS OITB". The alias is what lets the "OITB.<column>" references in
-                // ALLE_SPALTEN resolve with any prefix. Update and Insert use mTABLE_NAME without
-                // the prefix.
+                // ALLE_SPALTEN resolve with any prefix. Update and Insert use the prefix and
+                // mTABLE_NAME without the alias.
                 return String.Format("\"{0}{1}\" AS {2}", mTABLE_NAME_PREFIX, mTABLE_NAME, mTABLE_NAME_CLEAN);
 		    }
             set
@@ -569,7 +569,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
             string lSQLStatement = "";
 
-            lSQLStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            lSQLStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             // Nullable fields are written only when they have a value that differs from the
             // original. A field set back to null is never written, so this method cannot clear a
@@ -1131,7 +1131,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		/// </summary>
 		public virtual NcDoOITB Insert(NcDoOITB pDo)
 		{
-		    mSQLInterface.SQLAnweisung = String.Format("INSERT INTO {0} (  ItmsGrpCod, ItmsGrpNam, Locked, DataSource, UserSign, BalInvntAc, SaleCostAc, TransferAc, RevenuesAc, VarianceAc, DecreasAc, IncreasAc, ReturnAc, ExpensesAc, EURevenuAc, EUExpensAc, FrRevenuAc, FrExpensAc, ExmptIncom, CycleCode, Alert, PriceDifAc, ExchangeAc, BalanceAcc, PurchaseAc, PAReturnAc, PurchOfsAc, ShpdGdsAct, VatRevAct, DecresGlAc, IncresGlAc, InvntSys, PlaningSys, PrcrmntMtd, OrdrIntrvl, OrdrMulti, MinOrdrQty, LeadTime, StokRvlAct, StkOffsAct, WipAcct, WipVarAcct, CostRvlAct, CstOffsAct, ExpClrAct, ExpOfstAct, Object, logInstanc, createDate, userSign2, updateDate, ARCMAct, ARCMFrnAct, ARCMEUAct, ARCMExpAct, APCMAct, APCMFrnAct, APCMEUAct, RevRetAct, ItemClass, OSvcCode, ISvcCode, ServiceGrp, NCMCode, MatType, MatGrp, ProductSrc, NegStckAct, StkInTnAct, PurBalAct, WhICenAct, WhOCenAct, WipOffset, StockOffst, UgpEntry, IUoMEntry, ToleranDay, RuleCode, CompoWH ", mTABLE_NAME);
+		    mSQLInterface.SQLAnweisung = String.Format("INSERT INTO {0} (  ItmsGrpCod, ItmsGrpNam, Locked, DataSource, UserSign, BalInvntAc, SaleCostAc, TransferAc, RevenuesAc, VarianceAc, DecreasAc, IncreasAc, ReturnAc, ExpensesAc, EURevenuAc, EUExpensAc, FrRevenuAc, FrExpensAc, ExmptIncom, CycleCode, Alert, PriceDifAc, ExchangeAc, BalanceAcc, PurchaseAc, PAReturnAc, PurchOfsAc, ShpdGdsAct, VatRevAct, DecresGlAc, IncresGlAc, InvntSys, PlaningSys, PrcrmntMtd, OrdrIntrvl, OrdrMulti, MinOrdrQty, LeadTime, StokRvlAct, StkOffsAct, WipAcct, WipVarAcct, CostRvlAct, CstOffsAct, ExpClrAct, ExpOfstAct, Object, logInstanc, createDate, userSign2, updateDate, ARCMAct, ARCMFrnAct, ARCMEUAct, ARCMExpAct, APCMAct, APCMFrnAct, APCMEUAct, RevRetAct, ItemClass, OSvcCode, ISvcCode, ServiceGrp, NCMCode, MatType, MatGrp, ProductSrc, NegStckAct, StkInTnAct, PurBalAct, WhICenAct, WhOCenAct, WipOffset, StockOffst, UgpEntry, IUoMEntry, ToleranDay, RuleCode, CompoWH ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             if (pDo.CustomFields != null)
             {

@@ -49,7 +49,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			get
 			{
 				// This yields the quoted, prefixed name plus its alias, for use in FROM clauses
-				// only. Update and Insert use mTABLE_NAME directly, without prefix or alias.
+				// only. Update and Insert use the prefix and mTABLE_NAME, without alias.
 				return $"\"{mTABLE_NAME_PREFIX}{mTABLE_NAME}\" AS {mTABLE_NAME_CLEAN}";
 			}
 			set
@@ -230,7 +230,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			// Changes are detected against OriginalValues. Only non-null fields that differ are
 			// written, so setting a property to null never clears its column.
 			NcDoOLNG originalDo = (NcDoOLNG)pDo.OriginalValues ?? new NcDoOLNG();
-			string updateStatement = $"UPDATE \"{mTABLE_NAME}\" SET ";
+			string updateStatement = $"UPDATE \"{mTABLE_NAME_PREFIX}{mTABLE_NAME}\" SET ";
 			if (pDo.Code != null && !pDo.Code.Equals(originalDo.Code))
 			{
 				updateStatement = $"{updateStatement} \"Code\"=@Code, ";
@@ -323,7 +323,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		{
 			// Column order here must match the VALUES list, followed by custom fields in the same
 			// dictionary enumeration order.
-			mSQLInterface.SQLAnweisung = $"INSERT INTO \"{mTABLE_NAME}\" (  \"Code\", \"ShortName\", \"Name\", \"SysLang\", \"Locked\", \"DataSource\", \"UserSign\" ";
+			mSQLInterface.SQLAnweisung = $"INSERT INTO \"{mTABLE_NAME_PREFIX}{mTABLE_NAME}\" (  \"Code\", \"ShortName\", \"Name\", \"SysLang\", \"Locked\", \"DataSource\", \"UserSign\" ";
 			if (pDo.CustomFields != null)
 			{
 				foreach (KeyValuePair<string, object> keyValuePair in pDo.CustomFields)

@@ -420,7 +420,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             }
             // Without OriginalValues every non-null field counts as changed and is written.
             NcDoOPLN vOriginalValues = (NcDoOPLN)pDo.OriginalValues ?? new NcDoOPLN();
-            string vSQLStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            string vSQLStatement = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             // A field is written only when it is non-null and differs from the original. Setting a
             // field to null therefore never reaches the database through this method.
@@ -621,7 +621,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         public virtual NcDoOPLN Insert(NcDoOPLN pDo)
         {
             mSQLInterface.SQLAnweisung = String.Format("INSERT INTO {0} ( "
-                + " ListNum, ListName, BASE_NUM, Factor, RoundSys, GroupCode, DataSource, SPPCounter, UserSign, IsGrossPrc, LogInstanc, UserSign2, UpdateDate, ValidFor, ValidFrom, ValidTo, CreateDate, PrimCurr, AddCurr1, AddCurr2, RoundRule, ExtAmount, RndFrmtInt, RndFrmtDec ", mTABLE_NAME);
+                + " ListNum, ListName, BASE_NUM, Factor, RoundSys, GroupCode, DataSource, SPPCounter, UserSign, IsGrossPrc, LogInstanc, UserSign2, UpdateDate, ValidFor, ValidFrom, ValidTo, CreateDate, PrimCurr, AddCurr1, AddCurr2, RoundRule, ExtAmount, RndFrmtInt, RndFrmtDec ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             // The custom field dictionary is enumerated three times: for column names, for
             // placeholders and for parameters. All three passes must see the same keys in the same

@@ -293,8 +293,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 			//Die originalen Werte des DO:
 			NcDoOSHP vOriginalNcDoOSHP = (NcDoOSHP)pDo.OriginalValues ?? pDo;
 
-			// Uses the bare table name without prefix or alias.
-			string vSQL = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+			// Uses the prefixed table name without alias.
+			string vSQL = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 				
 			// A field set to null is never written, so an update cannot clear a column to NULL.
 			if (pDo.TrnspCode != null) {
@@ -412,7 +412,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 		{
 			// Standard columns always come first; custom columns are appended in the same order as
 			// their values below.
-			mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"TrnspCode\", \"TrnspName\", \"DataSource\", \"UserSign\", \"WebSite\" ", mTABLE_NAME);
+			mSQLInterface.SQLAnweisung = string.Format("INSERT INTO \"{0}\" (  \"TrnspCode\", \"TrnspName\", \"DataSource\", \"UserSign\", \"WebSite\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
 			if (pDo.CustomFields != null) {
 				foreach (KeyValuePair<string, object> vField in pDo.CustomFields) {

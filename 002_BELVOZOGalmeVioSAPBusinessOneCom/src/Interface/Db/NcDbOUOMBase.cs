@@ -407,9 +407,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // Without an OriginalValues snapshot an empty object is compared against, so every
             // non-null value of pDo goes into the SET list.
             NcDoOUOM tmpOriginal = (NcDoOUOM)pDo.OriginalValues ?? new NcDoOUOM();
-            // UPDATE and INSERT use mTABLE_NAME without the prefix. They therefore target a
-            // different table name than the SELECTs when a prefix is set.
-            string strSql = string.Format(@"UPDATE ""{0}"" SET ", mTABLE_NAME);
+            // UPDATE and INSERT use the prefix and mTABLE_NAME, so they target the same table as
+            // the SELECTs.
+            string strSql = string.Format(@"UPDATE ""{0}"" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             // UomEntry
             if (pDo.UomEntry != null)
@@ -775,7 +775,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
         {
             mSQLInterface.SQLAnweisung = string.Format(
                                         @"INSERT INTO ""{0}"" (  ""UomEntry"", ""UomCode"", ""UomName"", ""Locked"", ""DataSource"", ""UserSign"", ""LogInstanc"", ""UserSign2"", ""UpdateDate"", ""CreateDate"", ""Length1"", ""Len1Unit"", ""length2"", ""Len2Unit"", ""Width1"", ""Wdth1Unit"", ""Width2"", ""Wdth2Unit"", ""Height1"", ""Hght1Unit"", ""Height2"", ""Hght2Unit"", ""Volume"", ""VolUnit"", ""Weight1"", ""WghtUnit"", ""Weight2"", ""Wght2Unit"", ""IntSymbol"" ", 
-                                        mTABLE_NAME);
+                                        mTABLE_NAME_PREFIX + mTABLE_NAME);
             if (pDo.CustomFields != null)
             {
                 foreach (KeyValuePair<string, object> tmpCustomField in pDo.CustomFields)

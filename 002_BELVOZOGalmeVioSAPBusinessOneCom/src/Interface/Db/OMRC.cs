@@ -255,7 +255,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
             // column is written only when it is non-null and differs from it.
             NcDoOMRC lOriginalDo = (NcDoOMRC)pDo.OriginalValues ?? new NcDoOMRC();
 
-            string lSQLStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            string lSQLStatement = string.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
                          if (pDo.FirmCode != null)
                 {
                     if (!pDo.FirmCode.Equals(lOriginalDo.FirmCode))
@@ -358,9 +358,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Db
 
         public virtual NcDoOMRC Insert(NcDoOMRC pDo)
         {
-            // The INSERT uses the unprefixed table name; the custom columns are added in the same
+            // The INSERT uses the prefixed table name; the custom columns are added in the same
             // dictionary order in both lists so names and values line up.
-            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO {0} (  FirmCode, FirmName, DataSource, UserSign ", mTABLE_NAME);
+            mSQLInterface.SQLAnweisung = string.Format("INSERT INTO {0} (  FirmCode, FirmName, DataSource, UserSign ", mTABLE_NAME_PREFIX + mTABLE_NAME);
             if (pDo.CustomFields != null)
             {
                 foreach (KeyValuePair<string, object> lPair in pDo.CustomFields)

@@ -317,7 +317,7 @@ namespace BELVOZO.GalmeVio.Interface.SAP.BusinessOne.Db
             // skipped, so this method cannot clear a column.
             NcDoNCPROPERTYVALUE origDo = (NcDoNCPROPERTYVALUE)pDo.OriginalValues;
 
-            String sqlAnweisung = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME);
+            String sqlAnweisung = String.Format("UPDATE \"{0}\" SET ", mTABLE_NAME_PREFIX + mTABLE_NAME);
             if (pDo.Code != null && (origDo == null || !pDo.Code.Equals(origDo.Code)))
             {
                 sqlAnweisung = String.Format("{0} \"Code\"=@SetCode, ", sqlAnweisung, pDo.Code);
@@ -422,7 +422,7 @@ namespace BELVOZO.GalmeVio.Interface.SAP.BusinessOne.Db
         {
             // The column list and the values list below loop over the same dictionary, so the
             // custom columns and their @ parameters stay in the same order.
-            mSQLInterface.SQLAnweisung = String.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_PropertyCode\", \"U_Order\" ", mTABLE_NAME);
+            mSQLInterface.SQLAnweisung = String.Format("INSERT INTO \"{0}\" (  \"Code\", \"Name\", \"U_PropertyCode\", \"U_Order\" ", mTABLE_NAME_PREFIX + mTABLE_NAME);
 
             if (pDo.CustomFields != null)
             {
