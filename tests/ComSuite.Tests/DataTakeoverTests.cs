@@ -159,14 +159,17 @@ namespace ComSuite.Tests
             Artikel("DTR02", "Lauf Hose", 920);
             Artikel("DTR03", "Lauf Flasche", 921);
             Artikel("DTR04", "Lauf Schuh", 920);
-            AddOnFixture.Sql("UPDATE \"OITM\" SET \"UserText\" = 'Wasserdicht', \"PicturName\" = 'dtr01.jpg', \"U_Farbe\" = 'R' WHERE \"ItemCode\" = 'DTR01'");
+            Artikel("DTR05", "Lauf Mütze", 920);
+            AddOnFixture.Sql("UPDATE \"OITM\" SET \"UserText\" = 'Wasserdicht', \"PicturName\" = 'dtr01.jpg', \"U_Farbe\" = 'R', \"FrgnName\" = 'Endkunden', \"SuppCatNum\" = '5', \"BuyUnitMsr\" = '40' WHERE \"ItemCode\" = 'DTR01'");
             AddOnFixture.Sql("UPDATE \"OITM\" SET \"U_Farbe\" = '2.5' WHERE \"ItemCode\" = 'DTR02'");
             AddOnFixture.Sql("UPDATE \"OITM\" SET \"U_Farbe\" = 'Blau; matt' WHERE \"ItemCode\" = 'DTR04'");
+            AddOnFixture.Sql("UPDATE \"OITM\" SET \"U_Farbe\" = '3.14159' WHERE \"ItemCode\" = 'DTR05'");
             AddOnFixture.Sql("INSERT INTO \"ITM1\" (\"ItemCode\", \"PriceList\", \"Price\", \"Currency\") VALUES ('DTR01', 1, 42.5, 'EUR')");
             string tmpBitmapPath = BitmapPath();
             File.WriteAllBytes(Path.Combine(tmpBitmapPath, "dtr01.jpg"), new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 });
             Profil("DTR", "DT Lauf", "ItemGroupFilter|920|Y", "FieldMapping|Bezeichnung|ItemName", "FieldMapping|Beschreibung (Lang)|UserText",
-                "PriceMapping|100|1", "PropertyMapping|DTP1|U_Farbe", "ImageMapping|PicturName|Y", "ImageOrder|PicturName|1",
+                "PriceMapping|100|1", "FieldMapping|1. Artikelpreis: Kundengruppe|FrgnName", "FieldMapping|1. Artikelpreis: Ab Menge|SuppCatNum",
+                "FieldMapping|1. Artikelpreis: Preis|BuyUnitMsr", "PropertyMapping|DTP1|U_Farbe", "ImageMapping|PicturName|Y", "ImageOrder|PicturName|1",
                 "PlatformMapping|1|Y", "LanguageMapping|9|Y", "Insert|Insert|Y");
             try
             {
@@ -185,13 +188,14 @@ namespace ComSuite.Tests
                 Assert.Equal("2", AddOnFixture.Value("SELECT COUNT(*) FROM \"@NCITEM\" WHERE \"Code\" IN ('DTR01', 'DTR02', 'DTR03')"));
                 string tmpPlattform = AddOnFixture.Value("SELECT \"Code\" FROM \"@NCITEMPLATFORM\" WHERE \"U_ItemCode\" = 'DTR01' AND \"U_PlatformCode\" = '1'");
                 Assert.Equal("Lauf Jacke|Wasserdicht", AddOnFixture.Value("SELECT CONCAT(\"U_Title\", '|', \"U_Description\") FROM \"@NCITEMTRAN\" WHERE \"U_ItemPlatformCode\" = '" + tmpPlattform + "' AND \"U_SysLangCode\" = 9"));
-                Assert.Equal("42.5", AddOnFixture.Value("SELECT TRIM(TRAILING '0' FROM \"U_Price\") FROM \"@NCITEMPRICE\" WHERE \"U_ItemPlatformCode\" = '" + tmpPlattform + "' AND \"U_CustomerGroupCode\" = 100"));
+                // The group's base price stays beside its quantity price.
+                Assert.Equal("1:42.5,5:40", AddOnFixture.Value("SELECT GROUP_CONCAT(CONCAT(\"U_QuantityFrom\" + 0e0, ':', \"U_Price\" + 0e0) ORDER BY \"U_QuantityFrom\") FROM \"@NCITEMPRICE\" WHERE \"U_ItemPlatformCode\" = '" + tmpPlattform + "' AND \"U_CustomerGroupCode\" = 100"));
                 Assert.Equal(Path.Combine("DTR01", "dtr01.jpg"), AddOnFixture.Value("SELECT \"U_FileName\" FROM \"@NCITEMIMAGE\" WHERE \"U_ItemPlatformCode\" = '" + tmpPlattform + "'"));
                 Assert.True(File.Exists(Path.Combine(tmpBitmapPath, "DTR01", "dtr01.jpg")));
                 // A user field value with a valid value is taken by its description.
                 Assert.Equal("Rot", AddOnFixture.Value("SELECT v.\"U_TextValue\" FROM \"@NCITEMPROPERTY\" p JOIN \"@NCITEMPROPERTYVALUE\" v ON v.\"U_ItemPropertyCode\" = p.\"Code\" WHERE p.\"U_ItemPlatformCode\" = '" + tmpPlattform + "' AND p.\"U_PropertyCode\" = 'DTP1'"));
-                // A number keeps its decimal point, a text its semicolon.
-                foreach (string tmpArtikelWert in new[] { "DTR02|2.50", "DTR04|Blau; matt" })
+                // A number keeps its decimal point and places, a text its semicolon.
+                foreach (string tmpArtikelWert in new[] { "DTR02|2.50", "DTR05|3.14159", "DTR04|Blau; matt" })
                 {
                     Assert.Equal(tmpArtikelWert.Split('|')[1], AddOnFixture.Value("SELECT v.\"U_TextValue\" FROM \"@NCITEMPROPERTY\" p JOIN \"@NCITEMPROPERTYVALUE\" v ON v.\"U_ItemPropertyCode\" = p.\"Code\" JOIN \"@NCITEMPLATFORM\" i ON i.\"Code\" = p.\"U_ItemPlatformCode\" WHERE i.\"U_ItemCode\" = '" + tmpArtikelWert.Split('|')[0] + "' AND p.\"U_PropertyCode\" = 'DTP1'"));
                 }
@@ -231,7 +235,9 @@ namespace ComSuite.Tests
             AddOnFixture.Sql("INSERT IGNORE INTO \"OITB\" (\"ItmsGrpCod\", \"ItmsGrpNam\", \"Locked\") VALUES (940, 'DT Update', 'N')");
             Artikel("DTU01", "Alter Titel", 940);
             Profil("DTU1", "DT nur neu", "ItemGroupFilter|940|Y", "FieldMapping|Bezeichnung|ItemName", "PlatformMapping|1|Y", "LanguageMapping|9|Y", "Insert|Insert|Y", "Update|Update|N");
-            Profil("DTU2", "DT aktualisieren", "ItemGroupFilter|940|Y", "FieldMapping|Bezeichnung|ItemName", "PlatformMapping|1|Y", "LanguageMapping|9|Y", "Insert|Insert|N", "Update|Update|Y");
+            Profil("DTU2", "DT aktualisieren", "ItemGroupFilter|940|Y", "FieldMapping|Bezeichnung|ItemName", "FieldMapping|Verkaufseinheit|SalUnitMsr", "PlatformMapping|1|Y", "LanguageMapping|9|Y", "Insert|Insert|N", "Update|Update|Y");
+            Profil("DTU3", "DT ohne Plattform", "ItemGroupFilter|940|Y", "FieldMapping|Bezeichnung|ItemName", "LanguageMapping|9|Y", "Update|Update|Y");
+            AddOnFixture.Sql("UPDATE \"OITM\" SET \"SalUnitMsr\" = 'Palette' WHERE \"ItemCode\" = 'DTU01'");
             try
             {
                 OpenLandingPage();
@@ -246,10 +252,17 @@ namespace ComSuite.Tests
                 Assert.Equal("Alter Titel", Titel("DTU01"));
                 Client.Execute("click Item_1");
 
-                // Update: the existing item takes the new title.
+                // A profile that fails its check is not run.
+                Client.Execute("select Item_1 " + Row("Item_1", "Name", "DT ohne Plattform"));
+                Assert.Contains("Fehler: Es wurde keine Plattform gewählt.", Client.Execute("click Item_5"));
+                Assert.DoesNotContain("NcMigrationLog", AddOnFixture.ActiveForm.TypeEx);
+
+                // Update: the existing item takes the new title; a sales unit that can't be created leaves its own.
+                AddOnFixture.Sql("UPDATE \"@NCITEM\" SET \"U_SalesUnitCode\" = 'DTVE' WHERE \"Code\" = 'DTU01'");
                 Client.Execute("select Item_1 " + Row("Item_1", "Name", "DT aktualisieren"));
                 Client.Execute("click Item_5");
                 Assert.Equal("Neuer Titel", Titel("DTU01"));
+                Assert.Equal("DTVE", AddOnFixture.Value("SELECT \"U_SalesUnitCode\" FROM \"@NCITEM\" WHERE \"Code\" = 'DTU01'"));
                 Assert.Equal("1", AddOnFixture.Value("SELECT COUNT(*) FROM \"@NCITEMPLATFORM\" WHERE \"U_ItemCode\" = 'DTU01'"));
             }
             finally

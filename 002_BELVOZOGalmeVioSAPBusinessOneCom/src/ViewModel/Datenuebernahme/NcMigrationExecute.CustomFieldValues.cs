@@ -40,10 +40,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                     {
                         if (tmpValueformat.Contains(','))
                         {
-                            // A value that had a fractional part is rounded to two places, e.g.
-                            // "3.14159" becomes "3.14" and "2.5" becomes "2.50", then turned back
-                            // to a dot.
-                            tmpValue = string.Format("{0:F2}", result);
+                            // A value that had a fractional part keeps at least two places and
+                            // loses only its trailing zeros beyond them, up to the six places the
+                            // client stores, e.g. "3.14159" stays "3.14159" and "2.500000"
+                            // becomes "2.50", then turned back to a dot.
+                            tmpValue = string.Format("{0:0.00####}", result);
                             tmpValue = tmpValue.Replace(',', '.');
                         }
                         else

@@ -421,7 +421,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                     }
                     else
                     {
-                        tmpDONCITEM.USalesUnitCode = CreateSalesUnit(tmpSalesUnitTitle, tmpSalesUnitShortName, pItem, pMigrationLogger, ref pStatischeDaten, pSQLAnbieter);
+                        tmpDONCITEM.USalesUnitCode = CreateSalesUnit(tmpSalesUnitTitle, tmpSalesUnitShortName, pItem, pMigrationLogger, ref pStatischeDaten, pSQLAnbieter) ?? tmpDONCITEM.USalesUnitCode;
                     }
                 }
             }
@@ -589,7 +589,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
         {
             // A new sales unit needs both the title and the short name. The caller can pass only
             // one of them, because it accepts either value being set. In that case an error is
-            // logged, null is returned, and USalesUnitCode on the item becomes null.
+            // logged, null is returned, and the item keeps its USalesUnitCode.
             if (string.IsNullOrEmpty(pSalesUnitTitle) || string.IsNullOrEmpty(pSalesUnitShortName))
             {
                 pMigrationLogger.Error(pItem.ItemCode, "Um eine neue Verkaufseinheit anzulegen, muss sowohl der Name wie auch das Kürzel gesetzt sein!");

@@ -23,6 +23,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             //Kundengruppenabhaengige Preise    
             foreach (NcDoNCITEMPLATFORM tmpItemPlattform in pItemPlattforms)
             {
+                // The group base prices saved here are kept apart from the quantity prices below.
+                List<NcDoNCITEMPRICE> tmpBasePrices = new List<NcDoNCITEMPRICE>();
                 foreach (NcKundengruppeVM tmpGroup in mMigrationsdaten.PriceMapping)
                 {
                     Int32 tmpGroupCode = tmpGroup.ID;
@@ -52,6 +54,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                     tmpDoNCITEMPRICE.UPrice = tmpPrice;
                     tmpDoNCITEMPRICE.UQuantityFrom = 1;
                     tmpDbEntityItemPrice.Save(tmpDoNCITEMPRICE);
+                    tmpBasePrices.Add(tmpDoNCITEMPRICE);
                 }
 
                 //Mengenabhaengige Preise
@@ -80,13 +83,11 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                         .ThenBy(p => p.UPrice).ToList();
 
                     IList<NcDoNCITEMPRICE> tmpOldPrices = AllItemPricesDict
-                        ?.Where(p => p.Value.UItemPlatformCode == tmpItemPlattform.Code)
+                        ?.Where(p => p.Value.UItemPlatformCode == tmpItemPlattform.Code && !tmpBasePrices.Contains(p.Value))
                         .Select(p => p.Value).ToList();
 
-                    // This holds every stored price for the platform, including the quantity-1
-                    // group prices saved above. If the same group and quantity-1 price also comes
-                    // from a mapped price, the counts still line up; otherwise the counts differ
-                    // and the stored set is replaced.
+                    // This holds every stored price for the platform except the group base prices
+                    // saved above, so only the quantity prices are compared and replaced.
                     tmpOldPrices = tmpOldPrices
                         .OrderBy(p => p.UCustomerGroupCode)
                         .ThenBy(p => p.UQuantityFrom)
@@ -124,12 +125,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                     //Wenn nicht gleich alle löschen und neu anlegen
                     if (tmpIsChanged)
                     {
-                        //delete all with item platform code of tmpItemPlattform.Code
-                        tmpDbEntityItemPrice.RemoveAllFromPlatformItem(tmpItemPlattform.Code);
+                        //delete the stored quantity prices of tmpItemPlattform.Code
+                        tmpOldPrices.ToList().ForEach(tmpDbEntityItemPrice.DeleteSingle);
 
-                        // The in-memory cache is cleared for this platform as well, so it stays in
-                        // step with the table after the database delete.
-                        AllItemPricesDict.Values.Where(p => p.UItemPlatformCode == tmpItemPlattform.Code).ToList().ForEach(p =>
+                        // The in-memory cache is cleared of them as well, so it stays in step with
+                        // the table after the database delete.
+                        tmpOldPrices.ToList().ForEach(p =>
                         AllItemPricesDict.Remove(p.Code));
                         foreach (NcDoNCITEMPRICE item in tmpNewPrices)
                         {
@@ -202,8 +203,9 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             return tmpDoPrice;
         }
         /// <summary>
-        /// Returns 0 when the item is not found, when the price list is not on the item, or when
-        /// the DI API call throws. A 0 price is still saved as the base price by the caller.
+        /// Returns 0 when the item is not found or when the price list is not on the item. A 0
+        /// price is still saved as the base price by the caller. An error of the DI API call is
+        /// logged and passed on, so the stored price stays as it is.
         /// </summary>
         private Double GetItemPrice(NcDoOITM pItem, Int32 pPriceList)
         {
@@ -230,6 +232,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
             catch (Exception ex)
             {
                 NcLogger.Instance.Error("Fehler beim GetItemPrice. Exception Message: " + ex.Message);
+                throw;
             }
             finally
             {

@@ -210,8 +210,10 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Datenuebernahme
                 mMigrationLogger = new NcMigrationLoggerVM();
 
                 // Reloads the profile and fills mMigrationsDaten, which the execution below
-                // consumes.
+                // consumes. A profile that does not pass the check is not migrated.
                 this.TestMigration(pParameter);
+                if (!this.PlausiPassed)
+                    return;
 
                 var tmpMigrationExecute = new NcMigrationExecute(mMigrationsDaten);
                 NeMigrationStatus status = tmpMigrationExecute.Migrate(mMigrationLogger);
