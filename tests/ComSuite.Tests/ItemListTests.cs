@@ -223,9 +223,12 @@ namespace ComSuite.Tests
             Client.Execute("select Item_14 0");
             Client.Execute("click Item_1");
             Client.Execute("set Item_13 - Standard -");
+            // A source without a German text: the copy keeps the target's texts.
+            AddOnFixture.Sql("DELETE FROM \"@NCITEMTRAN\" WHERE \"Code\" = 'ILP-QT'");
             Client.Execute("answer 1");
-            Client.Execute("click Item_8");
 
+            Assert.Contains("Der Kopiervorgang wurde erfolgreich abgeschlossen!", Client.Execute("click Item_8"));
+            Assert.Equal("Ziel", AddOnFixture.Value("SELECT \"U_Title\" FROM \"@NCITEMTRAN\" WHERE \"U_ItemPlatformCode\" = 'ILP-ZP'"));
             Assert.Equal("ILP-ZE Y", AddOnFixture.Value("SELECT GROUP_CONCAT(CONCAT(\"Code\", ' ', \"U_VarRelevant\")) FROM \"@NCITEMPROPERTY\" WHERE \"U_ItemPlatformCode\" = 'ILP-ZP'"));
             Client.Execute("close");
         }

@@ -19,8 +19,8 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do
         {
             get
             {
-                // Throws when StandardUebersetzung is null, as there is no null check.
-                return StandardUebersetzung.UTitle;
+                // Gives an empty string when no standard translation is set.
+                return StandardUebersetzung != null ? StandardUebersetzung.UTitle : string.Empty;
             }
         }
 
@@ -39,15 +39,15 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do
 
         public string Title
         {
-            // Uses the translation when present, else the standard one; with both null this
-            // throws.
+            // Uses the translation when present, else the standard one; with both null it is
+            // empty.
             get
             {
                 if(Uebersetzung != null)
                 {
                     return Uebersetzung.UTitle;
                 }
-                return StandardUebersetzung.UTitle;
+                return StandardTitle;
             }
         }
 

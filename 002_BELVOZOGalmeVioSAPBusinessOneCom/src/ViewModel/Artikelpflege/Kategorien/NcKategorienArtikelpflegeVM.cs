@@ -275,6 +275,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Kate
 		/// <summary>
 		/// Saves all shown assignments in one batch, then deletes the removed ones. The pending
 		/// deletions are cleared only if every step succeeds, because an exception skips the Clear.
+		/// The exception goes on to the caller, which reports that the item was not saved.
 		/// </summary>
 		internal void ArtikelKategorieSpeichern()
 		{
@@ -297,6 +298,7 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Artikelpflege.Kate
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 

@@ -215,6 +215,12 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.ViewModel.Wizards.Kopieren
 
         private void ItemTranKopieren(NcDbNCITEMTRAN pDbItemTran, NcDoNCITEMPLATFORM pZielItemPlattform, NcDoNCITEMTRAN pQuellItemTran, NcDoNCITEM pZielItem)
         {
+            // A source platform without a German translation has no texts to copy.
+            if (pQuellItemTran == null)
+            {
+                return;
+            }
+
             // An existing German translation is updated field by field, so texts whose option is
             // off stay as they were on the target.
             NcDoNCITEMTRAN tmpDo = pDbItemTran.GetByLanguageSysLangCode(pZielItemPlattform.Code, BoSuppLangs.ln_German);
