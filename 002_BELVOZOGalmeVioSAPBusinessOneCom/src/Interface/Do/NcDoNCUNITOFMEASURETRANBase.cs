@@ -3,7 +3,9 @@ using System.Collections.Generic;
 namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do
 {
 	/// <summary>
-	/// UMeasureUnitCode and USysLangCode together identify one translation of a measurement unit.
+	/// UUnitOfMeasureCode and USysLangCode together identify one translation of a measurement unit.
+	/// Every setter sets Modified to true, even when the new value equals the old one, so assigning
+	/// a property always counts as a change.
 	/// </summary>
 	public class NcDoNCUNITOFMEASURETRANBase : BELVOZO.GalmeVio.SAP.BusinessOne.Framework.Interface.Do.NcDo
 	{
@@ -38,20 +40,20 @@ namespace BELVOZO.GalmeVio.SAP.BusinessOne.ComSuite.Interface.Do
 		/// <summary>
 		/// This links the row to its unit of measurement through the unit's Code.
 		/// </summary>
-		public virtual System.String UMeasureUnitCode
+		public virtual System.String UUnitOfMeasureCode
 		{
             get
 			{
-				return mUMeasureUnitCode;
+				return mUUnitOfMeasureCode;
 			}
 			set
 			{
 				Modified = true;
-				mUMeasureUnitCode = value;
+				mUUnitOfMeasureCode = value;
 			}
 		}
 		
-		private System.String mUMeasureUnitCode;
+		private System.String mUUnitOfMeasureCode;
 		public virtual System.Nullable<System.Int32> USysLangCode
 		{
             get
